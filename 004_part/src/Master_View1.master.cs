@@ -1,0 +1,43 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Common.WebControls;
+using Common.DataOperation;
+
+
+
+public partial class Master_View1 : System.Web.UI.MasterPage
+{
+
+
+    #region head
+
+    
+
+    protected void Page_Init(object sender, EventArgs e)
+    {
+
+        Global.Init();
+
+        // This stores the same lowercase, query-free relative URL in "currentTopUrl" as the other
+        // templates do.
+        string url = Request.Url.AbsoluteUri.ToLower().Replace(Global.UrlRoot().ToLower(), "");
+        Session["currentTopUrl"] = url.Split('?')[0];
+    }
+    #endregion
+
+    #region body
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        LiteralCss.Text = Global.SiteCss(); 
+
+
+    }
+
+
+
+
+    #endregion
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+public partial class UserManage_RechargeCardImport : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+    }
+    protected void btnUpload_Click(object sender, EventArgs e)
+    {
+        string userpassID = string.Empty;
+        // Returns a report table of the import, which is sent back to the user as an Excel
+        // download. userpassID is received but not used.
+        System.Data.DataTable dt = LogicLayer.BLL.Users.ImportRechargeCard(Global.LoginUser.ID, fileUpload.PostedFile, out userpassID);
+        Common.DataOperation.FileOperation.ExportToExcel(this, "ImportRechargeCardReport", dt);
+    }
+}

@@ -1,0 +1,12 @@
+public partial class Master_Index2
+{
+    protected global::System.Web.UI.WebControls.Literal LiteralCss;
+    protected global::System.Web.UI.WebControls.ContentPlaceHolder Head;
+    protected global::System.Web.UI.WebControls.ContentPlaceHolder ContentPlaceHolder1;
+    protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+    protected global::UserControl_Head Head3;
+    protected global::System.Web.UI.WebControls.ContentPlaceHolder Content;
+    protected global::UserControl_AD AD4;
+    protected global::UserControl_Foot Foot1;
+    protected global::UserControl_AD AD1;
+}
