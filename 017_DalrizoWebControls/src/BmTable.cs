@@ -903,4 +903,14 @@ this.linkButtonCommand.ClientID);
 
         #endregion
     }
+
+    /// <summary>
+    /// Called to build one table cell for a data row and column with the given alignment.
+    /// </summary>
+    public delegate TableCell TableCellCreateDelegate(TableRow tableRow,DataRow dataRow,DataColumn dataColumn,HorizontalAlign cellAlign);
+
+    /// <summary>
+    /// Handler signature for command events raised with BmTableCmdEventArgs.
+    /// </summary>
+    public delegate void BmTableCmdEventHandler(object sender,BmTableCmdEventArgs e);
 }

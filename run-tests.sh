@@ -1,0 +1,29 @@
+#!/usr/bin/env bash
+# Installs what the build needs (Debian packages), builds Enterprise.sln and runs the tests
+# under Mono. Prints "N passed, N failed" and exits non-zero when a step or a test fails.
+set -euo pipefail
+cd "$(dirname "$0")"
+
+packages="mono-devel"
+missing=""
+for p in $packages; do
+  dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"
+done
+if [ -n "$missing" ]; then
+  export DEBIAN_FRONTEND=noninteractive
+  apt-get update -q
+  apt-get install -y -q $missing
+fi
+
+dotnet build Enterprise.sln -nologo -v q
+
+results="$(mktemp -d)/results.xml"
+set +e
+(cd tests/bin/Debug && mono xunit.console.exe Tests.dll -noshadow -xml "$results")
+set -e
+passed=$(grep -o '<assembly [^>]*' "$results" | sed -n 's/.* passed="\([0-9]*\)".*/\1/p' | head -1)
+failed=$(grep -o '<assembly [^>]*' "$results" | sed -n 's/.* failed="\([0-9]*\)".*/\1/p' | head -1)
+errors=$(grep -o '<assembly [^>]*' "$results" | sed -n 's/.* errors="\([0-9]*\)".*/\1/p' | head -1)
+failed=$(( ${failed:-0} + ${errors:-0} ))
+echo "${passed:-0} passed, ${failed} failed"
+[ "${passed:-0}" -gt 0 ] && [ "$failed" -eq 0 ]
