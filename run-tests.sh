@@ -4,7 +4,12 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 
-packages="mono-devel"
+# One run at a time: the tests' SQL Server stand-in has one port.
+exec 9>/tmp/enterprise-run-tests.lock
+flock 9
+
+# Mono runs the build; LibreOffice and poppler-utils convert documents (the converter's tests).
+packages="mono-devel libreoffice-writer libreoffice-calc libreoffice-impress poppler-utils"
 missing=""
 for p in $packages; do
   dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"
@@ -12,10 +17,18 @@ done
 if [ -n "$missing" ]; then
   export DEBIAN_FRONTEND=noninteractive
   apt-get update -q
-  apt-get install -y -q $missing
+  apt-get install -y -q --no-install-recommends $missing
 fi
 
 dotnet build Enterprise.sln -nologo -v q
+
+# The SQL Server stand-in, on a fresh SQLite file made from db/, for the tests' connection strings.
+dbdir="$(mktemp -d)"
+stubs/SqlServer/start.sh 14331 "$dbdir/tests.sqlite"
+trap 'kill "$(cat "$dbdir/tests.sqlite.pid")" 2>/dev/null || true' EXIT
+
+# The site, for tests/Web: its SQL Server stand-in (14330) and Apache with mod_mono (8080).
+./start.sh
 
 results="$(mktemp -d)/results.xml"
 set +e

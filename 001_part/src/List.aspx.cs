@@ -11,7 +11,6 @@ using LogicLayer.BLL;
 using HostControler;
 using System.Collections;
 using Common.Text;
-using Common.Web.Extentions;
 using System.Configuration;
 using System.Data.SqlClient;
 using Common;

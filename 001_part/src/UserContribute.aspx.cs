@@ -13,7 +13,6 @@ using HostControler;
 using System.Collections;
 using System.Text;
 using Common.Text;
-using Common.Web.Extentions;
 using System.Data.SqlClient;
 using Common;
 using Common.Web;

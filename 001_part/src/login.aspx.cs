@@ -7,7 +7,7 @@ using LogicLayer.Model;
 using HostControler;
 using LogicLayer.BLL;
 using Common.Text;
-using FreeChannel.WebControls;
+using Dalrizo.WebControls;
 
 public partial class LoginAuth : System.Web.UI.Page
 {

@@ -8,7 +8,7 @@ public partial class LoginAuth
     protected global::System.Web.UI.WebControls.TextBox txtPassword2;
     protected global::System.Web.UI.WebControls.TextBox TextBoxRegCode;
     protected global::System.Web.UI.WebControls.TextBox textBoxVarifierCode;
-    protected global::FreeChannel.WebControls.ImageVerifier BmImageVerifier1;
+    protected global::Dalrizo.WebControls.BmImageVerifier BmImageVerifier1;
     protected global::System.Web.UI.WebControls.HyperLink linkRefreshVerifierCode;
     protected global::System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator5;
     protected global::System.Web.UI.WebControls.CheckBox autologin;

@@ -13,6 +13,8 @@ using LogicLayer.Model;
 using LogicLayer.BLL;
 using System.Collections.Generic;
 using Common.ControlOperation;
+using ControlOperation = Common.ControlOperation;
+using UserScoreType = Common.EnumManager.UserScoreType;
 using Common.Text;
 
 public partial class FlexPaper_BookGroup : System.Web.UI.Page

@@ -42,7 +42,7 @@ public partial class FlexPaper_BookShareFolderUserGroup : System.Web.UI.Page
         string condition = Server.HtmlEncode(txtName.Text.Trim());
         IList<LogicLayer.Model.BookShareFolderUserGroupInfo> infos = new List<LogicLayer.Model.BookShareFolderUserGroupInfo>();
         int total = 0;
-        infos = FlexPaper.GetBookShareFolderUserGroupInfo(_id, condition, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, ref total);
+        infos = FlexPaper.GetBookShareFolderUserGroupInfo(_id, condition, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, out total);
 
         rpAwards.DataSource = infos;
         rpAwards.DataBind();

@@ -11,6 +11,7 @@ using System.Data.OleDb;
 using System.Web.Configuration;
 using Common.ControlOperation;
 using Common.Text;
+using Common;
 using LogicLayer.Model;
 using HostControler;
 

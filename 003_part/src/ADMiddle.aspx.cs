@@ -7,7 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 
-using FreeChannel.WebControls;
+using Dalrizo.WebControls;
 using Common;
 using LogicLayer.Model;
 
@@ -74,11 +74,11 @@ public class ADMiddle : System.Web.UI.Page
         }
     }
 
-    protected global::ASP.global_asax ApplicationInstance
+    protected global::Global ApplicationInstance
     {
         get
         {
-            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((global::Global)(this.Context.ApplicationInstance));
         }
     }
     #endregion

@@ -377,11 +377,11 @@ public class SearchUser : System.Web.UI.Page
         }
     }
 
-    protected global::ASP.global_asax ApplicationInstance
+    protected global::Global ApplicationInstance
     {
         get
         {
-            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((global::Global)(this.Context.ApplicationInstance));
         }
     }
     #endregion

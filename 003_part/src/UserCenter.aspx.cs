@@ -1,5 +1,4 @@
 using Common;
-using Common.DataOperation.Paging;
 using Common.Text;
 using HostControler;
 using LogicLayer.BLL;

@@ -1,6 +1,5 @@
 using Common;
 using Common.DataOperation;
-using Common.DataOperation.Paging;
 using Common.Text;
 using HostControler;
 using LogicLayer.Model;
@@ -117,7 +116,7 @@ public partial class UserContribute : System.Web.UI.Page
         int fileSize = int.Parse(System.Configuration.ConfigurationManager.AppSettings["FileSize"]) * 1024 * 1024; //单位M
         string filePath = "";
 
-        bool result = FileOperation.UploadFile(file, null, fileSize, sPath, out message);
+        bool result = FileOperation.UploadFile(file, null, fileSize, sPath, ref message);
 
         if (result == true)
         {

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LogicLayer.BLL;
 using LogicLayer.Model;
-using FreeChannel.WebControls;
+using Dalrizo.WebControls;
 using HostControler;
 using Common.Text;
 using Wuqi.Webdiyer;
@@ -54,11 +54,11 @@ public class UserIdentity : System.Web.UI.Page
         }
     }
 
-    protected global::ASP.global_asax ApplicationInstance
+    protected global::Global ApplicationInstance
     {
         get
         {
-            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((global::Global)(this.Context.ApplicationInstance));
         }
     }
     #endregion

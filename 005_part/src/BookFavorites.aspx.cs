@@ -74,7 +74,7 @@ public partial class FlexPaper_BookFavorites : System.Web.UI.Page
         int recordCount = 0;
         awardList = FlexPaper.GetFavorites(_condition, Name, string.Empty,
             StartDate, EndDate, 1, int.Parse(HiddenFolderID.Value), Global.LoginUser.ID, 0,
-            AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref recordCount);
+            AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out recordCount);
         AspNetPager1.RecordCount = recordCount;
         rpAwards.DataSource = awardList;
         rpAwards.DataBind();

@@ -11,7 +11,7 @@ using LogicLayer;
 using LogicLayer.Model;
 using Common.Text;
 
-public partial class FlexPaper_CategoryTree : System.Web.UI.Page
+public partial class FlexPaper_BookGroupCategoryTree : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -55,7 +55,7 @@ public partial class FlexPaper_BookGroupMuluBook : System.Web.UI.Page
 
         IList<FlexPaperInfo> awardList = new List<FlexPaperInfo>();
         int recordCount = 0;
-        awardList = FlexPaper.GetBookGroupMuluBookInfo(-1, _id, Name, "sequence", AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, ref recordCount);
+        awardList = FlexPaper.GetBookGroupMuluBookInfo(-1, _id, Name, "sequence", AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, out recordCount);
         AspNetPager1.RecordCount = recordCount;
         rpAwards.DataSource = awardList;
         rpAwards.DataBind();

@@ -4,7 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using FreeChannel.WebControls;
+using Dalrizo.WebControls;
 using LogicLayer.DAL;
 using LogicLayer.DAL.Common;
 using LogicLayer.Model;

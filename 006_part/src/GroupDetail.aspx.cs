@@ -10,9 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
 using LogicLayer.Model;
-using Pager;
 using Wuqi.Webdiyer;
-using CacheExtensions;
 
 public partial class GroupDetail : System.Web.UI.Page
 {

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
 using LogicLayer.Model;
 using Wuqi.Webdiyer;
-using CacheExtensions;
 
 public partial class InfoList : System.Web.UI.Page
 {

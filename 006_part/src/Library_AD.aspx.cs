@@ -8,7 +8,6 @@ using LogicLayer.Model;
 using HostControler;
 using Common.Text;
 using System.Data.SqlClient;
-using Common.Data;
 
 public partial class AD : System.Web.UI.Page
 {

@@ -12,7 +12,6 @@ using LogicLayer.Model;
 using HostControler;
 using Common.Text;
 using System.Data.SqlClient;
-using Common.Data;
 
 public partial class List : System.Web.UI.Page
 {

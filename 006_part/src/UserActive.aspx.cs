@@ -1,9 +1,7 @@
 using System;
 using System.Web;
 using System.Web.Profile;
-using CacheExtensions;
 using Common.Text;
-using DBUtility;
 using HostControler;
 using System.Configuration;
 using System.Web.UI.WebControls;

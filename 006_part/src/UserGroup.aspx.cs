@@ -12,7 +12,6 @@ using LogicLayer.BLL;
 using LogicLayer.Model;
 using HostControler;
 using Common.Text;
-using Common.Data;
 using System.Data.SqlClient;
 
 public partial class UserGroup : System.Web.UI.Page

@@ -9,7 +9,6 @@ using System.Web.Services;
 using LogicLayer.BLL;
 using LogicLayer.Model;
 using Common.Text;
-using Common.Graphics;
  
 public partial class Paihang : System.Web.UI.Page
 {

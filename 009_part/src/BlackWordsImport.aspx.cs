@@ -7,9 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Common.Text;
-using Common.FilterHelper;
 using HostControler;
-using LogicLayer.Generator;
 using LogicLayer.Model;
 using LogicLayer.BLL;
 using Common.ControlOperation;
@@ -32,7 +30,7 @@ public partial class UserManage_BlackWordsImport : System.Web.UI.Page
 
         string _errorReport = string.Empty;
 
-        DataTable _p = Users.ImportBlackWords(Global.LoginUser.ID, fileUpload.PostedFile, out _errorReport);
+        DataTable _p = Users.ImportBlackWords(Global.LoginUser.ID, fileUpload.PostedFile, ref _errorReport);
 
         FileOperation.ExportToExcel(this, "ImportBlackWordsReport", _p, null, null, true);
 

@@ -5,10 +5,10 @@ using System.Linq;
 using System.Text;
 using System.Web.UI.WebControls;
 using Common.ControlOperation;
-using Common.Security;
 using Common.Text;
 using LogicLayer;
 using LogicLayer.BLL;
+using BLL = LogicLayer.BLL;
 
 public partial class FlexPaper_BookDirectoryList : System.Web.UI.Page
 {

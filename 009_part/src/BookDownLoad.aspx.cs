@@ -56,7 +56,7 @@ public partial class FlexPaper_BookDownLoad : System.Web.UI.Page
         string cpID = CheckBoxIsShowValid.Checked ? "CPID=0" : "";
 
         int recordCount = 0;
-        IList<FlexPaperInfo> cs = LogicLayer.BLL.FlexPaper.GetDownLoad(cpID, docName, string.Empty, startDate, endDate, -1, int.Parse(HiddenFolderID.Value), Global.LoginUser.ID, -10, this.AspNetPager1.StartRecordIndex, this.AspNetPager1.PageSize, ref recordCount);
+        IList<FlexPaperInfo> cs = LogicLayer.BLL.FlexPaper.GetDownLoad(cpID, docName, string.Empty, startDate, endDate, -1, int.Parse(HiddenFolderID.Value), Global.LoginUser.ID, -10, this.AspNetPager1.StartRecordIndex, this.AspNetPager1.PageSize, out recordCount);
 
         AspNetPager1.RecordCount = recordCount;
         this.rpAwards.DataSource = cs;

@@ -113,7 +113,7 @@ public partial class News_BookGroupEdit : System.Web.UI.Page
         int _fileSize = int.Parse(System.Configuration.ConfigurationManager.AppSettings["FileSize"]) * 1024 * 1024;
 
         string _FilePath = "";
-        bool _isOk = FileOperation.UploadFile(_file, _acceptType, _fileSize, _path, out _fileName);
+        bool _isOk = FileOperation.UploadFile(_file, _acceptType, _fileSize, _path, ref _fileName);
         if (_isOk)
         {
             _FilePath = _fileName;

@@ -42,7 +42,7 @@ public partial class FlexPaper_BookUserSelect : System.Web.UI.Page
 
         IList<UsersInfo> users = new List<UsersInfo>();
         int recordCount = 0;
-        users = LogicLayer.BLL.FlexPaper.GetUsersInfo(whereSql, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, ref recordCount);
+        users = LogicLayer.BLL.FlexPaper.GetUsersInfo(whereSql, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, out recordCount);
 
         this.AspNetPager1.RecordCount = recordCount;
         this.rpAwards.DataSource = users;

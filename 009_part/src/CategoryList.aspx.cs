@@ -5,10 +5,10 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using Common.ControlOperation;
-using Common.Security;
 using Common.Text;
 using LogicLayer;
 using LogicLayer.BLL;
+using BLL = LogicLayer.BLL;
 using System.Web.UI.WebControls;
 using Common.DataOperation;
 

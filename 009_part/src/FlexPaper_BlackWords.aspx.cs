@@ -44,7 +44,7 @@ public partial class FlexPaper_BlackWords : System.Web.UI.Page
         string keyword = Common.Text.Tools.SqlNoHtml_Email(Server.HtmlEncode(this.txtName.Text.Trim()));
         IList<BlackWordsInfo> list = new List<BlackWordsInfo>();
         int Count = 0;
-        list = LogicLayer.BLL.FlexPaper.GetBlackWords(keyword, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, ref Count);
+        list = LogicLayer.BLL.FlexPaper.GetBlackWords(keyword, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, out Count);
         AspNetPager1.RecordCount = Count;
         rpAwards.DataSource = list;
         rpAwards.DataBind();

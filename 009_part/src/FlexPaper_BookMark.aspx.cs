@@ -80,7 +80,7 @@ public partial class FlexPaper_BookMark : System.Web.UI.Page
         string strWhere = this.CheckBoxIsShowValid.Checked ? "Flag=0" : "";
 
         int totalCount = 0;
-        IList<FlexPaperInfo> listFlexPaper = LogicLayer.BLL.FlexPaper.GetMark(strWhere, keyword, string.Empty, startDate, endDate, 1, int.Parse(HiddenFolderID.Value), Global.LoginUser.ID, 0, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref totalCount);
+        IList<FlexPaperInfo> listFlexPaper = LogicLayer.BLL.FlexPaper.GetMark(strWhere, keyword, string.Empty, startDate, endDate, 1, int.Parse(HiddenFolderID.Value), Global.LoginUser.ID, 0, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out totalCount);
         AspNetPager1.RecordCount = totalCount;
         rpAwards.DataSource = listFlexPaper;
         rpAwards.DataBind();

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Common.Text;
 using LogicLayer.BLL;
-using Common.Other;
 using Wuqi.Webdiyer;
 using LogicLayer.Model;
 using System.Collections.Generic;

@@ -113,7 +113,7 @@ public partial class FlexPaper_BookUserGroupUser : System.Web.UI.Page
         int allCount = 0;
        
 
-        allList = LogicLayer.BLL.FlexPaper.GetBookUserGroupUserInfo(_id, Name, " Flag = " + _flag.ToString(), AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, ref allCount);
+        allList = LogicLayer.BLL.FlexPaper.GetBookUserGroupUserInfo(_id, Name, " Flag = " + _flag.ToString(), AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, out allCount);
 
         AspNetPager1.RecordCount = allCount;
       

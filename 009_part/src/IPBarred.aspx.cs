@@ -22,7 +22,7 @@ public partial class FlexPaper_IPBarred : System.Web.UI.Page
         string Name = Tools.SqlNoHtml_Email(Server.HtmlEncode(txtName.Text.Trim()));
         IList<IPBarredInfo> ipBarredInfoList = new List<IPBarredInfo>();
         int totalCount = 0;
-        ipBarredInfoList = LogicLayer.BLL.FlexPaper.GetIPBarred(Name, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, ref totalCount);
+        ipBarredInfoList = LogicLayer.BLL.FlexPaper.GetIPBarred(Name, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, out totalCount);
         AspNetPager1.RecordCount = totalCount;
         rpAwards.DataSource = ipBarredInfoList;
         rpAwards.DataBind();

@@ -108,7 +108,7 @@ public partial class News_BookGroupAdd : System.Web.UI.Page
         int fileSize = int.Parse(System.Configuration.ConfigurationManager.AppSettings["FileSize"]) * 1024 * 1024;
         string outFileName = "";
 
-        bool result = Common.DataOperation.FileOperation.UploadFile(File, fileExt, fileSize, dir, out msg);
+        bool result = Common.DataOperation.FileOperation.UploadFile(File, fileExt, fileSize, dir, ref msg);
         if (result)
         {
             outFileName = msg;

@@ -126,7 +126,7 @@ public partial class UserControl_BookRel : System.Web.UI.UserControl
         {
            
             _lstIFlexPaperInfo = LogicLayer.BLL.FlexPaper.GetSearchFlexPapers(Global.LoginUser.ID, 1, _id.ToString(), string.Empty, _keyWords, string.Empty, string.Empty, 50, -1, _cid, -1, 0
-            , 1, _total, ref PageCount);
+            , 1, _total, out PageCount);
 
             // Collects the IDs already listed so the top-up below adds no duplicates.
             foreach (var item in _lstIFlexPaperInfo)
@@ -292,8 +292,8 @@ public partial class UserControl_BookRel : System.Web.UI.UserControl
         get { return (DefaultProfile)Context.Profile; }
     }
 
-    protected new ASP.global_asax ApplicationInstance
+    protected new Global ApplicationInstance
     {
-        get { return (ASP.global_asax)Context.ApplicationInstance; }
+        get { return (Global)Context.ApplicationInstance; }
     }
 }

@@ -144,8 +144,8 @@ public partial class UserControl_Head2 : System.Web.UI.UserControl
         get { return (DefaultProfile)Context.Profile; }
     }
 
-    protected new ASP.global_asax ApplicationInstance
+    protected new Global ApplicationInstance
     {
-        get { return (ASP.global_asax)Context.ApplicationInstance; }
+        get { return (Global)Context.ApplicationInstance; }
     }
 }

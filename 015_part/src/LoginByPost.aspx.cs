@@ -8,7 +8,7 @@ using Common.Text;
 using Common.Web;
 using HostControler;
 using System.Collections.Generic;
-using FreeChannel.WebControls;
+using Dalrizo.WebControls;
 using System.Web;
 
 public partial class LoginByPost : System.Web.UI.Page

@@ -11,7 +11,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Common.Text;
-using Common.Json;
 using Common.Web;
 using HostControler;
 using LogicLayer;

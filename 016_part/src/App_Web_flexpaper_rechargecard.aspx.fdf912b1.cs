@@ -30,11 +30,11 @@ public class FlexPaper_RechargeCard : System.Web.UI.Page, System.Web.SessionStat
         }
     }
     
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
         get
         {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((Global)(this.Context.ApplicationInstance));
         }
     }
 

@@ -186,11 +186,11 @@ public class OrderBack : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
         }
     }
     
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
         get
         {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((Global)(this.Context.ApplicationInstance));
         }
     }
 }

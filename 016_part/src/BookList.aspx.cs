@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using LogicLayer.BLL;
 using LogicLayer.Model;
-using FreeChannel.Utility;
 using Wuqi.Webdiyer;
 using Common.Text;
 using System.IO;

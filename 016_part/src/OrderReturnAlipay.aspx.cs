@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using Com.Alipay;
-using com.yeepay.utils;
 
 public partial class OrderReturnAlipay : System.Web.UI.Page
 {

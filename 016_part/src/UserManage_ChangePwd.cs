@@ -85,11 +85,11 @@ public class UserManage_ChangePwd : System.Web.UI.Page, System.Web.SessionState.
         }
     }
     
-    protected new ASP.global_asax ApplicationInstance
+    protected new Global ApplicationInstance
     {
         get
         {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((Global)(this.Context.ApplicationInstance));
         }
     }
 }

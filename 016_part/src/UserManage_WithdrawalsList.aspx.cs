@@ -25,11 +25,11 @@ public class UserManage_WithdrawalsList : System.Web.UI.Page, System.Web.Session
         }
     }
 
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
         get
         {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((Global)(this.Context.ApplicationInstance));
         }
     }
 

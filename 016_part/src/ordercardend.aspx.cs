@@ -3,7 +3,6 @@ using Common.Text;
 using LogicLayer.BLL;
 using HostControler;
 using LogicLayer.Model;
-using Common.Utility;
 
 public partial class ordercardend : System.Web.UI.Page
 {

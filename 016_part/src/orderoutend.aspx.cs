@@ -11,11 +11,8 @@ using LogicLayer;
 using LogicLayer.BLL;
 using LogicLayer.Model;
 
-using ConsoleApplicationYeepay;
 
-using com.yeepay.icc.api;
 using Common.Log;
-using com.yeepay.icc.utils;
 using Common.DataOperation;
 
 public partial class orderoutend : System.Web.UI.Page

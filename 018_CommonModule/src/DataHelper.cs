@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using SolreNix.Core.DAO;
+using Framework.Core.DAO;
 using SolreNix.Common;
 namespace CommonModule
 {
@@ -35,7 +35,7 @@ namespace CommonModule
                 }
                 // Table and key arrays stay in step by index, and one GuidKeyGen is passed for all
                 // tables.
-                SaveData(ref ds2, ds, tableNameList.ToArray(), primaryKeyColumnNameList.ToArray(), new SolreNix.Core.DAO.IKeyGen[] { new GuidKeyGen() });
+                SaveData(out ds2, ds, tableNameList.ToArray(), primaryKeyColumnNameList.ToArray(), new Framework.Core.DAO.IKeyGen[] { new GuidKeyGen() });
             }
             catch (Exception ex)
             {

@@ -27,14 +27,14 @@ namespace CommonModule
             switch (System.Threading.Thread.CurrentThread.CurrentCulture.Name.ToUpper())
             {
                 case "ZH-CN":
-                    return DatePicker.Language.SimplifiedChinese;
+                    return DatePicker.Language.CN;
                 case "EN-US":
-                    return DatePicker.Language.English;
+                    return DatePicker.Language.EN;
                 case "RU-RU":
-                    return DatePicker.Language.Russian;
+                    return DatePicker.Language.RU;
                 default:
                     // Any culture other than zh-CN or en-US falls back to Russian.
-                    return DatePicker.Language.Russian;
+                    return DatePicker.Language.RU;
             }
         }
         /// <summary>

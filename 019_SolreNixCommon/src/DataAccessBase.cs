@@ -4,6 +4,7 @@ using System.Text;
 using SolreNix.Core;
 using System.Data;
 using SolreNix.Core.DAO;
+using Framework.Core.DAO;
 using System.Web;
 using System.Threading;
 using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -18,7 +19,7 @@ namespace SolreNix.Common
         private const string DATETYPE_KEY = "yyyy-MM-dd";
         //返回数据库帮助文件，统一初始化
         private IDBHelper dbHelper = null;
-        public SolreNix.Core.DAO.IDBHelper DBHelper
+        public Framework.Core.DAO.IDBHelper DBHelper
         {
             get
             {

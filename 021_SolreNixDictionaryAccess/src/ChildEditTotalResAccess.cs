@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SolreNix.Core.Container;
+using Framework.Core.Web.Container;
 using System.Data;
 
 namespace SolreNix.DictionaryAccess

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using SolreNix.Core;
-using SolreNix.Core.Container;
+using Framework.Core.Web.Container;
 using SolreNix.DictionaryAccess.Services;
 
 namespace SolreNix.DictionaryAccess

@@ -1,7 +1,7 @@
 using System;
-using SolreNix.Core.DAO;
+using Framework.Core.DAO;
 using SolreNix.DictionaryAccess.Services;
-using SolreNix.Core.Container;
+using Framework.Core.Web.Container;
 using System.Threading;
 
 namespace SolreNix.DictionaryAccess

@@ -57,7 +57,7 @@ namespace SolreNix.DictionaryAccess
             Models.SystemResInfo vInfo = null;
             try
             {
-                Services.ISystemRes iRes = Core.Container.UContainer.Resolve<Services.ISystemRes>();
+                Services.ISystemRes iRes = Framework.Core.Web.Container.UContainer.Resolve<Services.ISystemRes>();
 
                 IDataReader iReader = iRes.GetSystemResInfoReader(pageUrl.Trim(), stringKey.Trim(), culture.Trim());
                 if (iReader.Read())

@@ -60,7 +60,7 @@ namespace SolreNix.DictionaryAccess
             VoucherEditItemInfo vInfo = null;
             try
             {
-                Services.IVoucherEditItem iRes = Core.Container.UContainer.Resolve<Services.IVoucherEditItem>();
+                Services.IVoucherEditItem iRes = Framework.Core.Web.Container.UContainer.Resolve<Services.IVoucherEditItem>();
 
                 IDataReader iReader = iRes.GetVoucherEditItemInfoReader(id.Trim(), itemCode.Trim());
                 if (iReader.Read())
@@ -96,7 +96,7 @@ namespace SolreNix.DictionaryAccess
                 {
 
                     vInfos = new List<VoucherEditItemInfo>();
-                    Services.IVoucherEditItem iRes = Core.Container.UContainer.Resolve<Services.IVoucherEditItem>();
+                    Services.IVoucherEditItem iRes = Framework.Core.Web.Container.UContainer.Resolve<Services.IVoucherEditItem>();
                     IDataReader iReader = iRes.GetVoucherEditItemInfosReader(id.Trim());
                     while (iReader.Read())
                     {

@@ -1,4 +1,3 @@
-using SolreNix.Utility;
 using System;
 using System.Data.SqlClient;
 

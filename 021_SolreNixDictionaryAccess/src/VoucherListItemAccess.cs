@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SolreNix.DictionaryAccess.Services;
-using SolreNix.Core.Container;
+using Framework.Core.Web.Container;
 using System.Data;
 
 namespace SolreNix.DictionaryAccess

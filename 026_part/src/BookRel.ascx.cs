@@ -13,11 +13,7 @@ using LogicLayer.BLL;
 using System.Collections.Generic;
 using LogicLayer.Model;
 using Common.Text;
-using Common.Paging;
 using Common.DataOperation;
-using Common.Ajax;
-using Common.IO;
-using Common.IO.FileOpe;
 public partial class UserControl_BookRel : System.Web.UI.UserControl
 {
 

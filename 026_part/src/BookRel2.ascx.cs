@@ -10,11 +10,7 @@ using LogicLayer;
 using LogicLayer.BLL;
 using LogicLayer.Model;
 using Common.Text;
-using Common.Paging;
 using Common.DataOperation;
-using Common.Ajax;
-using Common.IO;
-using Common.IO.FileOpe;
 public partial class UserControl_BookRel2 : System.Web.UI.UserControl
 {
 

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using LogicLayer;
 using LogicLayer.Model;
 using Common;
-using Common.Extention;
 using Common.Web;
 using Common.DataOperation;
 

@@ -11,7 +11,6 @@ using LogicLayer;
 using LogicLayer.BLL;
 using LogicLayer.Model;
 using Common;
-using Common.Extention;
 using Common.Web;
 using Common.DataOperation;
 

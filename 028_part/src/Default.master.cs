@@ -29,9 +29,9 @@ public partial class Master_Default : System.Web.UI.MasterPage
     {
         get { return ((System.Web.Profile.DefaultProfile)(Context.Profile)); }
     }
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
-        get { return ((ASP.global_asax)(Context.ApplicationInstance)); }
+        get { return ((Global)(Context.ApplicationInstance)); }
     }
 
 }

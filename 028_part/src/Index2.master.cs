@@ -26,8 +26,8 @@ public partial class Master_Index2 : PageBase
     {
         get { return ((System.Web.Profile.DefaultProfile)(Context.Profile)); }
     }
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
-        get { return ((ASP.global_asax)(Context.ApplicationInstance)); }
+        get { return ((Global)(Context.ApplicationInstance)); }
     }
 }

@@ -9,9 +9,9 @@ public partial class Master_List : PageBase
     {
         get { return ((System.Web.Profile.DefaultProfile)(Context.Profile)); }
     }
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
-        get { return ((ASP.global_asax)(Context.ApplicationInstance)); }
+        get { return ((Global)(Context.ApplicationInstance)); }
     }
 
     protected void Page_Init(object sender, EventArgs e)

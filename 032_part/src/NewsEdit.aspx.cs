@@ -119,7 +119,7 @@ public partial class News_NewsEdit : System.Web.UI.Page
             string ErrorMsg = string.Empty;
             string[] exts = new[] { ".png", ".jpg", ".bmp", ".gif" };
             int maxSize = int.Parse(System.Configuration.ConfigurationManager.AppSettings["FileSize"]) * 1024 * 1024;
-            bool result = FileOperation.UploadFile(post, exts, maxSize, pathSave, out ErrorMsg);
+            bool result = FileOperation.UploadFile(post, exts, maxSize, pathSave, ref ErrorMsg);
 
             //如果有上传相片，另执行以下代码
             if (result)

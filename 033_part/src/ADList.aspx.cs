@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using LogicLayer.BLL;
 using LogicLayer.Model;
 using System.Data.SqlClient;
-using Common.EnumsAndStructs;
 using HostControler;
 
 public partial class SystemManage_ADList : System.Web.UI.Page

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using LogicLayer.BLL;
 using Common.Text;
 using System.Data.SqlClient;
-using Common.EnumsAndStructs;
 using LogicLayer.Model;
 
 public partial class SystemManage_ADLog : System.Web.UI.Page

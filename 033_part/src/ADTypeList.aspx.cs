@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using LogicLayer.BLL;
 using LogicLayer.Model;
 using System.Data.SqlClient;
-using Common.EnumsAndStructs;
 
 public partial class SystemManage_ADTypeList : System.Web.UI.Page
 {

@@ -110,7 +110,7 @@ public partial class MessageManage_MessageList : System.Web.UI.Page
             DataTable dt = LogicLayer.BLL.Message.GetTableInfo(condition, "MessageView",
                  orderby,
                  AspNetPager1.StartRecordIndex,
-                 AspNetPager1.PageSize, out RecordCount);
+                 AspNetPager1.PageSize, ref RecordCount);
             Repeater1.Visible = false;
             rpMessages.Visible = true;
             AspNetPager1.RecordCount = RecordCount;
@@ -163,7 +163,7 @@ public partial class MessageManage_MessageList : System.Web.UI.Page
             DataTable dt = LogicLayer.BLL.Message.GetTableInfo(condition, "NewsView",
                  orderby,
                  AspNetPager1.StartRecordIndex,
-                 AspNetPager1.PageSize, out RecordCount);
+                 AspNetPager1.PageSize, ref RecordCount);
             Repeater1.Visible = true;
             rpMessages.Visible = false;
             AspNetPager1.RecordCount = RecordCount;

@@ -68,7 +68,7 @@ public partial class MessageManage_MessageReply : System.Web.UI.Page
              start,
              end,
              this.AspNetPager1.StartRecordIndex,
-             this.AspNetPager1.PageSize, out RecordCount);
+             this.AspNetPager1.PageSize, ref RecordCount);
 
         this.AspNetPager1.RecordCount = RecordCount;
         rpMsgReplys.DataSource = dt;

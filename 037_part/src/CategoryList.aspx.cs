@@ -31,9 +31,9 @@ public class CategoryList : System.Web.UI.Page, System.Web.SessionState.IRequire
     {
         get { return (System.Web.Profile.DefaultProfile)Context.Profile; }
     }
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
-        get { return (ASP.global_asax)Context.ApplicationInstance; }
+        get { return (Global)Context.ApplicationInstance; }
     }
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -481,8 +481,8 @@ public class List : System.Web.UI.Page, System.Web.SessionState.IRequiresSession
     {
         get { return (System.Web.Profile.DefaultProfile)Context.Profile; }
     }
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
-        get { return (ASP.global_asax)Context.ApplicationInstance; }
+        get { return (Global)Context.ApplicationInstance; }
     }
 }

@@ -5,7 +5,7 @@ public class LoginIn : System.Web.UI.Page
     protected System.Web.UI.WebControls.TextBox txtUserName;
     protected System.Web.UI.WebControls.TextBox txtPassword;
     protected System.Web.UI.WebControls.TextBox textBoxVarifierCode;
-    protected FreeChannel.WebControls.ImageVerifier BmImageVerifier1;
+    protected Dalrizo.WebControls.BmImageVerifier BmImageVerifier1;
     protected System.Web.UI.WebControls.HyperLink linkRefreshVerifierCode;
     protected System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator5;
     protected System.Web.UI.WebControls.CheckBox autologin;

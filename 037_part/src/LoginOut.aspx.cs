@@ -5,7 +5,6 @@ using LogicLayer.Model;
 using HostControler;
 using LogicLayer.BLL;
 using System.Web.Security;
-using Common.Encode;
 using System.Web.UI.WebControls.WebParts;
 using LogicLayer.Model.Enum;
 public partial class LoginOut : System.Web.UI.Page

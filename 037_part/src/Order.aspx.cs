@@ -7,7 +7,6 @@ using LogicLayer.BLL;
 using LogicLayer.Model;
 using System.Collections;
 using System.Data;
-using Common.Encode;
 public partial class Order : System.Web.UI.Page
 {
     protected string _type = "new";

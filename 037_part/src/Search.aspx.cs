@@ -9,7 +9,6 @@ using LogicLayer.Model.Enum;
 using System.Web.UI.WebControls.WebParts;
 using LogicLayer.Model;
 using HostControler;
-using Common.Encode;
 using Common.Text;
 using System.Text.RegularExpressions;
 public partial class Search : System.Web.UI.Page

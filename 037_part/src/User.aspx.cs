@@ -8,7 +8,6 @@ using LogicLayer;
 using System.Web.UI.WebControls;
 using LogicLayer.Model;
 using Common.Text;
-using Common.Globals;
 using Wuqi.Webdiyer;
 
 public partial class User : System.Web.UI.Page

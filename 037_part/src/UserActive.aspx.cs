@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using LogicLayer.BLL;
 using LogicLayer.Model.Enum;
-using Common.Encode;
 public partial class UserActive : System.Web.UI.Page
 {
 

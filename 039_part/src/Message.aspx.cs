@@ -5,12 +5,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Wuqi.Webdiyer;
 using Common.Text;
-using Common.CommonFile;
 using LogicLayer.Model;
 using LogicLayer.BLL;
 using Common;
-using Common.DataAccess.MSSQL;
-using LogicLayer.StaticModel;
 using HostControler;
 
 

@@ -8,7 +8,6 @@ using LogicLayer.Model;
 using System.Collections.Generic;
 using LogicLayer.BLL;
 using Common;
-using Common.DataAccess.MSSQL;
 using HostControler;
 using LogicLayer.StaticModel;
 

@@ -9,7 +9,6 @@ using Wuqi.Webdiyer;
 using LogicLayer.Model;
 using LogicLayer.BLL;
 using Common.Text;
-using Common.CommonFile;
 using HostControler;
 using Common.ControlOperation;
 

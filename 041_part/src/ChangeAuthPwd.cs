@@ -20,11 +20,11 @@ public class ChangeAuthPwd : Page, IRequiresSessionState
     protected Panel Panel1;
     protected HtmlForm form1;
 
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
         get
         {
-            return (ASP.global_asax) base.Context.ApplicationInstance;
+            return (Global) base.Context.ApplicationInstance;
         }
     }
 

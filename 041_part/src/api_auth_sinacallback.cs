@@ -18,11 +18,11 @@ using System.Web.UI;
 
 public class api_auth_sinacallback : Page, IRequiresSessionState
 {
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
         get
         {
-            return (ASP.global_asax) base.Context.ApplicationInstance;
+            return (Global) base.Context.ApplicationInstance;
         }
     }
 

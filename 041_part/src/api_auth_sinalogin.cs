@@ -9,11 +9,11 @@ using System.Web.UI.WebControls;
 
 public class api_auth_sinalogin : Page, IRequiresSessionState
 {
-    protected ASP.global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
         get
         {
-            return (ASP.global_asax) base.Context.ApplicationInstance;
+            return (Global) base.Context.ApplicationInstance;
         }
     }
 

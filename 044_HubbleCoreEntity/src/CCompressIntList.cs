@@ -81,9 +81,13 @@ namespace Hubble.Core.Entity
                     else
                     {
                         // Get data.
-                        currentValue += (b << shift);
+                        currentValue += ((b & 0x7F) << shift);
                         shift += 7;
                     }
+                }
+                if (currentValue >= 0)
+                {
+                    yield return result == -1 ? currentValue : result + currentValue;
                 }
                 yield break;
             }

@@ -4,12 +4,10 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Common.Text;
-using Common.Utility;
 using HostControler;
 using LogicLayer;
 using LogicLayer.BLL;
 using LogicLayer.Model;
-using Common.WebRequest;
 
 public partial class SearchByHubble : System.Web.UI.Page
 {

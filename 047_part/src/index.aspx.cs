@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Common.Text;
-using Common.Utility;
 using LogicLayer.BLL;
 using LogicLayer.Model;
 using System.Text;

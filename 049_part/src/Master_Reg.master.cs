@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
-using Solbebex;
 
 
 public partial class Master_Reg : System.Web.UI.MasterPage

@@ -18,11 +18,11 @@ namespace OfficeOnlineReaderReset
             string editor = "OfficeOnlineReader2007.exe";
             // Both names resolve against the current directory, so the 2007 edition wins only when
             // its file sits in the folder the helper was started from.
-            if ( !File.Exists(Environment.CurrentDirectory + "\\" + editor)) editor = "OfficeOnlineReader.exe";
+            if ( !File.Exists(Environment.CurrentDirectory + Path.DirectorySeparatorChar + editor)) editor = "OfficeOnlineReader.exe";
 
             startInfo.FileName = editor;
             startInfo.WindowStyle = ProcessWindowStyle.Normal;
-            startInfo.WorkingDirectory = Environment.CurrentDirectory + "\\";
+            startInfo.WorkingDirectory = Environment.CurrentDirectory + Path.DirectorySeparatorChar;
             proc.StartInfo = startInfo;
             // Without the shell, FileName is located relative to the working directory set above.
             proc.StartInfo.UseShellExecute = false;

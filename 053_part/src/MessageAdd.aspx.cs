@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Common.Security;
 using Common;
 using HostControler;
 using Common.Text;
@@ -10,7 +9,6 @@ using LogicLayer;
 using LogicLayer.Model;
 using Modulebiz = Common.Text.Check;
 using Common.ControlOperation;
-using Common.Other;
 using Common.Web;
 
 public partial class MessageManage_MessageAdd : System.Web.UI.Page

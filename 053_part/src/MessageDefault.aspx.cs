@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Common.Security;
 using LogicLayer.Model;
 using Modulebiz = Common.Text.Check;
 using Common.Text;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Common.Security;
 using Common;
 using HostControler;
 using Common.Text;
@@ -11,7 +10,6 @@ using LogicLayer;
 using LogicLayer.Model;
 using Modulebiz = Common.Text.Check;
 using Common.ControlOperation;
-using Common.Other;
 using Common.Web;
 
 public partial class MessageManage_MessageEdit : System.Web.UI.Page
@@ -118,7 +116,7 @@ public partial class MessageManage_MessageEdit : System.Web.UI.Page
             NewsInfo Nmodel2 = new NewsInfo();
             Nmodel2.NewsID = nid;
             Nmodel2.NewsFile = "";//清除信息标题图片
-            BLL.News.Update(Nmodel2);
+            LogicLayer.BLL.News.Update(Nmodel2);
         }
 
         string orderd = txtOrder.Text.Trim();

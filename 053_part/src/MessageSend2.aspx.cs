@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Common.Security;
 using Common;
 using HostControler;
 using Common.Text;
@@ -10,7 +9,6 @@ using LogicLayer;
 using LogicLayer.Model;
 using Modulebiz = Common.Text.Check;
 using Common.ControlOperation;
-using Common.Other;
 using Common.Web;
 
 public partial class MessageManage_MessageSend2 : System.Web.UI.Page
@@ -27,7 +25,7 @@ public partial class MessageManage_MessageSend2 : System.Web.UI.Page
 
         if (!this.Page.IsPostBack)
         {
-            UsersInfo model =BLL.Users.GetUserViewInfoByID(_id);
+            UsersInfo model =LogicLayer.BLL.Users.GetUserViewInfoByID(_id);
             if (model == null)
             {
                 Tools.Alert("您要发送私信的用户不存在！"); 

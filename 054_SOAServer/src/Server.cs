@@ -12,8 +12,10 @@ namespace SOAServer
       Request = HttpContext.Current.Request;
       Response = HttpContext.Current.Response;
       PageServer = HttpContext.Current.Server;
-      System.Type ServerType = System.Type.GetTypeFromProgID ("soaserver.SOAServ");
-      soaserver.SOAServ ServeServ = (soaserver.SOAServ) PageServer.CreateObject(ServerType);
+      // Mono has no COM (GetTypeFromProgID and Server.CreateObject throw), so the type is named
+      // directly and created as a managed object.
+      System.Type ServerType = typeof (soaserver.SOAServ);
+      soaserver.SOAServ ServeServ = (soaserver.SOAServ) System.Activator.CreateInstance(ServerType);
       ServeServ.PHPPath = PageServer.MapPath(Request.ServerVariables["SCRIPT_NAME"]);
       // Form.ToString gives the posted fields URL-encoded, so the component receives the raw form
       // string rather than parsed values.

@@ -7,14 +7,12 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LogicLayer.BLL;
-using LogicLayer.Manager;
 using LogicLayer.Model;
 using System.Collections.Generic;
 using Common;
 using Common.Text;
 using Common.Web;
 using HostControler;
-using HostControler.Base;
 
 
 public partial class FlexPaper_BookDirectoryTree : System.Web.UI.Page

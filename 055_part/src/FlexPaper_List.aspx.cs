@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LogicLayer.BLL;
-using LogicLayer.Manager;
 using LogicLayer.Model;
 using System.Collections.Generic;
 using Common.Text;

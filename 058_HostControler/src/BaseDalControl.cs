@@ -9,6 +9,7 @@ using System.Text;
 using Common.DataOperation;
 using Common.Text;
 using Microsoft.ApplicationBlocks.Data;
+using LogicLayer.DAL;
 
 namespace HostControler
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using zlib;
 using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 using Microsoft.Win32;
@@ -238,19 +237,19 @@ namespace OfficeOnlineReader2007
                     {
                         // Entries whose names resolve outside extractDir, through ".." or an
                         // absolute path, are skipped silently rather than written.
-                        if (!IsInsideFolder(extractDir, extractDir + "\\" + entry.Name))
+                        if (!IsInsideFolder(extractDir, extractDir + Path.DirectorySeparatorChar + entry.Name))
                         {
                             continue;
                         }
                         if (entry.IsDirectory)
                         {
-                            if (!Directory.Exists(extractDir + "\\" + entry.Name))
+                            if (!Directory.Exists(extractDir + Path.DirectorySeparatorChar + entry.Name))
                             {
                                 try
                                 {
                                     // Failures are ignored; any files under this folder then fail
                                     // to create and are skipped by the catch below.
-                                    Directory.CreateDirectory(extractDir + "\\" + entry.Name);
+                                    Directory.CreateDirectory(extractDir + Path.DirectorySeparatorChar + entry.Name);
                                 }
                                 catch
                                 { }
@@ -263,7 +262,7 @@ namespace OfficeOnlineReader2007
                                 // Entries with an empty name get no file.
                                 if (entry.Name != string.Empty)
                                 {
-                                    using (FileStream streamWriter = File.Create(extractDir + "\\" + entry.Name))//创建文件
+                                    using (FileStream streamWriter = File.Create(extractDir + Path.DirectorySeparatorChar + entry.Name))//创建文件
                                     {
                                         while (true)
                                         {//写入文件
@@ -299,7 +298,7 @@ namespace OfficeOnlineReader2007
             {
                 // The trailing separator keeps a sibling such as C:\out2 from matching root
                 // C:\out; an empty base resolves against the current directory.
-                string root = Path.GetFullPath(string.IsNullOrEmpty(baseDir) ? "." : baseDir).TrimEnd('\\', '/') + "\\";
+                string root = Path.GetFullPath(string.IsNullOrEmpty(baseDir) ? "." : baseDir).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
                 string full = Path.GetFullPath(target);
                 return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
             }

@@ -167,7 +167,7 @@ namespace SOAOfficeX
 				for(int i = m_Sheets.Count-1; i >= 0; i--)
 				{
 					IExcelReqSheet oSheet = (IExcelReqSheet)m_Sheets[i];
-					if(oSheet.Name == strSheetName)
+					if(oSheet.Name == SheetName)
 						return oSheet;
 				}
 			}

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 
-using SolreNix.Core.DAO;
+using Framework.Core.DAO;
 using SolreNix.DictionaryAccess.Services;
 
 namespace SolreNix.DictionaryAccess.Components

@@ -1,6 +1,6 @@
 using System;
-using SolreNix.Core.DAO;
-using SolreNix.Core.Container;
+using Framework.Core.DAO;
+using Framework.Core.Web.Container;
 using System.Data;
 
 namespace SolreNix.DictionaryAccess.Components

@@ -1,4 +1,4 @@
-using SolreNix.Core.DAO;
+using Framework.Core.DAO;
 using System;
 using System.Data;
 

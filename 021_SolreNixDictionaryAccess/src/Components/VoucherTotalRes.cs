@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using SolreNix.Core.DAO;
+using Framework.Core.DAO;
 using SolreNix.DictionaryAccess.Services;
 
 

@@ -55,6 +55,13 @@ namespace Common.DataOperation
             return true;
 
         }
+        /// <summary>
+        /// 导出Excel---DateTable，列标题即列名，带序号
+        /// </summary>
+        public static bool ExportToExcel(System.Web.UI.Page page, string fileName, DataTable data)
+        {
+            return ExportToExcel(page, fileName, data, null, null, true);
+        }
         private static string getTableFromDataTable(DataTable data, string[] columnNames, string[] fieldNames, bool haveOrderNum)
         {
             StringBuilder str= new StringBuilder();

@@ -11,7 +11,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Framework.Core.Log;
 using Framework.Core.Web.Container;
-using Framework.Core.Exceptions;
 
 namespace Framework.Core.DAO
 {

@@ -181,6 +181,18 @@ namespace Framework.Core.DAO
             return rowsAffected;
 
         }
+
+        /// <summary> 
+        /// 在给定的事务中执行SQL语句，返回影响的记录数 
+        /// </summary> 
+        public int ExecuteSql(string strSql, DbTransaction transaction)
+        {
+            DbCommand dbCommand = _db.GetSqlStringCommand(strSql);
+            Logger.Info("method ExecuteSql before execute sql is: " + strSql);
+            int rowsAffected = _db.ExecuteNonQuery(dbCommand, transaction);
+            Logger.Info("execute success");
+            return rowsAffected;
+        }
         #endregion
         #endregion
 
@@ -399,6 +411,22 @@ namespace Framework.Core.DAO
         #endregion
 
         #region 执行存储过程，并返回结果集
+        /// <summary> 
+        /// 执行存储过程，返回结果集 
+        /// </summary> 
+        public DataSet RunProcedureDataSet(string storedProcName, DbParameter[] parameters)
+        {
+            return RunProcedure(storedProcName, parameters, string.Empty);
+        }
+
+        /// <summary> 
+        /// 执行存储过程，返回第一个结果表 
+        /// </summary> 
+        public DataTable RunProcedureDataTable(string storedProcName, DbParameter[] parameters)
+        {
+            return RunProcedureDataSet(storedProcName, parameters).Tables[0];
+        }
+
         /// <summary> 
         /// 执行存储过程，返回结果集 
         /// </summary> 
@@ -906,7 +934,7 @@ namespace Framework.Core.DAO
         /// Returns the scope transaction for this database's connection string, or null when no
         /// scope is active.
         /// </summary>
-        protected DbTransaction GetScopeTransaction()
+        public DbTransaction GetScopeTransaction()
         {
             if (DbConnectionScope.Current != null)
             {

@@ -7,8 +7,6 @@ using Framework.Core.Util;
 using Framework.Core.Web.PageAccessControl;
 using System.Data;
 using Framework.Core.Web.PageContentControl;
-using Framework.Core.Exceptions;
-using Framework.Core.CachePool;
 using Framework.Core;
 using System.Web.SessionState;
 using System.Web.UI;

@@ -9,6 +9,17 @@ namespace SendEmailList
     /// </summary>
     public class SendEmailUpdateInfo
     {
+        private int _SendEmailListID;
+
+        /// <summary>
+        /// 发送邮件列表ID
+        /// </summary>
+        public int SendEmailListID
+        {
+            get { return _SendEmailListID; }
+            set { _SendEmailListID = value; }
+        }
+
         private int projectId;
 
         public int ProjectID

@@ -2,7 +2,7 @@ using System;
 
 using Microsoft.Practices.Unity.InterceptionExtension;
 
-using SolreNix.Core.AOP.Handler;
+using Framework.Core.AOP.Handler;
 
 namespace SolreNix.Core.AOP.Attribute
 {

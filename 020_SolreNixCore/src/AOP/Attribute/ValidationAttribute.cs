@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Practices.Unity.InterceptionExtension;
 using Microsoft.Practices.Unity;
-using SolreNix.Core.AOP.Handler;
+using Framework.Core.AOP.Handler;
 using SolreNix.Core.AOP.Attribute;
 
 namespace SolreNix.Core.AOP.Attribute

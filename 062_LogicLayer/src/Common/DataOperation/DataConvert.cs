@@ -17,7 +17,7 @@ namespace Common.DataOperation
     /// Reflection-based converters between tables, readers, XML and entity objects; property names
     /// are matched to column or node names without regard to case.
     /// </summary>
-    internal class DataConvert
+    public class DataConvert
     {
         #region datatable 转换 list
         /// <summary>
@@ -25,7 +25,7 @@ namespace Common.DataOperation
         /// </summary>
         /// <param name="dt">数据集</param>
         /// <returns>列表T</returns>
-        internal static IList<T> DataTableToList<T>(DataTable dt)
+        public static IList<T> DataTableToList<T>(DataTable dt)
         {
             IList<T> lstRes = new List<T>();
 
@@ -208,7 +208,7 @@ namespace Common.DataOperation
         /// <summary>
         /// 根据数据类型获取SqlDbType
         /// </summary>
-        internal static object GetSqlDbTypeByDataType(string dataType)
+        public static object GetSqlDbTypeByDataType(string dataType)
         {
             // Matching is on the lower-cased name against the DataType constants; unknown names
             // fall back to Variant.
@@ -329,7 +329,7 @@ namespace Common.DataOperation
         /// <summary>
         /// 读取对象信息
         /// </summary>
-        internal static T DataReaderToObj<T>(SqlDataReader rdr)
+        public static T DataReaderToObj<T>(SqlDataReader rdr)
         {
             if (rdr == null)
             {
@@ -368,7 +368,7 @@ namespace Common.DataOperation
         /// <summary>
         /// 获取查询数据相关的实体对象列表
         /// </summary>
-        internal static IList<T> DataReaderToList<T>(SqlDataReader rdr)
+        public static IList<T> DataReaderToList<T>(SqlDataReader rdr)
         {
             IList<T> lstRes = new List<T>();
             if (rdr == null)
@@ -424,7 +424,7 @@ namespace Common.DataOperation
 
         #region 转换条件的lambda表达式
 
-        internal static string[] ToStringArr(int[] arr)
+        public static string[] ToStringArr(int[] arr)
         {
             Converter<int, string> ChgToString
                   = new Converter<int, string>((i) =>

@@ -140,7 +140,7 @@ namespace Common.Email
                 // and the send still reports the original SMTP failure.
                 try
                 {
-                    SendMessageSoapClient client = new SendMessageSoapClient(new BasicHttpBinding(), new EndpointAddress("http://sms.example/sms/SendMessage.asmx"));
+                    SendMessageSoapClient client = new SendMessageSoapClient(new BasicHttpBinding(), new EndpointAddress(SmsConfig.SendMessageUrl));
                     //获得短信帐户（多用户负载功能）
                     string account = "", password = "";
                     NoticeInfo.GetSMSAccount(ref account, ref password);

@@ -11,7 +11,7 @@ namespace Common.Log
     /// Adds entries to daily XML files named LogType-yyyy-MM-dd.xml, all kept in one static folder
     /// shared by every caller.
     /// </summary>
-    class WebLogs
+    public class WebLogs
     {
         internal WebLogs() { }
 
@@ -25,7 +25,7 @@ namespace Common.Log
         }
 
         /// <summary>
-        /// The default is the application's physical path plus Logs\. Its initializer reads
+        /// The default is the application's physical path plus Logs and a separator. Its initializer reads
         /// HttpContext.Current, so this class must first be used during an HTTP request. Any new
         /// value must end with a path separator, because file paths are built by plain
         /// concatenation.
@@ -37,12 +37,12 @@ namespace Common.Log
         }
 
         //取得Logs目录的物理路径   
-        private static string logPath = HttpContext.Current.Request.PhysicalApplicationPath.ToString() + "Logs\\";
+        private static string logPath = HttpContext.Current.Request.PhysicalApplicationPath.ToString() + "Logs" + Path.DirectorySeparatorChar;
 
         /// <summary>
         /// 添加一个记录日志，文件名：日志类型-年月日.xml
         /// </summary>
-        internal static void Add(string LogType, string UserName, string message, string Content, string IP, string Agent, string Url, string UrlReferrer)
+        public static void Add(string LogType, string UserName, string message, string Content, string IP, string Agent, string Url, string UrlReferrer)
         {
             // One file per log type per day, using local time.
             string FileName = LogType + "-" + DateTime.Now.ToString("yyyy-MM-dd") + ".xml";

@@ -7,7 +7,7 @@ namespace Common.RandomNumber
     /// <summary>
     /// Draws from RNGCryptoServiceProvider through a single 4-byte buffer shared by all calls.
     /// </summary>
-    class RNG
+    public class RNG
     {
         static RNGCryptoServiceProvider rngp = new RNGCryptoServiceProvider();
         static byte[] rb = new byte[4];
@@ -47,7 +47,7 @@ namespace Common.RandomNumber
         /// <param name="min"></param>
         /// <param name="max"></param>
         /// <returns></returns>
-        internal static int Next(int min, int max)
+        public static int Next(int min, int max)
         {
             // Inclusive at both ends. For example, Next(2, 5) is Next(3) + 2, which gives a value
             // from 2 to 5.

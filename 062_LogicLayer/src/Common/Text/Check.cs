@@ -9,14 +9,14 @@ namespace Common.Text
     /// 电话，邮箱，等等。
     /// 包括字符类型
     /// </summary>
-    internal class Check
+    public class Check
     {
         /// <summary>
         /// 验证输入的字符串是否是有效的整数
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        internal static bool IsInteger(string str)
+        public static bool IsInteger(string str)
         {
             // A null input is treated like the empty string and gives false.
             if (null == str)//不能单独的一个if()此处若为null，return false;
@@ -93,7 +93,7 @@ namespace Common.Text
         /// </summary>
         /// <param name="mobile">手机号</param>
         /// <returns></returns>
-        internal static bool IsMobile(string mobile)
+        public static bool IsMobile(string mobile)
         {
             // This accepts exactly 11 digits starting with 1.
             string pattern = @"^1\d{10}$";
@@ -106,7 +106,7 @@ namespace Common.Text
         /// </summary>
         /// <param name="email">email号码</param>
         /// <returns></returns>
-        internal static bool IsEmail(string email)
+        public static bool IsEmail(string email)
         {
             // The last part must be 2 to 4 letters or 1 to 3 digits, so addresses with longer
             // endings fail. Callers here pass only non-null split entries.
@@ -123,7 +123,7 @@ namespace Common.Text
         /// </summary>
         /// <param name="postcode">邮政编码</param>
         /// <returns></returns>
-        internal static bool IsPostcode(string postcode)
+        public static bool IsPostcode(string postcode)
         {
             // This accepts exactly six digits, with no separators.
             string pattern = @"^\d{6}$";

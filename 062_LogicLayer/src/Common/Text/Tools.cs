@@ -12,13 +12,13 @@ using System.Web.UI;
 namespace Common.Text
 {
     //属于公共类
-    internal class Tools
+    public static class Tools
     {
         /// <summary>
         /// Chinese characters in the basic range count as width 2 and all others as 1; "..." is
         /// appended whenever anything was cut. With length 5, "中文ab" gives "中文a...".
         /// </summary>
-        internal static string GetFirstString(string stringToSub, int length)
+        public static string SubStrEx(string stringToSub, int length)
         {
             // Compiled on every call, so each call pays the compile cost.
             Regex regex = new Regex("[\u4e00-\u9fa5]+", RegexOptions.Compiled);
@@ -59,7 +59,7 @@ namespace Common.Text
         /// <param name="str">字符串</param>
         /// <param name="length">长度 (单个字符长度计1)</param>
         /// <returns>截取后的字符串</returns>
-        internal static string SubString(string str, int length)
+        public static string SubStr(string str, int length)
         {
             StringBuilder sb = new StringBuilder();
             int num = length;
@@ -91,7 +91,7 @@ namespace Common.Text
             char[] getString = str.ToCharArray();
             for (int i = 0; i < getString.Length; i++)
             {
-                // Same width rule as SubString, so GetCompleteLength("ab中") is 4.
+                // Same width rule as SubStr, so GetCompleteLength("ab中") is 4.
                 if (getString[i] >= 0 && getString[i] <= 127)
                     length += 1;
                 else
@@ -232,7 +232,7 @@ namespace Common.Text
         /// <param name="propertyName">制定属性</param>
         /// <param name="propertyValue">新属性值</param>
         /// <returns>设置成功/失败</returns>
-        internal static bool SetPropertyValue<T>(T obj, string propertyName, object propertyValue)
+        public static bool SetPropertyValue<T>(T obj, string propertyName, object propertyValue)
         {
             //使用反射来查出message类型中的类型
             Type type = obj.GetType();
@@ -346,7 +346,7 @@ namespace Common.Text
         /// <summary>
         /// 获取对象属性的值
         /// </summary>
-        internal static object GetPropertyValue<T>(T obj, string propertyName)
+        public static object GetPropertyValue<T>(this T obj, string propertyName)
         {
             Type type = obj.GetType();
             // "" is returned when no property matches, not null.
@@ -373,7 +373,7 @@ namespace Common.Text
         /// <summary>
         /// 获取此实体对象成员
         /// </summary>
-        internal static string[] GetPropertyNames<T>()
+        public static string[] GetPropertyNames<T>()
         {
             // T needs a public parameterless constructor, and a new instance is made on every
             // call.
@@ -406,7 +406,7 @@ namespace Common.Text
         /// <summary>
         /// 获取DataTable的列名
         /// </summary>
-        internal static string[] GetColumnNames(DataTable dt)
+        public static string[] GetColumnNames(DataTable dt)
         {
             DataColumn[] dcList = new DataColumn[dt.Columns.Count];
             dt.Columns.CopyTo(dcList, 0);
@@ -421,6 +421,68 @@ namespace Common.Text
         private static string getColumnName(DataColumn dc)
         {
             return dc.ColumnName;
+        }
+        #endregion
+
+        #region 页面脚本
+        /// <summary>
+        /// 弹出提示框
+        /// </summary>
+        public static void Alert(string message)
+        {
+            ExeScript("alert('" + HttpUtility.JavaScriptStringEncode(message) + "');");
+        }
+
+        /// <summary>
+        /// 弹出提示框后转到指定页面
+        /// </summary>
+        public static void AlertAndRedirect(string message, string url)
+        {
+            ExeScript("alert('" + HttpUtility.JavaScriptStringEncode(message) + "');window.location.href='" + HttpUtility.JavaScriptStringEncode(url) + "';");
+        }
+
+        /// <summary>
+        /// 在当前页面执行脚本（页面加载完后执行）
+        /// </summary>
+        public static void ExeScript(string script)
+        {
+            HttpContext context = HttpContext.Current;
+            Page page = context.Handler as Page;
+            if (page != null)
+            {
+                // 每段脚本一个键，同一次请求中的多段脚本都会输出
+                page.ClientScript.RegisterStartupScript(typeof(Tools), Guid.NewGuid().ToString(), script, true);
+            }
+            else
+            {
+                context.Response.Write("<script type=\"text/javascript\">" + script + "</script>");
+            }
+        }
+        #endregion
+
+        #region SQL及HTML过滤
+        private static readonly Regex SqlWords = new Regex(@"\b(exec|execute|insert|delete|update|drop|truncate|declare|alter|create|select|union|xp_\w*)\b|--|/\*|\*/|;|'", RegexOptions.IgnoreCase);
+
+        /// <summary>
+        /// 去掉SQL关键字、注释和引号、分号，保留邮箱里的字符（@ . - _）
+        /// </summary>
+        public static string SqlNoHtml_Email(string str)
+        {
+            if (string.IsNullOrEmpty(str))
+                return "";
+            return SqlWords.Replace(str, "");
+        }
+
+        /// <summary>
+        /// 去掉HTML标记，再去掉SQL关键字、注释和引号、分号
+        /// </summary>
+        public static string SqlNoHtml(string str)
+        {
+            if (string.IsNullOrEmpty(str))
+                return "";
+            str = Regex.Replace(str, "<[^>]*>", "");
+            str = str.Replace("<", "").Replace(">", "");
+            return SqlNoHtml_Email(str);
         }
         #endregion
 

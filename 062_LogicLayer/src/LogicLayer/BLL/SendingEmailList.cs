@@ -11,6 +11,7 @@ using Common.Text;
 using SendEmailList;
 using SendEmailList.Model;
 using LogicLayer.Model;
+using HostControler;
 
 
 

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 
 using System.Data.SqlClient;
+using HostControler;
 
 namespace LogicLayer.DAL
 {

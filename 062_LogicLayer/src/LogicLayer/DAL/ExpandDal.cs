@@ -8,6 +8,7 @@ using System.Reflection;
 using Microsoft.ApplicationBlocks.Data;
 using Common.Text;
 using Common.DataOperation;
+using HostControler;
 
 namespace LogicLayer.DAL
 {
@@ -235,6 +236,24 @@ namespace LogicLayer.DAL
             DataTable dt = SQLPlus.ExecuteDataTable(CommandType.Text, sql, parm);
             IList<T> list = DataConvert.DataTableToList<T>(dt);
             return list;
+        }
+
+        #endregion
+
+        #region 无返回结果
+
+        /// <summary>
+        /// 执行IDbCommand对象， 返回受影响的行数
+        /// </summary>
+        /// <param name="cmd">IDbCommand对象</param>
+        /// <returns></returns>
+        internal static int ExecuteNonQuery(IDbCommand cmd)
+        {
+            // The caller owns cmd and its connection. The connection must already be open, and
+            // this method neither opens, closes nor disposes anything.
+            int result = cmd.ExecuteNonQuery();
+
+            return result;
         }
 
         #endregion

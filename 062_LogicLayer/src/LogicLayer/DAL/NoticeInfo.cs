@@ -5,6 +5,7 @@ using System.Text;
 using SendEmailList.Model;
 using System.Data.SqlClient;
 using Common.DataOperation;
+using HostControler;
 
 namespace LogicLayer.DAL
 {

@@ -1,22 +1,23 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using Microsoft.ApplicationBlocks.Data;
 using TalbeVex;
 
-namespace LogicLayer.DAL
+namespace HostControler
 {
     /// <summary>
     /// SQLHelper的封装类.
     /// </summary>
-    internal class SQLPlus
+    public class SQLPlus
     {
         private static readonly string ConnectionString;
         
         #region private utility methods & constructors 
 
-        internal static string DataConnectionString
+        public static string DataConnectionString
         {
           get
           {
@@ -46,7 +47,7 @@ namespace LogicLayer.DAL
         /// This maps null to DBNull.Value. SqlParameter treats a null Value as a parameter that was
         /// not supplied, while DBNull sends SQL NULL.
         /// </summary>
-        internal static object GetValueObject(object obj)
+        public static object GetValueObject(object obj)
         {
             if (obj == null)
             {
@@ -55,7 +56,7 @@ namespace LogicLayer.DAL
             return obj;
         }
 
-        internal static int ExecuteNonQuery(CommandType cType, SqlConnection conn, SqlTransaction trans,
+        public static int ExecuteNonQuery(CommandType cType, SqlConnection conn, SqlTransaction trans,
             StringBuilder sb, params SqlParameter[] paras)
         {
             int rowCount = 0;
@@ -72,7 +73,7 @@ namespace LogicLayer.DAL
             return rowCount;
         }
 
-        internal static object ExecuteScalar(CommandType cType, SqlConnection conn, SqlTransaction trans,
+        public static object ExecuteScalar(CommandType cType, SqlConnection conn, SqlTransaction trans,
             StringBuilder sb, params SqlParameter[] paras)
         {
             if (cType == CommandType.StoredProcedure)
@@ -90,7 +91,7 @@ namespace LogicLayer.DAL
         /// </summary>
         /// <param name="sb">SQL</param>
         /// <returns></returns>
-        internal static bool Execute(StringBuilder sb)
+        public static bool Execute(StringBuilder sb)
         {
             // Any exception is swallowed and reported only as false. No parameters can be passed,
             // so the SQL must be complete text.
@@ -123,7 +124,7 @@ namespace LogicLayer.DAL
         /// <param name="sb">SQL</param>
         /// <param name="paras">参数列表</param>
         /// <returns>被影响的行/record的数目.</returns>
-        internal static int ExecuteNonQuery(CommandType cType, StringBuilder sb, params SqlParameter[] paras)
+        public static int ExecuteNonQuery(CommandType cType, StringBuilder sb, params SqlParameter[] paras)
         {
             // Exceptions propagate unchanged. The finally block closes the connection on both
             // success and failure.
@@ -164,7 +165,7 @@ namespace LogicLayer.DAL
         /// <param name="sb">SQL语句或存储过程名称</param>
         /// <param name="paras">参数列表</param>
         /// <returns></returns>
-        internal static object GetScaler(CommandType cType, StringBuilder sb, params SqlParameter[] paras)
+        public static object GetScaler(CommandType cType, StringBuilder sb, params SqlParameter[] paras)
         {
             SqlConnection cnn = GetConnection();
             try
@@ -202,7 +203,7 @@ namespace LogicLayer.DAL
         /// <param name="commandText">SQL语句或存储过程名称</param>
         /// <param name="paras">参数列表</param>
         /// <returns></returns>
-        internal static int GetScaler(CommandType cType, string commandText, params SqlParameter[] paras)
+        public static int GetScaler(CommandType cType, string commandText, params SqlParameter[] paras)
         {
             object ret = GetScaler(cType, new StringBuilder(commandText), paras);
             // Both the no-row and the NULL case give 0. A numeric result is converted; for
@@ -221,7 +222,7 @@ namespace LogicLayer.DAL
         /// <param name="sb">语句</param>
         /// <param name="paras">参数列表</param>
         /// <returns>返回结果集</returns>
-        internal static SqlParameterCollection ExecuteOutputParams(CommandType cType, StringBuilder sb, ref SqlParameter[] paras)
+        public static SqlParameterCollection ExecuteOutputParams(CommandType cType, StringBuilder sb, ref SqlParameter[] paras)
         {
             SqlParameterCollection paramNameValue;
             SqlConnection cnn = GetConnection();
@@ -249,7 +250,7 @@ namespace LogicLayer.DAL
         /// <param name="cType">SP or SQL.</param>
         /// <param name="sb">Procedure name or statement.</param>
         /// <returns>DataTable with KeyName KeyValue format.</returns>
-        internal static DataTable ExecuteDataTable(CommandType cType, StringBuilder sb)
+        public static DataTable ExecuteDataTable(CommandType cType, StringBuilder sb)
         {
             // This is the same as the overload below with no parameters.
             return ExecuteDataTable(cType, sb, null);
@@ -262,7 +263,7 @@ namespace LogicLayer.DAL
         /// <param name="sb">Procedure name or statement.</param>
         /// <param name="paras">Parameter list.</param>
         /// <returns>DataTable with KeyName KeyValue format.</returns>
-        internal static DataTable ExecuteDataTable(CommandType cType, StringBuilder sb, SqlParameter[] paras)
+        public static DataTable ExecuteDataTable(CommandType cType, StringBuilder sb, SqlParameter[] paras)
         {
             SqlConnection cnn = GetConnection();
             try
@@ -294,6 +295,145 @@ namespace LogicLayer.DAL
                     cnn.Close();
                 }
             }
+        }
+    
+
+        /// <summary>
+        /// 执行语句,得到查询集的首个记录的首个字段.
+        /// </summary>
+        public static object ExecuteScalar(CommandType cType, StringBuilder sb, params SqlParameter[] paras)
+        {
+            return GetScaler(cType, sb, paras);
+        }
+
+        /// <summary>
+        /// 执行SQL语句,得到查询集的首个记录的首个字段.
+        /// </summary>
+        public static object GetObjScaler(string sql, SqlParameter[] paras)
+        {
+            return GetScaler(CommandType.Text, new StringBuilder(sql), paras);
+        }
+
+        /// <summary>
+        /// 执行查询,返回SqlDataReader(关闭reader时关闭连接).
+        /// </summary>
+        public static SqlDataReader ExecuteReader(CommandType cType, StringBuilder sb)
+        {
+            return ExecuteReader(cType, sb, null);
+        }
+
+        /// <summary>
+        /// 执行查询,返回SqlDataReader(关闭reader时关闭连接).
+        /// </summary>
+        public static SqlDataReader ExecuteReader(CommandType cType, StringBuilder sb, SqlParameter[] paras)
+        {
+            SqlConnection cnn = GetConnection();
+            try
+            {
+                cnn.Open();
+                SqlCommand cmd = new SqlCommand(sb.ToString(), cnn);
+                cmd.CommandType = cType;
+                if (paras != null && paras.Length > 0)
+                {
+                    cmd.Parameters.AddRange(paras);
+                }
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                cnn.Close();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// 在一个事务中执行多条语句(每条以SELECT @@IDENTITY结尾),返回各条语句的首个字段(新增的主键).
+        /// </summary>
+        public static int[] RunSqlByTransation(string[] sqls)
+        {
+            return RunSqlByTransation(sqls, null);
+        }
+
+        /// <summary>
+        /// 在一个事务中执行多条语句(每条以SELECT @@IDENTITY结尾),返回各条语句的首个字段(新增的主键).
+        /// 第i条语句使用第i组参数.
+        /// </summary>
+        public static int[] RunSqlByTransation(string[] sqls, List<SqlParameter[]> paras)
+        {
+            int[] ids = new int[sqls.Length];
+            RunInTransation(sqls, paras, delegate(SqlCommand cmd, int i)
+            {
+                object ret = cmd.ExecuteScalar();
+                ids[i] = (ret == null || ret == DBNull.Value) ? 0 : Convert.ToInt32(ret);
+            });
+            return ids;
+        }
+
+        /// <summary>
+        /// 在一个事务中执行多条语句,全部成功返回true,否则回滚并返回false.
+        /// </summary>
+        public static bool RunSqlByTransation2(string[] sqls)
+        {
+            return RunSqlByTransation2(sqls, null);
+        }
+
+        /// <summary>
+        /// 在一个事务中执行多条语句,全部成功返回true,否则回滚并返回false.
+        /// 第i条语句使用第i组参数;没有或为空的一组沿用前一条语句的参数.
+        /// </summary>
+        public static bool RunSqlByTransation2(string[] sqls, List<SqlParameter[]> paras)
+        {
+            try
+            {
+                RunInTransation(sqls, paras, delegate(SqlCommand cmd, int i) { cmd.ExecuteNonQuery(); });
+                return true;
+            }
+            catch (SqlException)
+            {
+                return false;
+            }
+        }
+
+        static void RunInTransation(string[] sqls, List<SqlParameter[]> paras, Action<SqlCommand, int> run)
+        {
+            SqlConnection cnn = GetConnection();
+            cnn.Open();
+            SqlTransaction trans = cnn.BeginTransaction();
+            try
+            {
+                SqlCommand cmd = new SqlCommand();
+                cmd.Connection = cnn;
+                cmd.Transaction = trans;
+                for (int i = 0; i < sqls.Length; i++)
+                {
+                    if (paras != null && i < paras.Count && paras[i] != null && paras[i].Length > 0)
+                    {
+                        cmd.Parameters.Clear();
+                        cmd.Parameters.AddRange(paras[i]);
+                    }
+                    cmd.CommandText = sqls[i];
+                    run(cmd, i);
+                }
+                cmd.Parameters.Clear();
+                trans.Commit();
+            }
+            catch
+            {
+                trans.Rollback();
+                throw;
+            }
+            finally
+            {
+                cnn.Close();
+            }
+        }
+
+        /// <summary>
+        /// 把值变成SQL字符串常量中可用的文本(单引号成对).
+        /// </summary>
+        public static string ToSqlValueString(string value)
+        {
+            return (value ?? "").Replace("'", "''");
         }
     }
 }

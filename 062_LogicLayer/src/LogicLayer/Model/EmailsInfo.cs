@@ -142,5 +142,42 @@ namespace LogicLayer.Model
 		}
 
         #endregion
+	
+
+        #region Properties of the sending address
+
+        private string _emailaddr;
+        /// <summary>
+        /// 邮箱
+        /// </summary>
+        public String Emailaddr
+        {
+            set { _emailaddr = value; }
+            get { return _emailaddr; }
+        }
+
+        private string _nodes;
+        /// <summary>
+        /// 部门节点
+        /// </summary>
+        public String Nodes
+        {
+            set { _nodes = value; }
+            get { return _nodes; }
+        }
+
+        /// <summary>
+        /// When the property is never set, it reads as RemoteOffice (0), not Unknown (-1).
+        /// </summary>
+        private SendEmailList.EmailIDDenominator _emailIDDenominator;
+        /// <summary>
+        /// 邮箱地址类型
+        /// </summary>
+        public SendEmailList.EmailIDDenominator EmailIDDenominator
+        {
+            set { _emailIDDenominator = value; }
+            get { return _emailIDDenominator; }
+        }
+        #endregion
 	}
 }

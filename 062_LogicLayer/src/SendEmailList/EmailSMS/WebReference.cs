@@ -228,6 +228,8 @@ namespace SendEmailList.EmailSMS {
     }
 }
 
+// BaseSet stands twice: the public LogicLayer.DAL.BaseSet of 059_LogicLayer/src/DAL/BaseSet.cs is built.
+#if SENDEMAILLIST_BASESET
 namespace LogicLayer.DAL
 {
     class BaseSet
@@ -265,3 +267,4 @@ namespace LogicLayer.DAL
         }
     }
 }
+#endif

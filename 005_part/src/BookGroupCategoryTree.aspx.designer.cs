@@ -1,0 +1,4 @@
+public partial class FlexPaper_BookGroupCategoryTree
+{
+    protected System.Web.UI.WebControls.TreeView tvMenus;
+}

@@ -1,0 +1,14 @@
+public partial class News_BookGroupEdit
+{
+    protected System.Web.UI.WebControls.FileUpload fulAccessories;
+    protected System.Web.UI.WebControls.TextBox TextBoxTag;
+    protected System.Web.UI.WebControls.DropDownList ddlflag;
+    protected System.Web.UI.WebControls.TextBox TextBoxRealName;
+    protected System.Web.UI.WebControls.TextBox TextBoxEmail;
+    protected System.Web.UI.WebControls.TextBox TextBoxMobile;
+    protected System.Web.UI.WebControls.TextBox TextBoxQQ;
+    protected System.Web.UI.WebControls.DropDownList ddlcategory;
+    protected System.Web.UI.WebControls.TextBox txtNewsTitle;
+    protected System.Web.UI.WebControls.TextBox txtDescription;
+    protected System.Web.UI.WebControls.Label lblFileUrl;
+}

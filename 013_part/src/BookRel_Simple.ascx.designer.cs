@@ -1,0 +1,4 @@
+public partial class UserControl_BookRel
+{
+    protected global::System.Web.UI.WebControls.Literal LiteralContent;
+}

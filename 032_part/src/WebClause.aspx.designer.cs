@@ -1,0 +1,4 @@
+public partial class News_WebClause
+{
+    protected global::System.Web.UI.HtmlControls.HtmlTextArea txtContent;
+}

@@ -1,0 +1,6 @@
+public partial class FuncRoleManage_FunctionRoleList
+{
+    protected global::Wuqi.Webdiyer.AspNetPager AspNetPager1;
+    protected global::System.Web.UI.WebControls.Repeater rpRole;
+    protected global::System.Web.UI.WebControls.TextBox txtRoleName;
+}

@@ -1,0 +1,4 @@
+public partial class RoleManage_RoleAdd
+{
+    protected global::System.Web.UI.WebControls.TextBox txtRoleName;
+}

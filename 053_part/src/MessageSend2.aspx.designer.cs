@@ -1,0 +1,6 @@
+public partial class MessageManage_MessageSend2
+{
+    protected global::System.Web.UI.WebControls.Label LabelUserName;
+    protected global::System.Web.UI.HtmlControls.HtmlTextArea txtContent;
+    protected global::System.Web.UI.WebControls.TextBox txtSubject;
+}

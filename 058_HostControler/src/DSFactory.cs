@@ -1,0 +1,37 @@
+using System;
+using System.Configuration;
+using System.Data.SqlClient;
+
+namespace TalbeVex
+{
+    /// <summary>
+    /// 数据连接工厂：按配置中的连接字符串（connectionStrings 的 ConnectionString）新建连接，由调用方打开
+    /// </summary>
+    public class DSFactory
+    {
+        private static string connectionString;
+
+        public static SqlConnection Open()
+        {
+            if (connectionString == null)
+            {
+                ConnectionStringSettings setting = ConfigurationManager.ConnectionStrings["ConnectionString"];
+                if (setting == null)
+                {
+                    // Outside a web site Mono's System.Web (HttpUtility) switches ConfigurationManager to the
+                    // web configuration; the program's own .config file still holds the setting.
+                    ExeConfigurationFileMap map = new ExeConfigurationFileMap();
+                    map.ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+                    setting = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).ConnectionStrings.ConnectionStrings["ConnectionString"];
+                }
+                connectionString = setting.ConnectionString;
+            }
+            return new SqlConnection(connectionString);
+        }
+
+        public static SqlConnection Open(bool isDesign)
+        {
+            return Open();
+        }
+    }
+}

@@ -1,0 +1,269 @@
+namespace LogicLayer.Model
+{
+    using System;
+    
+    [Serializable]
+    public class BookDownLoadInfo
+    {
+        private int _ID = 0;
+        private bool _ID_Status = false;
+        private string _Cost;
+        private bool _Cost_Status = false;
+        private System.DateTime _CreateTime;
+        private bool _CreateTime_Status = false;
+        private int _DocID = 0;
+        private bool _DocID_Status = false;
+        private int _Flag = 0;
+        private bool _Flag_Status = false;
+        private double _ScorePrice = 0;
+        private bool _ScorePrice_Status = false;
+        private System.DateTime _transaction_id;
+        private bool _transaction_id_Status = false;
+        private int _Type = 0;
+        private bool _Type_Status = false;
+        private int _UserID = 0;
+        private bool _UserID_Status = false;
+
+        public string TableName
+        {
+            get
+            {
+                return "BookDownLoad";
+            }
+        }
+
+        public string PrimaryKey
+        {
+            get
+            {
+                return "ID";
+            }
+        }
+
+        public int ID
+        {
+            set
+            {
+                this._ID = value;
+                this._ID_Status = true;
+            }
+            get
+            {
+                return this._ID;
+            }
+        }
+
+        public bool ID_View_Status
+        {
+            set
+            {
+                this._ID_Status = value;
+            }
+            get
+            {
+                return this._ID_Status;
+            }
+        }
+
+        public string Cost
+        {
+            set
+            {
+                this._Cost = value;
+                this._Cost_Status = true;
+            }
+            get
+            {
+                return this._Cost;
+            }
+        }
+
+        public bool Cost_View_Status
+        {
+            set
+            {
+                this._Cost_Status = value;
+            }
+            get
+            {
+                return this._Cost_Status;
+            }
+        }
+
+        public System.DateTime CreateTime
+        {
+            set
+            {
+                this._CreateTime = value;
+                this._CreateTime_Status = true;
+            }
+            get
+            {
+                return this._CreateTime;
+            }
+        }
+
+        public bool CreateTime_View_Status
+        {
+            set
+            {
+                this._CreateTime_Status = value;
+            }
+            get
+            {
+                return this._CreateTime_Status;
+            }
+        }
+
+        public int DocID
+        {
+            set
+            {
+                this._DocID = value;
+                this._DocID_Status = true;
+            }
+            get
+            {
+                return this._DocID;
+            }
+        }
+
+        public bool DocID_View_Status
+        {
+            set
+            {
+                this._DocID_Status = value;
+            }
+            get
+            {
+                return this._DocID_Status;
+            }
+        }
+
+        public int Flag
+        {
+            set
+            {
+                this._Flag = value;
+                this._Flag_Status = true;
+            }
+            get
+            {
+                return this._Flag;
+            }
+        }
+
+        public bool Flag_View_Status
+        {
+            set
+            {
+                this._Flag_Status = value;
+            }
+            get
+            {
+                return this._Flag_Status;
+            }
+        }
+
+        public double ScorePrice
+        {
+            set
+            {
+                this._ScorePrice = value;
+                this._ScorePrice_Status = true;
+            }
+            get
+            {
+                return this._ScorePrice;
+            }
+        }
+
+        public bool ScorePrice_View_Status
+        {
+            set
+            {
+                this._ScorePrice_Status = value;
+            }
+            get
+            {
+                return this._ScorePrice_Status;
+            }
+        }
+
+        public System.DateTime transaction_id
+        {
+            set
+            {
+                this._transaction_id = value;
+                this._transaction_id_Status = true;
+            }
+            get
+            {
+                return this._transaction_id;
+            }
+        }
+
+        public bool transaction_id_View_Status
+        {
+            set
+            {
+                this._transaction_id_Status = value;
+            }
+            get
+            {
+                return this._transaction_id_Status;
+            }
+        }
+
+        public int Type
+        {
+            set
+            {
+                this._Type = value;
+                this._Type_Status = true;
+            }
+            get
+            {
+                return this._Type;
+            }
+        }
+
+        public bool Type_View_Status
+        {
+            set
+            {
+                this._Type_Status = value;
+            }
+            get
+            {
+                return this._Type_Status;
+            }
+        }
+
+        public int UserID
+        {
+            set
+            {
+                this._UserID = value;
+                this._UserID_Status = true;
+            }
+            get
+            {
+                return this._UserID;
+            }
+        }
+
+        public bool UserID_View_Status
+        {
+            set
+            {
+                this._UserID_Status = value;
+            }
+            get
+            {
+                return this._UserID_Status;
+            }
+        }
+    }
+
+}

@@ -1,0 +1,188 @@
+namespace LogicLayer.Model
+{
+    using System;
+    
+    [Serializable]
+    public class BookFavoritesInfo
+    {
+        private int _ID = 0;
+        private bool _ID_Status = false;
+        private System.DateTime _CreateTime;
+        private bool _CreateTime_Status = false;
+        private int _DocID = 0;
+        private bool _DocID_Status = false;
+        private int _Flag = 0;
+        private bool _Flag_Status = false;
+        private int _FolderID = 0;
+        private bool _FolderID_Status = false;
+        private int _UserID = 0;
+        private bool _UserID_Status = false;
+
+        public string TableName
+        {
+            get
+            {
+                return "BookFavorites";
+            }
+        }
+
+        public string PrimaryKey
+        {
+            get
+            {
+                return "ID";
+            }
+        }
+
+        public int ID
+        {
+            set
+            {
+                this._ID = value;
+                this._ID_Status = true;
+            }
+            get
+            {
+                return this._ID;
+            }
+        }
+
+        public bool ID_View_Status
+        {
+            set
+            {
+                this._ID_Status = value;
+            }
+            get
+            {
+                return this._ID_Status;
+            }
+        }
+
+        public System.DateTime CreateTime
+        {
+            set
+            {
+                this._CreateTime = value;
+                this._CreateTime_Status = true;
+            }
+            get
+            {
+                return this._CreateTime;
+            }
+        }
+
+        public bool CreateTime_View_Status
+        {
+            set
+            {
+                this._CreateTime_Status = value;
+            }
+            get
+            {
+                return this._CreateTime_Status;
+            }
+        }
+
+        public int DocID
+        {
+            set
+            {
+                this._DocID = value;
+                this._DocID_Status = true;
+            }
+            get
+            {
+                return this._DocID;
+            }
+        }
+
+        public bool DocID_View_Status
+        {
+            set
+            {
+                this._DocID_Status = value;
+            }
+            get
+            {
+                return this._DocID_Status;
+            }
+        }
+
+        public int Flag
+        {
+            set
+            {
+                this._Flag = value;
+                this._Flag_Status = true;
+            }
+            get
+            {
+                return this._Flag;
+            }
+        }
+
+        public bool Flag_View_Status
+        {
+            set
+            {
+                this._Flag_Status = value;
+            }
+            get
+            {
+                return this._Flag_Status;
+            }
+        }
+
+        public int FolderID
+        {
+            set
+            {
+                this._FolderID = value;
+                this._FolderID_Status = true;
+            }
+            get
+            {
+                return this._FolderID;
+            }
+        }
+
+        public bool FolderID_View_Status
+        {
+            set
+            {
+                this._FolderID_Status = value;
+            }
+            get
+            {
+                return this._FolderID_Status;
+            }
+        }
+
+        public int UserID
+        {
+            set
+            {
+                this._UserID = value;
+                this._UserID_Status = true;
+            }
+            get
+            {
+                return this._UserID;
+            }
+        }
+
+        public bool UserID_View_Status
+        {
+            set
+            {
+                this._UserID_Status = value;
+            }
+            get
+            {
+                return this._UserID_Status;
+            }
+        }
+    }
+
+}

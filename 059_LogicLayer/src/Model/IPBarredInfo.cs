@@ -1,0 +1,161 @@
+namespace LogicLayer.Model
+{
+    using System;
+    
+    [Serializable]
+    public class IPBarredInfo
+    {
+        private int _ID = 0;
+        private bool _ID_Status = false;
+        private System.DateTime _CreateTime;
+        private bool _CreateTime_Status = false;
+        private string _Description;
+        private bool _Description_Status = false;
+        private int _Flag = 0;
+        private bool _Flag_Status = false;
+        private string _IP;
+        private bool _IP_Status = false;
+
+        public string TableName
+        {
+            get
+            {
+                return "IPBarred";
+            }
+        }
+
+        public string PrimaryKey
+        {
+            get
+            {
+                return "ID";
+            }
+        }
+
+        public int ID
+        {
+            set
+            {
+                this._ID = value;
+                this._ID_Status = true;
+            }
+            get
+            {
+                return this._ID;
+            }
+        }
+
+        public bool ID_View_Status
+        {
+            set
+            {
+                this._ID_Status = value;
+            }
+            get
+            {
+                return this._ID_Status;
+            }
+        }
+
+        public System.DateTime CreateTime
+        {
+            set
+            {
+                this._CreateTime = value;
+                this._CreateTime_Status = true;
+            }
+            get
+            {
+                return this._CreateTime;
+            }
+        }
+
+        public bool CreateTime_View_Status
+        {
+            set
+            {
+                this._CreateTime_Status = value;
+            }
+            get
+            {
+                return this._CreateTime_Status;
+            }
+        }
+
+        public string Description
+        {
+            set
+            {
+                this._Description = value;
+                this._Description_Status = true;
+            }
+            get
+            {
+                return this._Description;
+            }
+        }
+
+        public bool Description_View_Status
+        {
+            set
+            {
+                this._Description_Status = value;
+            }
+            get
+            {
+                return this._Description_Status;
+            }
+        }
+
+        public int Flag
+        {
+            set
+            {
+                this._Flag = value;
+                this._Flag_Status = true;
+            }
+            get
+            {
+                return this._Flag;
+            }
+        }
+
+        public bool Flag_View_Status
+        {
+            set
+            {
+                this._Flag_Status = value;
+            }
+            get
+            {
+                return this._Flag_Status;
+            }
+        }
+
+        public string IP
+        {
+            set
+            {
+                this._IP = value;
+                this._IP_Status = true;
+            }
+            get
+            {
+                return this._IP;
+            }
+        }
+
+        public bool IP_View_Status
+        {
+            set
+            {
+                this._IP_Status = value;
+            }
+            get
+            {
+                return this._IP_Status;
+            }
+        }
+    }
+
+}

@@ -1,0 +1,161 @@
+namespace LogicLayer.Model
+{
+    using System;
+    
+    [Serializable]
+    public class UserInstitutionsInfo
+    {
+        private int _ID = 0;
+        private bool _ID_Status = false;
+        private int _Flag = 0;
+        private bool _Flag_Status = false;
+        private string _Name;
+        private bool _Name_Status = false;
+        private int _Sequence = 0;
+        private bool _Sequence_Status = false;
+        private int _UserID = 0;
+        private bool _UserID_Status = false;
+
+        public string TableName
+        {
+            get
+            {
+                return "UserInstitutions";
+            }
+        }
+
+        public string PrimaryKey
+        {
+            get
+            {
+                return "ID";
+            }
+        }
+
+        public int ID
+        {
+            set
+            {
+                this._ID = value;
+                this._ID_Status = true;
+            }
+            get
+            {
+                return this._ID;
+            }
+        }
+
+        public bool ID_View_Status
+        {
+            set
+            {
+                this._ID_Status = value;
+            }
+            get
+            {
+                return this._ID_Status;
+            }
+        }
+
+        public int Flag
+        {
+            set
+            {
+                this._Flag = value;
+                this._Flag_Status = true;
+            }
+            get
+            {
+                return this._Flag;
+            }
+        }
+
+        public bool Flag_View_Status
+        {
+            set
+            {
+                this._Flag_Status = value;
+            }
+            get
+            {
+                return this._Flag_Status;
+            }
+        }
+
+        public string Name
+        {
+            set
+            {
+                this._Name = value;
+                this._Name_Status = true;
+            }
+            get
+            {
+                return this._Name;
+            }
+        }
+
+        public bool Name_View_Status
+        {
+            set
+            {
+                this._Name_Status = value;
+            }
+            get
+            {
+                return this._Name_Status;
+            }
+        }
+
+        public int Sequence
+        {
+            set
+            {
+                this._Sequence = value;
+                this._Sequence_Status = true;
+            }
+            get
+            {
+                return this._Sequence;
+            }
+        }
+
+        public bool Sequence_View_Status
+        {
+            set
+            {
+                this._Sequence_Status = value;
+            }
+            get
+            {
+                return this._Sequence_Status;
+            }
+        }
+
+        public int UserID
+        {
+            set
+            {
+                this._UserID = value;
+                this._UserID_Status = true;
+            }
+            get
+            {
+                return this._UserID;
+            }
+        }
+
+        public bool UserID_View_Status
+        {
+            set
+            {
+                this._UserID_Status = value;
+            }
+            get
+            {
+                return this._UserID_Status;
+            }
+        }
+    }
+
+}

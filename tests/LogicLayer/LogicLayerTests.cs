@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Web;
+using HostControler;
+using LogicLayer.BLL;
+using LogicLayer.Model;
+using SendEmailList;
+using Xunit;
+
+namespace Tests.LogicLayer
+{
+    // LogicLayer, HostControler and SendEmailList against the SQL Server stand-in (tests/App.config).
+    public class LogicLayerTests
+    {
+        static IList<UsersInfo> UsersByOpenid(string openid)
+        {
+            return ExpandDalControl.GetList<UsersInfo>(new StringBuilder("select * from Users where openid=@openid"),
+                new SqlParameter[] { new SqlParameter("@openid", openid) });
+        }
+
+        [Fact]
+        public void AddNewUser_StoresTheUserWithPasswordDigest_ReadBackWithoutLicenceCheck()
+        {
+            string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            // the operation log reads the client address of the current request
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
+            try
+            {
+                Assert.True(Users.AddNewUser(1, login, "123456", "张三", 1, "", "", "13800000000", "",
+                    login + "@example.com", "", "", "", "男", "", "", -1, -1, -1, 0, ""));
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+
+            IList<UsersInfo> users = UsersByOpenid(login);
+            Assert.Single(users);
+            Assert.Equal("张三", users[0].Name);
+            Assert.Equal(login + "@example.com", users[0].Email);
+            Assert.Equal("7c4a8d09ca3762af61e59520943dc26494f8941b", users[0].Password);
+            Assert.Equal(users[0].Password, Hosts.GetMD5_New("123456"));
+            // the new user gets its default folder
+            object folders = SQLPlus.ExecuteScalar(CommandType.Text, new StringBuilder("select count(1) from BookFolder where UserID=@id"), new SqlParameter("@id", users[0].ID));
+            Assert.Equal(1, Convert.ToInt32(folders));
+        }
+
+        [Fact]
+        public void Licence_IsInForce_ForReadsLoginAndEdition()
+        {
+            Assert.Contains("not licensed", Assert.ThrowsAny<Exception>(() => BaseDalControl.GetObjectByPK<UsersInfo>(1)).Message);
+            Assert.Contains("not licensed", Assert.ThrowsAny<Exception>(() => BaseDalControl.GetTopListByCondition(new UsersInfo(), 1, "1=1", "")).Message);
+            Assert.Null(Users.UserLogin("admin", "admin"));
+            Assert.False(Hosts.CheckLoginHost2());
+            Assert.Equal(0, Hosts.GetHostBanben());
+        }
+
+        [Fact]
+        public void BaseDalControl_UpdateWritesOnlyTheAssignedProperties()
+        {
+            UsersInfo user = new UsersInfo();
+            user.openid = "p" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            user.Name = "A&B";
+            user.Email = "a@example.com";
+            user.Flag = 0;
+            int id = BaseDalControl.Insert(user);
+            Assert.True(id > 0);
+
+            UsersInfo change = new UsersInfo();
+            change.ID = id;
+            change.Email = "b@example.com";
+            Assert.True(BaseDalControl.Update(change));
+
+            UsersInfo stored = UsersByOpenid(user.openid)[0];
+            Assert.Equal(id, stored.ID);
+            Assert.Equal("b@example.com", stored.Email);
+            Assert.Equal("A&amp;B", stored.Name); // strings are stored HTML-encoded
+        }
+
+        [Fact]
+        public void SqlPlus_TransactionRollsBackWhenAStatementFails()
+        {
+            string name = "r" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            var prms = new List<SqlParameter[]> { new SqlParameter[] { new SqlParameter("@n", name) } };
+            bool ok = SQLPlus.RunSqlByTransation2(new[] { "insert into Role(RoleName, Flag) values (@n, 0)", "insert into NoSuchTable(x) values (1)" }, prms);
+            Assert.False(ok);
+            object count = SQLPlus.ExecuteScalar(CommandType.Text, new StringBuilder("select count(1) from Role where RoleName=@n"), new SqlParameter("@n", name));
+            Assert.Equal(0, Convert.ToInt32(count));
+        }
+
+        [Fact]
+        public void QueuedMail_IsSentBySmtpToTheMailboxOfItsProject_AndRecorded()
+        {
+            using (SmtpSink sink = new SmtpSink())
+            {
+                int project = new Random().Next(100000, 900000);
+                SQLPlus.ExecuteNonQuery(CommandType.Text,
+                    new StringBuilder("insert into Emails(ProjectID, UserName, Password, SmtpHost, Port, CreateDate, Flag) values (@p, 'sender@example.com', 'pw', '127.0.0.1', @port, getdate(), 0)"),
+                    new SqlParameter("@p", project), new SqlParameter("@port", sink.Port));
+
+                SendEmailInfo mail = new SendEmailInfo();
+                mail.ProjectID = project;
+                mail.Marking = "test";
+                mail.Subject = "Queued " + project;
+                mail.ToEmails = "reader@example.com";
+                mail.Body = "Hello";
+                SendEmailInfo result = EmailList.InsertAndSendImmediately(mail);
+
+                Assert.Equal(EmailSendStatus.SendSuccess, result.SendStatus);
+                Assert.True(result.SendEmailListID > 0, result.AlertInfo);
+                Assert.Contains("reader@example.com", sink.WaitForMessage());
+                object status = SQLPlus.ExecuteScalar(CommandType.Text, new StringBuilder("select SendStatus from SendEmailList where SendEmailListID=@id"),
+                    new SqlParameter("@id", result.SendEmailListID));
+                Assert.Equal(1, Convert.ToInt32(status));
+            }
+        }
+
+        [Fact]
+        public void QueuedMail_WithABadRecipient_IsRefusedAndNotStored()
+        {
+            SendEmailInfo mail = new SendEmailInfo();
+            mail.ProjectID = 1;
+            mail.Subject = "Bad";
+            mail.ToEmails = "not-an-address";
+            mail.Body = "Hello";
+            SendEmailInfo result = EmailList.InsertAndSendImmediately(mail);
+            Assert.Equal(-9999, result.SendEmailListID);
+            Assert.Contains("not-an-address", result.AlertInfo);
+        }
+
+        // A minimal SMTP server on 127.0.0.1 that accepts one message.
+        sealed class SmtpSink : IDisposable
+        {
+            readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            readonly ManualResetEvent received = new ManualResetEvent(false);
+            string message;
+
+            public SmtpSink()
+            {
+                listener.Start();
+                new Thread(Serve) { IsBackground = true }.Start();
+            }
+
+            public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+            public string WaitForMessage()
+            {
+                Assert.True(received.WaitOne(10000), "no mail reached the sink");
+                return message;
+            }
+
+            void Serve()
+            {
+                try
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (NetworkStream stream = client.GetStream())
+                    {
+                        StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+                        StreamWriter writer = new StreamWriter(stream, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
+                        writer.WriteLine("220 sink");
+                        StringBuilder all = new StringBuilder();
+                        string line;
+                        while ((line = reader.ReadLine()) != null)
+                        {
+                            all.AppendLine(line);
+                            string cmd = line.ToUpperInvariant();
+                            if (cmd.StartsWith("DATA"))
+                            {
+                                writer.WriteLine("354 go on");
+                                while ((line = reader.ReadLine()) != null && line != ".") all.AppendLine(line);
+                                writer.WriteLine("250 queued");
+                                message = all.ToString();
+                                received.Set();
+                            }
+                            else if (cmd.StartsWith("QUIT"))
+                            {
+                                writer.WriteLine("221 bye");
+                                break;
+                            }
+                            else writer.WriteLine("250 OK");
+                        }
+                    }
+                }
+                catch (Exception) { }
+            }
+
+            public void Dispose() { listener.Stop(); }
+        }
+    }
+}

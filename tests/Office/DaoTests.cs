@@ -1,0 +1,59 @@
+using System.Data;
+using Framework.Core.Data;
+using SolreNix.Common;
+using SolreNix.Core.DAO;
+using Xunit;
+
+namespace Tests.Office
+{
+    [Collection("Office database")]
+    public class DaoTests
+    {
+        private static DataSet TableRow(string code, string name, SaveStatus status)
+        {
+            DataSet ds = new DataSet();
+            DataTable table = ds.Tables.Add("Config_Sys_Table");
+            table.Columns.Add("vTableCode", typeof(string));
+            table.Columns.Add("vTableName", typeof(string));
+            table.Columns.Add("RowStatus", typeof(int));
+            table.PrimaryKey = new[] { table.Columns[0] };
+            table.Rows.Add(code, name, (int)status);
+            return ds;
+        }
+
+        [Fact]
+        public void SaveDataInsertsUpdatesAndDeletesByRowStatus()
+        {
+            DataAccessBase dal = new DataAccessBase { DBHelper = OfficeDb.Helper() };
+            string code = OfficeDb.NewCode("D");
+
+            dal.SaveData(TableRow(code, "O'Brien", SaveStatus.Insert));
+            Assert.Equal("O'Brien", OfficeDb.TableName(code));
+
+            dal.SaveData(TableRow(code, "Renamed", SaveStatus.Update));
+            Assert.Equal("Renamed", OfficeDb.TableName(code));
+
+            dal.SaveData(TableRow(code, "Renamed", SaveStatus.Delete));
+            Assert.Null(OfficeDb.TableName(code));
+        }
+
+        [Fact]
+        public void CommonPageSplitCountsAndReturnsOnePage()
+        {
+            string module = OfficeDb.NewCode("P");
+            for (int i = 1; i <= 5; i++)
+                OfficeDb.AddTable(module + "_" + i, "T" + i, module, i);
+
+            CommonPageSplit split = new CommonPageSplit(
+                "select vTableCode, vTableName from Config_Sys_Table where vModuleID = '" + module + "'",
+                2, null, OfficeDb.Helper(), "vTableCode", "vTableCode");
+
+            Assert.Equal(5, split.GetRowCount());
+            Assert.Equal(3, split.GetPageCount());
+            DataTable page = split.GetPage(1).Tables[0];
+            Assert.Equal(2, page.Rows.Count);
+            Assert.Equal("T3", page.Rows[0]["vTableName"]);
+            Assert.Equal("T4", page.Rows[1]["vTableName"]);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+<%@ Page Language="C#" MasterPageFile="~/Master/Users.master" AutoEventWireup="true" Inherits="FlexPaper_BookFavorites" %>
+<%@ Register Assembly="AspNetPager" Namespace="Wuqi.Webdiyer" TagPrefix="webdiyer" %>
+<asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
+    <asp:TextBox ID="txtAwardName" runat="server" />
+    <asp:TextBox ID="txtName" runat="server" />
+    <asp:HiddenField ID="HiddenFolderID" runat="server" />
+    <asp:TextBox ID="txtStartDate" runat="server" />
+    <asp:TextBox ID="txtEndDate" runat="server" />
+    <asp:CheckBox ID="CheckBoxIsShowValid" runat="server" />
+    <asp:Button ID="btnQuery" runat="server" Text="btnQuery" OnClick="btnQuery_Click" />
+    <asp:Button ID="btnSubmit" runat="server" Text="btnSubmit" OnClick="btnSubmit_Click" />
+    <asp:Button ID="btnAddAward" runat="server" Text="btnAddAward" OnClick="btnAddAward_Click" />
+    <asp:Repeater ID="rpAwards" runat="server" OnItemCommand="rpAwards_ItemCommand">
+        <ItemTemplate><div>
+            <%# HttpUtility.HtmlEncode(Eval("Name") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
+            <asp:DropDownList ID="ddlParent" runat="server" />
+            <asp:HiddenField ID="hdnFolderID" runat="server" Value='<%# Eval("ID") %>' />
+            <asp:HiddenField ID="hdnID" runat="server" Value='<%# Eval("ID") %>' />
+            <asp:HiddenField ID="HiddenFavoritesID" runat="server" Value='<%# Eval("ID") %>' />
+            <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>del</asp:LinkButton>
+        </div></ItemTemplate>
+    </asp:Repeater>
+    <asp:Repeater ID="rpBookFolder" runat="server">
+        <ItemTemplate><div>
+            <%# HttpUtility.HtmlEncode(Eval("Name") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
+        </div></ItemTemplate>
+    </asp:Repeater>
+    <webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" OnPageChanged="AspNetPager1_PageChanged" />
+</asp:Content>

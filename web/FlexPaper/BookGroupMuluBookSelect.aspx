@@ -1,0 +1,16 @@
+<%@ Page Language="C#" MasterPageFile="~/Master/PopDefault.master" AutoEventWireup="true" Inherits="FlexPaper_BookGroupMuluBookSelect" %>
+<%@ Register Assembly="AspNetPager" Namespace="Wuqi.Webdiyer" TagPrefix="webdiyer" %>
+<asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
+    <asp:HiddenField ID="hiddenSelect" runat="server" />
+    <asp:Label ID="labelName" runat="server" />
+    <asp:Label ID="labelGroupName" runat="server" />
+    <asp:TextBox ID="txtName" runat="server" />
+    <asp:Button ID="btnQuery" runat="server" Text="btnQuery" OnClick="btnQuery_Click" />
+    <asp:Button ID="btnConfirm" runat="server" Text="btnConfirm" OnClick="btnConfirm_Click" />
+    <asp:Repeater ID="rpAwards" runat="server">
+        <ItemTemplate><div>
+            <%# HttpUtility.HtmlEncode(Eval("ID") + "") %>
+        </div></ItemTemplate>
+    </asp:Repeater>
+    <webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" OnPageChanged="AspNetPager1_PageChanged" />
+</asp:Content>

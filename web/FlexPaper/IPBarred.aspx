@@ -1,0 +1,23 @@
+<%@ Page Language="C#" MasterPageFile="~/Master/Admin.master" AutoEventWireup="true" Inherits="FlexPaper_IPBarred" %>
+<%@ Register Assembly="AspNetPager" Namespace="Wuqi.Webdiyer" TagPrefix="webdiyer" %>
+<asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
+    <asp:TextBox ID="txtAwardName" runat="server" />
+    <asp:TextBox ID="txtScore" runat="server" />
+    <asp:TextBox ID="txtName" runat="server" />
+    <asp:Button ID="btnQuery" runat="server" Text="btnQuery" OnClick="btnQuery_Click" />
+    <asp:Button ID="btnAddAward" runat="server" Text="btnAddAward" OnClick="btnAddAward_Click" />
+    <asp:Repeater ID="rpAwards" runat="server" OnItemCommand="rpAwards_ItemCommand">
+        <ItemTemplate><div>
+            <%# HttpUtility.HtmlEncode(Eval("IP") + "") %> | <%# HttpUtility.HtmlEncode(Eval("Description") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
+            <asp:Literal ID="litName" runat="server" />
+            <asp:TextBox ID="txtName" runat="server" />
+            <asp:Literal ID="LiteralScore" runat="server" />
+            <asp:TextBox ID="TextBoxScore" runat="server" />
+            <asp:LinkButton ID="lbtnCancel" runat="server" CommandName="cancel" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>' Visible="false">cancel</asp:LinkButton>
+            <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>del</asp:LinkButton>
+            <asp:LinkButton ID="lbtnEdit" runat="server" CommandName="edit" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>edit</asp:LinkButton>
+            <asp:LinkButton ID="lbtnOK" runat="server" CommandName="ok" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>' Visible="false">ok</asp:LinkButton>
+        </div></ItemTemplate>
+    </asp:Repeater>
+    <webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" OnPageChanged="AspNetPager1_PageChanged" />
+</asp:Content>

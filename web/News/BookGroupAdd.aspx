@@ -1,0 +1,17 @@
+<%@ Page Language="C#" MasterPageFile="~/Master/Users.master" AutoEventWireup="true" Inherits="News_BookGroupAdd" %>
+<asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
+    <asp:FileUpload ID="fulAccessories" runat="server" />
+    <asp:TextBox ID="TextBoxTag" runat="server" />
+    <asp:TextBox ID="TextBoxMulu1" runat="server" />
+    <asp:TextBox ID="TextBoxMulu2" runat="server" />
+    <asp:TextBox ID="TextBoxMulu3" runat="server" />
+    <asp:DropDownList ID="ddlflag" runat="server" />
+    <asp:TextBox ID="TextBoxRealName" runat="server" />
+    <asp:TextBox ID="TextBoxEmail" runat="server" />
+    <asp:TextBox ID="TextBoxMobile" runat="server" />
+    <asp:TextBox ID="TextBoxQQ" runat="server" />
+    <asp:DropDownList ID="ddlcategory" runat="server" />
+    <asp:TextBox ID="txtNewsTitle" runat="server" />
+    <asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" />
+    <asp:Button ID="btnAdd" runat="server" Text="btnAdd" OnClick="btnAdd_Click" />
+</asp:Content>
