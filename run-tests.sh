@@ -24,11 +24,11 @@ dotnet build Enterprise.sln -nologo -v q
 
 # The SQL Server stand-in, on a fresh SQLite file made from db/, for the tests' connection strings.
 dbdir="$(mktemp -d)"
-stubs/SqlServer/start.sh 14331 "$dbdir/tests.sqlite"
+stubs/SqlServer/start.sh 14331 "$dbdir/tests.sqlite" 9>&-
 trap 'kill "$(cat "$dbdir/tests.sqlite.pid")" 2>/dev/null || true' EXIT
 
 # The site, for tests/Web: its SQL Server stand-in (14330) and Apache with mod_mono (8080).
-./start.sh
+./start.sh 9>&-
 
 results="$(mktemp -d)/results.xml"
 set +e

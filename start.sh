@@ -25,7 +25,7 @@ fi
 
 # A running site stays up: Mono restarts the application itself when web/bin or web.config change.
 if ! { [ -f "$ENT_RUN/apache.pid" ] && kill -0 "$(cat "$ENT_RUN/apache.pid")" 2>/dev/null; }; then
-  apache2 -f "$root/host/apache.conf" -k start
+  apache2 -f "$root/host/apache.conf" -k start 9>&-
 fi
 # Waits (up to two minutes) for the home page, which also has Mono compile the first pages.
 for _ in $(seq 1 120); do

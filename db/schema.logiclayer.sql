@@ -52,7 +52,8 @@ CREATE TABLE [BookDirectory] (
     [Flag] int NULL DEFAULT 0,
     [NodeCode] nvarchar(500) NULL,
     [PageNo] int NULL DEFAULT 0,
-    [Title] nvarchar(500) NULL
+    [Title] nvarchar(500) NULL,
+    [Level] int NULL DEFAULT 0
 );
 
 CREATE TABLE [BookDownLoad] (
@@ -65,7 +66,7 @@ CREATE TABLE [BookDownLoad] (
     [transaction_id] datetime NULL,
     [Type] int NULL DEFAULT 0,
     [UserID] int NULL,
-    [FolderID] int DEFAULT 0 NULL
+    [FolderID] int NULL
 );
 
 CREATE TABLE [BookFavorites] (
@@ -168,7 +169,7 @@ CREATE TABLE [Bookmark] (
     [Flag] int NULL DEFAULT 0,
     [PageIndex] int NULL DEFAULT 0,
     [UserID] int NULL,
-    [FolderID] int DEFAULT 0 NULL
+    [FolderID] int NULL
 );
 
 CREATE TABLE [BookRead] (
@@ -341,7 +342,12 @@ CREATE TABLE [ExamQuestion] (
     [Flag] int NULL DEFAULT 0,
     [QuestionName] nvarchar(500) NULL,
     [QuestionType] int NULL DEFAULT 0,
-    [RepeatColumn] nvarchar(500) NULL
+    [RepeatColumn] nvarchar(500) NULL,
+    [QuestionOption] nvarchar(500) NULL,
+    [CorrectAnswer] nvarchar(500) NULL,
+    [Point] int NULL DEFAULT 0,
+    [HasUserInput] int NULL DEFAULT 0,
+    [ExamID] int NULL
 );
 
 CREATE TABLE [Book] (
@@ -403,7 +409,16 @@ CREATE TABLE [Book] (
     [UserID] int NULL,
     [UserList] nvarchar(max) NULL,
     [VirtualRoot] nvarchar(500) NULL,
-    [Width] int NULL DEFAULT 0
+    [Width] int NULL DEFAULT 0,
+    [UserName] nvarchar(500) NULL,
+    [CommentCount] int NULL DEFAULT 0,
+    [DownLoadCount] int NULL DEFAULT 0,
+    [DownLoadCountReal] int NULL DEFAULT 0,
+    [FullReadCount] int NULL DEFAULT 0,
+    [ShowType] int NULL DEFAULT 0,
+    [MD5] nvarchar(500) NULL,
+    [Refuse] nvarchar(500) NULL,
+    [UpLoadDate] datetime NULL DEFAULT getdate()
 );
 
 CREATE TABLE [Book_Temp] (
@@ -454,7 +469,27 @@ CREATE TABLE [Book_Temp] (
     [UserID] int NULL,
     [UserName] nvarchar(500) NULL,
     [VirtualRoot] nvarchar(500) NULL,
-    [Width] nvarchar(500) NULL
+    [Width] nvarchar(500) NULL,
+    [BDID] int NULL,
+    [BookScore] float NULL DEFAULT 0,
+    [CPID1] int NULL DEFAULT 0,
+    [CPID2] int NULL DEFAULT 0,
+    [CPID3] int NULL DEFAULT 0,
+    [CPID4] int NULL DEFAULT 0,
+    [PageIndex] int NULL DEFAULT 0,
+    [PicCount] int NULL DEFAULT 0,
+    [RepeatID] int NULL,
+    [ScoreCount] int NULL DEFAULT 0,
+    [ScorePrice] float NULL DEFAULT 0,
+    [UserList] nvarchar(500) NULL,
+    [CommentCount] int NULL DEFAULT 0,
+    [DownLoadCount] int NULL DEFAULT 0,
+    [DownLoadCountReal] int NULL DEFAULT 0,
+    [FullReadCount] int NULL DEFAULT 0,
+    [ShowType] int NULL DEFAULT 0,
+    [MD5] nvarchar(500) NULL,
+    [Refuse] nvarchar(500) NULL,
+    [UpLoadDate] datetime NULL DEFAULT getdate()
 );
 
 CREATE TABLE [FunctionRole] (
@@ -531,7 +566,9 @@ CREATE TABLE [MeetingUser] (
     [Sex] int NULL DEFAULT 0,
     [Status] int NULL DEFAULT 0,
     [Type] int NULL DEFAULT 0,
-    [UserID] int NULL
+    [UserID] int NULL,
+    [trade_no] nvarchar(500) NULL,
+    [transaction_id] nvarchar(500) NULL
 );
 
 CREATE TABLE [Message] (
@@ -931,7 +968,7 @@ CREATE VIEW RechargeCardView AS
 GO
 
 CREATE VIEW NewsView AS
-    SELECT n.*, c.Name AS CategoryName
+    SELECT n.*, c.Name AS CategoryName, c.Type
     FROM News n LEFT JOIN NewsCategory c ON n.CategoryID = c.ID;
 GO
 

@@ -11,6 +11,7 @@ using LogicLayer.BLL;
 using LogicLayer.Model;
 using HostControler;
 using Common.Text;
+using Common.Web;
 
 public partial class GetPwd : System.Web.UI.Page
 {

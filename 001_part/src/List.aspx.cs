@@ -470,7 +470,7 @@ public partial class List : System.Web.UI.Page
                 , string.Empty, string.Empty
                 , 50, -1, -1
                 , 0, page, Global.IsFromPachong() ? AspNetPager2.PageSize : AspNetPager1.PageSize
-                , ref recordNum);
+                , out recordNum);
             //计时结束
             LabelDuration.Text = "用时:" + ((int)(DateTime.Now - now_time).TotalMilliseconds).ToString() + "ms";
 

@@ -130,7 +130,7 @@ public partial class book_1 : System.Web.UI.Page, IRequiresSessionState
             int docid = int.Parse(Request["bid"].Trim());
             if (Global.IsBookComment())
             {
-                IList<LogicLayer.Model.BookCommentInfo> list = LogicLayer.BLL.FlexPaper.GetBookComment(docid,-1, -1, 0, pageindex, pagesize, ref _commentCount);
+                IList<LogicLayer.Model.BookCommentInfo> list = LogicLayer.BLL.FlexPaper.GetBookComment(docid,-1, -1, 0, pageindex, pagesize, out _commentCount);
                 int floor = _commentCount - ((pageindex - 1) * pagesize);
                 StringBuilder builder = new StringBuilder();
                 foreach (BookCommentInfo bookCommentInfo in list)
@@ -848,7 +848,7 @@ public partial class book_1 : System.Web.UI.Page, IRequiresSessionState
                     int docid = _id;
                     if (Global.IsBookComment())
                     {
-                        IList<LogicLayer.Model.BookCommentInfo> list2 = LogicLayer.BLL.FlexPaper.GetBookComment(docid,-1, -1, 0, pageindex, pagesize, ref _commentCount);
+                        IList<LogicLayer.Model.BookCommentInfo> list2 = LogicLayer.BLL.FlexPaper.GetBookComment(docid,-1, -1, 0, pageindex, pagesize, out _commentCount);
                         int floor = _commentCount - ((pageindex - 1) * pagesize);
                         StringBuilder builder = new StringBuilder();
                         foreach (BookCommentInfo bookCommentInfo in list2)

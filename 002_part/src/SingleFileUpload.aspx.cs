@@ -13,6 +13,7 @@ using Common.ControlOperation;
 using Common.Text;
 using Common;
 using LogicLayer.Model;
+using LogicLayer.BLL;
 using HostControler;
 
 /// <summary>

@@ -164,7 +164,7 @@ public class book : System.Web.UI.Page
             int bid = int.Parse(Request["bid"].Trim());
             if (Global.IsBookComment())
             {
-                IList<BookCommentInfo> commentList = FlexPaper.GetBookComment(bid, -1, -1, 0, CurrentPage, PageSize, ref _commentCount);
+                IList<BookCommentInfo> commentList = FlexPaper.GetBookComment(bid, -1, -1, 0, CurrentPage, PageSize, out _commentCount);
 
                 int index = _commentCount - ((CurrentPage - 1) * PageSize);
                 StringBuilder sb = new StringBuilder();
@@ -951,7 +951,7 @@ public class book : System.Web.UI.Page
                     int bid = _id;
                     if (Global.IsBookComment())
                     {
-                        IList<BookCommentInfo> commentList = FlexPaper.GetBookComment(bid, -1, -1, 0, CurrentPage, PageSize, ref _commentCount);
+                        IList<BookCommentInfo> commentList = FlexPaper.GetBookComment(bid, -1, -1, 0, CurrentPage, PageSize, out _commentCount);
 
                         int index = _commentCount - ((CurrentPage - 1) * PageSize);
                         StringBuilder sb = new StringBuilder();
@@ -1140,8 +1140,8 @@ public class book : System.Web.UI.Page
             }
             if (list.Count > 0)
             {
-                int dayCount = (list[0].Type == (int)BookDownLoadInfo.DownLoadType.DownLoadBookType) ? Global.Full_DownLoadLimitDays() : Global.Full_ReadLimitDays();
-                int days = dayCount - ((TimeSpan)(DateTime.Now - list[0].CreateTime)).Days;
+                int limitDays = (list[0].Type == (int)BookDownLoadInfo.DownLoadType.DownLoadBookType) ? Global.Full_DownLoadLimitDays() : Global.Full_ReadLimitDays();
+                int days = limitDays - ((TimeSpan)(DateTime.Now - list[0].CreateTime)).Days;
 
                 if (days >= 0)
                 {

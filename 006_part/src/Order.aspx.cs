@@ -67,7 +67,7 @@ public partial class Order : System.Web.UI.Page
         DateTime dt = DateTime.Now;
 
         int recordCount = 0;
-        var list = FlexPaper.GetSearchFlexPapers(Global.LoginUser.ID, _cityid, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,50, _filetype, -1, -1, 0, AspNetPager1.PageSize * (page - 1) + 1, AspNetPager1.PageSize, ref recordCount);
+        var list = FlexPaper.GetSearchFlexPapers(Global.LoginUser.ID, _cityid, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,50, _filetype, -1, -1, 0, AspNetPager1.PageSize * (page - 1) + 1, AspNetPager1.PageSize, out recordCount);
         if (page == 1)
         {
             int count = 0;

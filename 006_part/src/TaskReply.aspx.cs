@@ -11,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Dalrizo.WebControls;
 using LogicLayer.DAL;
-using LogicLayer.DAL.Common;
 using LogicLayer.Model;
 using LogicLayer.BLL;
 

@@ -171,7 +171,7 @@ public partial class UserGroup : System.Web.UI.Page
         linkbutton9.CssClass = hiddenLevel2.Value == "9" ? "current" : "";
         linkbutton10.CssClass = hiddenLevel2.Value == "10" ? "current" : "";
 
-        IList<FlexPaperInfo> ls = FlexPaper.GetYueduFlexPapers(where, sortField, string.Empty, string.Empty, string.Empty, string.Empty, 50, -1, -1, 0, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, ref recordNum);
+        IList<FlexPaperInfo> ls = FlexPaper.GetYueduFlexPapers(where, sortField, string.Empty, string.Empty, string.Empty, string.Empty, 50, -1, -1, 0, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, out recordNum);
         AspNetPager1.RecordCount = recordNum;
         rpFlexPaper.DataSource = ls;
         rpFlexPaper.DataBind();

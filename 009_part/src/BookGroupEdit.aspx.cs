@@ -16,7 +16,7 @@ using Common.DataOperation;
 using LogicLayer.Helpers;
 using Common.ControlOperation;
 
-public partial class News_BookGroupEdit : System.Web.UI.Page
+public partial class FlexPaper_BookGroupEdit : System.Web.UI.Page
 {
     private int nid;
     protected int _flag = 0;

@@ -1,4 +1,4 @@
-public partial class News_BookGroupEdit
+public partial class FlexPaper_BookGroupEdit
 {
     protected System.Web.UI.WebControls.FileUpload fulAccessories;
     protected System.Web.UI.WebControls.TextBox TextBoxTag;

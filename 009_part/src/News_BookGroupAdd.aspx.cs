@@ -17,7 +17,7 @@ using HostControler;
 /// <summary>
 /// 功能描述:新闻专题添加
 /// </summary>
-public partial class News_BookGroupAdd : System.Web.UI.Page
+public partial class FlexPaper_BookGroupAdd : System.Web.UI.Page
 {
     protected int _flag;
     protected void Page_Load(object sender, EventArgs e)

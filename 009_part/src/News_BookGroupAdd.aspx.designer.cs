@@ -1,4 +1,4 @@
-public partial class News_BookGroupAdd
+public partial class FlexPaper_BookGroupAdd
 {
     protected System.Web.UI.WebControls.FileUpload fulAccessories;
     protected System.Web.UI.WebControls.TextBox TextBoxTag;

@@ -10,7 +10,6 @@ using LogicLayer.Model;
 using Common;
 using Common.Web;
 using Common.Text;
-using LogicLayer.Model.RequestModel;
 using HostControler;
 using System.Web.SessionState;
 

@@ -8,7 +8,6 @@ using LogicLayer.Model;
 using Common;
 using Common.Text;
 using Common.Web;
-using LogicLayer.Enum;
 using System.Configuration;
 
 public partial class RegEmail : System.Web.UI.Page

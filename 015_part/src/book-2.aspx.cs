@@ -142,7 +142,7 @@ public class book_2 : System.Web.UI.Page
             int bid = int.Parse(Request["bid"].Trim());
             if (Global.IsBookComment())
             {
-                IList<BookCommentInfo> list = LogicLayer.BLL.FlexPaper.GetBookComment(bid, -1, -1, 0, PageNo, pagesize, ref _commentCount);
+                IList<BookCommentInfo> list = LogicLayer.BLL.FlexPaper.GetBookComment(bid, -1, -1, 0, PageNo, pagesize, out _commentCount);
 
                 int levelnext = _commentCount - (PageNo - 1) * pagesize;
                 StringBuilder comment = new StringBuilder();

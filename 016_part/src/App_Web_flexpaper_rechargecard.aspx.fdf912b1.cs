@@ -1,4 +1,5 @@
 using System;
+using Common.Text;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.UI.WebControls;
@@ -95,7 +96,7 @@ public class FlexPaper_RechargeCard : System.Web.UI.Page, System.Web.SessionStat
         
         int RecordCount = 0;
         IList<RechargeCardInfo> List = new List<RechargeCardInfo>();
-        List = LogicLayer.BLL.FlexPaper.GetRechargeCard(Condition, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref RecordCount);
+        List = LogicLayer.BLL.FlexPaper.GetRechargeCard(Condition, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out RecordCount);
         AspNetPager1.RecordCount = RecordCount;
         rpAwards.DataSource = List;
         rpAwards.DataBind();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using LogicLayer.Model;
+using UserScoreType = Common.EnumManager.UserScoreType;
 
 public class OrderBack : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
     

@@ -54,7 +54,7 @@ public partial class UserManage_BookMark : System.Web.UI.Page
         int RecordCount = 0;
         // StartRecordIndex and PageSize select the page; RecordCount comes back with the total so
         // the pager can size itself.
-        IList<FlexPaperInfo> userList = FlexPaper.GetDownLoad("", name, string.Empty, startDate, endDate, 1, int.Parse(HiddenFolderID.Value), userid, 0, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref RecordCount);
+        IList<FlexPaperInfo> userList = FlexPaper.GetDownLoad("", name, string.Empty, startDate, endDate, 1, int.Parse(HiddenFolderID.Value), userid, 0, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out RecordCount);
         AspNetPager1.RecordCount = RecordCount;
         rpAwards.DataSource = userList;
         rpAwards.DataBind();

@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Common.Web;
 
 public partial class UserManage_ChangeEmail : System.Web.UI.Page
 {
@@ -114,7 +115,7 @@ public partial class UserManage_ChangeEmail : System.Web.UI.Page
         string ip = Common.Web.IP.GetIPAddress();
         LogicLayer.BLL.OperateLog.Add(Global.LoginUser.ID, "修改邮件地址", "修改成功", ip);
 
-        Common.Text.Tools.AlertAndRedirect("修改邮件地址成功！", "ModiyInfo.aspx");
+        Common.Text.Tools.AlertAndRedirect("修改邮件地址成功！", "ModifyInfo.aspx");
     }
     protected void lbt_Click(object sender, EventArgs e)
     {

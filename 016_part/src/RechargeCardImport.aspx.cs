@@ -14,7 +14,7 @@ public partial class UserManage_RechargeCardImport : System.Web.UI.Page
         string userpassID = string.Empty;
         // Returns a report table of the import, which is sent back to the user as an Excel
         // download. userpassID is received but not used.
-        System.Data.DataTable dt = LogicLayer.BLL.Users.ImportRechargeCard(Global.LoginUser.ID, fileUpload.PostedFile, out userpassID);
+        System.Data.DataTable dt = LogicLayer.BLL.Users.ImportRechargeCard(Global.LoginUser.ID, fileUpload.PostedFile, ref userpassID);
         Common.DataOperation.FileOperation.ExportToExcel(this, "ImportRechargeCardReport", dt);
     }
 }

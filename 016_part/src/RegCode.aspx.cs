@@ -36,7 +36,7 @@ public partial class FlexPaper_RegCode : System.Web.UI.Page
         if (DropDownListFlag != "-1") key += string.Format(" and Status = '{0}'", int.Parse(DropDownListFlag));
 
         int count = 0;
-        DataTable rlt = FlexPaper.GetDataTable("[RegCodeView]", key, "CardNo asc", AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref count);
+        DataTable rlt = FlexPaper.GetDataTable("[RegCodeView]", key, "CardNo asc", AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out count);
         AspNetPager1.RecordCount = count;
         rpAwards.DataSource = rlt;
         rpAwards.DataBind();

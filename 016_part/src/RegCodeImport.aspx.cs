@@ -18,7 +18,7 @@ public partial class UserManage_RegCodeImport : System.Web.UI.Page
 
         DataTable dt = LogicLayer.BLL.Users.ImportRegCode(
             Global.LoginUser.ID,
-            fileUpload.PostedFile, out errMsg);
+            fileUpload.PostedFile, ref errMsg);
         Common.DataOperation.FileOperation.ExportToExcel(this, "ImportRegCodeReport", dt);
     }
 }

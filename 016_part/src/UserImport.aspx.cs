@@ -26,7 +26,7 @@ public partial class UserManage_UserImport : System.Web.UI.Page
         protected void btnUpload_Click(object sender, EventArgs e)
         {
             string msg = string.Empty;
-            DataTable dt = LogicLayer.BLL.Users.ImportUsers(Global.LoginUser.ID, fileUpload.PostedFile, out msg);
+            DataTable dt = LogicLayer.BLL.Users.ImportUsers(Global.LoginUser.ID, fileUpload.PostedFile, ref msg);
             Common.DataOperation.FileOperation.ExportToExcel(this, "ImportReport", dt, null, null, true);
         }
 }

@@ -105,7 +105,7 @@ public partial class EU_UserManage_UserList : System.Web.UI.Page
         }
 
         int _rowCount = 0;
-        IList<UsersInfo> users = LogicLayer.BLL.Users.GetQueryUsers(roleID, int.Parse(usersLevelID), userName,extCondition, beginTime, endTime, curUserID, int.Parse(DropDownListFlag.SelectedValue), AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref _rowCount);
+        IList<UsersInfo> users = LogicLayer.BLL.Users.GetQueryUsers(roleID, int.Parse(usersLevelID), userName,extCondition, beginTime, endTime, curUserID, int.Parse(DropDownListFlag.SelectedValue), AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out _rowCount);
 
         AspNetPager1.RecordCount = _rowCount;
         retUserList.DataSource = users;
@@ -352,7 +352,7 @@ public partial class EU_UserManage_UserList : System.Web.UI.Page
         }
 
         int _rowCount = 0;
-        IList<UsersInfo> users = LogicLayer.BLL.Users.GetQueryUsers(roleID, int.Parse(usersLevelID), userName, extCondition, beginTime, endTime, curUserID, int.Parse(DropDownListFlag.SelectedValue), 1, int.MaxValue, ref _rowCount);
+        IList<UsersInfo> users = LogicLayer.BLL.Users.GetQueryUsers(roleID, int.Parse(usersLevelID), userName, extCondition, beginTime, endTime, curUserID, int.Parse(DropDownListFlag.SelectedValue), 1, int.MaxValue, out _rowCount);
        if (users.Count == 0)
         {
             Tools.Alert("没有要导出的数据！");

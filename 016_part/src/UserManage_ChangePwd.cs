@@ -1,4 +1,5 @@
 using System;
+using Common.Text;
 
 public class UserManage_ChangePwd : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
     

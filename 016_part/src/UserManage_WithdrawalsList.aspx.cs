@@ -1,4 +1,5 @@
 using System;
+using Common.Text;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.UI.WebControls;
@@ -58,7 +59,7 @@ public class UserManage_WithdrawalsList : System.Web.UI.Page, System.Web.Session
         string EndDate = txtEndDate.Text.Trim();
         IList<UserScoreInfo> List = new List<UserScoreInfo>();
         int RecordCount = 0;
-        List = LogicLayer.BLL.Users.GetQueryUserScore(-1, 40, _flag, StartDate, EndDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref RecordCount);
+        List = LogicLayer.BLL.Users.GetQueryUserScore(-1, 40, _flag, StartDate, EndDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out RecordCount);
         AspNetPager1.RecordCount = RecordCount;
         rpAwards.DataSource = List;
         rpAwards.DataBind();

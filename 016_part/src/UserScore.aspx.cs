@@ -131,17 +131,17 @@ public partial class UserManage_UserScore : System.Web.UI.Page
         int count = 0;
         if (_flag == 2)
         {
-            uList = Users.GetQueryUserScore(Global.LoginUser.ID, (int)EnumUserScoreType.AddMoneyPay, -1, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref count);
+            uList = Users.GetQueryUserScore(Global.LoginUser.ID, (int)EnumUserScoreType.AddMoneyPay, -1, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out count);
         }
         else if (_flag == 3)
         {
-            uList = Users.GetQueryUserScore(Global.LoginUser.ID, (int)EnumUserScoreType.ExchangeGoodsPay, -1, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref count);
+            uList = Users.GetQueryUserScore(Global.LoginUser.ID, (int)EnumUserScoreType.ExchangeGoodsPay, -1, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out count);
         }
         else
         {
             int type = int.Parse(ddlType.SelectedValue);
 
-            uList = Users.GetQueryUserScore(Global.LoginUser.ID, type, type == -1 ? _flag : -1, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref count);
+            uList = Users.GetQueryUserScore(Global.LoginUser.ID, type, type == -1 ? _flag : -1, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out count);
         }
 
         AspNetPager1.RecordCount = count;

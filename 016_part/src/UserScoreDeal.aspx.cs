@@ -39,7 +39,7 @@ public partial class UserManage_UserScoreDeal : System.Web.UI.Page
         string endDate = this.txtEndDate.Text.Trim();
         IList<UserScoreInfo> uList = new List<UserScoreInfo>();
         int count = 0;
-        uList = Users.GetQueryUserScore(-1, (int)EnumUserScoreType.AddMoneyPay, _flag, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref count);
+        uList = Users.GetQueryUserScore(-1, (int)EnumUserScoreType.AddMoneyPay, _flag, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out count);
 
         AspNetPager1.RecordCount = count;
         rpAwards.DataSource = uList;

@@ -50,15 +50,15 @@ public partial class UserManage_ScoreList : System.Web.UI.Page
         int count = 0;
         if (_flag == 2)
         {
-            uList = Users.GetQueryUserScore(userid, (int)EnumUserScoreType.AddMoneyPay, -1, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref count);
+            uList = Users.GetQueryUserScore(userid, (int)EnumUserScoreType.AddMoneyPay, -1, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out count);
         }
         else if (_flag == 3)
         {
-            uList = Users.GetQueryUserScore(userid, (int)EnumUserScoreType.ExchangeGoodsPay, -1, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref count);
+            uList = Users.GetQueryUserScore(userid, (int)EnumUserScoreType.ExchangeGoodsPay, -1, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out count);
         }
         else
         {
-            uList = Users.GetQueryUserScore(userid, -1, _flag, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref count);
+            uList = Users.GetQueryUserScore(userid, -1, _flag, startDate, endDate, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out count);
         }
         
 

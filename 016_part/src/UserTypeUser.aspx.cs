@@ -89,7 +89,7 @@ public partial class FlexPaper_UserTypeUser : System.Web.UI.Page
                "Regdate desc",
                AspNetPager1.StartRecordIndex,
                AspNetPager1.PageSize,
-               ref UsersCount);
+               out UsersCount);
         AspNetPager1.RecordCount = UsersCount;
         rpAwards.DataSource = dtBook;
         rpAwards.DataBind();

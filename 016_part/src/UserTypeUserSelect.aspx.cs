@@ -45,7 +45,7 @@ public partial class FlexPaper_UserTypeUserSelect : System.Web.UI.Page
         IList<LogicLayer.Model.UsersInfo> Infos = new List<LogicLayer.Model.UsersInfo>();
         int UsersCount = 0;
 
-        Infos = LogicLayer.BLL.FlexPaper.GetUsersInfo(condition, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, ref UsersCount);
+        Infos = LogicLayer.BLL.FlexPaper.GetUsersInfo(condition, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, out UsersCount);
         AspNetPager1.RecordCount = UsersCount;
         rpAwards.DataSource = Infos;
         rpAwards.DataBind();

@@ -22,7 +22,7 @@ public partial class FlexPaper_UsersLevel : System.Web.UI.Page
         System.Collections.Generic.IList<LogicLayer.Model.UsersLevelInfo> Infos = new System.Collections.Generic.List<LogicLayer.Model.UsersLevelInfo>();
         int BookCount = 0;
         
-        Infos= LogicLayer.BLL.FlexPaper.GetUserLevelInfo(key, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize,ref BookCount);
+        Infos= LogicLayer.BLL.FlexPaper.GetUserLevelInfo(key, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize,out BookCount);
         AspNetPager1.RecordCount = BookCount;
         rpAwards.DataSource = Infos;
         rpAwards.DataBind();

@@ -35,7 +35,7 @@ public partial class UserManage_cz_apliy : System.Web.UI.Page
     {
         if (Global.LoginUser.IsGuest)
         {
-            Response.Redirect("login.aspx");
+            Response.Redirect("../login.aspx");
             return;
         }
         // When Alipay is switched off by setting "0", the user goes to the other provider's page.

@@ -26,7 +26,7 @@ public partial class UserManage_cz_tenpay : System.Web.UI.Page
     {
         if (Global.LoginUser.IsGuest)
         {
-            Response.Redirect("login.aspx");
+            Response.Redirect("../login.aspx");
             return;
         }
         if (HostControler.Hosts.GetHostBanben() < 1)

@@ -45,7 +45,7 @@ public partial class UserManage_cz_yibao : System.Web.UI.Page
     {
         if (Global.LoginUser.IsGuest)
         {
-            Response.Redirect("login.aspx");
+            Response.Redirect("../login.aspx");
             return;
         }
         // YeePay requires host edition 2 or higher. Lower editions get an alert and no order is

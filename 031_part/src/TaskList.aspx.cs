@@ -96,7 +96,7 @@ public partial class TaskList : System.Web.UI.Page
         int totalCount = 0;
         // The pager gives the start index and page size; totalCount comes back so the pager can
         // work out the number of pages.
-        DataTable list = LogicLayer.BLL.Message.GetTableInfo(searchtxt, "NewsView", orderType, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out totalCount);
+        DataTable list = LogicLayer.BLL.Message.GetTableInfo(searchtxt, "NewsView", orderType, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref totalCount);
         AspNetPager1.RecordCount = totalCount;
         Repeater2.DataSource = list;
         Repeater2.DataBind();

@@ -182,7 +182,7 @@ public class News_NewsList : System.Web.UI.Page
             {
                 // Without an external URL, the title links to the view page with the ID encoded by
                 // EncryptID.
-                litTitle.Text = string.Format("<a href='NewsView.aspx?newsID={0}' target='_blank'>{1}</a>", EncryptID(item.NewsID.ToString()), item.NewsTitle);
+                litTitle.Text = string.Format("<a href='../NewsManage/NewsView.aspx?newsID={0}' target='_blank'>{1}</a>", EncryptID(item.NewsID.ToString()), item.NewsTitle);
             }
             else
             {

@@ -14,7 +14,7 @@ public partial class NewsManage_NewsView : System.Web.UI.Page
         int.TryParse(Common.Text.Encrypt.Decode(Request.QueryString["newsID"]), out newsID);
         if (newsID == 0)
         {
-            Common.Text.Tools.AlertAndRedirect("参数错误！", "NewsList.aspx");
+            Common.Text.Tools.AlertAndRedirect("参数错误！", "../News/NewsList.aspx");
             return;
         }
 

@@ -20,7 +20,7 @@ public partial class MessageManage_MessageReply : System.Web.UI.Page
     protected LogicLayer.Model.MessageInfo curMsg;
     protected void Page_Load(object sender, EventArgs e)
     {
-        int.TryParse(Request.QueryString["id"], out mid);
+        int.TryParse(Encrypt.Decode(Request.QueryString["id"]), out mid);
         if (mid == 0)
         {
             Tools.AlertAndRedirect("参数错误！", "MessageList.aspx");

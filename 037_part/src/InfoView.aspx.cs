@@ -82,8 +82,8 @@ public partial class InfoView : System.Web.UI.Page
        
         AspNetPager1.PageSize = 10;
         
-        int recordCount;
-        DataTable dataTable = LogicLayer.BLL.Message.GetTableInfo(searchText, "UserMessageView", sortExpression, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out recordCount);
+        int recordCount = 0;
+        DataTable dataTable = LogicLayer.BLL.Message.GetTableInfo(searchText, "UserMessageView", sortExpression, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref recordCount);
      
 
         AspNetPager1.RecordCount = recordCount;

@@ -265,7 +265,7 @@ public partial class User : System.Web.UI.Page
             AspNetPager1.PageSize = 10;
             int recordNumber = 0;
 
-            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "Newsview", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out recordNumber);
+            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "Newsview", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref recordNumber);
             AspNetPager1.RecordCount = recordNumber;
             Repeater2.DataSource = a;
             Repeater2.DataBind();
@@ -291,7 +291,7 @@ public partial class User : System.Web.UI.Page
             AspNetPager1.PageSize = 12;
             int recordNumber = 0;
 
-            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "BookGroup", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out recordNumber);
+            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "BookGroup", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref recordNumber);
             AspNetPager1.RecordCount = recordNumber;
             Repeater1.DataSource = a;
             Repeater1.DataBind();
@@ -317,7 +317,7 @@ public partial class User : System.Web.UI.Page
             AspNetPager1.PageSize = 10;
             int recordNumber = 0;
 
-            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "newsview", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out recordNumber);
+            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "newsview", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref recordNumber);
             AspNetPager1.RecordCount = recordNumber;
             Repeater4.DataSource = a;
             Repeater4.DataBind();
@@ -335,7 +335,7 @@ public partial class User : System.Web.UI.Page
             AspNetPager1.PageSize = 10;
             int recordNumber = 0;
 
-            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "UserMessageView", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out recordNumber);
+            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "UserMessageView", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref recordNumber);
             AspNetPager1.RecordCount = recordNumber;
             DataList2.DataSource = a;
             DataList2.DataBind();
@@ -355,7 +355,7 @@ public partial class User : System.Web.UI.Page
             AspNetPager1.PageSize = 10;
             int recordNumber = 0;
 
-            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "newsview", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out recordNumber);
+            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "newsview", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref recordNumber);
             AspNetPager1.RecordCount = recordNumber;
             Repeater5.DataSource = a;
             Repeater5.DataBind();
@@ -371,7 +371,7 @@ public partial class User : System.Web.UI.Page
             string conStr = string.Format(" where id in ( select distinct userid from usermessage where Flag = 0 and  FromUserID = '{0}' and type = 10 ) ", _id);
             AspNetPager1.PageSize = 10;
             int recordNumber = 0;
-            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "UsersInfoView", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out recordNumber);
+            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "UsersInfoView", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref recordNumber);
             AspNetPager1.RecordCount = recordNumber;
             DataList8.DataSource = a;
             DataList8.DataBind();
@@ -383,7 +383,7 @@ public partial class User : System.Web.UI.Page
             AspNetPager1.PageSize = 10;
             int recordNumber = 0;
 
-            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "UsersInfoView", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, out recordNumber);
+            DataTable a = LogicLayer.BLL.Message.GetTableInfo(conStr, "UsersInfoView", orderStr, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref recordNumber);
             AspNetPager1.RecordCount = recordNumber;
             DataList9.DataSource = a;
             DataList9.DataBind();

@@ -158,7 +158,7 @@ public partial class UserActive : System.Web.UI.Page
             string temp = tempType.TrimStart(',').TrimEnd(',');   //去除前后的逗号
             string SearchString = string.Format(" where type in ({0})", temp);
             int totalCount = 0;
-            System.Data.DataTable dt = LogicLayer.BLL.Message.GetTableInfo(SearchString, "UserScore_AllView", OrderString, (page - 1) * AspNetPager1.PageSize + 1, AspNetPager1.PageSize, out totalCount);
+            System.Data.DataTable dt = LogicLayer.BLL.Message.GetTableInfo(SearchString, "UserScore_AllView", OrderString, (page - 1) * AspNetPager1.PageSize + 1, AspNetPager1.PageSize, ref totalCount);
             AspNetPager1.RecordCount = totalCount;
             Repeater2.DataSource = dt;
             Repeater2.DataBind();

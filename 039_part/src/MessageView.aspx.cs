@@ -19,7 +19,7 @@ public partial class MessageView : System.Web.UI.Page
 
         if (mid == 0)
         {
-            Tools.AlertAndRedirect("参数错误！", "MessageList.aspx");
+            Tools.AlertAndRedirect("参数错误！", "MessageManage/MessageList.aspx");
             return;
         }
         if (!Page.IsPostBack)
@@ -39,7 +39,7 @@ public partial class MessageView : System.Web.UI.Page
                 if (minfo.Type == 2 || minfo.Type == 0)
                 {
                     
-                    Response.Redirect("MessageReply.aspx?id=" + Request["id"]);
+                    Response.Redirect("MessageManage/MessageReply.aspx?id=" + Request["id"]);
 
                     info.ToUserIsRead = 0;
                 }

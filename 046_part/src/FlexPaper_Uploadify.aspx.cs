@@ -439,7 +439,7 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
                 fileInfo.Height = img.Height;
                 fileInfo.dpi = (int)img.HorizontalResolution;
                 fileInfo.Rgb = "RGB";
-                System.Drawing.Imaging.ImageFlags  Flags = img.Flags;
+                System.Drawing.Imaging.ImageFlags  Flags = (System.Drawing.Imaging.ImageFlags)img.Flags;
                 System.Drawing.Imaging.PixelFormat PixelFormat = img.PixelFormat;
                 if (IsCMYK(img))
                 {
@@ -557,7 +557,7 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
                     fileInfo.Height = img.Height;
                     fileInfo.dpi = (int)img.HorizontalResolution;
                     fileInfo.Rgb = "RGB";
-                    System.Drawing.Imaging.ImageFlags Flags = img.Flags;
+                    System.Drawing.Imaging.ImageFlags Flags = (System.Drawing.Imaging.ImageFlags)img.Flags;
                     System.Drawing.Imaging.PixelFormat PixelFormat = img.PixelFormat;
                     if (IsCMYK(img))
                     {

@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LogicLayer.Model;
 using LogicLayer.BLL;
+using Common.Web;
 using System.Drawing.Imaging;
 using HostControler;
 using System.IO;

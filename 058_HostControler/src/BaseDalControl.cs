@@ -809,7 +809,7 @@ namespace HostControler
             return list;
         }
 
-        public static IList<T> GetTopListByCondition<T>(T obj, string tableName, int top, string strCondition, string strOrder)
+        public static IList<T> GetTopListByCondition<T>(T obj, string tableName, int top, string strCondition, string strOrder = "")
         {
             StringBuilder strSql = new StringBuilder();
             string objTableName = Tools.GetPropertyValue(obj, BaseSet.TableName) + ""; //获得表名称

@@ -120,7 +120,6 @@ namespace SqlServer
                             int kk = asAt + 1;
                             string type = TypeName(t, ref kk);
                             t.RemoveRange(asAt, close - asAt);
-                            t.InsertRange(asAt, new[] { S(")") });
                             t.RemoveRange(i, 2);
                             t.InsertRange(i, new[] { W("__convert"), S("("), new Tok(TK.Str, type), S(",") });
                         }

@@ -148,6 +148,7 @@ END", c).ExecuteNonQuery();
         [InlineData("select isnull(max(ID), 0) from #items where Name = 'none'", 0)]
         [InlineData("select CONVERT(VARCHAR(10),CreateTime,120) + ' ' + Name from #items", "2026-03-01 x")]
         [InlineData("select len(Name + '  ') + charindex('X', Name) from #items", 2)]
+        [InlineData("select count(*) from #items where CHARINDEX(','+CAST(ID AS varchar)+',', ',5,1,', 0) > 0", 1)]
         [InlineData("declare @n int set @n = 0 while @n < 3 begin set @n = @n + 1 end select @n", 3)]
         public void RewrittenTSqlGivesSqlServerResults(string sql, object expected)
         {

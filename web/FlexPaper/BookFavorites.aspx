@@ -10,7 +10,7 @@
     <asp:Button ID="btnQuery" runat="server" Text="btnQuery" OnClick="btnQuery_Click" />
     <asp:Button ID="btnSubmit" runat="server" Text="btnSubmit" OnClick="btnSubmit_Click" />
     <asp:Button ID="btnAddAward" runat="server" Text="btnAddAward" OnClick="btnAddAward_Click" />
-    <asp:Repeater ID="rpAwards" runat="server" OnItemCommand="rpAwards_ItemCommand">
+    <asp:Repeater ID="rpAwards" runat="server" OnItemDataBound="rpList_ItemDataBound" OnItemCommand="rpAwards_ItemCommand">
         <ItemTemplate><div>
             <%# HttpUtility.HtmlEncode(Eval("Name") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
             <asp:DropDownList ID="ddlParent" runat="server" />

@@ -17,7 +17,7 @@
             <%# HttpUtility.HtmlEncode(Eval("Name") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
         </div></ItemTemplate>
     </asp:Repeater>
-    <asp:Repeater ID="rpAwards" runat="server" OnItemCommand="rpAwards_ItemCommand">
+    <asp:Repeater ID="rpAwards" runat="server" OnItemDataBound="rpList_ItemDataBound" OnItemCommand="rpAwards_ItemCommand">
         <ItemTemplate><div>
             <%# HttpUtility.HtmlEncode(Eval("Title") + "") %> | <%# HttpUtility.HtmlEncode(Eval("FileName") + "") %> | <%# HttpUtility.HtmlEncode(Eval("Description") + "") %>
             <asp:DropDownList ID="ddlParent" runat="server" />

@@ -4,13 +4,13 @@
     <asp:TextBox ID="txtAwardName" runat="server" />
     <asp:TextBox ID="txtName" runat="server" />
     <asp:TextBox ID="txtScore" runat="server" />
-    <asp:RadioButtonList ID="RadioButtonListOpenType" runat="server" />
+    <asp:RadioButtonList ID="RadioButtonListOpenType" runat="server"><asp:ListItem Value="0" Selected="True">公开</asp:ListItem><asp:ListItem Value="1">指定读者群</asp:ListItem></asp:RadioButtonList>
     <asp:Button ID="btnQuery" runat="server" Text="btnQuery" OnClick="btnQuery_Click" />
     <asp:Button ID="btnAddAward" runat="server" Text="btnAddAward" OnClick="btnAddAward_Click" />
     <asp:Repeater ID="rpAwards" runat="server" OnItemCommand="rpAwards_ItemCommand" OnItemDataBound="rpAwards_ItemDataBound">
         <ItemTemplate><div>
             <%# HttpUtility.HtmlEncode(Eval("ID") + "") %>
-            <asp:RadioButtonList ID="TextBoxOpenType" runat="server" />
+            <asp:RadioButtonList ID="TextBoxOpenType" runat="server"><asp:ListItem Value="0" Selected="True">公开</asp:ListItem><asp:ListItem Value="1">指定读者群</asp:ListItem></asp:RadioButtonList>
             <asp:Literal ID="litName" runat="server" />
             <asp:TextBox ID="txtName" runat="server" />
             <asp:Literal ID="LiteralScore" runat="server" />

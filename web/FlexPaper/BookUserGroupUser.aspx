@@ -3,7 +3,7 @@
 <asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
     <asp:TextBox ID="txtName" runat="server" />
     <asp:Label ID="labelName" runat="server" />
-    <asp:DropDownList ID="DropDownListPageSize" runat="server" />
+    <asp:DropDownList ID="DropDownListPageSize" runat="server"><asp:ListItem Value="10">10</asp:ListItem><asp:ListItem Value="20">20</asp:ListItem><asp:ListItem Value="50">50</asp:ListItem></asp:DropDownList>
     <asp:Button ID="btnQuery1" runat="server" Text="btnQuery1" OnClick="btnQuery1_Click" />
     <asp:Button ID="btnQuery" runat="server" Text="btnQuery" OnClick="btnQuery_Click" />
     <asp:Repeater ID="rpAwards" runat="server" OnItemCommand="rpAwards_ItemCommand">

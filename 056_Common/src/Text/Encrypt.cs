@@ -31,10 +31,14 @@ namespace Common.Text
         }
 
         /// <summary>
-        /// 解密Encode的结果；不是Encode的结果时抛出异常
+        /// 解密Encode的结果；为空时（地址栏没有该参数）返回空串，不是Encode的结果时抛出异常
         /// </summary>
         public static string Decode(string data)
         {
+            if (string.IsNullOrEmpty(data))
+            {
+                return string.Empty;
+            }
             byte[] bytes = Convert.FromBase64String(data);
             using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
             using (MemoryStream ms = new MemoryStream())

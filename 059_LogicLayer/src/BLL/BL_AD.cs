@@ -13,9 +13,12 @@ namespace LogicLayer.BLL
     /// </summary>
     public class BL_AD
     {
+        /// <summary>
+        /// 当前广告类型；未选时为空对象（AdTypeID 为 0）
+        /// </summary>
         public static EU_AdTypeInfo SessionADType
         {
-            get { return HttpContext.Current.Session["SessionADType"] as EU_AdTypeInfo; }
+            get { return HttpContext.Current.Session["SessionADType"] as EU_AdTypeInfo ?? new EU_AdTypeInfo(); }
             set { HttpContext.Current.Session["SessionADType"] = value; }
         }
 

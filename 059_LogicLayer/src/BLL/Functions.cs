@@ -121,7 +121,7 @@ namespace LogicLayer.BLL
         public static bool Insert(string name, string description, string url, string expandUrl, string imagePath, string parentId, string orderId, bool isDisplay, ref string result)
         {
             FunctionsInfo info = new FunctionsInfo();
-            if (!Fill(info, name, url, expandUrl, imagePath, parentId, orderId, ref result))
+            if (!Fill(info, name, description, url, expandUrl, imagePath, parentId, orderId, isDisplay, ref result))
             {
                 return false;
             }
@@ -137,7 +137,7 @@ namespace LogicLayer.BLL
         {
             FunctionsInfo info = new FunctionsInfo();
             info.FunctionID = functionId;
-            if (!Fill(info, name, url, expandUrl, string.IsNullOrEmpty(imagePath) ? null : imagePath, parentId, orderId, ref result))
+            if (!Fill(info, name, description, url, expandUrl, string.IsNullOrEmpty(imagePath) ? null : imagePath, parentId, orderId, isDisplay, ref result))
             {
                 return false;
             }
@@ -146,7 +146,7 @@ namespace LogicLayer.BLL
             return ok;
         }
 
-        private static bool Fill(FunctionsInfo info, string name, string url, string expandUrl, string imagePath, string parentId, string orderId, ref string result)
+        private static bool Fill(FunctionsInfo info, string name, string description, string url, string expandUrl, string imagePath, string parentId, string orderId, bool isDisplay, ref string result)
         {
             int pid, order;
             if (string.IsNullOrEmpty(name) || name.Trim() == string.Empty)
@@ -161,6 +161,8 @@ namespace LogicLayer.BLL
             }
             int.TryParse(orderId, out order);
             info.FunctionName = name.Trim();
+            info.Description = description;
+            info.IsDisplay = isDisplay ? 1 : 0;
             info.URL = url;
             info.ExpandURL = expandUrl;
             if (imagePath != null)

@@ -22,6 +22,19 @@ namespace LogicLayer.BLL
             return list.Count > 0 ? list[0] : null;
         }
 
+        /// <summary>
+        /// 分页查询新闻：type 为 "-1" 时取公告，cid 为 "-1"、ctype 为 -1、start 为空时不限，flag 为 NewsFlag
+        /// </summary>
+        public static IList<NewsInfo> GetQueryNews(string title, string type, string order, string cid, int ctype, string start, string flag, int pageStartIndex, int pageSize, out int recordNum)
+        {
+            int newsFlag;
+            if (!int.TryParse(flag, out newsFlag))
+            {
+                newsFlag = -1;
+            }
+            return DAL.DB_News.GetQueryNews(title, string.Empty, string.Empty, string.Empty, type, order, cid, ctype, start, string.Empty, -1, newsFlag, pageStartIndex, pageSize, out recordNum);
+        }
+
         public static bool Update(NewsInfo news)
         {
             return BaseDalControl.Update(news);

@@ -185,7 +185,7 @@ namespace LogicLayer.DAL
             ArrayList where = new ArrayList();
             ArrayList prms = new ArrayList();
             ScoreWhere(where, prms, userName, userid, type, flag, start, end);
-            string view = "(select s.*, u.UserName from UserScore as s inner join Users as u on s.UserID=u.ID) as us";
+            string view = "(select s.ID, s.BankCard, s.BankName, s.CreateTime, s.Flag, s.RelID, s.Score, s.trade_no, s.transaction_id, s.Type, s.UserID, u.UserName from UserScore as s inner join Users as u on s.UserID=u.ID) as us";
             return Page<UserScoreInfo>(view, "ID desc", where, prms, pageStartIndex, pageSize, out recordNum);
         }
 

@@ -5,9 +5,14 @@ namespace LogicLayer.Model
     [Serializable]
     public class BookDownLoadInfo
     {
+        /// <summary>
+        /// 购买类型（Type）：0 下载，1 全文阅读
+        /// </summary>
+        public enum DownLoadType { DownLoadBookType = 0, ReadBookType = 1 }
+
         private int _ID = 0;
         private bool _ID_Status = false;
-        private string _Cost;
+        private double _Cost = 0;
         private bool _Cost_Status = false;
         private System.DateTime _CreateTime;
         private bool _CreateTime_Status = false;
@@ -17,7 +22,7 @@ namespace LogicLayer.Model
         private bool _Flag_Status = false;
         private double _ScorePrice = 0;
         private bool _ScorePrice_Status = false;
-        private System.DateTime _transaction_id;
+        private string _transaction_id;
         private bool _transaction_id_Status = false;
         private int _Type = 0;
         private bool _Type_Status = false;
@@ -65,7 +70,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string Cost
+        public double Cost
         {
             set
             {
@@ -190,7 +195,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public System.DateTime transaction_id
+        public string transaction_id
         {
             set
             {

@@ -5,6 +5,26 @@ namespace LogicLayer.Model
     [Serializable]
     public class FlexPaperInfo
     {
+        /// <summary>
+        /// 状态（Flag）：0 正常，1 删除
+        /// </summary>
+        public enum FlagType { COMMON_STATE_NORMAL = Common.Enum.BookFlag.BookFlag_Pass, COMMON_STATE_DELETED = Common.Enum.BookFlag.BookFlag_Delete }
+
+        /// <summary>
+        /// 公开方式（OpenType）：1 只对选定的用户（UserList）公开
+        /// </summary>
+        public enum OpenTypeFlag { SELECT_USER = 1 }
+
+        /// <summary>
+        /// 下载方式（DownLoadType）：1 不允许下载
+        /// </summary>
+        public enum DownLoadTypeFlag { IS_NOT_DOWN = 1 }
+
+        /// <summary>
+        /// 转换状态（Status）：1 已转好可阅读（压缩包为已解压）
+        /// </summary>
+        public enum StatusFlag { RUNREADY = 1, ZIPED = 1 }
+
         private int _ID = 0;
         private bool _ID_Status = false;
         private string _Attachment;
@@ -21,9 +41,9 @@ namespace LogicLayer.Model
         private bool _CategoryTitle_Status = false;
         private int _CID = 0;
         private bool _CID_Status = false;
-        private int _Cost = 0;
+        private double _Cost = 0;
         private bool _Cost_Status = false;
-        private int _CostRead = 0;
+        private double _CostRead = 0;
         private bool _CostRead_Status = false;
         private int _CPID = 0;
         private bool _CPID_Status = false;
@@ -47,13 +67,13 @@ namespace LogicLayer.Model
         private bool _DownScoreType_Status = false;
         private int _dpi = 0;
         private bool _dpi_Status = false;
-        private string _ECID1;
+        private int _ECID1 = 0;
         private bool _ECID1_Status = false;
-        private string _ECID2;
+        private int _ECID2 = 0;
         private bool _ECID2_Status = false;
-        private string _ECID3;
+        private int _ECID3 = 0;
         private bool _ECID3_Status = false;
-        private string _ECID4;
+        private int _ECID4 = 0;
         private bool _ECID4_Status = false;
         private int _FileCount = 0;
         private bool _FileCount_Status = false;
@@ -65,7 +85,7 @@ namespace LogicLayer.Model
         private bool _FilePath_Status = false;
         private string _FileRoot;
         private bool _FileRoot_Status = false;
-        private string _FileSize;
+        private int _FileSize = 0;
         private bool _FileSize_Status = false;
         private int _FileType = 0;
         private bool _FileType_Status = false;
@@ -105,7 +125,7 @@ namespace LogicLayer.Model
         private bool _ScoreCount_Status = false;
         private double _ScorePrice = 0;
         private bool _ScorePrice_Status = false;
-        private string _Seconds;
+        private int _Seconds = 0;
         private bool _Seconds_Status = false;
         private int _ShareType = 0;
         private bool _ShareType_Status = false;
@@ -340,7 +360,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public int Cost
+        public double Cost
         {
             set
             {
@@ -365,7 +385,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public int CostRead
+        public double CostRead
         {
             set
             {
@@ -665,7 +685,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string ECID1
+        public int ECID1
         {
             set
             {
@@ -690,7 +710,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string ECID2
+        public int ECID2
         {
             set
             {
@@ -715,7 +735,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string ECID3
+        public int ECID3
         {
             set
             {
@@ -740,7 +760,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string ECID4
+        public int ECID4
         {
             set
             {
@@ -890,7 +910,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string FileSize
+        public int FileSize
         {
             set
             {
@@ -1390,7 +1410,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string Seconds
+        public int Seconds
         {
             set
             {

@@ -17,9 +17,9 @@ namespace LogicLayer.Model
         private bool _CategoryTitle_Status = false;
         private int _CID = 0;
         private bool _CID_Status = false;
-        private int _Cost = 0;
+        private double _Cost = 0;
         private bool _Cost_Status = false;
-        private string _CostRead;
+        private double _CostRead = 0;
         private bool _CostRead_Status = false;
         private int _CPID = 0;
         private bool _CPID_Status = false;
@@ -35,25 +35,25 @@ namespace LogicLayer.Model
         private bool _DownScoreType_Status = false;
         private int _dpi = 0;
         private bool _dpi_Status = false;
-        private string _ECID1;
+        private int _ECID1 = 0;
         private bool _ECID1_Status = false;
-        private string _ECID2;
+        private int _ECID2 = 0;
         private bool _ECID2_Status = false;
-        private string _ECID3;
+        private int _ECID3 = 0;
         private bool _ECID3_Status = false;
-        private string _ECID4;
+        private int _ECID4 = 0;
         private bool _ECID4_Status = false;
         private int _FileCount = 0;
         private bool _FileCount_Status = false;
         private string _FileName;
         private bool _FileName_Status = false;
-        private System.DateTime _FileNo;
+        private string _FileNo;
         private bool _FileNo_Status = false;
         private string _FilePath;
         private bool _FilePath_Status = false;
         private string _FileRoot;
         private bool _FileRoot_Status = false;
-        private string _FileSize;
+        private int _FileSize = 0;
         private bool _FileSize_Status = false;
         private int _FileType = 0;
         private bool _FileType_Status = false;
@@ -61,7 +61,7 @@ namespace LogicLayer.Model
         private bool _Flag_Status = false;
         private int _FreePage = 0;
         private bool _FreePage_Status = false;
-        private string _Height;
+        private int _Height = 0;
         private bool _Height_Status = false;
         private int _IsCompress = 0;
         private bool _IsCompress_Status = false;
@@ -83,7 +83,7 @@ namespace LogicLayer.Model
         private bool _ReadCount_Status = false;
         private string _Rgb;
         private bool _Rgb_Status = false;
-        private string _Seconds;
+        private int _Seconds = 0;
         private bool _Seconds_Status = false;
         private int _ShareType = 0;
         private bool _ShareType_Status = false;
@@ -99,7 +99,7 @@ namespace LogicLayer.Model
         private bool _UserName_Status = false;
         private string _VirtualRoot;
         private bool _VirtualRoot_Status = false;
-        private string _Width;
+        private int _Width = 0;
         private bool _Width_Status = false;
 
         public string TableName
@@ -268,7 +268,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public int Cost
+        public double Cost
         {
             set
             {
@@ -293,7 +293,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string CostRead
+        public double CostRead
         {
             set
             {
@@ -493,7 +493,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string ECID1
+        public int ECID1
         {
             set
             {
@@ -518,7 +518,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string ECID2
+        public int ECID2
         {
             set
             {
@@ -543,7 +543,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string ECID3
+        public int ECID3
         {
             set
             {
@@ -568,7 +568,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string ECID4
+        public int ECID4
         {
             set
             {
@@ -643,7 +643,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public System.DateTime FileNo
+        public string FileNo
         {
             set
             {
@@ -718,7 +718,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string FileSize
+        public int FileSize
         {
             set
             {
@@ -818,7 +818,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string Height
+        public int Height
         {
             set
             {
@@ -1093,7 +1093,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string Seconds
+        public int Seconds
         {
             set
             {
@@ -1293,7 +1293,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string Width
+        public int Width
         {
             set
             {

@@ -15,6 +15,10 @@ namespace LogicLayer.Model
         private bool _ImagePath_Status = false;
         private int _OrderID = 0;
         private bool _OrderID_Status = false;
+        private string _Description;
+        private bool _Description_Status = false;
+        private int _IsDisplay = 0;
+        private bool _IsDisplay_Status = false;
         private int _ParentID = 0;
         private bool _ParentID_Status = false;
         private string _URL;
@@ -158,6 +162,56 @@ namespace LogicLayer.Model
             get
             {
                 return this._OrderID_Status;
+            }
+        }
+
+        public string Description
+        {
+            set
+            {
+                this._Description = value;
+                this._Description_Status = true;
+            }
+            get
+            {
+                return this._Description;
+            }
+        }
+
+        public bool Description_View_Status
+        {
+            set
+            {
+                this._Description_Status = value;
+            }
+            get
+            {
+                return this._Description_Status;
+            }
+        }
+
+        public int IsDisplay
+        {
+            set
+            {
+                this._IsDisplay = value;
+                this._IsDisplay_Status = true;
+            }
+            get
+            {
+                return this._IsDisplay;
+            }
+        }
+
+        public bool IsDisplay_View_Status
+        {
+            set
+            {
+                this._IsDisplay_Status = value;
+            }
+            get
+            {
+                return this._IsDisplay_Status;
             }
         }
 

@@ -27,7 +27,7 @@ namespace LogicLayer.Model
         private bool _Name_Status = false;
         private string _QQ;
         private bool _QQ_Status = false;
-        private int _Sex = 0;
+        private string _Sex;
         private bool _Sex_Status = false;
         private int _Status = 0;
         private bool _Status_Status = false;
@@ -327,7 +327,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public int Sex
+        public string Sex
         {
             set
             {

@@ -5,6 +5,16 @@ namespace LogicLayer.Model
     [Serializable]
     public class MessageInfo
     {
+        /// <summary>
+        /// 消息类型（Type）
+        /// </summary>
+        public enum MessageType { 系统消息 = 1 }
+
+        /// <summary>
+        /// 系统消息的类别（SysType）
+        /// </summary>
+        public enum SysMessageType { 系统操作 = 2 }
+
         private int _ID = 0;
         private bool _ID_Status = false;
         private string _Content;

@@ -5,6 +5,20 @@ namespace LogicLayer.Model
     [Serializable]
     public class UserScoreInfo
     {
+        /// <summary>
+        /// 积分记录类型（Type）
+        /// </summary>
+        public enum RecordType { 登陆 = 11 }
+
+        /// <summary>
+        /// 全文阅读的积分记录类型（Type）：读者付出、作者获得
+        /// </summary>
+        public enum ScoreType
+        {
+            BookReadTotalType = Common.Enum.UserScoreType.BookFullRead_CostScore,
+            BookGainReadTotalType = Common.Enum.UserScoreType.BookFullRead_GetScore
+        }
+
         private int _ID = 0;
         private bool _ID_Status = false;
         private string _BankCard;
@@ -344,6 +358,39 @@ namespace LogicLayer.Model
             {
                 return this._UserName_Status;
             }
+        }
+    
+
+        /// <summary>
+        /// 积分类型（Type 的取值）
+        /// </summary>
+        public enum UserScoreType
+        {
+            Reg = Common.Enum.UserScoreType.Reg,
+            Score_Score = Common.Enum.UserScoreType.BookScore,
+            Score_Payment_download = Common.Enum.UserScoreType.BookDownLoad_GetScore,
+            Score_Payment_read = Common.Enum.UserScoreType.BookFullRead_GetScore,
+            Read_Back = Common.Enum.UserScoreType.BookFullRead_BackScore,
+            Payment_Download_Back = Common.Enum.UserScoreType.BookDownLoad_BackScore,
+            Score_Read_Back = Common.Enum.UserScoreType.BookFullRead_GetBackScore,
+            Score_Download_Back = Common.Enum.UserScoreType.BookDownLoad_GetBackScore,
+            Payment_Read = Common.Enum.UserScoreType.BookFullRead_CostScore,
+            Payment_Download = Common.Enum.UserScoreType.BookDownLoad_CostScore,
+            Down = Common.Enum.UserScoreType.BookDownLoad_CostScore,
+            Login = Common.Enum.UserScoreType.Login,
+            Up_Resource = Common.Enum.UserScoreType.Upload,
+            Attendance_Up_Card = Common.Enum.UserScoreType.Daka_Shangban,
+            Attendance_Off_Card = Common.Enum.UserScoreType.Daka_Xiaban,
+            Score_Page_Tuiguang = Common.Enum.UserScoreType.Tuiguan_Hit,
+            Reg_Tuiguang = Common.Enum.UserScoreType.Tuiguan_Reg,
+            Delete_GiveScore_Resource_Back = Common.Enum.UserScoreType.Upload_Delete,
+            OnlinePay = Common.Enum.UserScoreType.Chongzhi,
+            Up_Subject = Common.Enum.UserScoreType.BookGroup,
+            Level_Upgrade = Common.Enum.UserScoreType.UsersLevel,
+            Score_View = Common.Enum.UserScoreType.View_GetScore,
+            Read_Doc = Common.Enum.UserScoreType.View_GetScore,
+            Delete_GiveScore_Subject_Back = Common.Enum.UserScoreType.BookGroupDelete,
+            Withdrawals = Common.Enum.UserScoreType.Tixian
         }
     }
 

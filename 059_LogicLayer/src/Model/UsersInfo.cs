@@ -5,6 +5,11 @@ namespace LogicLayer.Model
     [Serializable]
     public class UsersInfo
     {
+        /// <summary>
+        /// 用户状态（Status）
+        /// </summary>
+        public enum UsersInfo_Status { OK = 0 }
+
         private int _ID = 0;
         private bool _ID_Status = false;
         private string _Address;
@@ -79,7 +84,7 @@ namespace LogicLayer.Model
         private bool _TuiguangUserID_Status = false;
         private System.DateTime _UpdateDate;
         private bool _UpdateDate_Status = false;
-        private string _UserFocus;
+        private int _UserFocus = 0;
         private bool _UserFocus_Status = false;
         private int _UserIdentityID = 0;
         private bool _UserIdentityID_Status = false;
@@ -1033,7 +1038,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public string UserFocus
+        public int UserFocus
         {
             set
             {
@@ -1195,6 +1200,93 @@ namespace LogicLayer.Model
         }
 
         public bool IsGuest_View_Status
+        {
+            set
+            {
+            }
+            get
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 角色（RoleID）
+        /// </summary>
+        public enum RoleType { 高级管理员 = 9 }
+
+        private int _DownLoadCount = 0;
+        private int _DownLoadCount_Day = 0;
+        private int _DownLoadCount_Total = 0;
+
+        /// <summary>
+        /// 用户级别每天免费下载数（UsersView）
+        /// </summary>
+        public int DownLoadCount
+        {
+            set
+            {
+                this._DownLoadCount = value;
+            }
+            get
+            {
+                return this._DownLoadCount;
+            }
+        }
+
+        public bool DownLoadCount_View_Status
+        {
+            set
+            {
+            }
+            get
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 今天的下载数（UsersView）
+        /// </summary>
+        public int DownLoadCount_Day
+        {
+            set
+            {
+                this._DownLoadCount_Day = value;
+            }
+            get
+            {
+                return this._DownLoadCount_Day;
+            }
+        }
+
+        public bool DownLoadCount_Day_View_Status
+        {
+            set
+            {
+            }
+            get
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 全部下载数（UsersView）
+        /// </summary>
+        public int DownLoadCount_Total
+        {
+            set
+            {
+                this._DownLoadCount_Total = value;
+            }
+            get
+            {
+                return this._DownLoadCount_Total;
+            }
+        }
+
+        public bool DownLoadCount_Total_View_Status
         {
             set
             {

@@ -27,7 +27,7 @@ namespace LogicLayer.Model
         private bool _IsFreeDownLoad_Status = false;
         private int _IsFreeDownLoadDays = 0;
         private bool _IsFreeDownLoadDays_Status = false;
-        private bool _IsFreeDownLoadTotal = false;
+        private int _IsFreeDownLoadTotal = 0;
         private bool _IsFreeDownLoadTotal_Status = false;
         private int _IsFreeRead = 0;
         private bool _IsFreeRead_Status = false;
@@ -343,7 +343,7 @@ namespace LogicLayer.Model
             }
         }
 
-        public bool IsFreeDownLoadTotal
+        public int IsFreeDownLoadTotal
         {
             set
             {

@@ -5,9 +5,7 @@ using SolreNix.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using Web.SendFile.DataAccess;
-using Web.SendFile.Entities;
 using Web.SendFile.Services;
-using Web.SendFile.Tools;
 
 namespace Web.SendFile.Business
 {

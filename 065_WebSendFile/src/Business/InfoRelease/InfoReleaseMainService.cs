@@ -4,11 +4,6 @@ using SolreNix.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using Web.SendFile.DataAccess;
-using Web.SendFile.DataAccess.HandleData;
-using Web.SendFile.Entities;
-using Web.SendFile.Services.InfoRelease;
-using Web.SendFile.Tools;
-using Web.SendFile.Tools.JsonData;
 namespace Web.SendFile.Business.InfoRelease
 {
     /// <summary>

@@ -1,8 +1,11 @@
-<%@ Page Language="C#" MasterPageFile="~/Master/Admin.master" AutoEventWireup="true" Inherits="News_BookGroupEdit" %>
+<%@ Page Language="C#" MasterPageFile="~/Master/Users.master" AutoEventWireup="true" Inherits="FlexPaper_BookGroupAdd" %>
 <asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
     <asp:FileUpload ID="fulAccessories" runat="server" />
     <asp:TextBox ID="TextBoxTag" runat="server" />
-    <asp:DropDownList ID="ddlflag" runat="server" />
+    <asp:TextBox ID="TextBoxMulu1" runat="server" />
+    <asp:TextBox ID="TextBoxMulu2" runat="server" />
+    <asp:TextBox ID="TextBoxMulu3" runat="server" />
+    <asp:DropDownList ID="ddlflag" runat="server"><asp:ListItem Value="0">审核通过</asp:ListItem><asp:ListItem Value="-1">待审核</asp:ListItem></asp:DropDownList>
     <asp:TextBox ID="TextBoxRealName" runat="server" />
     <asp:TextBox ID="TextBoxEmail" runat="server" />
     <asp:TextBox ID="TextBoxMobile" runat="server" />
@@ -10,6 +13,5 @@
     <asp:DropDownList ID="ddlcategory" runat="server" />
     <asp:TextBox ID="txtNewsTitle" runat="server" />
     <asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" />
-    <asp:Label ID="lblFileUrl" runat="server" />
     <asp:Button ID="btnAdd" runat="server" Text="btnAdd" OnClick="btnAdd_Click" />
 </asp:Content>

@@ -1,0 +1,5 @@
+public partial class DaKa
+{
+    protected global::System.Web.UI.WebControls.Repeater Repeater2;
+    protected global::System.Web.UI.WebControls.Label LabelTotal;
+}

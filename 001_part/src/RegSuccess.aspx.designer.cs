@@ -1,0 +1,4 @@
+public partial class RegSuccess
+{
+    protected global::System.Web.UI.WebControls.Repeater rpAwards;
+}

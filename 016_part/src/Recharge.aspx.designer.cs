@@ -1,0 +1,4 @@
+public partial class Recharge
+{
+    protected global::System.Web.UI.WebControls.Repeater rpAwards;
+}

@@ -1,0 +1,4 @@
+public partial class UserManage_RechargeCardImport
+{
+    protected global::System.Web.UI.WebControls.FileUpload fileUpload;
+}

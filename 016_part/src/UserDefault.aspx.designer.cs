@@ -1,0 +1,4 @@
+public partial class UserManage_UserDefault
+{
+    protected global::System.Web.UI.WebControls.Repeater Repeater2;
+}

@@ -1,0 +1,4 @@
+public partial class BookUserRelList
+{
+    protected System.Web.UI.WebControls.Repeater Repeater1;
+}

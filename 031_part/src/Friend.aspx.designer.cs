@@ -1,0 +1,4 @@
+public partial class Friend
+{
+    protected System.Web.UI.WebControls.Repeater rpFlexPaper2;
+}

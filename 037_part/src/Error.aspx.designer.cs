@@ -1,0 +1,4 @@
+public partial class Error
+{
+    protected System.Web.UI.WebControls.Label LabelErrorInfo;
+}

@@ -1,0 +1,4 @@
+public partial class NewsView
+{
+    protected System.Web.UI.WebControls.Repeater Repeater2;
+}

@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Text;
+using HostControler;
+using LogicLayer.Model;
+using Xunit;
+using FlexPaperBll = LogicLayer.BLL.FlexPaper;
+using MessageBll = LogicLayer.BLL.Message;
+
+namespace Tests.Pages10
+{
+    // The document pages (FlexPaper/…, issue 10): each job through the BLL/DAL call its page makes,
+    // against the SQL Server stand-in (tests/App.config). Reads that pass HostControler's licence
+    // check end there (see LogicLayer's licence test); these are the jobs that run without it.
+    public class DocumentPagesTests
+    {
+        static string Tag()
+        {
+            return Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        // FlexPaper/BlackWords.aspx: the list and its search (LoadAwards)
+        [Fact]
+        public void BlackWords_ListFindsTheWordsByName()
+        {
+            string tag = Tag();
+            foreach (string name in new[] { "坏词" + tag + "a", "坏词" + tag + "b" })
+            {
+                BlackWordsInfo word = new BlackWordsInfo();
+                word.Name = name;
+                word.ReplaceName = "**";
+                word.CreateTime = DateTime.Now;
+                word.Flag = 0;
+                Assert.True(BaseDalControl.Insert(word) > 0);
+            }
+            int count;
+            IList<BlackWordsInfo> list = FlexPaperBll.GetBlackWords(tag, 1, 20, out count);
+            Assert.Equal(2, count);
+            Assert.Equal("坏词" + tag + "b", list[0].Name);
+            Assert.Empty(FlexPaperBll.GetBlackWords(tag + "zz", 1, 20, out count));
+        }
+
+        // FlexPaper/CategoryList.aspx: a category and its child are listed in order; deleting the
+        // parent takes the child with it
+        [Fact]
+        public void Categories_AddListDeleteWithChildren()
+        {
+            string code = new Random().Next(90000, 99999).ToString();
+            foreach (string node in new[] { code, code + "00001" })
+            {
+                BookCategoryInfo info = new BookCategoryInfo();
+                info.Title = "分类" + node;
+                info.NodeCode = node;
+                info.Sequence = 1;
+                info.Flag = 0;
+                info.Level = node.Length / 5;
+                BaseDalControl.Insert(info);
+            }
+            List<BookCategoryInfo> mine = new List<BookCategoryInfo>(FlexPaperBll.GetBookCategory(-1, false)).FindAll(c => c.NodeCode.StartsWith(code));
+            Assert.Equal(new[] { code, code + "00001" }, mine.ConvertAll(c => c.NodeCode).ToArray());
+            Assert.Equal(2, mine[0].Level);
+
+            FlexPaperBll.DeleteBookCategory(code);
+            Assert.DoesNotContain(FlexPaperBll.GetBookCategory(-1, false), c => c.NodeCode.StartsWith(code));
+        }
+
+        // FlexPaper/IPBarred.aspx: the list of barred addresses and its search
+        [Fact]
+        public void IPBarred_ListFindsTheAddresses()
+        {
+            string prefix = "10." + new Random().Next(1, 250) + "." + new Random().Next(1, 250) + ".";
+            foreach (string ip in new[] { prefix + "1", prefix + "2" })
+            {
+                IPBarredInfo info = new IPBarredInfo();
+                info.IP = ip;
+                info.Description = "测试";
+                info.CreateTime = DateTime.Now;
+                info.Flag = 0;
+                BaseDalControl.Insert(info);
+            }
+            int count;
+            IList<IPBarredInfo> list = FlexPaperBll.GetIPBarred(prefix, 1, 20, out count);
+            Assert.Equal(2, count);
+            Assert.Equal(prefix + "2", list[0].IP);
+        }
+
+        // FlexPaper/BookKeyWords.aspx: the list (Message.GetTableInfo on BookKeyWords) and delete
+        [Fact]
+        public void BookKeyWords_ListThenDelete()
+        {
+            string tag = Tag();
+            int first = 0;
+            foreach (string name in new[] { "词" + tag + "1", "词" + tag + "2" })
+            {
+                BookKeyWordsInfo word = new BookKeyWordsInfo();
+                word.Name = name;
+                word.CreateTime = DateTime.Now;
+                int id = BaseDalControl.Insert(word);
+                first = first == 0 ? id : first;
+            }
+            string where = "where 1=1 and Name like '%" + tag + "%'";
+            int total = 0;
+            DataTable table = MessageBll.GetTableInfo(where, "BookKeyWords", "ID desc", 1, 20, ref total);
+            Assert.Equal(2, total);
+            Assert.Equal("词" + tag + "2", table.Rows[0]["Name"]);
+
+            Assert.True(FlexPaperBll.DelBookKeyWords(first.ToString()));
+            MessageBll.GetTableInfo(where, "BookKeyWords", "ID desc", 1, 20, ref total);
+            Assert.Equal(1, total);
+        }
+
+        // FlexPaper/BookCommentList.aspx: pass (0) and delete (1) the selected comments
+        [Fact]
+        public void BookComments_PassThenDeleteSelected()
+        {
+            int a = InsertComment(1), b = InsertComment(1);
+            string ids = "0," + a + "," + b;
+            Assert.True(FlexPaperBll.DealBookComment(ids, 0));
+            Assert.Equal(0, CommentFlag(a));
+            Assert.Equal(0, CommentFlag(b));
+            Assert.True(FlexPaperBll.DealBookComment("0," + a, 1));
+            Assert.Null(CommentFlag(a));
+            Assert.Equal(0, CommentFlag(b));
+        }
+
+        // FlexPaper/SingleFileUpload.aspx: the uploaded file's document row (AddFile)
+        [Fact]
+        public void Upload_AddFlexPaper_StoresTheDocument()
+        {
+            FlexPaperInfo doc = new FlexPaperInfo();
+            doc.Title = "文档" + Tag() + ".doc";
+            doc.FileName = doc.Title;
+            doc.FilePath = "2048.doc";
+            doc.FileSize = 2048;
+            doc.Cost = 0;
+            doc.Flag = -10;
+            int id = FlexPaperBll.AddFlexPaper(doc);
+            Assert.True(id > 0);
+            IList<FlexPaperInfo> rows = ExpandDalControl.GetList<FlexPaperInfo>(new StringBuilder("select * from Book where ID=@id"), new SqlParameter[] { new SqlParameter("@id", id) });
+            Assert.Equal(doc.Title, rows[0].Title);
+            Assert.Equal(2048, rows[0].FileSize);
+        }
+
+        static int InsertComment(int flag)
+        {
+            object id = SQLPlus.ExecuteScalar(CommandType.Text,
+                new StringBuilder("insert into UserMessage(Type, RelID, UserID, Message, CreateTime, Flag) values(8, 1, 1, @m, getdate(), @f); select @@IDENTITY"),
+                new SqlParameter("@m", "评论" + Tag()), new SqlParameter("@f", flag));
+            return Convert.ToInt32(id);
+        }
+
+        static int? CommentFlag(int id)
+        {
+            object flag = SQLPlus.ExecuteScalar(CommandType.Text, new StringBuilder("select Flag from UserMessage where ID=@id"), new SqlParameter("@id", id));
+            return flag == null || flag == DBNull.Value ? (int?)null : Convert.ToInt32(flag);
+        }
+    }
+}

@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using LogicLayer.Model;
+using Xunit;
+
+namespace Tests.Pages8
+{
+    // The front pages of issue 8 (parts 001, 003, 006, 007, 011, 014), on the running site (127.0.0.1:8080, started
+    // by run-tests.sh), as a new visitor uses them. Jobs that reach the licence end with its refusal.
+    public class Pages8Tests
+    {
+        const string Site = "http://127.0.0.1:8080/";
+        readonly CookieContainer cookies = new CookieContainer();
+
+        static string Name(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+        string Send(string path, string form = null)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Site + path);
+            request.CookieContainer = cookies;
+            request.AllowAutoRedirect = false;
+            if (form != null)
+            {
+                byte[] body = Encoding.UTF8.GetBytes(form);
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
+            }
+            HttpWebResponse response;
+            try { response = (HttpWebResponse)request.GetResponse(); }
+            catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+            using (response)
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                string text = reader.ReadToEnd();
+                return response.StatusCode == HttpStatusCode.Found ? "redirect:" + response.Headers["Location"] : text;
+            }
+        }
+
+        // Posts a page's form back with its hidden fields (view state) and the given fields.
+        string PostBack(string path, string fields)
+        {
+            string page = Send(path);
+            StringBuilder form = new StringBuilder(fields);
+            foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            {
+                form.Append("&" + m.Groups[1].Value + "=" + Uri.EscapeDataString(WebUtility.HtmlDecode(m.Groups[2].Value)));
+            }
+            return Send(path, form.ToString());
+        }
+
+        // LoginByPost: registration saves the user (its score step then meets the licence); a wrong password is
+        // refused; the right one passes the password digest and the login then meets the licence.
+        [Fact]
+        public void RegisterThenLogin()
+        {
+            string user = Name("u");
+            Assert.Contains("not licensed", Send("LoginByPost.aspx", "reg=1&username=" + user + "&password=secret12&email=" + user + "@example.com"));
+            Assert.Equal("0;你输入的邮箱已经被注册！", Send("LoginByPost.aspx", "reg=1&username=x&password=secret12&email=" + user + "@example.com"));
+            Assert.Equal("0;账号或密码错误，请重新登录！", Send("LoginByPost.aspx", "k=0&username=" + user + "&password=wrong12"));
+            Assert.Contains("not licensed", Send("LoginByPost.aspx", "k=0&username=" + user + "&password=secret12"));
+        }
+
+        // LoginAuth (a signed-in user completes the account) asks for the user name first.
+        [Fact]
+        public void CompleteAccountRefusesEmptyName()
+        {
+            string user = Name("c");
+            Send("LoginByPost.aspx", "reg=1&username=" + user + "&password=secret12&email=" + user + "@example.com");
+            Assert.Contains("请输入用户名！", PostBack("LoginAuth.aspx", "ctl00%24Content%24txtUserName2=&ctl00%24Content%24btnLogin=x"));
+        }
+
+        // The checks that LoginByPost makes before it touches the database.
+        [Theory]
+        [InlineData("reg=1&username=a&password=secret12&email=", "0;请输入邮箱！")]
+        [InlineData("reg=1&username=a&password=secret12&email=bad", "0;邮箱格式不正确！")]
+        [InlineData("k=0&username=&password=secret12", "0;请输入用户名！")]
+        [InlineData("k=0&username=a&password=", "0;请输入密码！")]
+        public void LoginAndRegistrationRefuseEmptyFields(string form, string answer)
+        {
+            Assert.Equal(answer, Send("LoginByPost.aspx", form));
+        }
+
+        // SearchUser lists every user whose name holds the keyword.
+        [Fact]
+        public void SearchUserListsMatchingUsers()
+        {
+            string stem = Name("s");
+            foreach (string user in new[] { stem + "a", stem + "b" })
+            {
+                Send("LoginByPost.aspx", "reg=1&username=" + user + "&password=secret12&email=" + user + "@example.com");
+            }
+            string page = Regex.Replace(Send("SearchUser.aspx?hotKeyword=" + stem), "<[^>]+>", "");
+            Assert.Contains("找到 2 个用户", page);
+            Assert.Contains(stem + "a", page);
+            Assert.Contains(stem + "b", page);
+        }
+
+        // Order (the newest documents) lists what FlexPaper.GetSearchFlexPapers returns, on the tests' database:
+        // both new documents, newest first (the newest-first order leaves the count to the page's cache).
+        [Fact]
+        public void NewestDocumentsListed()
+        {
+            string stem = Name("文档");
+            int[] ids = new int[2];
+            for (int i = 0; i < 2; i++)
+            {
+                FlexPaperInfo book = new FlexPaperInfo();
+                book.Title = stem + i;
+                book.Flag = 0;
+                book.Status = 1;
+                book.FileType = 1;
+                book.CreateDate = DateTime.Now;
+                ids[i] = HostControler.BaseDalControl.Insert(book);
+            }
+            int count;
+            var list = global::LogicLayer.BLL.FlexPaper.GetSearchFlexPapers(0, 1, string.Empty, stem, string.Empty, string.Empty, string.Empty, 50, -1, -1, -1, 0, 1, 20, out count);
+            Assert.Equal(new[] { ids[1], ids[0] }, list.Select(b => b.ID).ToArray());
+        }
+
+        // GetPwd asks for the user name first.
+        [Fact]
+        public void GetPwdRefusesEmptyName()
+        {
+            string page = PostBack("GetPwd.aspx", "ctl00%24Content%24txtName=&ctl00%24Content%24txtEmail=&ctl00%24Content%24btnSave=x");
+            Assert.Contains("请填写用户名！", page);
+        }
+
+        // The check-in and news pages refuse hosts below edition 1.
+        [Theory]
+        [InlineData("DaKa.aspx", "不支持打卡功能")]
+        [InlineData("InfoList.aspx", "不支持新闻系统功能")]
+        public void EditionOnePagesRefuseUnlicensedHost(string path, string text)
+        {
+            Assert.Contains(text, Send(path));
+        }
+
+        // List (a category's documents) answers for a guest; pages that need a login send a guest to login.aspx.
+        [Fact]
+        public void CategoryListAnswersAndMemberPagesNeedLogin()
+        {
+            Assert.Contains("第1页", Send("List.aspx?id=00001"));
+            Assert.Equal("redirect:/login.aspx", Send("UserContribute.aspx"));
+        }
+    }
+}

@@ -1,0 +1,7 @@
+<%@ Page Language="C#" MasterPageFile="~/Master/Admin.master" AutoEventWireup="true" Inherits="UserManage_UserImport" %>
+<%@ Register Src="~/UserControl/PermValidator.ascx" TagName="PermValidator" TagPrefix="uc" %>
+<asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
+    <uc:PermValidator ID="PermValidator1" runat="server" />
+    <asp:FileUpload ID="fileUpload" runat="server" />
+    <asp:Button ID="btnUpload" runat="server" Text="上传" OnClick="btnUpload_Click" />
+</asp:Content>
