@@ -23,6 +23,12 @@ if [ -x stubs/SqlServer/start.sh ]; then
   stubs/SqlServer/start.sh 14330 "$ENT_RUN/site.db"
 fi
 
+# Mail goes to web.config's EmailSend_SmtpServer:EmailSend_SmtpPort (127.0.0.1:2525), where a
+# local SMTP sink stands in for the mail server and writes what it receives to mail.log.
+if ! (exec 3<>/dev/tcp/127.0.0.1/2525) 2>/dev/null; then
+  nohup python3 -W ignore -m smtpd -n -c DebuggingServer 127.0.0.1:2525 >"$ENT_RUN/mail.log" 2>&1 &
+fi
+
 # A running site stays up: Mono restarts the application itself when web/bin or web.config change.
 if ! { [ -f "$ENT_RUN/apache.pid" ] && kill -0 "$(cat "$ENT_RUN/apache.pid")" 2>/dev/null; }; then
   apache2 -f "$root/host/apache.conf" -k start 9>&-

@@ -25,3 +25,18 @@ GO
 ALTER TABLE Functions ADD Description nvarchar(500) NULL;
 ALTER TABLE Functions ADD IsDisplay int NULL DEFAULT 1;
 GO
+
+-- Users' feedback that News/NewsList marks as read.
+CREATE TABLE [Userfeedback] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [Isread] int NULL DEFAULT 0
+);
+GO
+
+-- Where a login IP is (MMLogs/UserReport's login report).
+CREATE TABLE [UserLoginIPAddress] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [IP] nvarchar(50) NULL,
+    [Address] nvarchar(500) NULL
+);
+GO

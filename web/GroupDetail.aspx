@@ -4,7 +4,7 @@
     <h2><%= HttpUtility.HtmlEncode(bookGroupInfo.Name) %></h2>
     <p><%= HttpUtility.HtmlEncode(bookGroupInfo.Description + "") %></p>
     <asp:Repeater ID="Repeater1" runat="server">
-        <ItemTemplate><a href="g-<%# EncryptID(bookGroupInfo.ID.ToString()) %>.html?mid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode(Eval("Name") + "") %></a> </ItemTemplate>
+        <ItemTemplate><a href="g-<%# bookGroupInfo.ID %>.html?mid=<%# Eval("ID") %>"><%# HttpUtility.HtmlEncode(Eval("Name") + "") %></a> </ItemTemplate>
     </asp:Repeater>
     <h3><%= HttpUtility.HtmlEncode(title) %> <asp:Label ID="LabelDuration" runat="server" /></h3>
     <asp:Repeater ID="Repeater5" runat="server">

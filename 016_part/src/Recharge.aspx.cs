@@ -15,7 +15,7 @@ public partial class Recharge : System.Web.UI.Page
     {
         if (Global.LoginUser.IsGuest)
         {
-            Response.Redirect("login.aspx");
+            Response.Redirect("../login.aspx");
             return;
         }
         if (Session["currentUrl_r"] != null)

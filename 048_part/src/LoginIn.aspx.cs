@@ -20,7 +20,7 @@ public partial class Admin_LoginIn : System.Web.UI.Page
         if (!Global.LoginUser.IsGuest)
         {
             //已登录
-            string currentUrl = "../NewsManage/SiteConfig.aspx";
+            string currentUrl = "../News/SiteConfig.aspx";
             if (Session["currentUrl"] != null)
             {
                 currentUrl = Session["currentUrl"].ToString();
@@ -131,7 +131,7 @@ public partial class Admin_LoginIn : System.Web.UI.Page
             }
             string ip = Common.Web.IP.GetIPAddress();
             LogicLayer.BLL.OperateLog.Add(info.ID, "登录", "登录成功", ip);
-            string currentUrl = "index.html";
+            string currentUrl = "../index.html";
             if (Session["currentUrl"] != null)
             {
                 currentUrl = Session["currentUrl"].ToString();
@@ -291,7 +291,7 @@ public partial class Admin_LoginIn : System.Web.UI.Page
             Response.Redirect("../index.html");
             return;
         }
-        string currentUrl = "../NewsManage/SiteConfig.aspx";
+        string currentUrl = "../News/SiteConfig.aspx";
         if (Session["currentUrl"] != null)
         {
             currentUrl = Session["currentUrl"].ToString();

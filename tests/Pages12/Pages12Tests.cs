@@ -3,9 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Web;
+using System.Web.SessionState;
 using HostControler;
 using LogicLayer.BLL;
 using LogicLayer.Model;
@@ -155,6 +158,49 @@ namespace Tests.Pages12
             Assert.True(Message.TopMessage(mid));
             Assert.True(Message.DelMessage(mid));
             Assert.Equal(1, Message.GetMessageById(mid).Flag);
+        }
+
+        // SystemManage/ADList: the ads of the column chosen in the session, by name; no type chosen reads as type 0.
+        [Fact]
+        public void AdListOfSessionColumn()
+        {
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("s", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            try
+            {
+                Assert.Equal(0, BL_AD.SessionADType.AdTypeID);
+                string name = Name("广告");
+                foreach (int column in new[] { 6, 6, 1 })
+                {
+                    EU_ADInfo ad = new EU_ADInfo();
+                    ad.AdName = name;
+                    ad.AdColumnID = column;
+                    ad.CompanyID = 1;
+                    ad.Flag = 0;
+                    ad.RegTime = DateTime.Now;
+                    BaseDalControl.Insert(ad);
+                }
+                BL_AD.SessionADColumn = BL_AD.GetAdDesc(6);
+                Assert.Equal(2, BL_AD.GetAdList(1, name, "", null, null).Count);
+                Assert.Empty(BL_AD.GetAdList(1, name + "x", "", null, null));
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+        // News/EmailTemplate and WebClause save the text of a fixed news row that other pages read by ID.
+        [Fact]
+        public void EmailTemplateSavedIsRead()
+        {
+            NewsInfo news = new NewsInfo();
+            news.NewsID = 9;
+            news.NewsTitle = "通知";
+            news.NewsContent = Name("内容");
+            Assert.True(BaseDalControl.Update(news));
+            Assert.Equal(news.NewsContent, News.GetNewsInfo(9).NewsContent);
         }
 
         // A guest: admin pages send him to the login page or refuse the page, and a page without its id says so.

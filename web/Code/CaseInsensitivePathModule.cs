@@ -1,14 +1,35 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web;
+using Common.Text;
 
 /// <summary>
 /// 链接与文件名大小写不同时（Linux 上路径区分大小写），把请求转到大小写不同的那个文件；
-/// 目录请求转到其中的 index.aspx，不存在的 .html 转到同名的 .aspx。
+/// 目录请求转到其中的 index.aspx，不存在的 .html 转到同名的 .aspx，代码写出的伪静态地址（p-1.html 等）转到 Rules 中的页面。
 /// </summary>
 public class CaseInsensitivePathModule : IHttpModule
 {
+    /// <summary>
+    /// 地址 → 页面和参数：$n 照原样代入；{n} 代入 Encrypt.Encode 后的值（页面用 Encrypt.Decode 读 id）
+    /// </summary>
+    private static readonly string[,] Rules =
+    {
+        { @"^p-(\d+)\.html$", "book.aspx?id={1}" },
+        { @"^d-(\d+)\.html$", "DownLoad.aspx?id=$1" },
+        { @"^u-(\d+)\.html$", "User.aspx?id={1}" },
+        { @"^c-(\w+)\.html$", "List.aspx?id=$1" },
+        { @"^[gz]-(\d+)\.html$", "GroupDetail.aspx?id={1}" },
+        { @"^t-(\d+)\.html$", "TaskReply.aspx?id=$1" },
+        { @"^i-(\d+)\.html$", "InfoView.aspx?id=$1" },
+        { @"^task-(\d+)-(\d+)\.html$", "TaskList.aspx?id=$1&page=$2" },
+        { @"^info-(\d+)-(\d+)\.html$", "InfoList.aspx?id=$1&page=$2" },
+        { @"^FlexPaper/BookList\.aspx$", "UserManage/BookList.aspx" },
+        { @"^FlexPaper/DownLoad\.aspx$", "DownLoad/admin.aspx" },
+        { @"^reg\.aspx$", "Reg2.aspx" },
+    };
+
     public void Init(HttpApplication app)
     {
         app.BeginRequest += (sender, e) => Rewrite(((HttpApplication)sender).Context);
@@ -31,6 +52,18 @@ public class CaseInsensitivePathModule : IHttpModule
         if (found != null)
         {
             context.RewritePath("~/" + found, context.Request.PathInfo, context.Request.QueryString.ToString());
+            return;
+        }
+        for (int i = 0; i < Rules.GetLength(0); i++)
+        {
+            Match m = Regex.Match(path, Rules[i, 0], RegexOptions.IgnoreCase);
+            if (m.Success)
+            {
+                string[] url = Regex.Replace(m.Result(Rules[i, 1]), @"\{(\d)\}", x => HttpUtility.UrlEncode(Encrypt.Encode(m.Groups[int.Parse(x.Groups[1].Value)].Value))).Split('?');
+                string query = string.Join("&", url.Skip(1).Concat(new[] { context.Request.QueryString.ToString() }).Where(q => q != string.Empty));
+                context.RewritePath("~/" + url[0], string.Empty, query);
+                return;
+            }
         }
     }
 

@@ -3,18 +3,18 @@
     <asp:Label ID="lblCurrentFunction" runat="server" />
     <asp:TextBox ID="txtFunctionName" runat="server" />
     <asp:TextBox ID="TextBoxSequence" runat="server" />
-    <asp:Button ID="btnAdd" runat="server" Text="btnAdd" OnClick="btnAdd_Click" />
-    <asp:Button ID="btnSubmit" runat="server" Text="btnSubmit" OnClick="btnSubmit_Click" />
+    <asp:Button ID="btnAdd" runat="server" Text="添加" OnClick="btnAdd_Click" />
+    <asp:Button ID="btnSubmit" runat="server" Text="保存" OnClick="btnSubmit_Click" />
     <asp:Repeater ID="rpList" runat="server" OnItemCommand="rpList_ItemCommand" OnItemDataBound="rpList_ItemDataBound">
         <ItemTemplate><div>
             <%# HttpUtility.HtmlEncode(Eval("ID") + "") %>
             <asp:DropDownList ID="ddlParent" runat="server" />
             <asp:HiddenField ID="hdnID" runat="server" Value='<%# Eval("ID") %>' />
-            <asp:HiddenField ID="HiddenNodeCode" runat="server" Value='<%# Eval("ID") %>' />
-            <asp:TextBox ID="txtFunctionName1" runat="server" />
-            <asp:TextBox ID="TextBoxSequence1" runat="server" />
-            <asp:HiddenField ID="HiddenTitle" runat="server" Value='<%# Eval("ID") %>' />
-            <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# Eval("ID") %>'>del</asp:LinkButton>
+            <asp:HiddenField ID="HiddenNodeCode" runat="server" Value='<%# Eval("NodeCode") %>' />
+            <asp:TextBox ID="txtFunctionName1" runat="server" Text='<%# Eval("Title") %>' />
+            <asp:TextBox ID="TextBoxSequence1" runat="server" Text='<%# Eval("Sequence") %>' />
+            <asp:HiddenField ID="HiddenTitle" runat="server" Value='<%# Eval("Title") %>' />
+            <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# Eval("NodeCode") %>'>删除</asp:LinkButton>
         </div></ItemTemplate>
     </asp:Repeater>
 </asp:Content>

@@ -7,6 +7,8 @@
     <asp:DropDownList ID="ListBoxLevel24" runat="server" AutoPostBack="true" OnSelectedIndexChanged="category_SelectedChanged4" />
     <input type="hidden" id="hiddenNodeCode" runat="server" />
     <input type="hidden" id="hiddenTitle" runat="server" />
+    资源类型<asp:DropDownList ID="DropDownList1" runat="server"><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">文档</asp:ListItem><asp:ListItem Value="2">音频</asp:ListItem><asp:ListItem Value="3">视频</asp:ListItem><asp:ListItem Value="4">其他视频</asp:ListItem></asp:DropDownList>
+    排序<asp:DropDownList ID="DropDownList2" runat="server"><asp:ListItem Value="0">按日期</asp:ListItem><asp:ListItem Value="1">按数量</asp:ListItem></asp:DropDownList>
     <asp:DropDownList ID="ddlActionType" runat="server"><asp:ListItem Value="0">前台访问</asp:ListItem><asp:ListItem Value="1">后台访问</asp:ListItem></asp:DropDownList>
     用户名<asp:TextBox ID="TextBoxUserName" runat="server" />
     从<asp:TextBox ID="txtStartTime" runat="server" />

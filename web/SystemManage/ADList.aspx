@@ -16,7 +16,7 @@
             <%# HttpUtility.HtmlEncode(Eval("AdName") + "") %> <%# GetImagePath(Eval("ImagePath")) %> <%# GetDisplayInfor(Eval("Flag"), 0) %>
             <asp:TextBox ID="txtOrderID" runat="server" Text='<%# Eval("OrderID") %>' />
             <asp:HiddenField ID="hfListID" runat="server" Value='<%# Eval("ListID") %>' />
-            <a href='ADEdit.aspx?id=<%# HttpUtility.UrlEncode(EnryID(Eval("ListID"))) %>'>编辑</a> <a href='ADLog.aspx?id=<%# HttpUtility.UrlEncode(EnryID(Eval("ListID"))) %>'>点击统计</a>
+            <a href='ADEdit.aspx?id=<%# EnryID(Eval("ListID")) %>'>编辑</a> <a href='ADLog.aspx?id=<%# EnryID(Eval("ListID")) %>'>点击统计</a>
             <asp:LinkButton runat="server" CommandName='<%# GetDisplayInfor(Eval("Flag"), 1) %>' CommandArgument='<%# Eval("ListID") %>'><%# GetDisplayInfor(Eval("Flag"), 1) %></asp:LinkButton>
             <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# Eval("ListID") %>'>删除</asp:LinkButton>
         </div></ItemTemplate>

@@ -7,7 +7,7 @@
     <asp:RadioButtonList ID="rblADType" runat="server" RepeatDirection="Horizontal" OnSelectedIndexChanged="rblADType_SelectedIndexChanged" AutoPostBack="true" />
     <asp:Repeater ID="RptView" runat="server">
         <ItemTemplate><div>
-            <a href='ADList.aspx?typeid=<%# HttpUtility.UrlEncode(GetEnryID(Eval("ID"))) %>'><%# HttpUtility.HtmlEncode(Eval("ColumnName") + "") %></a> <%# Eval("ADWidth") %>×<%# Eval("ADHeight") %>
+            <a href='ADList.aspx?typeid=<%# GetEnryID(Eval("ID")) %>'><%# HttpUtility.HtmlEncode(Eval("ColumnName") + "") %></a> <%# Eval("ADWidth") %>×<%# Eval("ADHeight") %>
         </div></ItemTemplate>
     </asp:Repeater>
     <asp:Button ID="btnAdd" runat="server" Text="添加栏目" OnClick="btnAdd_Click" />
