@@ -14,6 +14,8 @@ fi
 [ -e stubs/SqlServer/bin/Debug/SqlServer.exe ] || dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q
 
 export ENT_WEB="$root/web" ENT_RUN="${ENT_RUN:-/tmp/enterprise-web}"
+# Apache serves web/ as www-data, which must be able to pass through every folder above it.
+d="$root"; while [ "$d" != / ]; do chmod o+x "$d"; d="$(dirname "$d")"; done
 mkdir -p "$ENT_RUN/home"
 chown -R www-data:www-data "$ENT_RUN"
 # SiteConfig saves the site's settings into web.config, as the site's user.

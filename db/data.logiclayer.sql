@@ -4,7 +4,7 @@
 
 SET IDENTITY_INSERT Role ON;
 INSERT INTO Role (ID, RoleName, Flag) VALUES (1, N'普通用户', 0);
-INSERT INTO Role (ID, RoleName, Flag) VALUES (2, N'管理员', 0);
+INSERT INTO Role (ID, RoleName, Flag) VALUES (9, N'管理员', 0);
 SET IDENTITY_INSERT Role OFF;
 
 SET IDENTITY_INSERT UsersLevel ON;
@@ -29,7 +29,7 @@ INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES 
 INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES (33, N'操作日志', N'mmlogs/mlogslist.aspx', 30, 3);
 SET IDENTITY_INSERT Functions OFF;
 
-INSERT INTO FunctionRole (FunctionID, RoleID, Type) SELECT FunctionID, 2, 0 FROM Functions;
+INSERT INTO FunctionRole (FunctionID, RoleID, Type) SELECT FunctionID, 9, 0 FROM Functions;
 
 SET IDENTITY_INSERT Project ON;
 INSERT INTO Project (ProjectID, ProjectName) VALUES (1, N'网站');

@@ -33,4 +33,4 @@ INSERT INTO Functions (FunctionID, FunctionName, URL, ExpandURL, ParentID, Order
 INSERT INTO Functions (FunctionID, FunctionName, URL, ExpandURL, ParentID, OrderID) VALUES (43, N'留言列表', N'messagemanage/messageshowlist.aspx', N'messagemanage/messagesend.aspx,messagemanage/messagesend2.aspx', 40, 3);
 SET IDENTITY_INSERT Functions OFF;
 
-INSERT INTO FunctionRole (FunctionID, RoleID, Type) SELECT FunctionID, 2, 0 FROM Functions WHERE FunctionID IN (24, 34, 35, 36, 37, 38, 40, 41, 42, 43);
+INSERT INTO FunctionRole (FunctionID, RoleID, Type) SELECT FunctionID, 9, 0 FROM Functions WHERE FunctionID IN (24, 34, 35, 36, 37, 38, 40, 41, 42, 43);

@@ -16,18 +16,18 @@ public class CaseInsensitivePathModule : IHttpModule
     /// </summary>
     private static readonly string[,] Rules =
     {
-        { @"^p-(\d+)\.html$", "book.aspx?id={1}" },
-        { @"^d-(\d+)\.html$", "DownLoad.aspx?id=$1" },
-        { @"^u-(\d+)\.html$", "User.aspx?id={1}" },
-        { @"^c-(\w+)\.html$", "List.aspx?id=$1" },
-        { @"^[gz]-(\d+)\.html$", "GroupDetail.aspx?id={1}" },
-        { @"^t-(\d+)\.html$", "TaskReply.aspx?id=$1" },
-        { @"^i-(\d+)\.html$", "InfoView.aspx?id=$1" },
-        { @"^task-(\d+)-(\d+)\.html$", "TaskList.aspx?id=$1&page=$2" },
-        { @"^info-(\d+)-(\d+)\.html$", "InfoList.aspx?id=$1&page=$2" },
-        { @"^FlexPaper/BookList\.aspx$", "UserManage/BookList.aspx" },
-        { @"^FlexPaper/DownLoad\.aspx$", "DownLoad/admin.aspx" },
-        { @"^reg\.aspx$", "Reg2.aspx" },
+        { @"^p-(\d+)\.html$", "book.aspx?id={1}" },                  // 文档
+        { @"^d-(\d+)\.html$", "DownLoad.aspx?id=$1" },               // 下载
+        { @"^u-(\d+)\.html$", "User.aspx?id={1}" },                  // 用户主页
+        { @"^c-(\w+)\.html$", "List.aspx?id=$1" },                   // 分类（分页时 ?page=n）
+        { @"^[gz]-(\d+)\.html$", "GroupDetail.aspx?id={1}" },        // 专题
+        { @"^t-(\d+)\.html$", "TaskReply.aspx?id=$1" },              // 任务
+        { @"^i-(\d+)\.html$", "InfoView.aspx?id=$1" },               // 资讯（站点地图）
+        { @"^task-(\d+)-(\d+)\.html$", "TaskList.aspx?id=$1&page=$2" },  // 任务列表：分类-页码
+        { @"^info-(\d+)-(\d+)\.html$", "InfoList.aspx?id=$1&page=$2" },  // 资讯列表：分类-页码
+        { @"^FlexPaper/BookList\.aspx$", "UserManage/BookList.aspx" },   // 以下是别名：唯一的文档列表页
+        { @"^FlexPaper/DownLoad\.aspx$", "DownLoad/admin.aspx" },        // 读 id、ad、f 的后台下载页
+        { @"^reg\.aspx$", "Reg2.aspx" },                                 // 注册页
     };
 
     public void Init(HttpApplication app)

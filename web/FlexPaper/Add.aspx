@@ -57,7 +57,7 @@
     <asp:RadioButton ID="RadioButtonDownloadNO" runat="server" />
     <asp:TextBox ID="TextBoxCost" runat="server" />
     <asp:DropDownList ID="DropDownListFlag" runat="server"><asp:ListItem Value="0">审核通过</asp:ListItem><asp:ListItem Value="-2">待审核</asp:ListItem></asp:DropDownList>
-    <asp:Button ID="btnSubmit" runat="server" Text="btnSubmit" OnClick="btnSubmit_Click" />
+    <asp:Button ID="btnSubmit" runat="server" Text="保存" OnClick="btnSubmit_Click" />
     <asp:Button ID="benCancel" runat="server" Text="benCancel" OnClick="benCancel_Click" />
     <input type="hidden" id="HiddenID" runat="server" />
     <input type="hidden" id="HiddenTempFileName" runat="server" />

@@ -7,9 +7,9 @@
     <asp:TextBox ID="txtStartDate" runat="server" />
     <asp:TextBox ID="txtEndDate" runat="server" />
     <asp:CheckBox ID="CheckBoxIsShowValid" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" Text="btnQuery" OnClick="btnQuery_Click" />
-    <asp:Button ID="btnSubmit" runat="server" Text="btnSubmit" OnClick="btnSubmit_Click" />
-    <asp:Button ID="btnAddAward" runat="server" Text="btnAddAward" OnClick="btnAddAward_Click" />
+    <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
+    <asp:Button ID="btnSubmit" runat="server" Text="保存" OnClick="btnSubmit_Click" />
+    <asp:Button ID="btnAddAward" runat="server" Text="添加" OnClick="btnAddAward_Click" />
     <asp:Repeater ID="rpAwards" runat="server" OnItemDataBound="rpList_ItemDataBound" OnItemCommand="rpAwards_ItemCommand">
         <ItemTemplate><div>
             <%# HttpUtility.HtmlEncode(Eval("Name") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
@@ -17,7 +17,7 @@
             <asp:HiddenField ID="hdnFolderID" runat="server" Value='<%# Eval("ID") %>' />
             <asp:HiddenField ID="hdnID" runat="server" Value='<%# Eval("ID") %>' />
             <asp:HiddenField ID="HiddenFavoritesID" runat="server" Value='<%# Eval("ID") %>' />
-            <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>del</asp:LinkButton>
+            <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>删除</asp:LinkButton>
         </div></ItemTemplate>
     </asp:Repeater>
     <asp:Repeater ID="rpBookFolder" runat="server">

@@ -13,5 +13,5 @@
     <asp:DropDownList ID="ddlcategory" runat="server" />
     <asp:TextBox ID="txtNewsTitle" runat="server" />
     <asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" />
-    <asp:Button ID="btnAdd" runat="server" Text="btnAdd" OnClick="btnAdd_Click" />
+    <asp:Button ID="btnAdd" runat="server" Text="添加" OnClick="btnAdd_Click" />
 </asp:Content>

@@ -11,5 +11,5 @@
     <asp:TextBox ID="txtNewsTitle" runat="server" />
     <asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" />
     <asp:Label ID="lblFileUrl" runat="server" />
-    <asp:Button ID="btnAdd" runat="server" Text="btnAdd" OnClick="btnAdd_Click" />
+    <asp:Button ID="btnAdd" runat="server" Text="添加" OnClick="btnAdd_Click" />
 </asp:Content>

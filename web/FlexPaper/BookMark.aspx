@@ -5,13 +5,13 @@
     <asp:TextBox ID="txtEndDate" runat="server" />
     <asp:TextBox ID="txtName" runat="server" />
     <asp:CheckBox ID="CheckBoxIsShowValid" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" Text="btnQuery" OnClick="btnQuery_Click" />
+    <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
     <input type="hidden" id="HiddenFolderID" runat="server" />
     <asp:Button ID="Button1" runat="server" Text="Button1" />
     <asp:TextBox ID="txtAwardName" runat="server" />
-    <asp:Button ID="btnAddAward" runat="server" Text="btnAddAward" OnClick="btnAddAward_Click" />
-    <asp:Button ID="btnSubmit" runat="server" Text="btnSubmit" OnClick="btnSubmit_Click" />
+    <asp:Button ID="btnAddAward" runat="server" Text="添加" OnClick="btnAddAward_Click" />
+    <asp:Button ID="btnSubmit" runat="server" Text="保存" OnClick="btnSubmit_Click" />
     <asp:Repeater ID="rpBookFolder" runat="server">
         <ItemTemplate><div>
             <%# HttpUtility.HtmlEncode(Eval("Name") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
@@ -24,7 +24,7 @@
             <asp:HiddenField ID="hdnFolderID" runat="server" Value='<%# Eval("ID") %>' />
             <asp:HiddenField ID="hdnID" runat="server" Value='<%# Eval("ID") %>' />
             <asp:HiddenField ID="HiddenMarkID" runat="server" Value='<%# Eval("ID") %>' />
-            <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>del</asp:LinkButton>
+            <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>删除</asp:LinkButton>
         </div></ItemTemplate>
     </asp:Repeater>
     <webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" OnPageChanged="AspNetPager1_PageChanged" />

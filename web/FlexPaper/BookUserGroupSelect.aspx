@@ -4,7 +4,7 @@
     <asp:Label ID="labelName" runat="server" />
     <asp:TextBox ID="txtName" runat="server" />
     <asp:HiddenField ID="hiddenSelect" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" Text="btnQuery" OnClick="btnQuery_Click" />
+    <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
     <asp:Button ID="btnConfirm" runat="server" Text="btnConfirm" OnClick="btnConfirm_Click" />
     <asp:Repeater ID="rpAwards" runat="server">
         <ItemTemplate><div>

@@ -10,7 +10,7 @@
     <asp:TextBox ID="txt_DropHeight" runat="server" />
     <asp:Image ID="imgphoto" runat="server" />
     <asp:FileUpload ID="fuPhoto" runat="server" />
-    <asp:Button ID="btnUpload" runat="server" Text="btnUpload" OnClick="btnUpload_Click" />
+    <asp:Button ID="btnUpload" runat="server" Text="上传" OnClick="btnUpload_Click" />
     <asp:Button ID="btn_Image" runat="server" Text="btn_Image" OnClick="btn_Image_Click" />
     <asp:Button ID="Button1" runat="server" Text="Button1" OnClick="Button1_Click" />
     <asp:Button ID="btnConfirm" runat="server" Text="btnConfirm" OnClick="btnConfirm_Click" />
