@@ -51,7 +51,7 @@ namespace HostControler
         /// <param name="orderType">排序方式</param>
         /// <param name="pageCount">页数</param>
         /// <param name="pageSize">每页记录数</param>
-        /// <param name="pageStartIndex">当页首条记录的序号（从1开始）</param>
+        /// <param name="pageStartIndex">页码（从1开始）：各页面传 AspNetPager 的 CurrentPageIndex</param>
         /// <param name="recordNum">总记录数</param>
         /// <param name="pages">总页数</param>
         public static IList<T> PageProc<T>(string tableName, string fields, string key, string where, string order, int orderType, int pageCount, int pageSize, int pageStartIndex, out int recordNum, out int pages)
@@ -60,7 +60,8 @@ namespace HostControler
             string strOrder = string.IsNullOrEmpty(order) || order.Trim().Length == 0 ? key : order;
             StringBuilder pageSql = new StringBuilder();
             pageSql.AppendFormat("SELECT * FROM (SELECT ROW_NUMBER() OVER (ORDER BY {0}) AS RowNumber, {1} FROM {2}{3}) as tmpTable", strOrder, fields, tableName, strWhere);
-            pageSql.AppendFormat(" where RowNumber between {0} and {1} ORDER BY RowNumber", pageStartIndex, pageStartIndex + pageSize - 1);
+            int firstRow = (pageStartIndex - 1) * pageSize + 1;
+            pageSql.AppendFormat(" where RowNumber between {0} and {1} ORDER BY RowNumber", firstRow, firstRow + pageSize - 1);
             StringBuilder recordSql = new StringBuilder();
             recordSql.AppendFormat("SELECT COUNT(*) FROM {0}{1}", tableName, strWhere);
             IList<T> list = GetPageList<T>(pageSql, recordSql, null, out recordNum);

@@ -39,6 +39,8 @@ namespace Tests.Pages10
             IList<BlackWordsInfo> list = FlexPaperBll.GetBlackWords(tag, 1, 20, out count);
             Assert.Equal(2, count);
             Assert.Equal("坏词" + tag + "b", list[0].Name);
+            // the pager passes its page number: page 2 of one word a page is the older word
+            Assert.Equal("坏词" + tag + "a", FlexPaperBll.GetBlackWords(tag, 2, 1, out count)[0].Name);
             Assert.Empty(FlexPaperBll.GetBlackWords(tag + "zz", 1, 20, out count));
         }
 
