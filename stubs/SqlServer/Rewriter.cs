@@ -1,5 +1,5 @@
 // Stand-in for Microsoft SQL Server: turns the T-SQL that the project uses into SQLite's dialect
-// (TOP, @@IDENTITY, CONVERT/CAST, datediff and the other functions, [names], + on strings, DDL).
+// (TOP, @@IDENTITY, CONVERT/CAST, datediff and the other functions, [names], + on strings, CONTAINSTABLE, DDL).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -124,6 +124,15 @@ namespace SqlServer
                             t.InsertRange(i, new[] { W("__convert"), S("("), new Tok(TK.Str, type), S(",") });
                         }
                         break;
+                    case "CONTAINSTABLE":
+                        if (call)
+                        {
+                            int close = TSql.Match(t, i + 1);
+                            var args = TSql.SplitCommas(t.GetRange(i + 2, close - i - 2));
+                            t.RemoveRange(i, close - i + 1);
+                            t.InsertRange(i, ContainsTable(args));
+                        }
+                        break;
                     case "COLLATE":
                         if (next != null) { t.RemoveRange(i, 2); i--; }
                         break;
@@ -158,6 +167,23 @@ namespace SqlServer
             }
             if (k < t.Count && t[k].IsSym(",")) k++;
             return type.ToLowerInvariant();
+        }
+
+        /// <summary>
+        /// CONTAINSTABLE(table, (col, ...), 'ISABOUT ("term" weight(w), ...)') becomes a subquery of the rows whose
+        /// columns contain a term, with [KEY] (the table's ID) and RANK (the weights of the terms found, 0 to 1000).
+        /// </summary>
+        private static List<Tok> ContainsTable(List<List<Tok>> args)
+        {
+            string table = args[0][args[0].Count - 1].Text;
+            var cols = args[1].Where(x => x.IsName).Select(x => new Tok(TK.Ident, x.Text).ToString()).ToList();
+            var terms = Regex.Matches(args[2][0].Text, @"""([^""]*)""(?:\s*weight\s*\(\s*([\d.,]+)\s*\))?", RegexOptions.IgnoreCase).Cast<Match>()
+                .Select(m => Tuple.Create(m.Groups[1].Value.Trim(), m.Groups[2].Success ? double.Parse(m.Groups[2].Value.Replace(',', '.'), CultureInfo.InvariantCulture) : 1.0))
+                .Where(x => x.Item1.Length > 0).ToList();
+            var found = terms.Select(x => "(" + string.Join(" OR ", cols.Select(c => c + " LIKE " + new Tok(TK.Str, "%" + x.Item1 + "%"))) + ")").ToList();
+            string rank = terms.Count == 0 ? "0" : string.Join(" + ", terms.Select((x, k) => "CASE WHEN " + found[k] + " THEN " + (x.Item2 * 1000).ToString(CultureInfo.InvariantCulture) + " ELSE 0 END"));
+            string sql = "(SELECT ID AS [KEY], CAST(" + rank + " AS int) AS RANK FROM " + new Tok(TK.Ident, table) + " WHERE " + (terms.Count == 0 ? "0" : string.Join(" OR ", found)) + ")";
+            return TSql.Tokenize(sql);
         }
 
         /// <summary>+ between strings becomes ||.</summary>

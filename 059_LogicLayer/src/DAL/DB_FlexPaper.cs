@@ -453,7 +453,7 @@ namespace LogicLayer.DAL
             SqlParameter param = new SqlParameter();
             if (!string.IsNullOrEmpty(title))
             {
-                condition.Add("Title like '%" + SQLPlus.ToSqlValueString(title) + "%'");
+                condition.Add("Name like '%" + SQLPlus.ToSqlValueString(title) + "%'");
             }
             if (flag != -1)
             {
@@ -2794,9 +2794,9 @@ where userid = {0} and CreateDate between '{1}' and '{2}' and flag in(-2,0)) as 
         {
             StringBuilder sql = new StringBuilder("set nocount on;");
             if (nodecode == string.Empty)
-                sql.Append("select id,title,nodecode,flag,sequence,(select count(*) from BookGroupCategory as a where a.nodecode like b.nodecode + '%' and flag=0) as Level,(select count(*) from BookGroup as a where  flag = 0   and a.nodecode like '' + b.nodecode + '%') as BookCount  from BookGroupCategory as b where flag = 0  order by b.level,sequence");
+                sql.Append("select id,title,nodecode,flag,sequence,(select count(*) from BookGroupCategory as a where a.nodecode like b.nodecode + '%' and flag=0) as Level,(select count(*) from BookGroupView as a where  flag = 0   and a.nodecode like '' + b.nodecode + '%') as BookCount  from BookGroupCategory as b where flag = 0  order by b.level,sequence");
             else
-                sql.Append("select id,title,nodecode,flag,sequence,(select count(*) from BookGroupCategory as a where a.nodecode like b.nodecode + '%' and flag=0) as Level,(select count(*) from BookGroup as a where  flag = 0  and a.nodecode like '' + b.nodecode + '%') as BookCount  from BookGroupCategory as b where flag = 0 and nodecode like ''+@nodecode+'%' order by b.level,sequence");
+                sql.Append("select id,title,nodecode,flag,sequence,(select count(*) from BookGroupCategory as a where a.nodecode like b.nodecode + '%' and flag=0) as Level,(select count(*) from BookGroupView as a where  flag = 0  and a.nodecode like '' + b.nodecode + '%') as BookCount  from BookGroupCategory as b where flag = 0 and nodecode like ''+@nodecode+'%' order by b.level,sequence");
             SqlParameter[] paramarr = new SqlParameter[1] { new SqlParameter("@nodecode", SqlDbType.NVarChar) };
             paramarr[0].Value = nodecode;
             IList<LogicLayer.Model.BookGroupCategoryInfo> retList = ExpandDalControl.GetList<BookGroupCategoryInfo>(sql, paramarr);
