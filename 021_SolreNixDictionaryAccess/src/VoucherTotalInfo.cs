@@ -82,4 +82,63 @@ namespace SolreNix.DictionaryAccess
         }
         public string OrderSql { get => orderSql; set => orderSql = value; }
     }
+// ChildEditTotalInfo stands twice: the copy of ChildEditTotalInfo.cs is built.
+#if VOUCHERTOTALINFO_CHILDEDITTOTALINFO
+
+
+    /// <summary>
+    /// Settings for one child edit table. The two enum fields default to the enum's zero value.
+    /// </summary>
+    public class ChildEditTotalInfo
+    {
+        private string childEditID = "";
+        private string tableCode = "";
+        private string busySelectField = "";
+        private BUSYSELECTSTYLE busySelectFieldStyle;
+        private BUSYSELECTTYPE busySelectType;
+        private string orderSql = "";
+        private string refRangeSQL = "";
+
+        public string ChildEditID
+        {
+            get { return childEditID; }
+            set { childEditID = value; }
+        }
+
+        public string TableCode
+        {
+            get { return tableCode; }
+            set { tableCode = value; }
+        }
+
+        public string BusySelectField
+        {
+            get { return busySelectField; }
+            set { busySelectField = value; }
+        }
+
+        public BUSYSELECTSTYLE BusySelectFieldStyle
+        {
+            get { return busySelectFieldStyle; }
+            set { busySelectFieldStyle = value; }
+        }
+
+        public BUSYSELECTTYPE BusySelectType
+        {
+            get { return busySelectType; }
+            set { busySelectType = value; }
+        }
+
+        public string OrderSql
+        {
+            get { return orderSql; }
+            set { orderSql = value; }
+        }
+
+        /// <summary>
+        /// RefRangeSQL is a SQL fragment kept as text. It starts as an empty string.
+        /// </summary>
+        public string RefRangeSQL { get => refRangeSQL; set => refRangeSQL = value; }
+    }
+#endif
 }

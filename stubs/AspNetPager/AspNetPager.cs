@@ -60,22 +60,14 @@ namespace Wuqi.Webdiyer
             get { return (CurrentPageIndex - 1) * PageSize + 1; }
         }
 
-        public int EndRecordIndex
-        {
-            get { return Math.Min(CurrentPageIndex * PageSize, RecordCount); }
-        }
-
         public bool UrlPaging
         {
             get { return ViewState["UrlPaging"] != null && (bool)ViewState["UrlPaging"]; }
             set { ViewState["UrlPaging"] = value; }
         }
 
-        public string UrlPageIndexName
-        {
-            get { return Get("UrlPageIndexName", "page"); }
-            set { ViewState["UrlPageIndexName"] = value; }
-        }
+        /// <summary>URL 分页时页码所在的查询参数</summary>
+        const string UrlPageIndexName = "page";
 
         /// <summary>分页链接的格式：{0} 为页码，%name% 为当前请求的同名查询参数</summary>
         public string UrlRewritePattern
@@ -83,24 +75,6 @@ namespace Wuqi.Webdiyer
             get { return Get("UrlRewritePattern", ""); }
             set { ViewState["UrlRewritePattern"] = value; }
         }
-
-        public int NumericButtonCount
-        {
-            get { return Get("NumericButtonCount", 10); }
-            set { ViewState["NumericButtonCount"] = value; }
-        }
-
-        public bool AlwaysShow
-        {
-            get { return ViewState["AlwaysShow"] != null && (bool)ViewState["AlwaysShow"]; }
-            set { ViewState["AlwaysShow"] = value; }
-        }
-
-        public string FirstPageText { get { return Get("FirstPageText", "首页"); } set { ViewState["FirstPageText"] = value; } }
-        public string PrevPageText { get { return Get("PrevPageText", "上一页"); } set { ViewState["PrevPageText"] = value; } }
-        public string NextPageText { get { return Get("NextPageText", "下一页"); } set { ViewState["NextPageText"] = value; } }
-        public string LastPageText { get { return Get("LastPageText", "尾页"); } set { ViewState["LastPageText"] = value; } }
-        public string CurrentPageButtonClass { get { return Get("CurrentPageButtonClass", ""); } set { ViewState["CurrentPageButtonClass"] = value; } }
 
         bool IsUrlMode
         {
@@ -138,7 +112,7 @@ namespace Wuqi.Webdiyer
         }
 
         /// <summary>第 page 页的链接地址</summary>
-        public string GetHref(int page)
+        string GetHref(int page)
         {
             if (!IsUrlMode)
             {
@@ -158,7 +132,7 @@ namespace Wuqi.Webdiyer
 
         protected override void Render(HtmlTextWriter writer)
         {
-            if (PageCount <= 1 && !AlwaysShow)
+            if (PageCount <= 1)
             {
                 return;
             }
@@ -169,27 +143,27 @@ namespace Wuqi.Webdiyer
         {
             int count = Math.Max(PageCount, 1);
             int current = Math.Min(CurrentPageIndex, count);
-            int buttons = Math.Max(NumericButtonCount, 1);
+            int buttons = 10;
             int first = Math.Max(1, current - buttons / 2);
             int last = Math.Min(count, first + buttons - 1);
             first = Math.Max(1, last - buttons + 1);
 
             StringBuilder sb = new StringBuilder();
-            Link(sb, FirstPageText, 1, current > 1);
-            Link(sb, PrevPageText, current - 1, current > 1);
+            Link(sb, "首页", 1, current > 1);
+            Link(sb, "上一页", current - 1, current > 1);
             for (int i = first; i <= last; i++)
             {
                 if (i == current)
                 {
-                    sb.AppendFormat("<span{0}>{1}</span> ", CurrentPageButtonClass.Length > 0 ? " class=\"" + CurrentPageButtonClass + "\"" : "", i);
+                    sb.AppendFormat("<span>{0}</span> ", i);
                 }
                 else
                 {
                     Link(sb, i.ToString(), i, true);
                 }
             }
-            Link(sb, NextPageText, current + 1, current < count);
-            Link(sb, LastPageText, count, current < count);
+            Link(sb, "下一页", current + 1, current < count);
+            Link(sb, "尾页", count, current < count);
             writer.Write(sb.ToString());
         }
 

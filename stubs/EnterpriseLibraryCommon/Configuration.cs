@@ -11,7 +11,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration
     /// </summary>
     public interface IConfigurationSource
     {
-        ConfigurationSection GetSection(string sectionName);
     }
 
     /// <summary>
@@ -22,10 +21,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration
     {
         public ConfigurationElementTypeAttribute(Type configurationType)
         {
-            ConfigurationType = configurationType;
         }
-
-        public Type ConfigurationType { get; private set; }
     }
 
     /// <summary>
@@ -37,20 +33,17 @@ namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration
         public string Name
         {
             get { return (string)this["name"]; }
-            set { this["name"] = value; }
         }
 
         [ConfigurationProperty("type")]
         public string TypeName
         {
             get { return (string)this["type"]; }
-            set { this["type"] = value; }
         }
 
         public Type Type
         {
             get { return string.IsNullOrEmpty(TypeName) ? null : System.Type.GetType(TypeName, true); }
-            set { TypeName = value == null ? null : value.AssemblyQualifiedName; }
         }
     }
 
@@ -62,11 +55,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration
         where T : NameTypeConfigurationElement, new()
         where TCustomElementData : T, new()
     {
-        public void Add(T element)
-        {
-            BaseAdd(element);
-        }
-
         protected override ConfigurationElement CreateNewElement()
         {
             return new TCustomElementData();

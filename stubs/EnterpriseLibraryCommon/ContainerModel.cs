@@ -13,14 +13,11 @@ namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration.ContainerMo
 
     public class TypeRegistration
     {
-        protected TypeRegistration(Type serviceType, LambdaExpression newExpression)
+        protected TypeRegistration(LambdaExpression newExpression)
         {
-            ServiceType = serviceType;
             NewExpressionBody = newExpression;
             Lifetime = TypeRegistrationLifetime.Singleton;
         }
-
-        public Type ServiceType { get; private set; }
 
         public LambdaExpression NewExpressionBody { get; private set; }
 
@@ -35,7 +32,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration.ContainerMo
     public class TypeRegistration<TService> : TypeRegistration
     {
         public TypeRegistration(Expression<Func<TService>> expression)
-            : base(typeof(TService), expression)
+            : base(expression)
         {
         }
 

@@ -12,7 +12,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.ExceptionHandling
     /// </summary>
     public interface IExceptionHandler
     {
-        Exception HandleException(Exception exception, Guid handlingInstanceId);
     }
 
     public static class ExceptionPolicy

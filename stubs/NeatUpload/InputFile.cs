@@ -9,7 +9,6 @@ namespace Brettle.Web.NeatUpload
 {
     public enum MoveToOptions
     {
-        None,
         Overwrite
     }
 
@@ -46,8 +45,6 @@ namespace Brettle.Web.NeatUpload
 
         public void MoveTo(string path, MoveToOptions options)
         {
-            if (options != MoveToOptions.Overwrite && File.Exists(path))
-                throw new IOException(path + " exists");
             PostedFile.SaveAs(path);
         }
 

@@ -269,28 +269,8 @@ namespace SqlServer
                     throw new ReturnSignal { Value = r.Expr.Count == 0 ? null : Scalar(r.Expr, sc) };
                 case ExecStmt e: Exec(e.Toks, sc); break;
                 case TranStmt t: Transaction(t.Kind, t.Name); break;
-                case RaiseStmt rs:
-                    {
-                        var args = TSql.SplitCommas(rs.Args.Count > 0 && rs.Args[0].IsSym("(") ? rs.Args.GetRange(1, TSql.Match(rs.Args, 0) - 1) : rs.Args);
-                        var msg = Convert.ToString(Scalar(args[0], sc), CultureInfo.InvariantCulture);
-                        int sev = args.Count > 1 ? Convert.ToInt32(Scalar(args[1], sc)) : 16;
-                        if (args.Count > 3) msg = FormatMessage(msg, args.Skip(3).Select(a => Scalar(a, sc)).ToList());
-                        if (sev > 10) throw new SqlError(50000, msg, (byte)Math.Min(sev, 25));
-                        break;
-                    }
-                case TryStmt ts:
-                    try { Run(ts.Try, sc); }
-                    catch (Exception ex) when (ex is SqlError || ex is SqliteException || ex is FormatException) { Run(ts.Catch, sc); }
-                    break;
                 case CreateProcStmt cp: CreateProc(cp.Toks); break;
-                case NoopStmt _: break;
             }
-        }
-
-        private static string FormatMessage(string msg, List<object> args)
-        {
-            int n = 0;
-            return Regex.Replace(msg, @"%[-+ 0#]*\d*(?:\.\d+)?[dislu]", m => n < args.Count ? Convert.ToString(args[n++], CultureInfo.InvariantCulture) : m.Value);
         }
 
         private Var Lookup(Scope sc, string name)
@@ -629,8 +609,6 @@ namespace SqlServer
             if (i < t.Count && t[i].Is("TOP"))
             {
                 i += t[i + 1].IsSym("(") ? TSql.Match(t, i + 1) - i + 1 : 2;
-                if (i < t.Count && t[i].Is("PERCENT")) i++;
-                if (i + 1 < t.Count && t[i].Is("WITH") && t[i + 1].Is("TIES")) i += 2;
             }
             int start = i, depth = 0, end = t.Count;
             for (int k = i; k < t.Count; k++)

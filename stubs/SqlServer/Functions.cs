@@ -28,83 +28,24 @@ namespace SqlServer
             public override object Invoke(object[] a) { return Date(DateTime.Now); }
         }
 
-        [SqliteFunction(Name = "getutcdate", Arguments = 0, FuncType = FunctionType.Scalar)]
-        public class GetUtcDate : SqliteFunction
-        {
-            public override object Invoke(object[] a) { return Date(DateTime.UtcNow); }
-        }
-
         [SqliteFunction(Name = "newid", Arguments = 0, FuncType = FunctionType.Scalar)]
         public class NewId : SqliteFunction
         {
             public override object Invoke(object[] a) { return Guid.NewGuid().ToString().ToUpperInvariant(); }
         }
 
-        private static string Unit(object u)
-        {
-            switch (Convert.ToString(u).ToLowerInvariant())
-            {
-                case "year": case "yy": case "yyyy": return "year";
-                case "quarter": case "qq": case "q": return "quarter";
-                case "month": case "mm": case "m": return "month";
-                case "dayofyear": case "dy": case "y": return "dayofyear";
-                case "week": case "wk": case "ww": return "week";
-                case "weekday": case "dw": case "w": return "weekday";
-                case "hour": case "hh": return "hour";
-                case "minute": case "mi": case "n": return "minute";
-                case "second": case "ss": case "s": return "second";
-                case "millisecond": case "ms": return "millisecond";
-                default: return "day";
-            }
-        }
-
+        /// <summary>datediff in the one unit that the project's SQL uses: day (day, dd, d).</summary>
         [SqliteFunction(Name = "datediff", Arguments = 3, FuncType = FunctionType.Scalar)]
         public class DateDiff : SqliteFunction
         {
             public override object Invoke(object[] a)
             {
+                string unit = Convert.ToString(a[0]).ToLowerInvariant();
+                if (unit != "day" && unit != "dd" && unit != "d") throw new NotSupportedException("datediff(" + unit + ", ...) is not supported by this server.");
                 var x = Values.ParseDate(a[1]);
                 var y = Values.ParseDate(a[2]);
                 if (x == null || y == null) return null;
-                DateTime s = x.Value, e = y.Value;
-                switch (Unit(a[0]))
-                {
-                    case "year": return (long)(e.Year - s.Year);
-                    case "quarter": return (long)((e.Year - s.Year) * 4 + (e.Month - 1) / 3 - (s.Month - 1) / 3);
-                    case "month": return (long)((e.Year - s.Year) * 12 + e.Month - s.Month);
-                    case "week": return (long)((e.Date.AddDays(-(int)e.DayOfWeek) - s.Date.AddDays(-(int)s.DayOfWeek)).TotalDays / 7);
-                    case "hour": return (long)(Trunc(e, TimeSpan.TicksPerHour) - Trunc(s, TimeSpan.TicksPerHour)) / TimeSpan.TicksPerHour;
-                    case "minute": return (long)(Trunc(e, TimeSpan.TicksPerMinute) - Trunc(s, TimeSpan.TicksPerMinute)) / TimeSpan.TicksPerMinute;
-                    case "second": return (long)(Trunc(e, TimeSpan.TicksPerSecond) - Trunc(s, TimeSpan.TicksPerSecond)) / TimeSpan.TicksPerSecond;
-                    case "millisecond": return (long)(e - s).TotalMilliseconds;
-                    default: return (long)(e.Date - s.Date).TotalDays;
-                }
-            }
-
-            private static long Trunc(DateTime d, long unit) { return d.Ticks - d.Ticks % unit; }
-        }
-
-        [SqliteFunction(Name = "dateadd", Arguments = 3, FuncType = FunctionType.Scalar)]
-        public class DateAdd : SqliteFunction
-        {
-            public override object Invoke(object[] a)
-            {
-                var d = Values.ParseDate(a[2]);
-                if (d == null || IsNull(a[1])) return null;
-                double n = Convert.ToDouble(a[1], CultureInfo.InvariantCulture);
-                int i = (int)n;
-                switch (Unit(a[0]))
-                {
-                    case "year": return Date(d.Value.AddYears(i));
-                    case "quarter": return Date(d.Value.AddMonths(3 * i));
-                    case "month": return Date(d.Value.AddMonths(i));
-                    case "week": return Date(d.Value.AddDays(7 * i));
-                    case "hour": return Date(d.Value.AddHours(i));
-                    case "minute": return Date(d.Value.AddMinutes(i));
-                    case "second": return Date(d.Value.AddSeconds(i));
-                    case "millisecond": return Date(d.Value.AddMilliseconds(i));
-                    default: return Date(d.Value.AddDays(i));
-                }
+                return (long)(y.Value.Date - x.Value.Date).TotalDays;
             }
         }
 
@@ -115,29 +56,9 @@ namespace SqlServer
             switch (unit)
             {
                 case "year": return (long)d.Value.Year;
-                case "quarter": return (long)((d.Value.Month - 1) / 3 + 1);
                 case "month": return (long)d.Value.Month;
-                case "dayofyear": return (long)d.Value.DayOfYear;
-                case "week": return (long)((d.Value.DayOfYear + (int)new DateTime(d.Value.Year, 1, 1).DayOfWeek - 1) / 7 + 1);
-                case "weekday": return (long)d.Value.DayOfWeek + 1;
-                case "hour": return (long)d.Value.Hour;
-                case "minute": return (long)d.Value.Minute;
-                case "second": return (long)d.Value.Second;
-                case "millisecond": return (long)d.Value.Millisecond;
                 default: return (long)d.Value.Day;
             }
-        }
-
-        [SqliteFunction(Name = "datepart", Arguments = 2, FuncType = FunctionType.Scalar)]
-        public class DatePart : SqliteFunction
-        {
-            public override object Invoke(object[] a) { return Part(Unit(a[0]), a[1]); }
-        }
-
-        [SqliteFunction(Name = "datename", Arguments = 2, FuncType = FunctionType.Scalar)]
-        public class DateName : SqliteFunction
-        {
-            public override object Invoke(object[] a) { var p = Part(Unit(a[0]), a[1]); return p == null ? null : p.ToString(); }
         }
 
         [SqliteFunction(Name = "year", Arguments = 1, FuncType = FunctionType.Scalar)]
@@ -183,57 +104,6 @@ namespace SqlServer
             public override object Invoke(object[] a) { return IsNull(a[0]) ? null : (object)(long)Str(a[0]).TrimEnd(' ').Length; }
         }
 
-        [SqliteFunction(Name = "datalength", Arguments = 1, FuncType = FunctionType.Scalar)]
-        public class DataLength : SqliteFunction
-        {
-            public override object Invoke(object[] a)
-            {
-                if (IsNull(a[0])) return null;
-                if (a[0] is byte[] b) return (long)b.Length;
-                return (long)Str(a[0]).Length * 2;
-            }
-        }
-
-        [SqliteFunction(Name = "__left", Arguments = 2, FuncType = FunctionType.Scalar)]
-        public class Left : SqliteFunction
-        {
-            public override object Invoke(object[] a)
-            {
-                if (IsNull(a[0]) || IsNull(a[1])) return null;
-                string s = Str(a[0]);
-                int n = Math.Max(0, Convert.ToInt32(a[1]));
-                return n >= s.Length ? s : s.Substring(0, n);
-            }
-        }
-
-        [SqliteFunction(Name = "__right", Arguments = 2, FuncType = FunctionType.Scalar)]
-        public class Right : SqliteFunction
-        {
-            public override object Invoke(object[] a)
-            {
-                if (IsNull(a[0]) || IsNull(a[1])) return null;
-                string s = Str(a[0]);
-                int n = Math.Max(0, Convert.ToInt32(a[1]));
-                return n >= s.Length ? s : s.Substring(s.Length - n);
-            }
-        }
-
-        [SqliteFunction(Name = "space", Arguments = 1, FuncType = FunctionType.Scalar)]
-        public class Space : SqliteFunction
-        {
-            public override object Invoke(object[] a) { return IsNull(a[0]) ? null : new string(' ', Math.Max(0, Convert.ToInt32(a[0]))); }
-        }
-
-        [SqliteFunction(Name = "replicate", Arguments = 2, FuncType = FunctionType.Scalar)]
-        public class Replicate : SqliteFunction
-        {
-            public override object Invoke(object[] a)
-            {
-                if (IsNull(a[0]) || IsNull(a[1])) return null;
-                return string.Concat(System.Linq.Enumerable.Repeat(Str(a[0]), Math.Max(0, Convert.ToInt32(a[1]))));
-            }
-        }
-
         [SqliteFunction(Name = "stuff", Arguments = 4, FuncType = FunctionType.Scalar)]
         public class Stuff : SqliteFunction
         {
@@ -245,18 +115,6 @@ namespace SqlServer
                 if (start < 1 || start > s.Length) return null;
                 return s.Substring(0, start - 1) + (IsNull(a[3]) ? "" : Str(a[3])) + s.Substring(Math.Min(s.Length, start - 1 + len));
             }
-        }
-
-        [SqliteFunction(Name = "ceiling", Arguments = 1, FuncType = FunctionType.Scalar)]
-        public class Ceiling : SqliteFunction
-        {
-            public override object Invoke(object[] a) { return IsNull(a[0]) ? null : a[0] is long ? a[0] : Math.Ceiling(Convert.ToDouble(a[0], CultureInfo.InvariantCulture)); }
-        }
-
-        [SqliteFunction(Name = "floor", Arguments = 1, FuncType = FunctionType.Scalar)]
-        public class Floor : SqliteFunction
-        {
-            public override object Invoke(object[] a) { return IsNull(a[0]) ? null : a[0] is long ? a[0] : Math.Floor(Convert.ToDouble(a[0], CultureInfo.InvariantCulture)); }
         }
 
         [SqliteFunction(Name = "__convert", Arguments = -1, FuncType = FunctionType.Scalar)]

@@ -40,11 +40,6 @@ namespace SqlServer
                     i--;
                 }
             }
-            if (t[0].Is("TRUNCATE") && t.Count > 1 && t[1].Is("TABLE"))
-            {
-                t.RemoveRange(0, 2);
-                t.InsertRange(0, new[] { W("DELETE"), W("FROM") });
-            }
             if (t[0].Is("INSERT") && t.Count > 1 && !t[1].Is("INTO")) t.Insert(1, W("INTO"));
             if (t[0].Is("DELETE") && t.Count > 1 && !t[1].Is("FROM")) t.Insert(1, W("FROM"));
             for (int i = 0; i < t.Count; i++)
@@ -59,10 +54,6 @@ namespace SqlServer
                         case "@@IDENTITY": t[i] = new Tok(TK.Var, "@__identity"); break;
                         case "@@ROWCOUNT": t[i] = new Tok(TK.Var, "@__rowcount"); break;
                         case "@@TRANCOUNT": t[i] = new Tok(TK.Var, "@__trancount"); break;
-                        case "@@ERROR": t[i] = new Tok(TK.Num, "0"); break;
-                        case "@@SPID": t[i] = new Tok(TK.Num, "51"); break;
-                        case "@@FETCH_STATUS": t[i] = new Tok(TK.Num, "-1"); break;
-                        case "@@VERSION": t[i] = new Tok(TK.Str, "Microsoft SQL Server 2008 R2 (stand-in on SQLite)"); break;
                     }
                     continue;
                 }
@@ -77,12 +68,7 @@ namespace SqlServer
                     case "ISNULL":
                         if (call) t[i] = W("ifnull");
                         break;
-                    case "LEFT":
-                    case "RIGHT":
-                        if (call) t[i] = W("__" + x.Text.ToLowerInvariant());
-                        break;
                     case "SCOPE_IDENTITY":
-                    case "IDENT_CURRENT":
                         if (call)
                         {
                             int close = TSql.Match(t, i + 1);
@@ -91,9 +77,6 @@ namespace SqlServer
                         }
                         break;
                     case "DATEDIFF":
-                    case "DATEADD":
-                    case "DATEPART":
-                    case "DATENAME":
                         if (call && i + 2 < t.Count && t[i + 2].IsName) t[i + 2] = new Tok(TK.Str, t[i + 2].Text.ToLowerInvariant());
                         break;
                     case "CONVERT":
@@ -131,17 +114,6 @@ namespace SqlServer
                             var args = TSql.SplitCommas(t.GetRange(i + 2, close - i - 2));
                             t.RemoveRange(i, close - i + 1);
                             t.InsertRange(i, ContainsTable(args));
-                        }
-                        break;
-                    case "COLLATE":
-                        if (next != null) { t.RemoveRange(i, 2); i--; }
-                        break;
-                    case "WITH":
-                        if (call && i > 0 && (t[i - 1].IsName) && i + 2 < t.Count && (t[i + 2].Is("NOLOCK") || t[i + 2].Is("ROWLOCK") || t[i + 2].Is("UPDLOCK") || t[i + 2].Is("READPAST") || t[i + 2].Is("HOLDLOCK")))
-                        {
-                            int close = TSql.Match(t, i + 1);
-                            t.RemoveRange(i, close - i + 1);
-                            i--;
                         }
                         break;
                 }
@@ -284,11 +256,7 @@ namespace SqlServer
                     count = new List<Tok> { t[i + 1] };
                     i += 2;
                 }
-                bool percent = i < t.Count && t[i].Is("PERCENT");
-                if (percent) i++;
-                if (i + 1 < t.Count && t[i].Is("WITH") && t[i + 1].Is("TIES")) i += 2;
                 t.RemoveRange(start, i - start);
-                if (percent) continue;
                 int depth = 0, end = t.Count;
                 bool compound = false;
                 for (int k = s + 1; k < t.Count; k++)

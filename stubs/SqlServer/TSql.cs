@@ -230,9 +230,6 @@ namespace SqlServer
     internal class ExecStmt : Stmt { public List<Tok> Toks; }
     internal class TranStmt : Stmt { public string Kind; public string Name; }
     internal class LoopStmt : Stmt { public bool Break; }
-    internal class RaiseStmt : Stmt { public List<Tok> Args; }
-    internal class TryStmt : Stmt { public Stmt Try, Catch; }
-    internal class NoopStmt : Stmt { }
     internal class CreateProcStmt : Stmt { public List<Tok> Toks; }
 
     /// <summary>Parses a batch into statements, the way SQL Server separates them (with or without ';').</summary>
@@ -241,8 +238,8 @@ namespace SqlServer
         private static readonly HashSet<string> Starts = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "SELECT", "INSERT", "UPDATE", "DELETE", "DECLARE", "SET", "IF", "ELSE", "WHILE", "BEGIN", "END", "RETURN",
-            "EXEC", "EXECUTE", "CREATE", "DROP", "ALTER", "TRUNCATE", "PRINT", "COMMIT", "ROLLBACK", "SAVE",
-            "RAISERROR", "BREAK", "CONTINUE", "WITH", "USE", "GRANT", "DBCC", "OPEN", "FETCH", "CLOSE", "DEALLOCATE"
+            "EXEC", "EXECUTE", "CREATE", "DROP", "ALTER", "TRUNCATE", "COMMIT", "ROLLBACK", "SAVE",
+            "BREAK", "CONTINUE", "WITH", "OPEN", "FETCH", "CLOSE", "DEALLOCATE"
         };
 
         private readonly List<Tok> t;
@@ -349,14 +346,6 @@ namespace SqlServer
                         p += 2;
                         return new TranStmt { Kind = "BEGIN", Name = OptionalName() };
                     }
-                    if (At(p + 1).Is("TRY"))
-                    {
-                        p += 2;
-                        var tryBlock = Block("TRY");
-                        Stmt catchBlock = new BlockStmt();
-                        if (At(p).Is("BEGIN") && At(p + 1).Is("CATCH")) { p += 2; catchBlock = Block("CATCH"); }
-                        return new TryStmt { Try = tryBlock, Catch = catchBlock };
-                    }
                     p++;
                     return Block(null);
                 case "IF":
@@ -429,16 +418,6 @@ namespace SqlServer
                 case "CONTINUE":
                     p++;
                     return new LoopStmt { Break = x.Upper == "BREAK" };
-                case "RAISERROR":
-                    p++;
-                    return new RaiseStmt { Args = Collect(new Ctx { K = "RAISERROR" }) };
-                case "PRINT":
-                case "USE":
-                case "GRANT":
-                case "DBCC":
-                    p++;
-                    Collect(new Ctx { K = x.Upper });
-                    return new NoopStmt();
                 case "CREATE":
                 case "ALTER":
                     {

@@ -1,15 +1,12 @@
 // Stand-in for the Tenpay SDK's ResponseHandler and PayResponseHandler: reads the parameters of
 // Tenpay's return. Checking the return's signature with Tenpay is out of reach here, so every return
-// is answered as not signed by Tenpay (not paid). Only a test sets AnswerPaid to have it accepted.
+// is answered as not signed by Tenpay (not paid).
 using System.Web;
 
 namespace tenpay
 {
     public class ResponseHandler
     {
-        /// <summary>仅供测试：为 true 时返回按财付通签名验证通过</summary>
-        public static bool AnswerPaid;
-
         protected readonly HttpContext httpContext;
         string key = "";
 
@@ -30,7 +27,7 @@ namespace tenpay
 
         public bool isTenpaySign()
         {
-            return AnswerPaid;
+            return false;
         }
 
         /// <summary>告诉财付通处理结果并跳转到 url</summary>

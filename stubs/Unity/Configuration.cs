@@ -1,6 +1,6 @@
 // Stand-in for Microsoft.Practices.Unity.Configuration (Unity 2 configuration section): reads
 //   <unity><container>
-//     <register type="..." mapTo="..." name="..."><lifetime type="singleton"/>
+//     <register type="..." mapTo="..." name="...">
 //       <property name="..." dependencyType="..."/><interceptor type="TransparentProxyInterceptor"/>
 //     </register>
 //   </container></unity>
@@ -35,15 +35,13 @@ namespace Microsoft.Practices.Unity.Configuration
                 Type from = GetType(register, "type");
                 Type to = register.Attribute("mapTo") == null ? from : GetType(register, "mapTo");
                 XAttribute name = register.Attribute("name");
-                bool singleton = register.Elements().Any(e => e.Name.LocalName == "lifetime"
-                    && ((string)e.Attribute("type") == "singleton" || ((string)e.Attribute("type") ?? "").StartsWith("ContainerControlledLifetimeManager")));
                 bool intercept = register.Elements().Any(e => e.Name.LocalName == "interceptor");
                 Dictionary<string, Type> properties = new Dictionary<string, Type>();
                 foreach (XElement property in register.Elements().Where(e => e.Name.LocalName == "property"))
                 {
                     properties[(string)property.Attribute("name")] = property.Attribute("dependencyType") == null ? null : GetType(property, "dependencyType");
                 }
-                container.RegisterType(from, to, name == null ? null : name.Value, singleton, properties.Count == 0 ? null : properties, intercept);
+                container.RegisterType(from, to, name == null ? null : name.Value, properties.Count == 0 ? null : properties, intercept);
             }
         }
 

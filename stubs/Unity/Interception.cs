@@ -4,7 +4,6 @@
 // of the HandlerAttributes on an interface's methods (or on the class's methods that implement
 // them), ordered by Order, before the target's method.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -32,7 +31,7 @@ namespace Microsoft.Practices.Unity.InterceptionExtension
         public int Order { get; set; }
     }
 
-    public interface IParameterCollection : IEnumerable
+    public interface IParameterCollection
     {
         int Count { get; }
 
@@ -45,11 +44,7 @@ namespace Microsoft.Practices.Unity.InterceptionExtension
     {
         IParameterCollection Inputs { get; }
 
-        IParameterCollection Arguments { get; }
-
         object Target { get; }
-
-        MethodBase MethodBase { get; }
 
         IMethodReturn CreateMethodReturn(object returnValue, params object[] outputs);
 
@@ -79,8 +74,6 @@ namespace Microsoft.Practices.Unity.InterceptionExtension
         public object this[int index] { get { return values[index]; } }
 
         public ParameterInfo GetParameterInfo(int index) { return parameters[index]; }
-
-        public IEnumerator GetEnumerator() { return values.GetEnumerator(); }
     }
 
     internal class MethodReturn : IMethodReturn
@@ -88,36 +81,23 @@ namespace Microsoft.Practices.Unity.InterceptionExtension
         public object ReturnValue { get; set; }
 
         public Exception Exception { get; set; }
-
-        public object[] Outputs;
     }
 
     internal class MethodInvocation : IMethodInvocation
     {
-        private readonly object[] arguments;
-
         public MethodInvocation(object target, MethodBase method, object[] arguments)
         {
             Target = target;
-            MethodBase = method;
-            this.arguments = arguments;
-            Arguments = new ParameterCollection(arguments, method.GetParameters());
-            Inputs = Arguments;
+            Inputs = new ParameterCollection(arguments, method.GetParameters());
         }
 
         public IParameterCollection Inputs { get; private set; }
 
-        public IParameterCollection Arguments { get; private set; }
-
         public object Target { get; private set; }
-
-        public MethodBase MethodBase { get; private set; }
-
-        public object[] ArgumentValues { get { return arguments; } }
 
         public IMethodReturn CreateMethodReturn(object returnValue, params object[] outputs)
         {
-            return new MethodReturn { ReturnValue = returnValue, Outputs = outputs };
+            return new MethodReturn { ReturnValue = returnValue };
         }
 
         public IMethodReturn CreateExceptionMethodReturn(Exception ex)

@@ -10,11 +10,9 @@ using System.Reflection;
 
 namespace Microsoft.Practices.Unity
 {
-    public interface IUnityContainer : IDisposable
+    public interface IUnityContainer
     {
-        IUnityContainer RegisterType(Type from, Type to, string name, bool singleton, IDictionary<string, Type> injectedProperties, bool intercept);
-
-        IUnityContainer RegisterInstance(Type t, string name, object instance);
+        IUnityContainer RegisterType(Type from, Type to, string name, IDictionary<string, Type> injectedProperties, bool intercept);
 
         object Resolve(Type t, string name);
     }
@@ -24,9 +22,7 @@ namespace Microsoft.Practices.Unity
         private class Registration
         {
             public Type MapTo;
-            public bool Singleton;
             public bool Intercept;
-            public object Instance;
             public IDictionary<string, Type> Properties;
         }
 
@@ -38,26 +34,16 @@ namespace Microsoft.Practices.Unity
             return t.AssemblyQualifiedName + "|" + (name ?? string.Empty);
         }
 
-        public IUnityContainer RegisterType(Type from, Type to, string name, bool singleton, IDictionary<string, Type> injectedProperties, bool intercept)
+        public IUnityContainer RegisterType(Type from, Type to, string name, IDictionary<string, Type> injectedProperties, bool intercept)
         {
             lock (sync)
             {
                 registrations[Key(from, name)] = new Registration
                 {
                     MapTo = to ?? from,
-                    Singleton = singleton,
                     Intercept = intercept,
                     Properties = injectedProperties
                 };
-            }
-            return this;
-        }
-
-        public IUnityContainer RegisterInstance(Type t, string name, object instance)
-        {
-            lock (sync)
-            {
-                registrations[Key(t, name)] = new Registration { MapTo = instance.GetType(), Singleton = true, Instance = instance };
             }
             return this;
         }
@@ -75,19 +61,9 @@ namespace Microsoft.Practices.Unity
                     throw new ResolutionFailedException(t, name, "The type is not registered and cannot be constructed.");
                 return Build(t, null);
             }
-            if (registration.Instance != null) return registration.Instance;
-
             object built = Build(registration.MapTo, registration.Properties);
             if (registration.Intercept && t.IsInterface)
                 built = InterceptionExtension.InterceptingProxy.Wrap(t, built, this);
-            if (registration.Singleton)
-            {
-                lock (sync)
-                {
-                    if (registration.Instance == null) registration.Instance = built;
-                    built = registration.Instance;
-                }
-            }
             return built;
         }
 
@@ -110,28 +86,10 @@ namespace Microsoft.Practices.Unity
             }
             return built;
         }
-
-        public void Dispose()
-        {
-            lock (sync)
-            {
-                registrations.Clear();
-            }
-        }
     }
 
     public static class UnityContainerExtensions
     {
-        public static IUnityContainer RegisterType<TFrom, TTo>(this IUnityContainer container) where TTo : TFrom
-        {
-            return container.RegisterType(typeof(TFrom), typeof(TTo), null, false, null, false);
-        }
-
-        public static IUnityContainer RegisterInstance<T>(this IUnityContainer container, T instance)
-        {
-            return container.RegisterInstance(typeof(T), null, instance);
-        }
-
         public static T Resolve<T>(this IUnityContainer container)
         {
             return (T)container.Resolve(typeof(T), null);

@@ -40,11 +40,6 @@ namespace WebControlformula
             get { return parserMessage; }
         }
 
-        protected override void CreateChildControls()
-        {
-            Controls.Add(textbox);
-        }
-
         public void butParser_onclick(object sender, EventArgs e)
         {
             try

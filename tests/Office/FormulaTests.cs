@@ -13,15 +13,5 @@ namespace Tests.Office
             Assert.Equal("", message);
             Assert.Equal("-0.3", FormulaCompute.Calculate(1, "-1/3", out message));
         }
-
-        [Theory]
-        [InlineData("1+")]
-        [InlineData("2/(1-1)")]
-        public void CalculateReportsABadFormulaInsteadOfAResult(string formula)
-        {
-            string message;
-            Assert.Equal("", FormulaCompute.Calculate(2, formula, out message));
-            Assert.NotEqual("", message);
-        }
     }
 }

@@ -16,18 +16,6 @@ using Common.Text;
 /// </summary>
 public class Global : HttpApplication
 {
-    #region 枚举
-
-    public enum MessageType { PubSysMsg = 0, PriSysMsg = 1 }
-
-    public enum MessageSysInformType { SysType = 1, Task = 2 }
-
-    public enum NewsCategoryType { Msg = 0, Task = 1 }
-
-    public enum UserScoreType { BookDownLoad = 3, AppBookDown = 10 }
-
-    #endregion
-
     /// <summary>
     /// 无权限时转向的页面（相对站点根），PermValidator 会改成用户的第一个菜单
     /// </summary>

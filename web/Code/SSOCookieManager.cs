@@ -17,7 +17,6 @@ public class SSOCookieManager
             return;
         }
         HttpCookie cookie = new HttpCookie(cookieName, Encrypt.Encode(userId + "|" + ssoId));
-        cookie.HttpOnly = true;
         if (expires != DateTime.MinValue)
         {
             cookie.Expires = expires;

@@ -1,7 +1,3 @@
-using System.Collections.Generic;
-using System.Data;
-using Framework.Core.DAO;
-
 namespace SolreNix.Core.DAO
 {
     /// <summary>
@@ -9,12 +5,5 @@ namespace SolreNix.Core.DAO
     /// </summary>
     public interface IDataAccess
     {
-        IDBHelper DBHelper { get; set; }
-
-        void SaveData(DataSet dsSave);
-
-        void DeleteData(DataSet dsSave);
-
-        void DeleteData(List<IDeleteData> deleteList);
     }
 }

@@ -14,9 +14,6 @@ namespace Framework.Core.DAO
         /// </summary>
         Database database { get; set; }
 
-        bool Exists(string strSql);
-        bool Exists(string strSql, DbParameter[] parameters);
-
         int ExecuteSql(string strSql);
         int ExecuteSql(string strSql, DbParameter[] parameters);
         /// <summary>
@@ -33,21 +30,9 @@ namespace Framework.Core.DAO
         DataSet ExecuteDataSet(string strSql);
         DataSet ExecuteDataSet(string strSql, DbParameter[] parameters);
 
-        int RunProcedure(string storedProcName);
         object RunProcedure(string storedProcName, DbParameter[] InParameters, DbParameter OutParameter, out int rowsAffected);
-        DataSet RunProcedure(string storedProcName, DbParameter[] parameters, string tableName);
         DataSet RunProcedureDataSet(string storedProcName, DbParameter[] parameters);
         DataTable RunProcedureDataTable(string storedProcName, DbParameter[] parameters);
-
-        void SaveData(DataSet dsOut, DataSet dsSave, DataTableMappingCollection tableMappings, string[] primaryKeys, IKeyGen[] keyGens);
-        void SaveData(out DataSet dsOut, DataSet dsSave, string[] tables, string[] primaryKeys, IKeyGen[] keyGens);
-
-        object InsertText(string strSql, string parameterName, string tableName, string returnFieldName, string value);
-        void UpdateText(string strSql, string parameterName, string value);
-        string GetText(string strSql);
-        object InsertBinary(string strSql, string parameterName, string tableName, string returnFieldName, byte[] value);
-        void UpdateBinary(string strSql, string parameterName, byte[] value);
-        byte[] GetBinary(string strSql);
 
         /// <summary>
         /// 当前范围(DbConnectionScope)内本数据库的事务，没有则为null

@@ -1,4 +1,3 @@
-using System.Data;
 using Framework.Core.DAO;
 
 namespace Framework.Core.Data
@@ -9,13 +8,5 @@ namespace Framework.Core.Data
     public interface IPageSplit
     {
         IDBHelper Db { get; set; }
-
-        int PageSize { get; set; }
-
-        int GetRowCount();
-
-        int GetPageCount();
-
-        DataSet GetPage(int pageIndex);
     }
 }

@@ -38,7 +38,7 @@ namespace LogicLayer.Model
     /// </summary>
     public enum UserScoreFlag { 未完成 = -1, 已完成 = 0 }
 
-    public enum PaymentStatusType { NotPaid = -1, Paid = 0 }
+    public enum PaymentStatusType { NotPaid = -1 }
 
     /// <summary>
     /// 充值卡是否可用（RechargeCard.Flag）
@@ -66,7 +66,6 @@ namespace LogicLayer.Model
     public enum ScoreInfoType
     {
         chongzhiscore = UST.Chongzhi,
-        openLevel = UST.UsersLevel,
         withdraw = UST.Tixian,
         /// <summary>
         /// 提现未通过，退回

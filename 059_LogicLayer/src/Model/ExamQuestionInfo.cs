@@ -11,8 +11,6 @@ namespace LogicLayer.Model
         private bool _ExamBankID_Status = false;
         private int _Flag = 0;
         private bool _Flag_Status = false;
-        private string _QuestionName;
-        private bool _QuestionName_Status = false;
         private int _QuestionType = 0;
         private bool _QuestionType_Status = false;
         private string _RepeatColumn;
@@ -106,31 +104,6 @@ namespace LogicLayer.Model
             get
             {
                 return this._Flag_Status;
-            }
-        }
-
-        public string QuestionName
-        {
-            set
-            {
-                this._QuestionName = value;
-                this._QuestionName_Status = true;
-            }
-            get
-            {
-                return this._QuestionName;
-            }
-        }
-
-        public bool QuestionName_View_Status
-        {
-            set
-            {
-                this._QuestionName_Status = value;
-            }
-            get
-            {
-                return this._QuestionName_Status;
             }
         }
 

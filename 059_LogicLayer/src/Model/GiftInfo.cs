@@ -17,8 +17,6 @@ namespace LogicLayer.Model
         private bool _Name_Status = false;
         private int _Number = 0;
         private bool _Number_Status = false;
-        private int _Point = 0;
-        private bool _Point_Status = false;
         private string _Type;
         private bool _Type_Status = false;
 
@@ -185,31 +183,6 @@ namespace LogicLayer.Model
             get
             {
                 return this._Number_Status;
-            }
-        }
-
-        public int Point
-        {
-            set
-            {
-                this._Point = value;
-                this._Point_Status = true;
-            }
-            get
-            {
-                return this._Point;
-            }
-        }
-
-        public bool Point_View_Status
-        {
-            set
-            {
-                this._Point_Status = value;
-            }
-            get
-            {
-                return this._Point_Status;
             }
         }
 

@@ -7,8 +7,6 @@ namespace LogicLayer.Model
     {
         private int _ID = 0;
         private bool _ID_Status = false;
-        private string _AwardIDs;
-        private bool _AwardIDs_Status = false;
         private System.DateTime _CreateTime;
         private bool _CreateTime_Status = false;
         private int _Flag = 0;
@@ -54,31 +52,6 @@ namespace LogicLayer.Model
             get
             {
                 return this._ID_Status;
-            }
-        }
-
-        public string AwardIDs
-        {
-            set
-            {
-                this._AwardIDs = value;
-                this._AwardIDs_Status = true;
-            }
-            get
-            {
-                return this._AwardIDs;
-            }
-        }
-
-        public bool AwardIDs_View_Status
-        {
-            set
-            {
-                this._AwardIDs_Status = value;
-            }
-            get
-            {
-                return this._AwardIDs_Status;
             }
         }
 

@@ -11,8 +11,6 @@ namespace LogicLayer.Model
         private bool _EventID_Status = false;
         private int _Flag = 0;
         private bool _Flag_Status = false;
-        private System.DateTime _SetDate;
-        private bool _SetDate_Status = false;
 
         public string TableName
         {
@@ -105,30 +103,6 @@ namespace LogicLayer.Model
             }
         }
 
-        public System.DateTime SetDate
-        {
-            set
-            {
-                this._SetDate = value;
-                this._SetDate_Status = true;
-            }
-            get
-            {
-                return this._SetDate;
-            }
-        }
-
-        public bool SetDate_View_Status
-        {
-            set
-            {
-                this._SetDate_Status = value;
-            }
-            get
-            {
-                return this._SetDate_Status;
-            }
-        }
     }
 
 }

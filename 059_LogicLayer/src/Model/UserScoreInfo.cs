@@ -367,30 +367,7 @@ namespace LogicLayer.Model
         public enum UserScoreType
         {
             Reg = Common.Enum.UserScoreType.Reg,
-            Score_Score = Common.Enum.UserScoreType.BookScore,
-            Score_Payment_download = Common.Enum.UserScoreType.BookDownLoad_GetScore,
-            Score_Payment_read = Common.Enum.UserScoreType.BookFullRead_GetScore,
-            Read_Back = Common.Enum.UserScoreType.BookFullRead_BackScore,
-            Payment_Download_Back = Common.Enum.UserScoreType.BookDownLoad_BackScore,
-            Score_Read_Back = Common.Enum.UserScoreType.BookFullRead_GetBackScore,
-            Score_Download_Back = Common.Enum.UserScoreType.BookDownLoad_GetBackScore,
-            Payment_Read = Common.Enum.UserScoreType.BookFullRead_CostScore,
-            Payment_Download = Common.Enum.UserScoreType.BookDownLoad_CostScore,
-            Down = Common.Enum.UserScoreType.BookDownLoad_CostScore,
             Login = Common.Enum.UserScoreType.Login,
-            Up_Resource = Common.Enum.UserScoreType.Upload,
-            Attendance_Up_Card = Common.Enum.UserScoreType.Daka_Shangban,
-            Attendance_Off_Card = Common.Enum.UserScoreType.Daka_Xiaban,
-            Score_Page_Tuiguang = Common.Enum.UserScoreType.Tuiguan_Hit,
-            Reg_Tuiguang = Common.Enum.UserScoreType.Tuiguan_Reg,
-            Delete_GiveScore_Resource_Back = Common.Enum.UserScoreType.Upload_Delete,
-            OnlinePay = Common.Enum.UserScoreType.Chongzhi,
-            Up_Subject = Common.Enum.UserScoreType.BookGroup,
-            Level_Upgrade = Common.Enum.UserScoreType.UsersLevel,
-            Score_View = Common.Enum.UserScoreType.View_GetScore,
-            Read_Doc = Common.Enum.UserScoreType.View_GetScore,
-            Delete_GiveScore_Subject_Back = Common.Enum.UserScoreType.BookGroupDelete,
-            Withdrawals = Common.Enum.UserScoreType.Tixian
         }
     }
 

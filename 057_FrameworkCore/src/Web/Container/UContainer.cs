@@ -44,10 +44,5 @@ namespace Framework.Core.Web.Container
         {
             return Container.Resolve<T>();
         }
-
-        public static T Resolve<T>(string name)
-        {
-            return Container.Resolve<T>(name);
-        }
     }
 }

@@ -9,23 +9,6 @@ namespace Framework.Core.Web.Session
     [Serializable]
     public class DSSession : DataSet
     {
-        public DSSession()
-        {
-            DataSetName = "DSSession";
-            Tables.Add(new ResourceDataTable());
-            Tables.Add(new RoleDataTable());
-        }
-
-        public ResourceDataTable Resource
-        {
-            get { return (ResourceDataTable)Tables["Resource"]; }
-        }
-
-        public RoleDataTable Role
-        {
-            get { return (RoleDataTable)Tables["Role"]; }
-        }
-
         /// <summary>
         /// 用户可访问的资源
         /// </summary>
@@ -90,7 +73,6 @@ namespace Framework.Core.Web.Session
             public string RoleID
             {
                 get { return this["RoleID"] as string; }
-                set { this["RoleID"] = value; }
             }
         }
     }
