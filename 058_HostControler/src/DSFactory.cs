@@ -15,16 +15,7 @@ namespace TalbeVex
         {
             if (connectionString == null)
             {
-                ConnectionStringSettings setting = ConfigurationManager.ConnectionStrings["ConnectionString"];
-                if (setting == null)
-                {
-                    // Outside a web site Mono's System.Web (HttpUtility) switches ConfigurationManager to the
-                    // web configuration; the program's own .config file still holds the setting.
-                    ExeConfigurationFileMap map = new ExeConfigurationFileMap();
-                    map.ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
-                    setting = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).ConnectionStrings.ConnectionStrings["ConnectionString"];
-                }
-                connectionString = setting.ConnectionString;
+                connectionString = ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString;
             }
             return new SqlConnection(connectionString);
         }

@@ -118,62 +118,31 @@ namespace Tests
             Assert.Contains("alert('It\\u0027s saved');window.location.href='List.aspx?id=1';", request.Output.ToString());
         }
 
-        /// <summary>Answers one SMTP session on the port of tests/App.config and returns what the client sent.</summary>
-        static async Task<string> SmtpSink(TcpListener listener)
+        static bool SendWelcome()
         {
-            using (TcpClient client = await listener.AcceptTcpClientAsync())
-            using (var reader = new StreamReader(client.GetStream()))
-            using (var writer = new StreamWriter(client.GetStream()) { NewLine = "\r\n", AutoFlush = true })
-            {
-                var seen = new StringBuilder();
-                await writer.WriteLineAsync("220 sink");
-                string line;
-                bool data = false;
-                while ((line = await reader.ReadLineAsync()) != null)
-                {
-                    seen.AppendLine(line);
-                    if (data) { if (line == ".") { data = false; await writer.WriteLineAsync("250 queued"); } continue; }
-                    string verb = line.Split(' ')[0].ToUpperInvariant();
-                    if (verb == "DATA") { data = true; await writer.WriteLineAsync("354 go on"); }
-                    else if (verb == "QUIT") { await writer.WriteLineAsync("221 bye"); break; }
-                    else await writer.WriteLineAsync("250 ok");
-                }
-                return seen.ToString();
-            }
-        }
-
-        static void SendWelcome()
-        {
-            AppDomain.CurrentDomain.SetData("sent", Email.Send("noreply@localhost", "reader@localhost", "Welcome", "<b>Hello</b>"));
+            return Email.Send("noreply@localhost", "reader@localhost", "Welcome", "<b>Hello</b>");
         }
 
         [Fact]
         public void EmailSendDeliversToTheServerOfTheSettings()
         {
-            // Once System.Web's HttpRequest is loaded, Mono reads appSettings from web.config; a fresh
-            // domain reads them from Tests.dll.config, whatever tests ran before.
-            var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
-            AppDomain domain = AppDomain.CreateDomain("email", null, setup);
             var listener = new TcpListener(IPAddress.Loopback, 25251);
             try
             {
                 listener.Start();
-                Task<string> session = SmtpSink(listener);
-                domain.DoCallBack(SendWelcome);
-                Assert.True((bool)domain.GetData("sent"));
+                Task<string> session = SmtpSink.Serve(listener);
+                Assert.True(SendWelcome());
                 string sent = session.Result;
                 Assert.Contains("RCPT TO:<reader@localhost>", sent);
                 Assert.Contains("Content-Type: text/html", sent);
 
                 // No server listening: the send is reported as failed.
                 listener.Stop();
-                domain.DoCallBack(SendWelcome);
-                Assert.False((bool)domain.GetData("sent"));
+                Assert.False(SendWelcome());
             }
             finally
             {
                 listener.Stop();
-                AppDomain.Unload(domain);
             }
         }
 

@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Web;
 using HostControler;
 using LogicLayer.BLL;
@@ -98,12 +99,15 @@ namespace Tests.LogicLayer
         [Fact]
         public void QueuedMail_IsSentBySmtpToTheMailboxOfItsProject_AndRecorded()
         {
-            using (SmtpSink sink = new SmtpSink())
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
             {
+                Task<string> session = SmtpSink.Serve(listener);
                 int project = new Random().Next(100000, 900000);
                 SQLPlus.ExecuteNonQuery(CommandType.Text,
                     new StringBuilder("insert into Emails(ProjectID, UserName, Password, SmtpHost, Port, CreateDate, Flag) values (@p, 'sender@example.com', 'pw', '127.0.0.1', @port, getdate(), 0)"),
-                    new SqlParameter("@p", project), new SqlParameter("@port", sink.Port));
+                    new SqlParameter("@p", project), new SqlParameter("@port", ((IPEndPoint)listener.LocalEndpoint).Port));
 
                 SendEmailInfo mail = new SendEmailInfo();
                 mail.ProjectID = project;
@@ -115,10 +119,15 @@ namespace Tests.LogicLayer
 
                 Assert.Equal(EmailSendStatus.SendSuccess, result.SendStatus);
                 Assert.True(result.SendEmailListID > 0, result.AlertInfo);
-                Assert.Contains("reader@example.com", sink.WaitForMessage());
+                Assert.True(session.Wait(10000), "no mail reached the sink");
+                Assert.Contains("reader@example.com", session.Result);
                 object status = SQLPlus.ExecuteScalar(CommandType.Text, new StringBuilder("select SendStatus from SendEmailList where SendEmailListID=@id"),
                     new SqlParameter("@id", result.SendEmailListID));
                 Assert.Equal(1, Convert.ToInt32(status));
+            }
+            finally
+            {
+                listener.Stop();
             }
         }
 
@@ -133,66 +142,6 @@ namespace Tests.LogicLayer
             SendEmailInfo result = EmailList.InsertAndSendImmediately(mail);
             Assert.Equal(-9999, result.SendEmailListID);
             Assert.Contains("not-an-address", result.AlertInfo);
-        }
-
-        // A minimal SMTP server on 127.0.0.1 that accepts one message.
-        sealed class SmtpSink : IDisposable
-        {
-            readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            readonly ManualResetEvent received = new ManualResetEvent(false);
-            string message;
-
-            public SmtpSink()
-            {
-                listener.Start();
-                new Thread(Serve) { IsBackground = true }.Start();
-            }
-
-            public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
-
-            public string WaitForMessage()
-            {
-                Assert.True(received.WaitOne(10000), "no mail reached the sink");
-                return message;
-            }
-
-            void Serve()
-            {
-                try
-                {
-                    using (TcpClient client = listener.AcceptTcpClient())
-                    using (NetworkStream stream = client.GetStream())
-                    {
-                        StreamReader reader = new StreamReader(stream, Encoding.ASCII);
-                        StreamWriter writer = new StreamWriter(stream, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
-                        writer.WriteLine("220 sink");
-                        StringBuilder all = new StringBuilder();
-                        string line;
-                        while ((line = reader.ReadLine()) != null)
-                        {
-                            all.AppendLine(line);
-                            string cmd = line.ToUpperInvariant();
-                            if (cmd.StartsWith("DATA"))
-                            {
-                                writer.WriteLine("354 go on");
-                                while ((line = reader.ReadLine()) != null && line != ".") all.AppendLine(line);
-                                writer.WriteLine("250 queued");
-                                message = all.ToString();
-                                received.Set();
-                            }
-                            else if (cmd.StartsWith("QUIT"))
-                            {
-                                writer.WriteLine("221 bye");
-                                break;
-                            }
-                            else writer.WriteLine("250 OK");
-                        }
-                    }
-                }
-                catch (Exception) { }
-            }
-
-            public void Dispose() { listener.Stop(); }
         }
     }
 }

@@ -25,12 +25,6 @@ namespace Framework.Core.Web.Container
                     {
                         IUnityContainer newContainer = new UnityContainer();
                         UnityConfigurationSection section = ConfigurationManager.GetSection(UnityConfigurationSection.SectionName) as UnityConfigurationSection;
-                        if (section == null)
-                        {
-                            // Mono 在非Web宿主中启动System.Web后只读机器的Web配置，此时读程序域自己的配置文件
-                            ExeConfigurationFileMap map = new ExeConfigurationFileMap { ExeConfigFilename = System.AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
-                            section = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).GetSection(UnityConfigurationSection.SectionName) as UnityConfigurationSection;
-                        }
                         if (section != null)
                             section.Configure(newContainer);
                         container = newContainer;
