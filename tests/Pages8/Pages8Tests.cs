@@ -13,44 +13,20 @@ namespace Tests.Pages8
     // by run-tests.sh), as a new visitor uses them. Jobs that reach the licence end with its refusal.
     public class Pages8Tests
     {
-        const string Site = "http://127.0.0.1:8080/";
-        readonly CookieContainer cookies = new CookieContainer();
+        readonly SiteClient site = new SiteClient();
 
         static string Name(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
-        string Send(string path, string form = null)
-        {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Site + path);
-            request.CookieContainer = cookies;
-            request.AllowAutoRedirect = false;
-            if (form != null)
-            {
-                byte[] body = Encoding.UTF8.GetBytes(form);
-                request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-            }
-            HttpWebResponse response;
-            try { response = (HttpWebResponse)request.GetResponse(); }
-            catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-            using (response)
-            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-            {
-                string text = reader.ReadToEnd();
-                return response.StatusCode == HttpStatusCode.Found ? "redirect:" + response.Headers["Location"] : text;
-            }
-        }
 
         // Posts a page's form back with its hidden fields (view state) and the given fields.
         string PostBack(string path, string fields)
         {
-            string page = Send(path);
+            string page = site.Send(path);
             StringBuilder form = new StringBuilder(fields);
             foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
             {
                 form.Append("&" + m.Groups[1].Value + "=" + Uri.EscapeDataString(WebUtility.HtmlDecode(m.Groups[2].Value)));
             }
-            return Send(path, form.ToString());
+            return site.Send(path, form.ToString());
         }
 
         // LoginByPost: registration saves the user (its score step then meets the licence); a wrong password is
@@ -59,10 +35,10 @@ namespace Tests.Pages8
         public void RegisterThenLogin()
         {
             string user = Name("u");
-            Assert.Contains("not licensed", Send("LoginByPost.aspx", "reg=1&username=" + user + "&password=secret12&email=" + user + "@example.com"));
-            Assert.Equal("0;你输入的邮箱已经被注册！", Send("LoginByPost.aspx", "reg=1&username=x&password=secret12&email=" + user + "@example.com"));
-            Assert.Equal("0;账号或密码错误，请重新登录！", Send("LoginByPost.aspx", "k=0&username=" + user + "&password=wrong12"));
-            Assert.Contains("not licensed", Send("LoginByPost.aspx", "k=0&username=" + user + "&password=secret12"));
+            Assert.Contains("not licensed", site.Send("LoginByPost.aspx", "reg=1&username=" + user + "&password=secret12&email=" + user + "@example.com"));
+            Assert.Equal("0;你输入的邮箱已经被注册！", site.Send("LoginByPost.aspx", "reg=1&username=x&password=secret12&email=" + user + "@example.com"));
+            Assert.Equal("0;账号或密码错误，请重新登录！", site.Send("LoginByPost.aspx", "k=0&username=" + user + "&password=wrong12"));
+            Assert.Contains("not licensed", site.Send("LoginByPost.aspx", "k=0&username=" + user + "&password=secret12"));
         }
 
         // LoginAuth (a signed-in user completes the account) asks for the user name first.
@@ -70,7 +46,7 @@ namespace Tests.Pages8
         public void CompleteAccountRefusesEmptyName()
         {
             string user = Name("c");
-            Send("LoginByPost.aspx", "reg=1&username=" + user + "&password=secret12&email=" + user + "@example.com");
+            site.Send("LoginByPost.aspx", "reg=1&username=" + user + "&password=secret12&email=" + user + "@example.com");
             Assert.Contains("请输入用户名！", PostBack("LoginAuth.aspx", "ctl00%24Content%24txtUserName2=&ctl00%24Content%24btnLogin=x"));
         }
 
@@ -82,7 +58,7 @@ namespace Tests.Pages8
         [InlineData("k=0&username=a&password=", "0;请输入密码！")]
         public void LoginAndRegistrationRefuseEmptyFields(string form, string answer)
         {
-            Assert.Equal(answer, Send("LoginByPost.aspx", form));
+            Assert.Equal(answer, site.Send("LoginByPost.aspx", form));
         }
 
         // SearchUser lists every user whose name holds the keyword.
@@ -92,9 +68,9 @@ namespace Tests.Pages8
             string stem = Name("s");
             foreach (string user in new[] { stem + "a", stem + "b" })
             {
-                Send("LoginByPost.aspx", "reg=1&username=" + user + "&password=secret12&email=" + user + "@example.com");
+                site.Send("LoginByPost.aspx", "reg=1&username=" + user + "&password=secret12&email=" + user + "@example.com");
             }
-            string page = Regex.Replace(Send("SearchUser.aspx?hotKeyword=" + stem), "<[^>]+>", "");
+            string page = Regex.Replace(site.Send("SearchUser.aspx?hotKeyword=" + stem), "<[^>]+>", "");
             Assert.Contains("找到 2 个用户", page);
             Assert.Contains(stem + "a", page);
             Assert.Contains(stem + "b", page);
@@ -136,15 +112,15 @@ namespace Tests.Pages8
         [InlineData("InfoList.aspx", "不支持新闻系统功能")]
         public void EditionOnePagesRefuseUnlicensedHost(string path, string text)
         {
-            Assert.Contains(text, Send(path));
+            Assert.Contains(text, site.Send(path));
         }
 
         // List (a category's documents) answers for a guest; pages that need a login send a guest to login.aspx.
         [Fact]
         public void CategoryListAnswersAndMemberPagesNeedLogin()
         {
-            Assert.Contains("第1页", Send("List.aspx?id=00001"));
-            Assert.Equal("redirect:/login.aspx", Send("UserContribute.aspx"));
+            Assert.Contains("第1页", site.Send("List.aspx?id=00001"));
+            Assert.Equal("redirect:/login.aspx", site.Send("UserContribute.aspx"));
         }
     }
 }

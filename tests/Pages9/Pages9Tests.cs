@@ -13,37 +13,13 @@ namespace Tests.Pages9
     // run-tests.sh), as a new visitor uses them. Jobs that reach the licence end with its refusal.
     public class Pages9Tests
     {
-        const string Site = "http://127.0.0.1:8080/";
-        readonly CookieContainer cookies = new CookieContainer();
+        readonly SiteClient site = new SiteClient();
 
         static string Name(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
-        string Send(string path, string form = null)
-        {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Site + path);
-            request.CookieContainer = cookies;
-            request.AllowAutoRedirect = false;
-            if (form != null)
-            {
-                byte[] body = Encoding.UTF8.GetBytes(form);
-                request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-            }
-            HttpWebResponse response;
-            try { response = (HttpWebResponse)request.GetResponse(); }
-            catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-            using (response)
-            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-            {
-                string text = reader.ReadToEnd();
-                return response.StatusCode == HttpStatusCode.Found ? "redirect:" + response.Headers["Location"] : text;
-            }
-        }
-
         string Register(string user)
         {
-            return Send("WebServices.aspx?a=reg&id=1&l=" + user + "&p=secret12&e=" + user + "@example.com");
+            return site.Send("WebServices.aspx?a=reg&id=1&l=" + user + "&p=secret12&e=" + user + "@example.com");
         }
 
         // WebServices (the reader's client): registration saves the user, and its score step then meets the licence;
@@ -54,8 +30,8 @@ namespace Tests.Pages9
             string user = Name("r");
             Assert.Equal("0;注册信息保存失败。", Register(user));
             Assert.Equal("0;用户名已经被注册！", Register(user));
-            Assert.Equal("0;登录名不能为空！", Send("WebServices.aspx?a=reg&id=1&l=&p=x&e=x"));
-            Assert.Equal("0;用户名或密码错误，请重新登录！", Send("WebServices.aspx?a=login&id=1&l=" + user + "&p=secret12"));
+            Assert.Equal("0;登录名不能为空！", site.Send("WebServices.aspx?a=reg&id=1&l=&p=x&e=x"));
+            Assert.Equal("0;用户名或密码错误，请重新登录！", site.Send("WebServices.aspx?a=login&id=1&l=" + user + "&p=secret12"));
         }
 
         // LoginIn (its AJAX form) checks the fields and the password digest and keeps the user in the session;
@@ -65,12 +41,12 @@ namespace Tests.Pages9
         {
             string user = Name("l");
             Register(user);
-            Assert.Equal("0;请输入账户！", Send("LoginIn.aspx", "k=0&password=secret12&username="));
-            Assert.Equal("0;账号或密码错误，请重新登录！", Send("LoginIn.aspx", "k=0&password=wrong12&username=" + user));
-            Assert.Equal("1;index.html", Send("LoginIn.aspx", "k=0&password=secret12&username=" + user));
-            Assert.StartsWith("redirect:", Send("LoginIn.aspx"));
-            Send("LoginOut.aspx");
-            Assert.Contains("txtUserName", Send("LoginIn.aspx"));
+            Assert.Equal("0;请输入账户！", site.Send("LoginIn.aspx", "k=0&password=secret12&username="));
+            Assert.Equal("0;账号或密码错误，请重新登录！", site.Send("LoginIn.aspx", "k=0&password=wrong12&username=" + user));
+            Assert.Equal("1;index.html", site.Send("LoginIn.aspx", "k=0&password=secret12&username=" + user));
+            Assert.StartsWith("redirect:", site.Send("LoginIn.aspx"));
+            site.Send("LoginOut.aspx");
+            Assert.Contains("txtUserName", site.Send("LoginIn.aspx"));
         }
 
         // Reg2 (registration) tells its form whether a nickname or an e-mail is taken.
@@ -79,9 +55,9 @@ namespace Tests.Pages9
         {
             string user = Name("n");
             Register(user);
-            Assert.Equal("昵称已经被注册", Send("Reg2.aspx", "txtlogin=" + user));
-            Assert.Equal("邮箱已经被注册", Send("Reg2.aspx", "txtlogin2=" + user + "@example.com"));
-            Assert.Equal("", Send("Reg2.aspx", "txtlogin=" + Name("n")));
+            Assert.Equal("昵称已经被注册", site.Send("Reg2.aspx", "txtlogin=" + user));
+            Assert.Equal("邮箱已经被注册", site.Send("Reg2.aspx", "txtlogin2=" + user + "@example.com"));
+            Assert.Equal("", site.Send("Reg2.aspx", "txtlogin=" + Name("n")));
         }
 
         // User (a member's page): a signed-in visitor is listed among the member's visitors; GroupList ranks users.
@@ -91,14 +67,14 @@ namespace Tests.Pages9
             string host = Name("h"), guest = Name("g");
             Register(host);
             Register(guest);
-            Send("LoginIn.aspx", "k=0&password=secret12&username=" + guest);
+            site.Send("LoginIn.aspx", "k=0&password=secret12&username=" + guest);
             string page = "User.aspx?id=" + Uri.EscapeDataString(global::Common.Text.Encrypt.Encode(UserID(host).ToString()));
-            Send(page);
-            Send("LoginOut.aspx");
-            string shown = Send(page);
+            site.Send(page);
+            site.Send("LoginOut.aspx");
+            string shown = site.Send(page);
             Assert.Contains("<h1>" + host + "</h1>", shown);
             Assert.Contains(guest, shown);
-            Assert.Contains("<span class=\"user\">", Send("GroupList.aspx"));
+            Assert.Contains("<span class=\"user\">", site.Send("GroupList.aspx"));
         }
 
         // UserActive lists the users' score records from UserScore_AllView, each with its user's name and the
@@ -130,7 +106,7 @@ namespace Tests.Pages9
         [InlineData("TaskList.aspx", "不支持任务求助功能")]
         public void PagesBehindTheLicenceRefuse(string path, string text)
         {
-            Assert.Contains(text, Send(path));
+            Assert.Contains(text, site.Send(path));
         }
 
         // Mistakes the pages check before they read anything.
@@ -140,7 +116,7 @@ namespace Tests.Pages9
         [InlineData("User.aspx", "usercenter.html")]
         public void PagesRefuseMissingIds(string path, string text)
         {
-            Assert.Contains(text, Send(path));
+            Assert.Contains(text, site.Send(path));
         }
 
         static int UserID(string name)
