@@ -20,6 +20,13 @@ mkdir -p "$ENT_RUN/home"
 chown -R www-data:www-data "$ENT_RUN"
 # SiteConfig saves the site's settings into web.config, as the site's user.
 chown www-data web/web.config
+# The folders that the site's code writes into (uploads, import templates, logs), as the site's user.
+for d in FlexPaper/FileRoot FlexPaper/ZoomImage/UploadPhoto FlexPaper/ZoomImage/User/UserHeadImage \
+  FileUpload/News FileUpload/BookGroup FileUpload/BookUserGroup FileUpload/contribute FileUpload/Company \
+  Upload/FuncRoleManage Template Logs; do
+  mkdir -p "web/$d"
+done
+chown -R www-data:www-data web/FlexPaper/FileRoot web/FlexPaper/ZoomImage web/FileUpload web/Upload web/Template web/Logs
 
 if [ -x stubs/SqlServer/start.sh ]; then
   stubs/SqlServer/start.sh 14330 "$ENT_RUN/site.db"

@@ -6,6 +6,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Drawing;
 
+[assembly: WebResource("Dalrizo.WebControls.Resources.BmImageVerifier.js", "text/javascript")]
+
 namespace Dalrizo.WebControls
 {
     /// <summary>

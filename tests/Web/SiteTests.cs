@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests.Web
@@ -19,6 +20,22 @@ namespace Tests.Web
                 {
                     Assert.Contains("<h1>在线文档库</h1>", client.DownloadString("http://127.0.0.1:8080" + url));
                 }
+            }
+        }
+
+        // A page with a verification code (LoginIn) shows its image, which BmImageVerifier's handler draws
+        // (BmImageVerifier.axd, mapped in web.config), and the script of its refresh link (a web resource).
+        [Fact]
+        public void VerificationCodeImageAndItsScriptAreServed()
+        {
+            using (WebClient client = new WebClient())
+            {
+                client.Encoding = System.Text.Encoding.UTF8;
+                string page = client.DownloadString("http://127.0.0.1:8080/LoginIn.aspx");
+                client.DownloadData("http://127.0.0.1:8080/" + Regex.Match(page, "src=\"(BmImageVerifier\\.axd[^\"]+)\"").Groups[1].Value);
+                Assert.Equal("image/jpeg", client.ResponseHeaders["Content-Type"]);
+                string script = client.DownloadString("http://127.0.0.1:8080" + Regex.Match(page, "src=\"(/WebResource\\.axd[^\"]+)\"").Groups[1].Value);
+                Assert.Contains("function RefreshImageVerifier(clientId, url)", script);
             }
         }
 
