@@ -114,11 +114,11 @@ public partial class FlexPaper_UserTypeUserSelect : System.Web.UI.Page
         LoadAwards();
         if (rpAwards.Items.Count > 0)
         {
-            Common.Text.Tools.ExeScript("if(!confirm('用户添加成功！是否继续添加？'))window.location.href='UserTypeuser.aspx?id=" + _id + "';");
+            Common.Text.Tools.ExeScript("if(!confirm('用户添加成功！是否继续添加？'))window.location.href='UserTypeuser.aspx?id=" + Server.UrlEncode(Common.Text.Encrypt.Encode(_id.ToString())) + "';");
         }
         else
         {
-            Response.Redirect("UserTypeuser.aspx?id="+_id.ToString());
+            Response.Redirect("UserTypeuser.aspx?id="+Server.UrlEncode(Common.Text.Encrypt.Encode(_id.ToString())));
         }
     }
 }

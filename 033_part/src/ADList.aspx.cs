@@ -210,7 +210,7 @@ public partial class SystemManage_ADList : System.Web.UI.Page
     /// </summary>
     protected static string GetDisplayInfor(object obj, int type)
     {
-        if (Convert.ToInt32(obj) == 0)
+        if (Convert.ToInt32(obj) != 0)
         {
             if (type == 0)
             {

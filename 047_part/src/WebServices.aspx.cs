@@ -134,7 +134,7 @@ public partial class WebServices :Page, IRequiresSessionState
             //先从数据库搜索
 
             IList<BookContentInfo> list = new List<BookContentInfo>();
-            list = BaseDalControl.GetTopListByCondition<BookContentInfo>(new BookContentInfo(), int.MaxValue, string.Format("  docid='{0}'  ", _id), " ");
+            list = BaseDalControl.GetTopListByCondition<BookContentInfo>(new BookContentInfo(), int.MaxValue, string.Format("  docid='{0}'  ", _id), "");
 
             if (list.Count == 0)
             {

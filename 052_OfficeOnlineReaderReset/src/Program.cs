@@ -20,11 +20,10 @@ namespace OfficeOnlineReaderReset
             // its file sits in the folder the helper was started from.
             if ( !File.Exists(Environment.CurrentDirectory + Path.DirectorySeparatorChar + editor)) editor = "OfficeOnlineReader.exe";
 
-            startInfo.FileName = editor;
+            startInfo.FileName = Path.Combine(Environment.CurrentDirectory, editor);
             startInfo.WindowStyle = ProcessWindowStyle.Normal;
             startInfo.WorkingDirectory = Environment.CurrentDirectory + Path.DirectorySeparatorChar;
             proc.StartInfo = startInfo;
-            // Without the shell, FileName is located relative to the working directory set above.
             proc.StartInfo.UseShellExecute = false;
             proc.Start(); //起動
 

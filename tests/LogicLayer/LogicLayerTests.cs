@@ -9,6 +9,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
+using System.Web.Hosting;
 using HostControler;
 using LogicLayer.BLL;
 using LogicLayer.Model;
@@ -128,6 +129,76 @@ namespace Tests.LogicLayer
             finally
             {
                 listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void QueuedMail_IsFoundByItsId()
+        {
+            SendEmailInfo mail = new SendEmailInfo();
+            mail.ProjectID = 1;
+            mail.Subject = "Later";
+            mail.ToEmails = "reader@example.com";
+            mail.Body = "Hello";
+            int id = EmailList.Insert(mail).SendEmailListID;
+
+            Assert.Equal("待发送", EmailList.SelectSendEmailByID(id).Rows[0]["SendStatusName"]);
+            Assert.Equal(1, EmailList.SelectSendEmailByID(new[] { id }).Rows.Count);
+        }
+
+        [Fact]
+        public void FailedSends_AlertTheAdministratorsBySmsAtMostTwiceADayPerMailbox()
+        {
+            // the SMS web service of tests/App.config
+            HttpListener sms = new HttpListener();
+            sms.Prefixes.Add("http://127.0.0.1:25252/sms/");
+            sms.Start();
+            int alerts = 0;
+            Task.Run(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext c = sms.GetContext();
+                    Interlocked.Increment(ref alerts);
+                    byte[] answer = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><SendSmsAtOnceResponse xmlns=\"http://tempuri.org/\"><SendSmsAtOnceResult>0</SendSmsAtOnceResult></SendSmsAtOnceResponse></s:Body></s:Envelope>");
+                    c.Response.ContentType = "text/xml; charset=utf-8";
+                    c.Response.OutputStream.Write(answer, 0, answer.Length);
+                    c.Response.Close();
+                }
+            });
+            // the failed send is logged (Common.Log.WebLogs) under the folder of the application
+            string app = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + "/";
+            AppDomain.CurrentDomain.SetData(".appPath", app);
+            HttpContext.Current = new HttpContext(new SimpleWorkerRequest("/", app, "", "", TextWriter.Null));
+            try
+            {
+                // a mailbox whose SMTP server does not answer
+                TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+                closed.Start();
+                int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+                closed.Stop();
+                int project = new Random().Next(100000, 900000);
+                SQLPlus.ExecuteNonQuery(CommandType.Text,
+                    new StringBuilder("insert into Emails(ProjectID, UserName, Password, SmtpHost, Port, CreateDate, Flag) values (@p, @u, 'pw', '127.0.0.1', @port, getdate(), 0)"),
+                    new SqlParameter("@p", project), new SqlParameter("@u", "down" + project + "@example.com"), new SqlParameter("@port", port));
+
+                for (int i = 0; i < 3; i++)
+                {
+                    SendEmailInfo mail = new SendEmailInfo();
+                    mail.ProjectID = project;
+                    mail.Subject = "Down " + i;
+                    mail.ToEmails = "reader@example.com";
+                    mail.Body = "Hello";
+                    Assert.Equal(EmailSendStatus.SendFail, EmailList.InsertAndSendImmediately(mail).SendStatus);
+                }
+                Assert.Equal(2, alerts);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                AppDomain.CurrentDomain.SetData(".appPath", null);
+                sms.Close();
+                if (Directory.Exists(app)) Directory.Delete(app, true);
             }
         }
 

@@ -158,7 +158,7 @@ namespace Common.Email
                             "您好，示例邮件发送系统中的“" + userName + "”邮箱在本次邮件发送中没有成功，请检查此帐户的可用性，谢谢。[示例营销]");
 
                         // The row is inserted even when no administrator mobiles are configured.
-                        BaseDal.Insert<EmailErrorInfo>(new EmailErrorInfo { Email = userName });
+                        BaseDal.Insert<EmailErrorInfo>(new EmailErrorInfo { Email = userName, Flag = 1 });
                     }
                 }
                 catch

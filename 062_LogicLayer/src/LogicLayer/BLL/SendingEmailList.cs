@@ -360,7 +360,7 @@ namespace LogicLayer.BLL
             sb.Append(" when 2 then '发送失败'");
             sb.Append(" when 3 then '取消发送(删除)' end) as SendStatusName");
             sb.Append(" from SendEmailList ");
-            sb.Append(" where SendDate<>3 and SendEmailListID=@SendEmailListID");
+            sb.Append(" where SendStatus<>3 and SendEmailListID=@SendEmailListID");
 
             SqlParameter[] parms = 
 			 {				   
@@ -391,7 +391,7 @@ namespace LogicLayer.BLL
                 ids = ids + "," + IDs[i];
             }
 
-            sb.Append(" where SendDate<>3 and SendEmailListID in (" + ids.Trim(new char[] { ',' }) + ")");
+            sb.Append(" where SendStatus<>3 and SendEmailListID in (" + ids.Trim(new char[] { ',' }) + ")");
             
             return SQLPlus.ExecuteDataTable(CommandType.Text, sb,null);
         }
