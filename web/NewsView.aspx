@@ -2,7 +2,7 @@
 <asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
 <% if (newsInfo != null) { %>
     <h1><%= HttpUtility.HtmlEncode(newsInfo.NewsTitle) %></h1>
-    <div class="content"><%= newsInfo.NewsContent %></div>
+    <div class="content"><%= Server.HtmlDecode(newsInfo.NewsContent + "") %></div>
 <% } %>
     <asp:Repeater ID="Repeater2" runat="server">
         <HeaderTemplate><ul class="news"></HeaderTemplate>

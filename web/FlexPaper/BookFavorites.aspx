@@ -12,9 +12,9 @@
     <asp:Button ID="btnAddAward" runat="server" Text="添加" OnClick="btnAddAward_Click" />
     <asp:Repeater ID="rpAwards" runat="server" OnItemDataBound="rpList_ItemDataBound" OnItemCommand="rpAwards_ItemCommand">
         <ItemTemplate><div>
-            <%# HttpUtility.HtmlEncode(Eval("Name") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
+            <%# HttpUtility.HtmlEncode(Eval("Title") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateDate") + "") %>
             <asp:DropDownList ID="ddlParent" runat="server" />
-            <asp:HiddenField ID="hdnFolderID" runat="server" Value='<%# Eval("ID") %>' />
+            <asp:HiddenField ID="hdnFolderID" runat="server" Value='<%# HiddenFolderID.Value %>' />
             <asp:HiddenField ID="hdnID" runat="server" Value='<%# Eval("ID") %>' />
             <asp:HiddenField ID="HiddenFavoritesID" runat="server" Value='<%# Eval("ID") %>' />
             <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>删除</asp:LinkButton>
@@ -22,7 +22,7 @@
     </asp:Repeater>
     <asp:Repeater ID="rpBookFolder" runat="server">
         <ItemTemplate><div>
-            <%# HttpUtility.HtmlEncode(Eval("Name") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
+            <a href="BookFavorites.aspx?fid=<%# EncryptID(Eval("ID").ToString()) %>"><%# HttpUtility.HtmlEncode(Eval("Name") + "") %></a> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
         </div></ItemTemplate>
     </asp:Repeater>
     <webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" OnPageChanged="AspNetPager1_PageChanged" />

@@ -9,7 +9,7 @@
         <ItemTemplate><div>
             <%# HttpUtility.HtmlEncode(Eval("Name") + "") %>
             <asp:HiddenField ID="hdnID" runat="server" Value='<%# Eval("ID") %>' />
-            <asp:TextBox ID="txtFunctionName1" runat="server" Text='<%# Eval("Title") %>' />
+            <asp:TextBox ID="txtFunctionName1" runat="server" Text='<%# Eval("Name") %>' />
             <asp:TextBox ID="TextBoxSequence1" runat="server" Text='<%# Eval("Sequence") %>' />
             <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# Eval("ID") %>'>删除</asp:LinkButton>
         </div></ItemTemplate>

@@ -3,6 +3,10 @@
 <%@ Register Src="~/UserControl/PermValidator.ascx" TagName="PermValidator" TagPrefix="uc" %>
 <asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
     <uc:PermValidator ID="PermValidator1" runat="server" />
+<% if (curMsg != null) { %>
+    <h2><%= curMsg.Subject %></h2>
+    <div><%= Server.HtmlDecode(curMsg.Content + "") %></div>
+<% } %>
     <webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" OnPageChanged="AspNetPager1_PageChanged" />
     <asp:Repeater ID="rpMsgReplys" runat="server" OnItemCommand="rpMsgReplys_ItemCommand">
         <ItemTemplate><div>

@@ -3,6 +3,6 @@
 <% foreach (int i in images.Keys) { if (i > _showCount) break; %>
     <% if (string.IsNullOrEmpty(imageData[i])) { %>
     <a href="<%= imageUrl[i] %>" target="_blank"><img src="<%= images[i] %>" alt="<%= HttpUtility.HtmlAttributeEncode(imageTitle[i]) %>" width="<%= imageWidth[i] %>" height="<%= imageHeight[i] %>" /></a>
-    <% } else { %><%= imageData[i] %><% } %>
+    <% } else { %><%= Server.HtmlDecode(imageData[i]) %><% } %>
 <% } %>
 </div>

@@ -7,7 +7,7 @@
     <asp:TextBox ID="txtEndDate" runat="server" />
     <webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" OnPageChanged="AspNetPager1_PageChanged" />
     <asp:Repeater ID="rpFlexPaper" runat="server" OnItemCommand="rpFlexPaper_ItemCommand">
-        <ItemTemplate><div><%# HttpUtility.HtmlEncode(Eval("Title") + "") %> <asp:LinkButton runat="server" CommandName="pass" CommandArgument='<%# Eval("ID") %>'>通过</asp:LinkButton><asp:LinkButton runat="server" CommandName="refuse" CommandArgument='<%# Eval("ID") %>'>拒绝</asp:LinkButton></div></ItemTemplate>
+        <ItemTemplate><div><%# HttpUtility.HtmlEncode(Eval("Title") + "") %> <asp:LinkButton runat="server" CommandName="pass" CommandArgument='<%# Eval("ID") + ";" + Eval("UserID") %>'>通过</asp:LinkButton><asp:LinkButton runat="server" CommandName="refuse" CommandArgument='<%# Eval("ID") %>'>拒绝</asp:LinkButton><asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# Eval("ID") + ";" + Eval("UserID") + ";" + Eval("TempFileName") %>'>删除</asp:LinkButton></div></ItemTemplate>
     </asp:Repeater>
     <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
 </asp:Content>
