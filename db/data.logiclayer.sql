@@ -20,8 +20,8 @@ INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES 
 INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES (13, N'文档评论', N'flexpaper/bookcommentlist.aspx', 10, 3);
 INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES (14, N'敏感词', N'flexpaper/blackwords.aspx', 10, 4);
 INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES (20, N'用户管理', N'', 1, 2);
-INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES (21, N'用户列表', N'usermanage/userdefault.aspx', 20, 1);
-INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES (22, N'用户级别', N'flexpaper/userslevel.aspx', 20, 2);
+INSERT INTO Functions (FunctionID, FunctionName, URL, ExpandURL, ParentID, OrderID) VALUES (21, N'用户列表', N'usermanage/userlist.aspx', N'usermanage/useredit.aspx,usermanage/userview.aspx,usermanage/usersnew.aspx,usermanage/userimport.aspx,usermanage/usersetscore.aspx,usermanage/scorelist.aspx,flexpaper/usermessagelist.aspx', 20, 1);
+INSERT INTO Functions (FunctionID, FunctionName, URL, ExpandURL, ParentID, OrderID) VALUES (22, N'用户级别', N'flexpaper/userslevel.aspx', N'flexpaper/usersleveladd.aspx,flexpaper/usersleveledit.aspx,flexpaper/userslevelvisit.aspx', 20, 2);
 INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES (23, N'角色管理', N'rolemanage/rolelist.aspx', 20, 3);
 INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES (30, N'系统管理', N'', 1, 3);
 INSERT INTO Functions (FunctionID, FunctionName, URL, ParentID, OrderID) VALUES (31, N'广告管理', N'systemmanage/adlist.aspx', 30, 1);

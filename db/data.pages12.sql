@@ -4,10 +4,10 @@
 
 SET IDENTITY_INSERT News ON;
 INSERT INTO News (NewsID, NewsTitle, NewsContent, NewsType, NewsFlag, IsDisplay, CreateDate) VALUES (2, N'服务条款', N'服务条款', N'站点', 0, 1, getdate());
-INSERT INTO News (NewsID, NewsTitle, NewsContent, NewsType, NewsFlag, IsDisplay, CreateDate) VALUES (3, N'找回密码', N'{UserName}，请点击链接重设密码：{Url}', N'邮件', 0, 1, getdate());
-INSERT INTO News (NewsID, NewsTitle, NewsContent, NewsType, NewsFlag, IsDisplay, CreateDate) VALUES (7, N'注册验证', N'{UserName}，请点击链接完成注册：{Url}', N'邮件', 0, 1, getdate());
-INSERT INTO News (NewsID, NewsTitle, NewsContent, NewsType, NewsFlag, IsDisplay, CreateDate) VALUES (8, N'修改邮箱', N'{UserName}，请点击链接确认新邮箱：{Url}', N'邮件', 0, 1, getdate());
-INSERT INTO News (NewsID, NewsTitle, NewsContent, NewsType, NewsFlag, IsDisplay, CreateDate) VALUES (9, N'用户通知', N'{UserName}，您好：', N'邮件', 0, 1, getdate());
+INSERT INTO News (NewsID, NewsTitle, NewsContent, NewsType, NewsFlag, IsDisplay, CreateDate) VALUES (3, N'找回密码', N'{username}，您好！您在{websitename}的密码已重设为：{pwd}，请登录 {websiteurl} 后修改密码。', N'邮件', 0, 1, getdate());
+INSERT INTO News (NewsID, NewsTitle, NewsContent, NewsType, NewsFlag, IsDisplay, CreateDate) VALUES (7, N'注册验证', N'{username}，您好！请点击链接完成{websitename}的注册验证：{url}', N'邮件', 0, 1, getdate());
+INSERT INTO News (NewsID, NewsTitle, NewsContent, NewsType, NewsFlag, IsDisplay, CreateDate) VALUES (8, N'修改邮箱', N'{username}，您好！请点击链接确认您在{websitename}的新邮箱：{url}', N'邮件', 0, 1, getdate());
+INSERT INTO News (NewsID, NewsTitle, NewsContent, NewsType, NewsFlag, IsDisplay, CreateDate) VALUES (9, N'用户通知', N'{username}，您好！管理员已将您在{websitename}的密码重设为：{pwd}，请登录 {websiteurl} 后修改密码。', N'邮件', 0, 1, getdate());
 SET IDENTITY_INSERT News OFF;
 
 SET IDENTITY_INSERT EU_AdType ON;

@@ -988,7 +988,7 @@ CREATE VIEW BookShareFolderUserGroupView AS
 GO
 
 CREATE VIEW BookGroupMulubookView AS
-    SELECT b.*, mb.MuluID, mu.GroupID
+    SELECT b.*, mb.MuluID, mb.Sequence, mu.GroupID
     FROM BookGroupMuluBook mb INNER JOIN Book b ON mb.DocID = b.ID LEFT JOIN BookGroupMulu mu ON mb.MuluID = mu.ID;
 GO
 

@@ -542,6 +542,11 @@ namespace SqlServer
                 }
                 return;
             }
+            if (first.Is("CREATE") && toks.Count > 1 && toks[1].Is("TRIGGER"))
+            {
+                CreateTrigger(toks, sc);
+                return;
+            }
             if (first.Is("CREATE") || first.Is("DROP") || first.Is("ALTER")) textColumns = null;
             List<string> assign = null;
             var decimalCols = new HashSet<int>();
@@ -598,6 +603,32 @@ namespace SqlServer
             else if (first.Is("UPDATE")) { cmdCode = 0xC5; counted = true; }
             else if (!isQuery) cmdCode = 0;
             if (assign == null) Done(sc, cmdCode, count, counted);
+        }
+
+        /// <summary>CREATE TRIGGER name ON table AFTER|FOR INSERT, UPDATE, DELETE AS statement: one SQLite row trigger
+        /// per event, in which inserted and deleted are the row's NEW and OLD values (or no rows).</summary>
+        private void CreateTrigger(List<Tok> t, Scope sc)
+        {
+            int on = t.FindIndex(x => x.Is("ON")), asAt = t.FindIndex(x => x.Is("AS"));
+            string name = t[on - 1].Text, table = t[on + 1].Text;
+            var cols = new List<string>();
+            using (var cmd = new SqliteCommand("PRAGMA table_info(\"" + table.Replace("\"", "\"\"") + "\")", Db))
+            using (var r = cmd.ExecuteReader())
+                while (r.Read()) cols.Add("[" + r.GetString(1) + "]");
+            var body = t.GetRange(asAt + 1, t.Count - asAt - 1).Where(x => !x.IsSym(";")).ToList();
+            foreach (var ev in t.GetRange(on + 2, asAt - on - 2).Where(x => x.Is("INSERT") || x.Is("UPDATE") || x.Is("DELETE")))
+            {
+                var stmt = new List<Tok>();
+                foreach (var x in body)
+                {
+                    string row = x.Is("inserted") ? (ev.Is("DELETE") ? "" : "NEW.") : x.Is("deleted") ? (ev.Is("INSERT") ? "" : "OLD.") : null;
+                    if (row == null) stmt.Add(x);
+                    else stmt.AddRange(TSql.Tokenize("(SELECT " + string.Join(", ", cols.Select(c => (row == "" ? "NULL" : row + c) + " AS " + c))
+                        + (row == "" ? " WHERE 0)" : ")")));
+                }
+                Raw("CREATE TRIGGER \"" + name + "_" + ev.Upper + "\" AFTER " + ev.Upper + " ON \"" + table + "\" FOR EACH ROW BEGIN "
+                    + TSql.Emit(Rewriter.Rewrite(stmt, n => VarValue(sc, n), TextColumns())) + "; END");
+            }
         }
 
         /// <summary>Handles a SELECT's list: @v = expr (assignment), alias = expr, @@IDENTITY columns and SELECT ... INTO.</summary>

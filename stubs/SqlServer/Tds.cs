@@ -38,7 +38,9 @@ namespace SqlServer
     /// <summary>Reads and writes TDS messages (one or more packets) on a socket.</summary>
     internal class TdsStream
     {
-        public static readonly byte[] DefaultCollation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+        // Chinese_PRC_CI_AS (LCID 0x0804, Windows sort): varchar travels in its code page, 936.
+        public static readonly byte[] DefaultCollation = { 0x04, 0x08, 0xD0, 0x00, 0x00 };
+        public static readonly Encoding VarcharEncoding = Encoding.GetEncoding(936);
         private readonly Stream stream;
         public int PacketSize = 4096;
 
@@ -507,7 +509,7 @@ namespace SqlServer
                 case TdsType.NVarChar: case TdsType.NChar: case TdsType.NText: case TdsType.Xml:
                     return Encoding.Unicode.GetString(b);
                 case TdsType.BigVarChar: case TdsType.BigChar: case TdsType.Text:
-                    return Encoding.Default.GetString(b);
+                    return TdsStream.VarcharEncoding.GetString(b);
                 default:
                     return b;
             }

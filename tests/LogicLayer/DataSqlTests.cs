@@ -33,5 +33,30 @@ namespace Tests.LogicLayer
             Assert.Equal(2, list.Single(c => c.NodeCode == top).BookCount);
             Assert.Equal(1, list.Single(c => c.NodeCode == child).BookCount);
         }
+
+        // The database keeps a user's balance from the completed score rows (a pending withdrawal counts once
+        // completed), a document's score and count from its readers' scores and a category's count from its
+        // published documents, as the pages read them.
+        [Fact]
+        public void TotalsAreKeptFromTheirRows()
+        {
+            int user = Convert.ToInt32(SQLPlus.ExecuteScalar(CommandType.Text, new StringBuilder("insert into Users(UserName) values ('s'); select @@IDENTITY")));
+            foreach (var s in new[] { Tuple.Create(5000, 0), Tuple.Create(501, 0), Tuple.Create(-300, -1) })
+                SQLPlus.ExecuteNonQuery(CommandType.Text, new StringBuilder("insert into UserScore(UserID, Score, Flag) values (@u, @s, @f)"),
+                    new SqlParameter("@u", user), new SqlParameter("@s", s.Item1), new SqlParameter("@f", s.Item2));
+            Assert.Equal(5501, Users.GetUserViewInfoByID(user).Score);
+            SQLPlus.ExecuteNonQuery(CommandType.Text, new StringBuilder("update UserScore set Flag=0 where UserID=@u and Flag=-1"), new SqlParameter("@u", user));
+            Assert.Equal(5201, Users.GetUserViewInfoByID(user).Score);
+
+            string node = Guid.NewGuid().ToString("N");
+            SQLPlus.ExecuteNonQuery(CommandType.Text, new StringBuilder("insert into BookCategory(Title, NodeCode, Flag, Level) values ('c', @n, 0, 1)"), new SqlParameter("@n", node));
+            int doc = Convert.ToInt32(SQLPlus.ExecuteScalar(CommandType.Text, new StringBuilder("insert into Book(Title, NodeCode, Status) values ('b', @n, 1); select @@IDENTITY"), new SqlParameter("@n", node)));
+            Assert.Equal(1, FlexPaper.GetBookCategory().Single(c => c.NodeCode == node).BookCount);
+            foreach (int s in new[] { 5, 4 })
+                SQLPlus.ExecuteNonQuery(CommandType.Text, new StringBuilder("insert into BookScore(DocID, Score) values (@d, @s)"), new SqlParameter("@d", doc), new SqlParameter("@s", s));
+            FlexPaperInfo book = FlexPaper.GetFlexPaperViewById(doc);
+            Assert.Equal(4.5, book.BookScore);
+            Assert.Equal(2, book.ScoreCount);
+        }
     }
 }

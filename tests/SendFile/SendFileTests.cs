@@ -73,6 +73,20 @@ namespace Tests
             Assert.Equal(doc.SFID, receipt[5]);
         }
 
+        // The register sends its title and remark as varchar to a procedure that declares varchar; Chinese text comes back.
+        [Fact]
+        public void ARegisteredFileKeepsItsChineseTitleAndRemark()
+        {
+            Request();
+            var rf = new BUSRFHandle();
+            var data = new RFDatas { RFID = Id(), Title = "关于放假的通知", OrgID = "org-rf", FileStatus = 1,
+                CreatTime = DateTime.Now, ShouWenDate = DateTime.Now, NiBanDate = DateTime.Now, create_time = DateTime.Now };
+            Assert.True(rf.AddRFDocs(data, "", "u2", "u3"));
+            DataRow row = rf.GetRFInfoByRFId(data.RFID).Tables[0].Rows[0];
+            Assert.Equal("关于放假的通知", row["Title"]);
+            Assert.StartsWith("[收文登记：u2授权u3操作-", (string)row["remark"]);
+        }
+
         [Fact]
         public void CountersigningEndsWhenEveryMeetorHasSigned()
         {

@@ -174,7 +174,7 @@ namespace LogicLayer.DAL
             StringBuilder sumSql = new StringBuilder("select sum(Score) from UserScore" + WhereText(where));
             object sum = SQLPlus.ExecuteScalar(CommandType.Text, sumSql, Clone(prms));
             totalscore = (sum == null || sum == DBNull.Value) ? 0 : Convert.ToDouble(sum);
-            return Page<UserScoreInfo>("UserScore", "ID desc", where, prms, pageStartIndex, pageSize, out recordNum);
+            return Page<UserScoreInfo>(ScoreView, "ID desc", where, prms, pageStartIndex, pageSize, out recordNum);
         }
 
         /// <summary>
@@ -185,9 +185,10 @@ namespace LogicLayer.DAL
             ArrayList where = new ArrayList();
             ArrayList prms = new ArrayList();
             ScoreWhere(where, prms, userName, userid, type, flag, start, end);
-            string view = "(select s.ID, s.BankCard, s.BankName, s.CreateTime, s.Flag, s.RelID, s.Score, s.trade_no, s.transaction_id, s.Type, s.UserID, u.UserName from UserScore as s inner join Users as u on s.UserID=u.ID) as us";
-            return Page<UserScoreInfo>(view, "ID desc", where, prms, pageStartIndex, pageSize, out recordNum);
+            return Page<UserScoreInfo>(ScoreView, "ID desc", where, prms, pageStartIndex, pageSize, out recordNum);
         }
+
+        const string ScoreView = "(select s.ID, s.BankCard, s.BankName, s.CreateTime, s.Flag, s.RelID, s.Score, s.trade_no, s.transaction_id, s.Type, s.UserID, u.UserName from UserScore as s inner join Users as u on s.UserID=u.ID) as us";
 
         static void ScoreWhere(ArrayList where, ArrayList prms, string userName, int userid, int type, int flag, string start, string end)
         {
