@@ -86,8 +86,8 @@ public partial class FlexPaper_SingleFileUpload : System.Web.UI.Page
             DateTime m = System.DateTime.Now;
             string savePathPrex = string.Format("{0}-{1}\\{2}\\{3}", m.Year, m.Month, m.Day, fid);  //保存路径，按年月、日分文件夹
             string fileRoot = Global.UploadFile_FileRoot() == "" ? Server.MapPath("~/FlexPaper/FileRoot/") : Global.UploadFile_FileRoot();
-            string dayPath = fileRoot + string.Format("{0}-{1}\\{2}\\", m.Year, m.Month, m.Day);
-            string savePath = fileRoot + savePathPrex;             //文件保存路径
+            string dayPath = fileRoot + string.Format("{0}-{1}/{2}/", m.Year, m.Month, m.Day);
+            string savePath = fileRoot + savePathPrex.Replace("\\", "/");             //文件保存路径
             if (!Path.GetFullPath(savePath).StartsWith(Path.GetFullPath(dayPath), StringComparison.OrdinalIgnoreCase))
             {
                 return;
@@ -102,7 +102,7 @@ public partial class FlexPaper_SingleFileUpload : System.Web.UI.Page
             {
                 Directory.CreateDirectory(savePath);
             }
-            string FileName = Path.Combine(savePath + "\\", returnFileName);                //文件保存的绝对路径
+            string FileName = Path.Combine(savePath + "/", returnFileName);                //文件保存的绝对路径
             if (File.Exists(FileName)) //相同的文件名存在 删除先前的文件
             {
                 File.Delete(FileName);
@@ -229,7 +229,7 @@ public partial class FlexPaper_SingleFileUpload : System.Web.UI.Page
             typeofactivity = 10;
             string path = string.Empty;
             string pictruename = "pic" + format;
-            path = savedFullPath.Substring(0, savedFullPath.LastIndexOf('\\') + 1) + pictruename;
+            path = savedFullPath.Substring(0, savedFullPath.LastIndexOf('/') + 1) + pictruename;
             flexpaperModel.PictrueUrl = pictruename;//图片路径（相对路径）
             //生成小封面
             System.Drawing.Bitmap l_Image_Layer = new System.Drawing.Bitmap(savedFullPath);

@@ -792,7 +792,7 @@ public class FlexPaper_Add : System.Web.UI.Page, System.Web.SessionState.IRequir
         //上传文件处理
         string tempFileName = HiddenTempFileName.Value.Replace("_", "\\");
         string tempFilePath = (Global.UploadFile_FileRoot() == "" ? Server.MapPath("~/FlexPaper/FileRoot/") : Global.UploadFile_FileRoot())
-        + tempFileName + "/";
+        + tempFileName.Replace("\\", "/") + "/";
 
         string pictureName = string.Empty;
         string LogoFileName = string.Empty;
@@ -807,7 +807,7 @@ public class FlexPaper_Add : System.Web.UI.Page, System.Web.SessionState.IRequir
         }
         flexInfo.Status = 0;
         flexInfo.FileNo = System.DateTime.Now.ToString("yyyyMMddHHmmss") + (fileSize.ToString().Length > 3 ? fileSize.ToString().Substring(0, 3) : fileSize.ToString().PadLeft(3, '0'));
-        string path = HostControler.Hosts.GetMD5_New(fileSize.ToString()) + LogoFileName.Substring(LogoFileName.LastIndexOf("."));
+        string path = LogoFileName.ToLower();
         if (Global.EncryptFilePath() == 1)
         {
             flexInfo.FilePath = HostControler.RijndaelHelper.EncryptDES(path);
@@ -819,7 +819,7 @@ public class FlexPaper_Add : System.Web.UI.Page, System.Web.SessionState.IRequir
             flexInfo.IsCompress = 0;
         }
 
-        string savdFile = tempFilePath + "\\" + path;
+        string savdFile = tempFilePath + path;
         string fileRoot = Global.UploadFile_FileRoot() == "" ? Server.MapPath("~/FlexPaper/FileRoot/") : Global.UploadFile_FileRoot();
         if (!IsUnderFolder(fileRoot, tempFilePath) || !IsUnderFolder(fileRoot, savdFile))
         {
@@ -900,9 +900,9 @@ public class FlexPaper_Add : System.Web.UI.Page, System.Web.SessionState.IRequir
                 string pic_view_temp = "pic_view_temp.jpg";
                 string pic_view = "pic_" + flexInfo.FileNo + ".jpg";
 
-                picfilepath = savdFile.Substring(0, savdFile.LastIndexOf('\\') + 1) + pic;
-                picviewfilepath = savdFile.Substring(0, savdFile.LastIndexOf('\\') + 1) + pic_view_temp;
-                picviewfilepath_water = savdFile.Substring(0, savdFile.LastIndexOf('\\') + 1) + pic_view;
+                picfilepath = savdFile.Substring(0, savdFile.LastIndexOf('/') + 1) + pic;
+                picviewfilepath = savdFile.Substring(0, savdFile.LastIndexOf('/') + 1) + pic_view_temp;
+                picviewfilepath_water = savdFile.Substring(0, savdFile.LastIndexOf('/') + 1) + pic_view;
                 flexInfo.Width = imagesource.Width;
                 flexInfo.Height = imagesource.Height;
                 flexInfo.dpi = (int)imagesource.HorizontalResolution;
@@ -991,10 +991,10 @@ public class FlexPaper_Add : System.Web.UI.Page, System.Web.SessionState.IRequir
                     string pic = "pic.jpg";
                     string pic_view_temp = "pic_view_temp.jpg";
                     string pic_view = "pic_" + flexInfo.FileNo + ".jpg";
-                    picfilepath = savdFile.Substring(0, savdFile.LastIndexOf('\\') + 1) + pic;
-                    picviewfilepath = savdFile.Substring(0, savdFile.LastIndexOf('\\') + 1) + pic_view_temp;
-                    picviewfilepath_water = savdFile.Substring(0, savdFile.LastIndexOf('\\') + 1) + pic_view;
-                    picfilepath = savdFile.Substring(0, savdFile.LastIndexOf('\\') + 1) + pic;
+                    picfilepath = savdFile.Substring(0, savdFile.LastIndexOf('/') + 1) + pic;
+                    picviewfilepath = savdFile.Substring(0, savdFile.LastIndexOf('/') + 1) + pic_view_temp;
+                    picviewfilepath_water = savdFile.Substring(0, savdFile.LastIndexOf('/') + 1) + pic_view;
+                    picfilepath = savdFile.Substring(0, savdFile.LastIndexOf('/') + 1) + pic;
                     flexInfo.PictrueUrl = pic;
                     flexInfo.Width = imagesource.Width;
                     flexInfo.Height = imagesource.Height;

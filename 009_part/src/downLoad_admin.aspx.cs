@@ -78,13 +78,13 @@ public partial class DownLoad_admin : System.Web.UI.Page
             // FileRoot, when set, is prefixed as a plain string, so it needs its own trailing
             // separator. Without it the site's FlexPaper/FileRoot folder is used. FileFullName is
             // assigned here but no later line reads it.
-            FileFullName = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName + @"\" + FlexPaperEditor.FileName : Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName +  "/" + FlexPaperEditor.FileName);
+            FileFullName = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName.Replace("\\", "/") + "/" + FlexPaperEditor.FileName : Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName.Replace("\\", "/") +  "/" + FlexPaperEditor.FileName);
             FileFullPath = Server.HtmlDecode(FlexPaperEditor.FilePath);
             // With IsCompress equal to 1 the stored FilePath is decrypted before it is joined to
             // the root.
             if (FlexPaperEditor.IsCompress == 1)
                 FileFullPath = HostControler.RijndaelHelper.DecryptDES(Server.HtmlDecode(FlexPaperEditor.FilePath));
-            string FileFull = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName + @"\" + FileFullPath : Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName +  "/" + FileFullPath);
+            string FileFull = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName.Replace("\\", "/") + "/" + FileFullPath : Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName.Replace("\\", "/") +  "/" + FileFullPath);
             // The attachment is served only when "ad" is present and the record has a non-empty
             // Attachment. Otherwise the main file is served.
             if (Request["ad"] == null || (FlexPaperEditor.Attachment == null ? "" : FlexPaperEditor.Attachment) == "")
@@ -100,8 +100,8 @@ public partial class DownLoad_admin : System.Web.UI.Page
             }
             else
             {
-                FileFullName = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName + @"\" + FlexPaperEditor.Attachment : Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName +  "/" + FlexPaperEditor.Attachment);
-                FileFull = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName + @"\" + FlexPaperEditor.AttachmentPath : Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName +  "/" + FlexPaperEditor.AttachmentPath);
+                FileFullName = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName.Replace("\\", "/") + "/" + FlexPaperEditor.Attachment : Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName.Replace("\\", "/") +  "/" + FlexPaperEditor.Attachment);
+                FileFull = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName.Replace("\\", "/") + "/" + FlexPaperEditor.AttachmentPath : Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName.Replace("\\", "/") +  "/" + FlexPaperEditor.AttachmentPath);
                 if (System.IO.File.Exists(FileFull))
                 {
                     this.OutPutFile(FileFull, FlexPaperEditor.Attachment);

@@ -154,17 +154,17 @@ public partial class DownLoad : System.Web.UI.Page
         {
             tFileName = HostControler.RijndaelHelper.DecryptDES(Server.HtmlDecode(FlexPaperEditor.FilePath));
         }
-        // A FileRoot that is set is used as an absolute root with a backslash separator; otherwise
+        // A FileRoot that is set is used as an absolute root; otherwise
         // the file is looked up under the site's FlexPaper/FileRoot folder.
-        string _storagein = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName + "\\" + tFileName : 
-            Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName + "/" + tFileName);
+        string _storagein = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName.Replace("\\", "/") + "/" + tFileName : 
+            Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName.Replace("\\", "/") + "/" + tFileName);
         filename = FlexPaperEditor.FileName;
         // An attachment, when present, replaces the main file for both the path and the download
         // name.
         if ((FlexPaperEditor.AttachmentPath??"") != "")
         {
-            _storagein = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName + "\\" + FlexPaperEditor.AttachmentPath :
-                Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName + "/" + FlexPaperEditor.AttachmentPath);
+            _storagein = FlexPaperEditor.FileRoot != null && FlexPaperEditor.FileRoot != "" ? FlexPaperEditor.FileRoot + FlexPaperEditor.TempFileName.Replace("\\", "/") + "/" + FlexPaperEditor.AttachmentPath :
+                Server.MapPath("~/FlexPaper/FileRoot/" + FlexPaperEditor.TempFileName.Replace("\\", "/") + "/" + FlexPaperEditor.AttachmentPath);
             filename = FlexPaperEditor.Attachment;
         }
         // If the file is missing, nothing is logged, charged or sent.
@@ -329,6 +329,8 @@ public partial class DownLoad : System.Web.UI.Page
                     dataToRead = -1;
                 }
             }
+            // The page's own HTML is not sent after the file.
+            Response.SuppressContent = true;
         }
         catch (Exception)
         {

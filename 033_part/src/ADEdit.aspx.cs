@@ -446,12 +446,12 @@ public partial class SystemManage_ADEdit : System.Web.UI.Page
     {
         string strAllowFileType = ".jpg/.gif/.bmp/.png/.swf";
         string appPath = "";
-        // MapPath("") is the current page's folder. Cutting at the last "\" gives its parent, so
-        // files land in FileUpload\Images under that parent.
+        // MapPath("") is the current page's folder. Cutting at the last "/" gives its parent, so
+        // files land in FileUpload/Images under that parent.
         string FileAllPath = HttpContext.Current.Server.MapPath("");
-        int Temp = FileAllPath.LastIndexOf("\\");
+        int Temp = FileAllPath.LastIndexOf("/");
         FileAllPath = FileAllPath.Substring(0, Temp);
-        appPath = FileAllPath + "\\" + "FileUpload\\Images\\";
+        appPath = FileAllPath + "/" + "FileUpload/Images/";
 
         // A throwaway label receives UploadFile's messages. A failed upload is reported only by
         // the empty return value.

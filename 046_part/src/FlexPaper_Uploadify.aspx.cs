@@ -97,7 +97,7 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
          }
 
          string dirPath = (Global.UploadFile_FileRoot() == "") ? Server.MapPath("~/FlexPaper/FileRoot/") : Global.UploadFile_FileRoot();
-         savePath = dirPath + path;
+         savePath = dirPath + path.Replace("\\", "/");
 
          string IDList = "0";
 
@@ -259,7 +259,7 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
 
 
         //保存文件
-        string savePath = System.IO.Path.Combine(savedic + "\\", saveFileName);
+        string savePath = System.IO.Path.Combine(savedic + "/", saveFileName);
 
         if (File.Exists(savePath))
         {
@@ -431,9 +431,9 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
                 string picviewLast = "pic_" + fileInfo.FileNo + ".jpg";
 
 
-                previewPath = savedFullPath.Substring(0, savedFullPath.LastIndexOf('\\') + 1) + pic;
-                previewPathlow = savedFullPath.Substring(0, savedFullPath.LastIndexOf('\\') + 1) + picview;
-                previewPathlow_mark = savedFullPath.Substring(0, savedFullPath.LastIndexOf('\\') + 1) + picviewLast;
+                previewPath = savedFullPath.Substring(0, savedFullPath.LastIndexOf('/') + 1) + pic;
+                previewPathlow = savedFullPath.Substring(0, savedFullPath.LastIndexOf('/') + 1) + picview;
+                previewPathlow_mark = savedFullPath.Substring(0, savedFullPath.LastIndexOf('/') + 1) + picviewLast;
 
                 fileInfo.Width = img.Width;
                 fileInfo.Height = img.Height;
@@ -546,11 +546,11 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
                     string picviewLast = "pic_" + fileInfo.FileNo + ".jpg";
 
 
-                    previewPath = savedFullPath.Substring(0, savedFullPath.LastIndexOf('\\') + 1) + pic;
-                    previewPathlow = savedFullPath.Substring(0, savedFullPath.LastIndexOf('\\') + 1) + picview;
-                    previewPathlow_mark = savedFullPath.Substring(0, savedFullPath.LastIndexOf('\\') + 1) + picviewLast;
+                    previewPath = savedFullPath.Substring(0, savedFullPath.LastIndexOf('/') + 1) + pic;
+                    previewPathlow = savedFullPath.Substring(0, savedFullPath.LastIndexOf('/') + 1) + picview;
+                    previewPathlow_mark = savedFullPath.Substring(0, savedFullPath.LastIndexOf('/') + 1) + picviewLast;
 
-                    previewPath = savedFullPath.Substring(0, savedFullPath.LastIndexOf('\\') + 1) + pic;
+                    previewPath = savedFullPath.Substring(0, savedFullPath.LastIndexOf('/') + 1) + pic;
                     fileInfo.PictrueUrl = pic;
                     //更新信息
                     fileInfo.Width = img.Width;

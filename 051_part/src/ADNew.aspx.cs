@@ -168,15 +168,15 @@ public partial class SystemManage_ADNew : System.Web.UI.Page, IRequiresSessionSt
 
     private string GetADLogo(FileUpload File1)
     {
-        // Same as the edit page, but .swf is also allowed and files go to FileUpload\Images.
+        // Same as the edit page, but .swf is also allowed and files go to FileUpload/Images.
         string fileExtention = ".jpg/.gif/.bmp/.png/.swf";
 
         string SavePath = "";
         string FilePath = System.Web.HttpContext.Current.Server.MapPath("");
         // Trims the last folder so uploads are saved beside this page's folder, not inside it.
-        int i = FilePath.LastIndexOf("\\");
+        int i = FilePath.LastIndexOf("/");
         FilePath = FilePath.Substring(0, i);
-        SavePath = FilePath + "\\FileUpload\\Images\\";
+        SavePath = FilePath + "/FileUpload/Images/";
         Label lblMemo = new Label();
         string name = Common.DataOperation.FileOperation.UploadFile(File1, lblMemo, fileExtention.Replace(".", "").Split("//".ToCharArray()), SavePath);
         if (string.IsNullOrEmpty(name))

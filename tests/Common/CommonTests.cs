@@ -18,7 +18,7 @@ namespace Tests
     public class CommonTests
     {
         /// <summary>A GET request from remoteAddress, with an X-Forwarded-For header when forwardedFor is set.</summary>
-        class ClientRequest : HttpWorkerRequest
+        internal class ClientRequest : HttpWorkerRequest
         {
             readonly string remoteAddress, forwardedFor;
             byte[] body = new byte[0];

@@ -2,9 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using System.Reflection;
 using System.Text;
+using System.Web;
+using System.Web.UI;
+using Brettle.Web.NeatUpload;
 using HostControler;
 using LogicLayer.Model;
+using OfficeOnlineReader2007;
 using Xunit;
 using FlexPaperBll = LogicLayer.BLL.FlexPaper;
 using MessageBll = LogicLayer.BLL.Message;
@@ -143,6 +149,32 @@ namespace Tests.Pages10
             IList<FlexPaperInfo> rows = ExpandDalControl.GetList<FlexPaperInfo>(new StringBuilder("select * from Book where ID=@id"), new SqlParameter[] { new SqlParameter("@id", id) });
             Assert.Equal(doc.Title, rows[0].Title);
             Assert.Equal(2048, rows[0].FileSize);
+        }
+
+        // FlexPaper/SingleFileUpload.aspx saves the posted file where its document row sends the
+        // converter and the download pages: FileRoot, TempFileName's "\"-separated folders, FilePath
+        [Fact]
+        public void SingleFileUpload_SavesTheFileWhereItsRowPoints()
+        {
+            string name = "文档" + Tag() + ".doc";
+            FlexPaper_SingleFileUpload page = new FlexPaper_SingleFileUpload();
+            HttpContext.Current = new HttpContext(new CommonTests.ClientRequest("AttachFile", name, "hello"));
+            HttpContext.Current.Handler = page;
+            try
+            {
+                // the page's request, as ASP.NET gives it (Mono's Page.SetContext), and the file field of its markup
+                typeof(Page).GetMethod("SetContext", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { HttpContext.Current });
+                typeof(FlexPaper_SingleFileUpload).GetField("AttachFile", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, new InputFile { ID = "AttachFile" });
+                foreach (string handler in new[] { "Page_Load", "Button1_Click" })
+                    typeof(FlexPaper_SingleFileUpload).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, EventArgs.Empty });
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+            FlexPaperInfo row = ExpandDalControl.GetList<FlexPaperInfo>(new StringBuilder("select * from Book where Title=@t"), new SqlParameter[] { new SqlParameter("@t", name) })[0];
+            Assert.Equal("hello", File.ReadAllText(Path.Combine(ConvertCommon.DocDir(row), ConvertCommon.RealFileName(row))));
+            Directory.Delete(ConvertCommon.DocDir(row), true);
         }
 
         static int InsertComment(int flag)

@@ -1,4 +1,1 @@
-<%@ Page Language="C#" MasterPageFile="~/Master/Admin.master" AutoEventWireup="true" Inherits="DownLoad_admin" %>
-<asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
-
-</asp:Content>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="DownLoad_admin" %>

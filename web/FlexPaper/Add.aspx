@@ -1,8 +1,31 @@
 <%@ Page Language="C#" MasterPageFile="~/Master/Users.master" AutoEventWireup="true" Inherits="FlexPaper_Add" %>
 <asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <asp:RadioButton ID="RadioButtonType2" runat="server" />
-    <asp:RadioButton ID="RadioButtonType" runat="server" />
+    <asp:RadioButton ID="RadioButtonType2" runat="server" GroupName="type" Text="单个上传" />
+    <iframe src="SingleFileUpload.aspx?id=<%= HiddenID.Value %>"></iframe>
+    <asp:RadioButton ID="RadioButtonType" runat="server" GroupName="type" Text="批量上传" />
+    <input type="file" multiple="multiple" onchange="UploadBatch(this)" />
+    <script type="text/javascript">
+        // SingleFileUpload.aspx (in the frame) answers Success(...); Uploadify.aspx answers ({...}) for each file
+        function Success(fileId, name, tempFileName, size) {
+            document.getElementById("<%= hdUpUpFileName.ClientID %>").value = name;
+            document.getElementById("<%= HiddenTempFileName.ClientID %>").value = tempFileName;
+            document.getElementById("<%= hdUpUpFileSize.ClientID %>").value = size;
+        }
+        function UploadBatch(input) {
+            for (var i = 0; i < input.files.length; i++) {
+                var data = new FormData();
+                data.append("Filedata", input.files[i]);
+                var request = new XMLHttpRequest();
+                request.open("POST", "Uploadify.aspx?uid=<%= Global.LoginUser.ID %>", false);
+                request.send(data);
+                var answer = eval(request.responseText);
+                if (!answer.SavedResult) { alert(answer.Alertinfo); continue; }
+                document.getElementById("<%= HiddenIDList.ClientID %>").value += answer.IDList + ",";
+                document.getElementById("<%= HiddenTempFileName.ClientID %>").value = answer.TempFileName;
+            }
+        }
+    </script>
     <input type="hidden" id="hdUpUpFile" runat="server" />
     <input type="hidden" id="hdUpUpFileName" runat="server" />
     <input type="hidden" id="HiddenIDList" runat="server" />
@@ -36,8 +59,8 @@
     <asp:Literal ID="e4_l" runat="server" />
     <asp:RadioButtonList ID="e4_d" runat="server" />
     <table><tr id="e4" runat="server"><td></td></tr></table>
-    <asp:DropDownList ID="ddlProvince" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlProvince_SelectedChanged" />
-    <asp:DropDownList ID="ddlCity" runat="server" />
+    <asp:DropDownList ID="ddlProvince" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlProvince_SelectedChanged"><asp:ListItem Value="-1">请选择</asp:ListItem></asp:DropDownList>
+    <asp:DropDownList ID="ddlCity" runat="server"><asp:ListItem Value="-1">请选择</asp:ListItem></asp:DropDownList>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" />
     <asp:TextBox ID="txtBrief" runat="server" />
     <asp:TextBox ID="TextBoxPageCount" runat="server" />

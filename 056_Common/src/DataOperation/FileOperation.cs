@@ -364,7 +364,7 @@ namespace Common.DataOperation
         /// </summary>
         /// <param name="fileObj">文件域控件实例</param>
         /// <param name="lblMessage">显示文本Label控件实例</param>
-        /// <param name="fileExt">可上传文件扩展名，如：".gif|.jpg|...."</param>
+        /// <param name="fileExt">可上传文件扩展名，如："gif|jpg|...."</param>
         /// <param name="serverPath">上传的文件保存到服务器上的路径，如：Server.MapPath("图片名称.jpg")</param>
         public static string UploadFile(System.Web.UI.WebControls.FileUpload fileObj, System.Web.UI.WebControls.Label lblMessage, string[] fileExt, string serverPath)
         {
@@ -395,7 +395,7 @@ namespace Common.DataOperation
             for (int i = 0; i < fileExt.Length; i++)
             {
                 strAllowExt = strAllowExt + fileExt[i] + ",";
-                if (ExtName == fileExt[i].ToLower())
+                if (ExtName == "." + fileExt[i].ToLower())
                 {
                     extConfirm = true;
                     break;
