@@ -160,7 +160,7 @@ public partial class GroupDeal : System.Web.UI.Page
         HiddenField hdnID = e.Item.FindControl("hdnID") as HiddenField;
 
         IList<FlexPaperInfo> nlist = new List<FlexPaperInfo>();
-        nlist = BaseDalControl.GetTopListByCondition2<FlexPaperInfo>("BookGroupMulubook",int.MaxValue, string.Format(" Flag=0 and MuluID = '{0}' ", hdnID.Value), " sequence asc ");
+        nlist = BaseDalControl.GetTopListByCondition2<FlexPaperInfo>("BookGroupMulubookView",int.MaxValue, string.Format(" Flag=0 and MuluID = '{0}' ", hdnID.Value), " sequence asc ");
 
         rpWebFile.DataSource = nlist;
         rpWebFile.DataBind();
