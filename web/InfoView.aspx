@@ -3,7 +3,7 @@
 <asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
 <% if (newsInfo != null) { %>
     <h1><%= HttpUtility.HtmlEncode(newsInfo.NewsTitle) %></h1>
-    <div class="content"><%= newsInfo.NewsContent %></div>
+    <div class="content"><%= Server.HtmlDecode(newsInfo.NewsContent).Replace("@black@", Global.BlackWordReplaceText()).Replace("_ueditor_page_break_tag_", "î").Split('î')[AspNetPager2.CurrentPageIndex - 1] %></div>
 <% } %>
     <webdiyer:AspNetPager ID="AspNetPager2" runat="server" PageSize="1" OnPageChanged="AspNetPager2_PageChanged" />
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
