@@ -32,7 +32,10 @@ trap 'kill "$(cat "$dbdir/tests.sqlite.pid")" 2>/dev/null || true' EXIT
 
 results="$(mktemp -d)/results.xml"
 set +e
-(cd tests/bin/Debug && mono xunit.console.exe Tests.dll -noshadow -xml "$results")
+(cd tests/bin/Debug && timeout -k 10 300 mono xunit.console.exe Tests.dll -noshadow -xml "$results")
+# Mono can hang now and then unloading the tests' AppDomain after the last test (its timer thread is
+# aborted mid-sort); the results are written only after the unload, so such a run is made once more.
+[ -s "$results" ] || (cd tests/bin/Debug && timeout -k 10 300 mono xunit.console.exe Tests.dll -noshadow -xml "$results")
 set -e
 passed=$(grep -o '<assembly [^>]*' "$results" | sed -n 's/.* passed="\([0-9]*\)".*/\1/p' | head -1)
 failed=$(grep -o '<assembly [^>]*' "$results" | sed -n 's/.* failed="\([0-9]*\)".*/\1/p' | head -1)
