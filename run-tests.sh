@@ -32,10 +32,11 @@ trap 'kill "$(cat "$dbdir/tests.sqlite.pid")" 2>/dev/null || true' EXIT
 
 results="$(mktemp -d)/results.xml"
 set +e
-(cd tests/bin/Debug && timeout -k 10 300 mono xunit.console.exe Tests.dll -noshadow -xml "$results")
+run_xunit() { (cd tests/bin/Debug && timeout -k 10 300 mono xunit.console.exe Tests.dll -noshadow -xml "$results"); }
+run_xunit
 # Mono can hang now and then unloading the tests' AppDomain after the last test (its timer thread is
 # aborted mid-sort); the results are written only after the unload, so such a run is made once more.
-[ -s "$results" ] || (cd tests/bin/Debug && timeout -k 10 300 mono xunit.console.exe Tests.dll -noshadow -xml "$results")
+[ -s "$results" ] || run_xunit
 set -e
 passed=$(grep -o '<assembly [^>]*' "$results" | sed -n 's/.* passed="\([0-9]*\)".*/\1/p' | head -1)
 failed=$(grep -o '<assembly [^>]*' "$results" | sed -n 's/.* failed="\([0-9]*\)".*/\1/p' | head -1)
