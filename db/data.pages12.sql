@@ -17,6 +17,7 @@ SET IDENTITY_INSERT EU_AdType OFF;
 
 SET IDENTITY_INSERT EU_AdColumn ON;
 INSERT INTO EU_AdColumn (ID, ColumnName, ADWidth, ADHeight, Ad_TypeID) VALUES (1, N'首页横幅', N'960', N'90', 1);
+INSERT INTO EU_AdColumn (ID, ColumnName, ADWidth, ADHeight, Ad_TypeID) VALUES (2, N'文档页广告', N'250', N'250', 1);
 INSERT INTO EU_AdColumn (ID, ColumnName, ADWidth, ADHeight, Ad_TypeID) VALUES (6, N'友情链接', N'0', N'0', 2);
 SET IDENTITY_INSERT EU_AdColumn OFF;
 

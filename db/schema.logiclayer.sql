@@ -360,7 +360,7 @@ CREATE TABLE [Book] (
     [CategoryTitle] nvarchar(500) NULL,
     [CID] int NULL,
     [Cost] int NULL DEFAULT 0,
-    [CostRead] int NULL DEFAULT 0,
+    [CostRead] float NULL DEFAULT 0,
     [CPID] int NULL,
     [CPID1] int NULL DEFAULT 0,
     [CPID2] int NULL DEFAULT 0,
@@ -443,7 +443,7 @@ CREATE TABLE [Book_Temp] (
     [ECID4] int NULL DEFAULT 0,
     [FileCount] int NULL DEFAULT 0,
     [FileName] nvarchar(500) NULL,
-    [FileNo] datetime NULL,
+    [FileNo] nvarchar(500) NULL,
     [FilePath] nvarchar(max) NULL,
     [FileRoot] nvarchar(500) NULL,
     [FileSize] int NULL DEFAULT 0,
@@ -481,7 +481,7 @@ CREATE TABLE [Book_Temp] (
     [RepeatID] int NULL,
     [ScoreCount] int NULL DEFAULT 0,
     [ScorePrice] float NULL DEFAULT 0,
-    [UserList] nvarchar(500) NULL,
+    [UserList] nvarchar(max) NULL,
     [CommentCount] int NULL DEFAULT 0,
     [DownLoadCount] int NULL DEFAULT 0,
     [DownLoadCountReal] int NULL DEFAULT 0,
@@ -958,8 +958,8 @@ CREATE VIEW BookDownLoadView AS
 GO
 
 CREATE VIEW BookCommentView AS
-    SELECT c.*, b.UserID AS BookUserID, b.Title
-    FROM BookComment c INNER JOIN Book b ON c.DocID = b.ID;
+    SELECT c.ID, c.Comment, c.CreateTime, c.DocID, c.Flag, c.IP, c.IsRead, c.UserID, u.UserName, u.PicUrl, b.UserID AS BookUserID, b.Title
+    FROM BookComment c INNER JOIN Book b ON c.DocID = b.ID LEFT JOIN Users u ON c.UserID = u.ID;
 GO
 
 CREATE VIEW RechargeCardView AS

@@ -28,11 +28,7 @@
     <asp:Repeater ID="Repeater5" runat="server"><ItemTemplate><div><%# HttpUtility.HtmlEncode(Eval("NewsTitle") + "") %></div></ItemTemplate></asp:Repeater>
     <asp:DataList ID="DataList2" runat="server"><ItemTemplate><div><%# HttpUtility.HtmlEncode(Eval("Message") + "") %></div></ItemTemplate></asp:DataList>
     <asp:DataList ID="DataList8" runat="server" OnItemCommand="rpAwards_ItemCommand_g"><ItemTemplate><div><%# HttpUtility.HtmlEncode(Eval("UserName") + "") %></div></ItemTemplate></asp:DataList>
-    <asp:DataList ID="DataList9" runat="server" OnItemCommand="rpAwards_ItemCommand"><ItemTemplate><div><%# HttpUtility.HtmlEncode(Eval("UserName") + "") %>
-        <asp:Button ID="lbtnEdit" runat="server" Text="申请加入" CommandName="apply" CommandArgument='<%# EncryptID(Eval("ID")) %>' />
-        <asp:PlaceHolder ID="PlaceHolder1" runat="server" Visible="false"><asp:Literal ID="litName" runat="server" />申请理由<asp:TextBox ID="txtName" runat="server" />
-        <asp:Button ID="lbtnOK" runat="server" Text="提交" CommandName="ok" CommandArgument='<%# EncryptID(Eval("ID")) %>' />
-        <asp:Button ID="lbtnCancel" runat="server" Text="取消" CommandName="cancel" CommandArgument='<%# EncryptID(Eval("ID")) %>' /></asp:PlaceHolder></div></ItemTemplate></asp:DataList>
+    <asp:DataList ID="DataList9" runat="server"><ItemTemplate><div><%# HttpUtility.HtmlEncode(Eval("UserName") + "") %></div></ItemTemplate></asp:DataList>
 
     <webdiyer:AspNetPager ID="AspNetPager1" runat="server" OnPageChanged="AspNetPager1_PageChanged" />
     <textarea id="textareaComment" runat="server"></textarea>

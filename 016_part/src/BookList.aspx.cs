@@ -84,7 +84,7 @@ public partial class UserManage_BookList : System.Web.UI.Page
                 try
                 {
                     string fileRoot = Path.GetFullPath(Server.MapPath("~/FlexPaper/FileRoot/")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-                    string bookDir = Path.GetFullPath(Path.Combine(fileRoot, s[2])).TrimEnd(Path.DirectorySeparatorChar);
+                    string bookDir = Path.GetFullPath(Path.Combine(fileRoot, s[2].Replace("\\", "/"))).TrimEnd(Path.DirectorySeparatorChar);
                     if (bookDir.StartsWith(fileRoot, StringComparison.OrdinalIgnoreCase))
                     {
                         Directory.Delete(bookDir, true);

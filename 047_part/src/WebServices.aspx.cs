@@ -147,7 +147,10 @@ public partial class WebServices :Page, IRequiresSessionState
                     return;
                 }
 
-                string localPath = Server.MapPath("~/FlexPaper/FileRoot/" + info.TempFileName.Replace("\\", "/") + "/" + info.TempFileName.Substring(info.TempFileName.LastIndexOf("\\") + 1).Replace("\\", "/") + ".pdf");
+                // the PDF that the converter leaves beside the document: the stored file name with its extension made "pdf"
+                string realfilename = info.IsCompress == 1 ? HostControler.RijndaelHelper.DecryptDES(info.FilePath) : info.FilePath;
+                string extname = realfilename.Substring(realfilename.LastIndexOf(".") + 1).Trim().ToLower();
+                string localPath = Server.MapPath("~/FlexPaper/FileRoot/" + info.TempFileName.Replace("\\", "/") + "/" + (extname == "pdf" ? realfilename : realfilename.ToLower().Replace(extname, "pdf")));
 
 
                 if (File.Exists(localPath))

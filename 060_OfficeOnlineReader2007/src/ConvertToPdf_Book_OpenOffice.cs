@@ -11,6 +11,7 @@ namespace OfficeOnlineReader2007
         {
             LogType = "ConvertToPdf_Book";
             TableName = "book_temp";
+            Twin = "";
         }
 
         protected override void UpdateStatus(int id, int status)

@@ -19,6 +19,8 @@ namespace OfficeOnlineReader2007
         public Thread m_Thread;
         protected string LogType = "ConvertToPdf";
         protected string TableName = "book";
+        // 文库文档在 book_temp 和 book 里各有一行（同一 ID），由 book_temp 的线程转换，book 的线程只转换没有 book_temp 行的文档
+        protected string Twin = " and ID not in (select ID from book_temp)";
         private static readonly string OpenOffice_Path = ConfigurationSettings.AppSettings["OpenOffice_Path"] == null ? "soffice" : ConfigurationSettings.AppSettings["OpenOffice_Path"];
 
         public void DealPdf()
@@ -29,7 +31,7 @@ namespace OfficeOnlineReader2007
                 try
                 {
                     // FileType 1 doc, 3 ppt, 4 xls, 5 txt
-                    IList<FlexPaperInfo> il = HostControler.BaseDalControl.GetTopListByCondition<FlexPaperInfo>(TableName, 10, " Status=0 and IsOnline=0 and Flag<>1 and FileType in (1,3,4,5) ", " ID asc ");
+                    IList<FlexPaperInfo> il = HostControler.BaseDalControl.GetTopListByCondition<FlexPaperInfo>(TableName, 10, " Status=0 and IsOnline=0 and Flag<>1 and FileType in (1,3,4,5) " + Twin, " ID asc ");
                     foreach (FlexPaperInfo fpi in il)
                     {
                         try

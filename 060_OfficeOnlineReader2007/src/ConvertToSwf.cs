@@ -17,6 +17,8 @@ namespace OfficeOnlineReader2007
     {
         protected string LogType = "ConvertToSwf";
         protected string TableName = "book";
+        // 文库文档在 book_temp 和 book 里各有一行（同一 ID），由 book_temp 的线程转换，book 的线程只转换没有 book_temp 行的文档
+        protected string Twin = " and ID not in (select ID from book_temp)";
         private static readonly string Pdf2Swf_Path = ConfigurationSettings.AppSettings["Pdf2Swf_Path"] == null ? "pdf2swf.exe" : ConfigurationSettings.AppSettings["Pdf2Swf_Path"];
 
         public void DealSwf()
@@ -25,7 +27,7 @@ namespace OfficeOnlineReader2007
             {
                 try
                 {
-                    IList<FlexPaperInfo> il = HostControler.BaseDalControl.GetTopListByCondition<FlexPaperInfo>(TableName, 10, " (Status=9 or Status=10) and IsOnline=0 and Flag<>1 and FileType not in (6,7,8) ", " ID asc ");
+                    IList<FlexPaperInfo> il = HostControler.BaseDalControl.GetTopListByCondition<FlexPaperInfo>(TableName, 10, " (Status=9 or Status=10) and IsOnline=0 and Flag<>1 and FileType not in (6,7,8) " + Twin, " ID asc ");
                     foreach (FlexPaperInfo fpi in il)
                     {
                         try

@@ -11,6 +11,7 @@ namespace OfficeOnlineReader2007
         {
             LogType = "ConvertToSwf_Book";
             TableName = "book_temp";
+            Twin = "";
         }
 
         protected override void UpdateInfo(int id, int status, int fileCount, string pictrueUrl)

@@ -605,8 +605,10 @@ namespace SqlServer
             if (assign == null) Done(sc, cmdCode, count, counted);
         }
 
-        /// <summary>CREATE TRIGGER name ON table AFTER|FOR INSERT, UPDATE, DELETE AS statement: one SQLite row trigger
-        /// per event, in which inserted and deleted are the row's NEW and OLD values (or no rows).</summary>
+        /// <summary>CREATE TRIGGER name ON table AFTER|FOR INSERT, UPDATE, DELETE AS statements: one SQLite row trigger
+        /// per event, in which inserted and deleted are the row's NEW and OLD values (or no rows). A leading
+        /// IF condition RETURN becomes the trigger's WHEN NOT (condition); SET options (IDENTITY_INSERT, NOCOUNT) are
+        /// left out, since SQLite takes explicit identity values as they are.</summary>
         private void CreateTrigger(List<Tok> t, Scope sc)
         {
             int on = t.FindIndex(x => x.Is("ON")), asAt = t.FindIndex(x => x.Is("AS"));
@@ -615,19 +617,35 @@ namespace SqlServer
             using (var cmd = new SqliteCommand("PRAGMA table_info(\"" + table.Replace("\"", "\"\"") + "\")", Db))
             using (var r = cmd.ExecuteReader())
                 while (r.Read()) cols.Add("[" + r.GetString(1) + "]");
-            var body = t.GetRange(asAt + 1, t.Count - asAt - 1).Where(x => !x.IsSym(";")).ToList();
+            var parser = new Parser(t.GetRange(asAt + 1, t.Count - asAt - 1));
+            var body = new List<Stmt>();
+            Stmt st;
+            while ((st = parser.Next()) != null) body.Add(st);
             foreach (var ev in t.GetRange(on + 2, asAt - on - 2).Where(x => x.Is("INSERT") || x.Is("UPDATE") || x.Is("DELETE")))
             {
-                var stmt = new List<Tok>();
-                foreach (var x in body)
+                Func<List<Tok>, string> rows = toks =>
                 {
-                    string row = x.Is("inserted") ? (ev.Is("DELETE") ? "" : "NEW.") : x.Is("deleted") ? (ev.Is("INSERT") ? "" : "OLD.") : null;
-                    if (row == null) stmt.Add(x);
-                    else stmt.AddRange(TSql.Tokenize("(SELECT " + string.Join(", ", cols.Select(c => (row == "" ? "NULL" : row + c) + " AS " + c))
-                        + (row == "" ? " WHERE 0)" : ")")));
+                    var stmt = new List<Tok>();
+                    foreach (var x in toks)
+                    {
+                        string row = x.Is("inserted") ? (ev.Is("DELETE") ? "" : "NEW.") : x.Is("deleted") ? (ev.Is("INSERT") ? "" : "OLD.") : null;
+                        if (row == null) stmt.Add(x);
+                        else stmt.AddRange(TSql.Tokenize("(SELECT " + string.Join(", ", cols.Select(c => (row == "" ? "NULL" : row + c) + " AS " + c))
+                            + (row == "" ? " WHERE 0)" : ")")));
+                    }
+                    return TSql.Emit(Rewriter.Rewrite(stmt, n => VarValue(sc, n), TextColumns()));
+                };
+                var when = new List<string>();
+                var stmts = new List<string>();
+                foreach (var s in body)
+                {
+                    var guard = s as IfStmt;
+                    if (guard != null && stmts.Count == 0 && guard.Then is ReturnStmt && guard.Else == null) when.Add("NOT (" + rows(guard.Cond) + ")");
+                    else if (s is PlainStmt) stmts.Add(rows(((PlainStmt)s).Toks));
+                    else if (!(s is SetOptionStmt)) throw new SqlError(8197, "The trigger '" + name + "' holds a statement that this server does not run in triggers.");
                 }
-                Raw("CREATE TRIGGER \"" + name + "_" + ev.Upper + "\" AFTER " + ev.Upper + " ON \"" + table + "\" FOR EACH ROW BEGIN "
-                    + TSql.Emit(Rewriter.Rewrite(stmt, n => VarValue(sc, n), TextColumns())) + "; END");
+                Raw("CREATE TRIGGER \"" + name + "_" + ev.Upper + "\" AFTER " + ev.Upper + " ON \"" + table + "\" FOR EACH ROW "
+                    + (when.Count > 0 ? "WHEN " + string.Join(" AND ", when) + " " : "") + "BEGIN " + string.Join("; ", stmts) + "; END");
             }
         }
 

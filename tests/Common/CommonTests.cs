@@ -210,5 +210,17 @@ namespace Tests
             Assert.Equal("中文a...", Tools.SubStrEx("中文abc", 5));
             Assert.Equal("abc", Tools.SubStrEx("abc", 5));
         }
+
+        [Fact]
+        public void AnExcelImportThatCannotReadEndsInItsMessageAndLeavesNoFinalizerBehind()
+        {
+            string path = Path.GetTempFileName(), cue = "";
+            Assert.Null(FileOperation.GetDataListFromExcel(path, "*", ".xls", ref cue));
+            Assert.Null(FileOperation.GetDataListFromExcel(path, "*", ".xlsx", ref cue));
+            Assert.Equal("从Excel读取数据失败!!<br />从Excel读取数据失败!!<br />", cue);
+            // On Mono a half-made OleDbConnection's finalizer throws on the finalizer thread and ends the process.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
     }
 }

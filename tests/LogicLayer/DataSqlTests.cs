@@ -58,5 +58,28 @@ namespace Tests.LogicLayer
             Assert.Equal(4.5, book.BookScore);
             Assert.Equal(2, book.ScoreCount);
         }
+
+        // An upload (Book_Temp, as Add.aspx and Uploadify add it) is the document that the public lists read (Book), under
+        // one ID: the admin's pass on Book (UserManage/BookList) takes it off the pending list and onto the published one,
+        // and a document that SingleFileUpload adds to Book itself takes an ID that no later upload is given.
+        [Fact]
+        public void AnUploadPassedByTheAdminLeavesThePendingListAndIsListed()
+        {
+            string title = "上传" + Guid.NewGuid().ToString("N");
+            int id = BaseDalControl.Insert(new FlexPaperInfo_Temp { Title = title, Flag = -2, Status = 1, IsOnline = 0, TempFileName = "2026-12\\13\\d" });
+            int total;
+            Func<int, IList<FlexPaperInfo>> list = flag => FlexPaper.GetFlexPapers(title, "", "", "", -1, -1, -1, flag, 1, 10, out total);
+            Assert.Equal(id, list(-2).Single().ID);
+            Assert.Empty(list(0));
+
+            BaseDalControl.Update(new FlexPaperInfo { ID = id, Flag = 0 });
+            Assert.Empty(list(-2));
+            FlexPaperInfo listed = list(0).Single();
+            Assert.Equal(id, listed.ID);
+            Assert.Equal("2026-12\\13\\d", listed.TempFileName);
+
+            int single = BaseDalControl.Insert(new FlexPaperInfo { Title = title, Flag = -2 });
+            Assert.True(BaseDalControl.Insert(new FlexPaperInfo_Temp { Title = title, Flag = -2 }) > single);
+        }
     }
 }

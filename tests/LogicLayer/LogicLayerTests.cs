@@ -87,6 +87,21 @@ namespace Tests.LogicLayer
         }
 
         [Fact]
+        public void GetUsersByEmailAndRoleID_MatchesTheLoginOrTheUserName()
+        {
+            UsersInfo user = new UsersInfo();
+            user.UserName = "n" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            user.openid = user.UserName + "@example.com";
+            user.Email = user.openid;
+            user.Flag = 0;
+            int id = BaseDalControl.Insert(user);
+
+            Assert.Equal(id, Users.GetUsersByEmailAndRoleID(user.UserName, user.Email, -1)[0].ID);
+            Assert.Equal(id, Users.GetUsersByEmailAndRoleID(user.openid, user.Email, -1)[0].ID);
+            Assert.Empty(Users.GetUsersByEmailAndRoleID(user.UserName, "other@example.com", -1));
+        }
+
+        [Fact]
         public void SqlPlus_TransactionRollsBackWhenAStatementFails()
         {
             string name = "r" + Guid.NewGuid().ToString("N").Substring(0, 12);

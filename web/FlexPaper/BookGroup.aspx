@@ -8,9 +8,9 @@
     <asp:Repeater ID="rpAwards" runat="server" OnItemCommand="rpAwards_ItemCommand">
         <ItemTemplate><div>
             <%# HttpUtility.HtmlEncode(Eval("Name") + "") %> | <%# HttpUtility.HtmlEncode(Eval("Description") + "") %> | <%# HttpUtility.HtmlEncode(Eval("CreateTime") + "") %>
-            <asp:LinkButton runat="server" CommandName="canceltuijian" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>canceltuijian</asp:LinkButton>
+            <asp:LinkButton runat="server" CommandName="canceltuijian" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>取消推荐</asp:LinkButton>
             <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>删除</asp:LinkButton>
-            <asp:LinkButton runat="server" CommandName="tuijian" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>tuijian</asp:LinkButton>
+            <asp:LinkButton runat="server" CommandName="tuijian" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>推荐</asp:LinkButton>
         </div></ItemTemplate>
     </asp:Repeater>
     <webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" OnPageChanged="AspNetPager1_PageChanged" />

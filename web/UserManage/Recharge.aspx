@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Master/Users.master" AutoEventWireup="true" Inherits="Recharge" %>
 <asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
     <asp:Repeater ID="rpAwards" runat="server">
-        <ItemTemplate><div><%# HttpUtility.HtmlEncode(Eval("Name") + "") %> <%# Eval("ScorePrice") %> <a href='UsersLevelUp.aspx?id=<%# Eval("ID") %>'>升级</a></div></ItemTemplate>
+        <ItemTemplate><div><%# HttpUtility.HtmlEncode(Eval("Name") + "") %> <%# Eval("Score") %> <a href="UsersLevelUp.aspx">升级</a></div></ItemTemplate>
     </asp:Repeater>
 <% if (_flag == 1) { %>
     充值金额<input type="text" id="t" value="<%= Recharege_Min %>" />元（最低<%= Recharege_Min %>元）

@@ -3,6 +3,7 @@
 <%@ Register Assembly="AspNetPager" Namespace="Wuqi.Webdiyer" TagPrefix="webdiyer" %>
 <asp:Content ID="ContentMain" ContentPlaceHolderID="Content" runat="server">
     <uc:PermValidator ID="PermValidator1" runat="server" />
+    <p><%= user == null ? "" : HttpUtility.HtmlEncode(user.UserName + "") %></p>
     <asp:DropDownList ID="DropDownListFlag" runat="server"><asp:ListItem Value="-1">全部</asp:ListItem><asp:ListItem Value="2">充值</asp:ListItem><asp:ListItem Value="3">提现</asp:ListItem></asp:DropDownList>
     <asp:TextBox ID="txtStartDate" runat="server" />
     <asp:TextBox ID="txtEndDate" runat="server" />

@@ -780,6 +780,8 @@ namespace Common.DataOperation
             try
             {
                 DataSet objds = new DataSet();  //定义存放数据的对象
+                // Mono has no OLE DB: its OleDbConnection throws from the constructor and again from the finalizer, which ends the process.
+                if (Type.GetType("Mono.Runtime") != null) throw new NotSupportedException("OleDb");
                 using (OleDbConnection conn = new OleDbConnection(str))
                 {
                     using (OleDbDataAdapter myCommand = new OleDbDataAdapter("SELECT " + fields + " FROM [Sheet1$]", conn))

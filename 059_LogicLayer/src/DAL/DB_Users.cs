@@ -90,7 +90,7 @@ namespace LogicLayer.DAL
             ArrayList where = new ArrayList();
             ArrayList prms = new ArrayList();
             where.Add("flag<>1");
-            AddCondition(where, prms, "openid=@openid", "@openid", username);
+            AddCondition(where, prms, "(openid=@openid or UserName=@openid)", "@openid", username);
             AddCondition(where, prms, "Email=@email", "@email", email);
             AddCondition(where, prms, "RoleID=@roleID", "@roleID", roleID == -1 ? null : (object)roleID);
             return Query(where, prms);
