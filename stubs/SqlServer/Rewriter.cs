@@ -107,6 +107,10 @@ namespace SqlServer
                             t.InsertRange(i, new[] { W("__convert"), S("("), new Tok(TK.Str, type), S(",") });
                         }
                         break;
+                    case "COLLATE":
+                        // a binary or case-sensitive collation compares as SQLite's BINARY, any other as NOCASE
+                        if (next != null) t[i + 1] = W(Regex.IsMatch(next.Text, "_BIN|_CS_", RegexOptions.IgnoreCase) ? "BINARY" : "NOCASE");
+                        break;
                     case "CONTAINSTABLE":
                         if (call)
                         {

@@ -66,7 +66,7 @@ namespace Tests.LogicLayer
         public void AnUploadPassedByTheAdminLeavesThePendingListAndIsListed()
         {
             string title = "上传" + Guid.NewGuid().ToString("N");
-            int id = BaseDalControl.Insert(new FlexPaperInfo_Temp { Title = title, Flag = -2, Status = 1, IsOnline = 0, TempFileName = "2026-12\\13\\d" });
+            int id = BaseDalControl.Insert(new FlexPaperInfo_Temp { Title = title, Flag = -2, Status = 1, IsOnline = 0, TempFileName = "2026-12\\13\\d", KeyWords = "ai" });
             int total;
             Func<int, IList<FlexPaperInfo>> list = flag => FlexPaper.GetFlexPapers(title, "", "", "", -1, -1, -1, flag, 1, 10, out total);
             Assert.Equal(id, list(-2).Single().ID);
@@ -77,6 +77,9 @@ namespace Tests.LogicLayer
             FlexPaperInfo listed = list(0).Single();
             Assert.Equal(id, listed.ID);
             Assert.Equal("2026-12\\13\\d", listed.TempFileName);
+            // an edit that changes only the letter case reaches the twin too
+            BaseDalControl.Update(new FlexPaperInfo_Temp { ID = id, KeyWords = "AI" });
+            Assert.Equal("AI", SQLPlus.ExecuteScalar(CommandType.Text, new StringBuilder("select KeyWords from Book where ID=@id"), new SqlParameter("@id", id)));
 
             int single = BaseDalControl.Insert(new FlexPaperInfo { Title = title, Flag = -2 });
             Assert.True(BaseDalControl.Insert(new FlexPaperInfo_Temp { Title = title, Flag = -2 }) > single);

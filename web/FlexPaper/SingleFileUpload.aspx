@@ -4,7 +4,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head>
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
-    <script type="text/javascript">function Success(fileId, name, tempFileName, size) { parent.Success(fileId, name, tempFileName, size); }</script>
+    <script type="text/javascript">function Success(fileId, name, tempFileName, size) { if (parent !== window) parent.Success(fileId, name, tempFileName, size); }</script>
 </head>
 <body>
 <form id="Form1" runat="server">
