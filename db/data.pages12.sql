@@ -23,7 +23,7 @@ SET IDENTITY_INSERT EU_AdColumn OFF;
 
 SET IDENTITY_INSERT Functions ON;
 INSERT INTO Functions (FunctionID, FunctionName, URL, ExpandURL, ParentID, OrderID) VALUES (24, N'功能与权限', N'funcrolemanage/functiontree.aspx', N'funcrolemanage/functionlist.aspx,funcrolemanage/functionrolelist.aspx,funcrolemanage/functionroleconfig.aspx,funcrolemanage/functionuserlist.aspx,funcrolemanage/functionuserconfig.aspx,funcrolemanage/funcroledefault.aspx,rolemanage/roleadd.aspx,rolemanage/roleedit.aspx', 20, 4);
-INSERT INTO Functions (FunctionID, FunctionName, URL, ExpandURL, ParentID, OrderID) VALUES (34, N'广告类型', N'systemmanage/adtypelist.aspx', N'systemmanage/adnew.aspx,systemmanage/adedit.aspx,systemmanage/adlog.aspx,systemmanage/addataedit.aspx,systemmanage/adlinkedit.aspx,systemmanage/adlinknew.aspx,systemmanage/systemdefault.aspx', 30, 4);
+INSERT INTO Functions (FunctionID, FunctionName, URL, ExpandURL, ParentID, OrderID) VALUES (34, N'广告类型', N'systemmanage/adtypelist.aspx', N'systemmanage/adtypeadd.aspx,systemmanage/adnew.aspx,systemmanage/adedit.aspx,systemmanage/adlog.aspx,systemmanage/addataedit.aspx,systemmanage/adlinkedit.aspx,systemmanage/adlinknew.aspx,systemmanage/systemdefault.aspx', 30, 4);
 INSERT INTO Functions (FunctionID, FunctionName, URL, ExpandURL, ParentID, OrderID) VALUES (35, N'更新缓存', N'systemmanage/clearcache.aspx', N'', 30, 5);
 INSERT INTO Functions (FunctionID, FunctionName, URL, ExpandURL, ParentID, OrderID) VALUES (36, N'站点设置', N'news/siteconfig.aspx', N'news/webclause.aspx,news/emailtemplate.aspx,newsmanage/newsdefault.aspx,newsmanage/newsview.aspx', 30, 6);
 INSERT INTO Functions (FunctionID, FunctionName, URL, ExpandURL, ParentID, OrderID) VALUES (37, N'新闻分类', N'newscategory.aspx', N'news/newsadd.aspx,news/newsedit.aspx', 30, 7);

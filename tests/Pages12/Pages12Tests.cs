@@ -191,6 +191,47 @@ namespace Tests.Pages12
             }
         }
 
+        // SystemManage/ADTypeAdd (ADTypeList's 添加栏目 with the chosen type): an empty name is refused and stores
+        // nothing; a column is stored under that type with its size, and the page goes back to ADTypeList.
+        [Fact]
+        public void AdTypeAddStoresTheColumnUnderItsType()
+        {
+            string name = Name("栏目");
+            StringBuilder count = new StringBuilder("select count(*) from EU_AdColumn");
+            object before = SQLPlus.ExecuteScalar(CommandType.Text, count);
+            Assert.Contains("请填写栏目名称", new ColumnAdd().Add(" ", "2"));
+            Assert.Equal(before, SQLPlus.ExecuteScalar(CommandType.Text, count));
+            Assert.Contains("ADTypeList.aspx", new ColumnAdd().Add(name, "2"));
+            DataTable rows = SQLPlus.ExecuteDataTable(CommandType.Text, new StringBuilder("select ADWidth, ADHeight, Ad_TypeID from EU_AdColumn where ColumnName = @n"),
+                new SqlParameter[] { new SqlParameter("@n", name) });
+            Assert.Single(rows.Rows);
+            Assert.Equal("200", rows.Rows[0]["ADWidth"]);
+            Assert.Equal("300", rows.Rows[0]["ADHeight"]);
+            Assert.Equal(2, Convert.ToInt32(rows.Rows[0]["Ad_TypeID"]));
+        }
+
+        class ColumnAdd : SystemManage_ADTypeAdd
+        {
+            public string Add(string name, string typeId)
+            {
+                HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/SystemManage/ADTypeAdd.aspx", "typeid=" + typeId), new HttpResponse(TextWriter.Null));
+                try
+                {
+                    typeof(System.Web.UI.Page).GetMethod("SetContext", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, new object[] { HttpContext.Current });
+                    lblAlert = new System.Web.UI.WebControls.Label();
+                    txtColumnName = new System.Web.UI.WebControls.TextBox { Text = name };
+                    txtWidth = new System.Web.UI.WebControls.TextBox { Text = "200" };
+                    txtHeight = new System.Web.UI.WebControls.TextBox { Text = "300" };
+                    btnAdd_Click(this, EventArgs.Empty);
+                    return lblAlert.Text;
+                }
+                finally
+                {
+                    HttpContext.Current = null;
+                }
+            }
+        }
+
         // News/EmailTemplate and WebClause save the text of a fixed news row that other pages read by ID.
         [Fact]
         public void EmailTemplateSavedIsRead()

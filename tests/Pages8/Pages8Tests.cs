@@ -122,5 +122,15 @@ namespace Tests.Pages8
             Assert.Contains("第1页", site.Send("List.aspx?id=00001"));
             Assert.Equal("redirect:/login.aspx", site.Send("UserContribute.aspx"));
         }
+
+        // book.aspx without a document sends the visitor to tip.aspx, which says why; with the owner's
+        // encoded id (a document open to chosen readers) it links to the owner's page.
+        [Fact]
+        public void BookWithoutDocumentEndsOnTip()
+        {
+            Assert.Equal("redirect:/tip.aspx", site.Send("book.aspx"));
+            Assert.Contains("您访问的文档不存在", site.Send("tip.aspx"));
+            Assert.Contains("href=\"User.aspx?id=ab%2b%3d\"", site.Send("tip.aspx?uid=ab%2B%3D"));
+        }
     }
 }
