@@ -942,8 +942,8 @@ GO
 
 -- Views that the DAL reads.
 CREATE VIEW BookFavoritesView AS
-    SELECT b.*, f.UserID AS FavoritesUserID, f.FolderID, f.CreateTime AS FavoritesDate
-    FROM BookFavorites f INNER JOIN Book b ON f.DocID = b.ID;
+    SELECT b.*, f.ID AS FavoritesID, f.UserID AS FavoritesUserID, f.FolderID, f.CreateTime AS FavoritesDate
+    FROM BookFavorites f INNER JOIN Book b ON f.DocID = b.ID WHERE f.Flag = 0;
 GO
 
 CREATE VIEW BookMarkView AS

@@ -4,9 +4,12 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Text;
 using System.Web;
+using System.Web.SessionState;
 using System.Web.UI;
+using System.Web.UI.WebControls;
 using Brettle.Web.NeatUpload;
 using HostControler;
 using LogicLayer.Model;
@@ -175,6 +178,131 @@ namespace Tests.Pages10
             FlexPaperInfo row = ExpandDalControl.GetList<FlexPaperInfo>(new StringBuilder("select * from Book where Title=@t"), new SqlParameter[] { new SqlParameter("@t", name) })[0];
             Assert.Equal("hello", File.ReadAllText(Path.Combine(ConvertCommon.DocDir(row), ConvertCommon.RealFileName(row))));
             Directory.Delete(ConvertCommon.DocDir(row), true);
+        }
+
+        // FlexPaper/BookFavorites.aspx: two users keep one document, so each favourite's own ID differs from the
+        // book's. One user's 保存 (another folder chosen in the row's list) moves only its own favourite, and
+        // its 删除 marks only its own favourite, which then leaves its list. 保存 ends on the licence (LoadBookFolder).
+        [Fact]
+        public void Favourites_SaveAndDeleteActOnTheUsersOwnRow()
+        {
+            FlexPaperInfo doc = new FlexPaperInfo();
+            doc.Title = "收藏" + Tag();
+            doc.Flag = 0;
+            int book = FlexPaperBll.AddFlexPaper(doc);
+            int user = new Random().Next(100000, 900000), folder = user, moved = user + 1;
+            int[] kept = { Keep(book, user, folder), Keep(book, user + 1, folder) };
+            // the user whose favourite has another ID than the book opens the page
+            int mine = kept[1] != book ? 1 : 0, other = kept[1 - mine];
+            try
+            {
+                Favourites page = new Favourites(user + mine, folder, moved);
+                Assert.Equal(book.ToString(), ((HiddenField)page.Row.FindControl("hdnID")).Value);
+                ((DropDownList)page.Row.FindControl("ddlParent")).SelectedValue = moved.ToString();
+                Assert.Contains("not licensed", Record.Exception(() => page.Save()).Message);
+                Assert.Equal(new[] { moved, 0 }, Favourite(kept[mine]));
+                Assert.Equal(new[] { folder, 0 }, Favourite(other));
+
+                page = new Favourites(user + mine, moved, folder);
+                page.Delete();
+                Assert.Equal(new[] { moved, 1 }, Favourite(kept[mine]));
+                Assert.Equal(new[] { folder, 0 }, Favourite(other));
+                Assert.Empty(page.Items);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+        static int Keep(int book, int user, int folder)
+        {
+            BookFavoritesInfo favourite = new BookFavoritesInfo();
+            favourite.UserID = user;
+            favourite.DocID = book;
+            favourite.FolderID = folder;
+            favourite.CreateTime = DateTime.Now;
+            favourite.Flag = 0;
+            return BaseDalControl.Insert(favourite);
+        }
+
+        // a favourite's folder and flag
+        static int[] Favourite(int id)
+        {
+            DataRow row = SQLPlus.ExecuteDataTable(CommandType.Text, new StringBuilder("select FolderID, Flag from BookFavorites where ID=@id"), new SqlParameter[] { new SqlParameter("@id", id) }).Rows[0];
+            return new[] { Convert.ToInt32(row["FolderID"]), Convert.ToInt32(row["Flag"]) };
+        }
+
+        // The page of a signed-in user, opened at one folder (fid), its row list bound as web/FlexPaper/BookFavorites.aspx binds it.
+        class Favourites : FlexPaper_BookFavorites
+        {
+            static readonly string Markup = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../web/FlexPaper/BookFavorites.aspx"));
+
+            public Favourites(int user, int folder, int otherFolder)
+            {
+                HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/FlexPaper/BookFavorites.aspx", ""), new HttpResponse(TextWriter.Null));
+                SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("s", new SessionStateItemCollection(),
+                    new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+                UsersInfo login = new UsersInfo();
+                login.ID = user;
+                Global.LoginUser = login;
+                typeof(Page).GetMethod("SetContext", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this, new object[] { HttpContext.Current });
+                HiddenFolderID = new HiddenField { Value = folder.ToString() };
+                txtName = new TextBox();
+                txtStartDate = new TextBox();
+                txtEndDate = new TextBox();
+                CheckBoxIsShowValid = new CheckBox();
+                AspNetPager1 = new Wuqi.Webdiyer.AspNetPager();
+                rpAwards = new Repeater { ItemTemplate = new CompiledTemplateBuilder(Bind) };
+                rpAwards.ItemDataBound += rpList_ItemDataBound;
+                ViewState["BookFolderViewInfo"] = new List<BookFolderViewInfo> { new BookFolderViewInfo { ID = folder, Name = "甲" }, new BookFolderViewInfo { ID = otherFolder, Name = "乙" } };
+                LoadAwards();
+            }
+
+            public RepeaterItemCollection Items { get { return rpAwards.Items; } }
+
+            public RepeaterItem Row { get { return (RepeaterItem)Assert.Single(rpAwards.Items); } }
+
+            // its request ends with the click, so the next page is made outside of it
+            public void Save()
+            {
+                try
+                {
+                    btnSubmit_Click(this, EventArgs.Empty);
+                }
+                finally
+                {
+                    HttpContext.Current = null;
+                }
+            }
+
+            public void Delete()
+            {
+                LinkButton del = (LinkButton)Row.FindControl("del");
+                rpAwards_ItemCommand(rpAwards, new RepeaterCommandEventArgs(Row, del, new CommandEventArgs(del.CommandName, del.CommandArgument)));
+            }
+
+            // the markup's controls, each given the row's column that its Eval names
+            void Bind(Control row)
+            {
+                row.Controls.Add(new DropDownList { ID = "ddlParent" });
+                row.Controls.Add(new HiddenField { ID = "hdnFolderID", Value = HiddenFolderID.Value });
+                foreach (string id in new[] { "hdnID", "HiddenFavoritesID" })
+                {
+                    HiddenField field = new HiddenField { ID = id };
+                    field.DataBinding += (s, e) => field.Value = Column(row, "ID=\"" + id + "\"");
+                    row.Controls.Add(field);
+                }
+                LinkButton del = new LinkButton { ID = "del", CommandName = "del" };
+                del.DataBinding += (s, e) => del.CommandArgument = EncryptID(Column(row, "CommandName=\"del\""));
+                row.Controls.Add(del);
+            }
+
+            static string Column(Control row, string attribute)
+            {
+                string column = Regex.Match(Markup, Regex.Escape(attribute) + "[^>]*Eval\\(\"(\\w+)\"\\)").Groups[1].Value;
+                return DataBinder.Eval(((RepeaterItem)row).DataItem, column).ToString();
+            }
         }
 
         static int InsertComment(int flag)

@@ -16,8 +16,8 @@
             <asp:DropDownList ID="ddlParent" runat="server" />
             <asp:HiddenField ID="hdnFolderID" runat="server" Value='<%# HiddenFolderID.Value %>' />
             <asp:HiddenField ID="hdnID" runat="server" Value='<%# Eval("ID") %>' />
-            <asp:HiddenField ID="HiddenFavoritesID" runat="server" Value='<%# Eval("ID") %>' />
-            <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# EncryptID(Eval("ID").ToString()) %>'>删除</asp:LinkButton>
+            <asp:HiddenField ID="HiddenFavoritesID" runat="server" Value='<%# Eval("FavoritesID") %>' />
+            <asp:LinkButton runat="server" CommandName="del" CommandArgument='<%# EncryptID(Eval("FavoritesID").ToString()) %>'>删除</asp:LinkButton>
         </div></ItemTemplate>
     </asp:Repeater>
     <asp:Repeater ID="rpBookFolder" runat="server">

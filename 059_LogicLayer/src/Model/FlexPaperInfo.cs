@@ -75,6 +75,8 @@ namespace LogicLayer.Model
         private bool _ECID3_Status = false;
         private int _ECID4 = 0;
         private bool _ECID4_Status = false;
+        private int _FavoritesID = 0;
+        private bool _FavoritesID_Status = false;
         private int _FileCount = 0;
         private bool _FileCount_Status = false;
         private string _FileName;
@@ -782,6 +784,31 @@ namespace LogicLayer.Model
             get
             {
                 return this._ECID4_Status;
+            }
+        }
+
+        public int FavoritesID
+        {
+            set
+            {
+                this._FavoritesID = value;
+                this._FavoritesID_Status = true;
+            }
+            get
+            {
+                return this._FavoritesID;
+            }
+        }
+
+        public bool FavoritesID_View_Status
+        {
+            set
+            {
+                this._FavoritesID_Status = value;
+            }
+            get
+            {
+                return this._FavoritesID_Status;
             }
         }
 
