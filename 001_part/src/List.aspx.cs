@@ -178,8 +178,11 @@ public partial class List : System.Web.UI.Page
         }
         Session["currentUrl"] = Request.RawUrl;
         // This reads Session values that BindCategory writes. On a postback BindCategory does not
-        // run, so these keys must still be present from an earlier GET in the same session, or
-        // ToString throws.
+        // run, so it is called again here when the session no longer holds these keys.
+        if (Session["nav3_"] == null)
+        {
+            BindCategory();
+        }
         title2 = Session["nav3_"].ToString();
         // When the category has no child titles to use as keywords, the category title plus fixed
         // download terms is used instead.
@@ -497,8 +500,8 @@ public partial class List : System.Web.UI.Page
 
 
             // The pager links keep tc and the extension filters, so later pages reuse the cached
-            // total and the same filter. bt and sortType are not kept in this pattern.
-            AspNetPager1.UrlRewritePattern = "c-%id%.html?page={0}&tc=" + tc + "&e1=" + e1 + "&e2=" + e2 + "&e3=" + e3 + "&e4=" + e4;
+            // total and the same filter. bt and sortType are kept in this pattern as well.
+            AspNetPager1.UrlRewritePattern = "c-%id%.html?page={0}&tc=" + tc + "&e1=" + e1 + "&e2=" + e2 + "&e3=" + e3 + "&e4=" + e4 + "&bt=" + bt + "&sortType=" + sortType;
 
             rpFlexPaper.DataSource = list;
             rpFlexPaper.DataBind();
