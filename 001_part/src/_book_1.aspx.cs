@@ -57,8 +57,8 @@ public partial class book_1 : System.Web.UI.Page, IRequiresSessionState
 
                 if (double.Parse(Global.BookScore_GetScore()) > 0 && Global.LoginUser.ID > 0)
                 {
-                    list = HostControler.BaseDalControl.GetTopListByCondition<BookScoreInfo>(new BookScoreInfo(), 1, string.Format(" UserID='{0}' and docid='{1}' and datediff(day,createtime , '{2}') = 0   ", Global.LoginUser.ID, DocID, DateTime.Now.ToString("yyyy-MM-dd")), " CreateTime desc ");
-                    if (list.Count < Global.BookScore_GetScoreDayLimit())
+                    list = HostControler.BaseDalControl.GetTopListByCondition<BookScoreInfo>(new BookScoreInfo(), int.MaxValue, string.Format(" UserID='{0}' and datediff(day,createtime , '{1}') = 0   ", Global.LoginUser.ID, DateTime.Now.ToString("yyyy-MM-dd")), " CreateTime desc ");
+                    if (list.Count <= Global.BookScore_GetScoreDayLimit())
                     {
 
                         UserScoreInfo score = new UserScoreInfo();
