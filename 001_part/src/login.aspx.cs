@@ -49,7 +49,7 @@ public partial class LoginAuth : System.Web.UI.Page
             txtUserName2.Focus();
         }
 
-        userid = int.Parse(this.HiddenUserID.Value);
+        userid = int.Parse(Global.LoginUser.ID.ToString());
         //刷新验证码按钮事件
         this.linkRefreshVerifierCode.NavigateUrl = "#";
         this.linkRefreshVerifierCode.Attributes["onclick"] = this.BmImageVerifier1.RefreshCode;
