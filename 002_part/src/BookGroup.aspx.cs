@@ -132,7 +132,7 @@ public partial class FlexPaper_BookGroup : System.Web.UI.Page
         if (e.CommandName == "del")
         {
             BookGroupInfo group = HostControler.BaseDalControl.GetObjectByPK<BookGroupInfo>(criticismid);
-            if (group.UserID != Global.LoginUser.ID && Global.LoginUser.RoleID != 9)
+            if (group.Flag == 1 || (group.UserID != Global.LoginUser.ID && Global.LoginUser.RoleID != 9))
             {
                 return;
             }
