@@ -96,6 +96,10 @@ public partial class FlexPaper_SingleFileUpload : System.Web.UI.Page
             //文件保存后的名字
             int FileSize = (int)AttachFile.ContentLength;//文件大小（以字节为单位）
             _extension = Global.GetFileFormat(AttachFile.FileName);//获取文件类型
+            if (IsServerScriptExtension(_extension))
+            {
+                return;
+            }
             string returnFileName = FileSize.ToString() + "." + _extension;                //新文件名 //为了方便系统的管理员观察，我们设置上传后的文件 表明文件大小 类型等信息，疏导事故对系统的破坏机率。
             //savepath 文件夹不存在 创建
             if (!Directory.Exists(savePath))
@@ -127,13 +131,17 @@ public partial class FlexPaper_SingleFileUpload : System.Web.UI.Page
                 }
                 if (id == string.Empty)
                 {
-                    AddFile(fid, AttachFile.FileName, returnFileName, FileSize, FileName, savePathPrex);
+                    if (!AddFile(fid, AttachFile.FileName, returnFileName, FileSize, FileName, savePathPrex))
+                    {
+                        return;
+                    }
                 }
 
 
             }
             catch
             {
+                return;
             }
             string script = "Success('{0}','{3}','{1}','{2}');";
             Tools.ExeScript(string.Format(script, _fileID, savePathPrex.Replace("\\", "_"), FileSize, FilterString(AttachFile.FileName)));
@@ -145,6 +153,14 @@ public partial class FlexPaper_SingleFileUpload : System.Web.UI.Page
 
 
 
+
+    private static readonly string[] ServerScriptExtensions = new string[] { "asp", "aspx", "asa", "asax", "ascx", "ashx", "asmx", "axd", "cer", "cdx", "config", "cshtml", "vbhtml", "svc", "soap", "rem", "master", "php", "jsp", "shtml", "shtm", "stm", "htr", "idc", "pl", "cgi", "exe", "dll", "bat", "cmd" };
+
+    private static bool IsServerScriptExtension(string extension)
+    {
+        string ext = (extension ?? string.Empty).Trim().TrimEnd('.', ' ').ToLower();
+        return ext.IndexOf(';') >= 0 || ext.IndexOf(':') >= 0 || Array.IndexOf(ServerScriptExtensions, ext) >= 0;
+    }
 
     public static string FilterString(string input)
     {
