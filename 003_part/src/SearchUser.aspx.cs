@@ -291,7 +291,7 @@ public class SearchUser : System.Web.UI.Page
             }
 
             #endregion
-           lastSource = "<a href='Search.aspx?p=0&hotKeyword=" + tempsource + "'>" + lastSource + "</a>&nbsp;&nbsp;";
+           lastSource = "<a href='Search.aspx?p=0&hotKeyword=" + HttpUtility.HtmlAttributeEncode(HttpUtility.UrlEncode(tempsource)) + "'>" + lastSource + "</a>&nbsp;&nbsp;";
            result += lastSource;
         }
         return result;
@@ -315,22 +315,23 @@ public class SearchUser : System.Web.UI.Page
 
             string[] keywords = qz.Split(',');
 
-            string orsql = " and ( ";
+            string orsql = "";
             for ( int k = 0 ; k < keywords.Length ; k++ )
             {
                 var keyword = keywords[k];
                 if (keyword == string.Empty) continue;
 
-                orsql += string.Format("  (UserName like '%{0}%' or  Name like '%{0}%' or  Mark like '%{0}%')  ", keyword.Replace("'", ""));
-                if (k < keywords.Length - 1)
+                if (orsql.Length > 0)
                 {
                     orsql += "OR";
                 }
+                orsql += string.Format("  (UserName like '%{0}%' or  Name like '%{0}%' or  Mark like '%{0}%')  ", keyword.Replace("'", ""));
             }
 
-            orsql += " )";
-
-            sql += orsql;
+            if (orsql.Length > 0)
+            {
+                sql += " and ( " + orsql + " )";
+            }
 
             int count = 0;
             DateTime dtNow = DateTime.Now;
