@@ -71,8 +71,8 @@ public class book : System.Web.UI.Page
 
                   if (double.Parse(Global.BookScore_GetScore()) > 0 && Global.LoginUser.ID > 0)
                   {
-                      list = BaseDalControl.GetTopListByCondition<BookScoreInfo>(new BookScoreInfo(), 1, string.Format(" UserID='{0}' and docid='{1}' and datediff(day,createtime , '{2}') = 0   ", Global.LoginUser.ID, int.Parse(docid), DateTime.Now.ToString("yyyy-MM-dd")), " CreateTime desc ");
-                      if (list.Count < Global.BookScore_GetScoreDayLimit())
+                      IList<UserScoreInfo> dayList = BaseDalControl.GetTopListByCondition<UserScoreInfo>(new UserScoreInfo(), int.MaxValue, string.Format(" UserID='{0}' and Type='{1}'  and datediff(day,createtime , '{2}') = 0   ", Global.LoginUser.ID, 2, DateTime.Now.ToString("yyyy-MM-dd")), "");
+                      if (dayList.Count < Global.BookScore_GetScoreDayLimit())
                       {
                           UserScoreInfo item = new UserScoreInfo();
                           item.UserID = Global.LoginUser.ID;
