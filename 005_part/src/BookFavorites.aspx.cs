@@ -78,6 +78,17 @@ public partial class FlexPaper_BookFavorites : System.Web.UI.Page
         AspNetPager1.RecordCount = recordCount;
         rpAwards.DataSource = awardList;
         rpAwards.DataBind();
+
+        List<string> favoritesIDs = new List<string>();
+        foreach (RepeaterItem rpItem in rpAwards.Items)
+        {
+            HiddenField hfFavoritesID = rpItem.FindControl("HiddenFavoritesID") as HiddenField;
+            if (hfFavoritesID != null)
+            {
+                favoritesIDs.Add(hfFavoritesID.Value);
+            }
+        }
+        ViewState["FavoritesIDs"] = favoritesIDs;
     }
 
     /// <summary>
@@ -175,6 +186,12 @@ public partial class FlexPaper_BookFavorites : System.Web.UI.Page
 
             if (SelectFolderID != FolderID)
             {
+                List<string> favoritesIDs = ViewState["FavoritesIDs"] as List<string>;
+                if (favoritesIDs == null || !favoritesIDs.Contains(HiddenFavoritesID.Value))
+                {
+                    continue;
+                }
+
                 BookFavoritesInfo model = new BookFavoritesInfo();
                 model.ID = int.Parse(HiddenFavoritesID.Value);
                 model.FolderID = SelectFolderID;
@@ -219,6 +236,7 @@ public partial class FlexPaper_BookFavorites : System.Web.UI.Page
         txtAwardName.Text = "";
         txtAwardName.Focus();
         txtName.Text = "";
+        LoadBookFolder();
         LoadAwards();
     }
 }
