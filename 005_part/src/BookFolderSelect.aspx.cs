@@ -147,6 +147,10 @@ public partial class FlexPaper_BookFolderSelect : System.Web.UI.Page
 
         if (e.CommandName == "ok")
         {
+            if (!IsOwnFolder(id))
+            {
+                return;
+            }
             BookFolderInfo model = new BookFolderInfo();
             model.ID = id;
 
@@ -203,6 +207,10 @@ public partial class FlexPaper_BookFolderSelect : System.Web.UI.Page
 
         if (e.CommandName == "del")
         {
+            if (!IsOwnFolder(id))
+            {
+                return;
+            }
             BookFolderInfo model = new BookFolderInfo();
             model.ID = id;
             model.Flag = 1;
@@ -229,6 +237,20 @@ public partial class FlexPaper_BookFolderSelect : System.Web.UI.Page
     protected string EncryptID(string ID)
     {
         return HttpUtility.UrlEncode(Common.Text.Encrypt.Encode(ID));
+    }
+
+    /// <summary>
+    /// 文件夹是否属于当前用户
+    /// </summary>
+    /// <param name="folderId">文件夹ID</param>
+    /// <returns>是否属于</returns>
+    private bool IsOwnFolder(int folderId)
+    {
+        return HostControler.BaseDalControl.GetTopListByCondition<BookFolderInfo>
+            (new BookFolderInfo(),
+            1,
+            string.Format(" Flag=0 and UserID='{0}' and ID='{1}'  ", Global.LoginUser.ID, folderId),
+            " CreateTime asc ").Count > 0;
     }
 
     /// <summary>
