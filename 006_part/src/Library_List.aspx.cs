@@ -394,7 +394,11 @@ public partial class List : System.Web.UI.Page
             ls = FlexPaper.GetYueduFlexPapers_List(where, sortField, string.Empty, dataNodeCode, string.Empty, string.Empty, 50, -1, -1, 0, page, Global.IsFromPachong() ? AspNetPager2.PageSize : AspNetPager1.PageSize, ref recordNum);
             LabelDuration.Text = "用时:" + (DateTime.Now - dtStart).Milliseconds.ToString() + "ms";
 
-            recordNum = int.Parse(hiddenbcount.Value);
+            int bcount;
+            if (int.TryParse(hiddenbcount.Value, out bcount))
+            {
+                recordNum = bcount;
+            }
 
             AspNetPager1.UrlRewritePattern = "c-%id%.html?page={0}";
         }
