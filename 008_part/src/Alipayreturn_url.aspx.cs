@@ -79,8 +79,8 @@ public partial class Alipayreturn_url : System.Web.UI.Page
                 }
                 else
                 {
-                    //支付宝快捷登录,注册，user_id相当于用户名与密码
-                    UsersInfo uinfo = Users.ClientReg_third(user_id, real_name, user_id, sex, string.Empty, string.Empty, null, null, null, token, string.Empty, string.Empty, string.Empty, s,false, 3);
+                    //支付宝快捷登录,注册，user_id相当于用户名，密码随机生成
+                    UsersInfo uinfo = Users.ClientReg_third(user_id, real_name, Guid.NewGuid().ToString("N"), sex, string.Empty, string.Empty, null, null, null, token, string.Empty, string.Empty, string.Empty, s,false, 3);
                     if (uinfo.ID > 0)
                     {
                         try
