@@ -142,8 +142,8 @@ public partial class oauth_GetRightQQTonken : System.Web.UI.Page
             }
             else
             {
-                //QQ快捷登录,注册，openid相当于用户名与密码
-                uinfo = Users.ClientReg_third(openid, u, openid, pwd, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, i,false, 1);
+                //QQ快捷登录,注册，openid相当于用户名，密码随机生成
+                uinfo = Users.ClientReg_third(openid, u, Guid.NewGuid().ToString("N"), pwd, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, i,false, 1);
                 if (uinfo.ID > 0)
                 {
                     try
