@@ -152,8 +152,12 @@ public partial class FlexPaper_BookDownLoad : System.Web.UI.Page
             {
                 if (folderID != hiddenFolderID && folderID != -1)
                 {
+                    int markID = int.Parse(hiddenMarkID.Value);
+                    IList<BookFavoritesInfo> owned = HostControler.BaseDalControl.GetTopListByCondition<BookFavoritesInfo>(new BookFavoritesInfo(), 1, string.Format(" ID={0} and UserID='{1}' ", markID, Global.LoginUser.ID), " ID asc ");
+                    if (owned == null || owned.Count == 0)
+                        continue;
                     BookFavoritesInfo favInfo = new BookFavoritesInfo();
-                    favInfo.ID = int.Parse(hiddenMarkID.Value);
+                    favInfo.ID = markID;
                     favInfo.FolderID = folderID;
                     favInfo.Flag = 0;
                     HostControler.BaseDalControl.Update<BookFavoritesInfo>(favInfo);
