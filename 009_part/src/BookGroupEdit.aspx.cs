@@ -47,7 +47,8 @@ public partial class FlexPaper_BookGroupEdit : System.Web.UI.Page
 
             BindContent();
 
-            UsersInfo _user = BaseDalControl.GetObjectByPK<UsersInfo>(Global.LoginUser.ID);
+            BookGroupInfo _group = BaseDalControl.GetObjectByPK<BookGroupInfo>(nid);
+            UsersInfo _user = _group == null ? null : BaseDalControl.GetObjectByPK<UsersInfo>(_group.UserID);
             if (_user != null)
             {
                 TextBoxEmail.Text = Server.HtmlDecode(_user.Email);
