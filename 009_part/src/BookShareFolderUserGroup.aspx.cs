@@ -53,6 +53,7 @@ public partial class FlexPaper_BookShareFolderUserGroup : System.Web.UI.Page
         _bookShareFolderUserGrouplist = FlexPaper.GetBookShareFolderUserGroupInfo(_id, _strName, AspNetPager1.CurrentPageIndex
             , AspNetPager1.PageSize, out _PageCount);
          
+        AspNetPager1.RecordCount = _PageCount;
         rpAwards.DataSource = _bookShareFolderUserGrouplist;
         rpAwards.DataBind();
       
