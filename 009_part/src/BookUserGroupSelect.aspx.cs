@@ -45,9 +45,11 @@ public partial class FlexPaper_BookUserGroupSelect : System.Web.UI.Page
         bookUserGroupInfoList = HostControler.BaseDalControl.GetTopListByCondition<BookUserGroupInfo>("BookUserGroupView"
             , int.MaxValue
             , string.Format(" Flag=0 and UserID='{0}' and id not in (select usergroupid from BookShareFolderUserGroup where ShareFolderID='{1}') ", Global.LoginUser.ID, _id)
+                + (Name != "" ? string.Format(" and Name like '%{0}%' ", Name) : "")
             , " CreateTime asc ");
 
-        rpAwards.DataSource = bookUserGroupInfoList;
+        AspNetPager1.RecordCount = bookUserGroupInfoList.Count;
+        rpAwards.DataSource = bookUserGroupInfoList.Skip((AspNetPager1.CurrentPageIndex - 1) * AspNetPager1.PageSize).Take(AspNetPager1.PageSize).ToList();
         rpAwards.DataBind();
     }
     protected void btnQuery_Click(object sender, EventArgs e)
