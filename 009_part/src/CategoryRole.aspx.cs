@@ -28,6 +28,8 @@ public partial class SystemManage_CategoryRole : System.Web.UI.Page
             DropDownListType1.DataTextField = "UserName";
             DropDownListType1.DataValueField = "ID";
             DropDownListType1.DataBind();
+            if (DropDownListType1.Items.Count > 0)
+                DropDownListType1_SelectedIndexChanged(DropDownListType1, EventArgs.Empty);
         }
     }
 
