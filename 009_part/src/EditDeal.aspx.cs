@@ -546,7 +546,14 @@ public class FlexPaper_EditDeal : System.Web.UI.Page
         if (freepage == 0)
             costread = 0;
 
-        int sharefolderid = int.Parse(this.RadioButtonListShareFolder.SelectedValue);
+        int sharefolderid = 0;
+        if (!int.TryParse(this.RadioButtonListShareFolder.SelectedValue, out sharefolderid))
+        {
+            Tools.Alert("请选择分享文件夹");
+            RadioButtonListShareFolder.Focus();
+            return;
+        }
+
 
         FlexPaperInfo FlexPaperInfo = FlexPaper.GetFlexPaperById(_id);
 
