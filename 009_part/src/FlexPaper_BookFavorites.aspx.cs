@@ -257,6 +257,7 @@ public partial class FlexPaper_BookFavorites : System.Web.UI.Page
 
          
         txtName.Text = "";
+        LoadBookFolder();
       
         LoadAwards();
     }
