@@ -38,7 +38,12 @@ public partial class FlexPaper_BookFolder : System.Web.UI.Page
     {
         string keyword = Common.Text.Tools.SqlNoHtml_Email(Server.HtmlEncode(this.txtName.Text.Trim()));
         IList<BookFolderViewInfo> list = new List<BookFolderViewInfo>();
-        list = HostControler.BaseDalControl.GetTopListByCondition<BookFolderViewInfo>(new BookFolderViewInfo(), int.MaxValue, string.Format(" Flag=0 and UserID='{0}'  ", Global.LoginUser.ID), " CreateTime asc ");
+        string condition = string.Format(" Flag=0 and UserID='{0}'  ", Global.LoginUser.ID);
+        if (!string.IsNullOrEmpty(keyword))
+        {
+            condition += string.Format(" and Name like '%{0}%' ", keyword);
+        }
+        list = HostControler.BaseDalControl.GetTopListByCondition<BookFolderViewInfo>(new BookFolderViewInfo(), int.MaxValue, condition, " CreateTime asc ");
         rpAwards.DataSource = list;
         rpAwards.DataBind();
     }
