@@ -207,6 +207,7 @@ public partial class FlexPaper_BookMark : System.Web.UI.Page
         txtAwardName.Text = "";
         txtAwardName.Focus();
         txtName.Text = "";
+        this.LoadBookFolder();
         this.LoadAwards();
     }
 }
