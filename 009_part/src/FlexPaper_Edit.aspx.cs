@@ -603,7 +603,7 @@ public partial class FlexPaper_Edit : System.Web.UI.Page
             }
         }
 
-        string pictureName = hdUpUpFile2.Value;
+        string pictureName = Path.GetFileName(hdUpUpFile2.Value);
         string fileName = hdUpUpFile.Value;
         if (_id == 0)
         {
@@ -695,6 +695,10 @@ public partial class FlexPaper_Edit : System.Web.UI.Page
         if (_flag == 0 || _flag == 4)
         {
             current = HostControler.BaseDalControl.GetObjectByPK<FlexPaperInfo>(_id);
+            if (current == null)
+            {
+                return;
+            }
             FlexPaperInfo update = new FlexPaperInfo();
             update.ID = current.ID;
             string tempFileName = HiddenID.Value;
@@ -793,6 +797,10 @@ public partial class FlexPaper_Edit : System.Web.UI.Page
         if (list.Count == 1)
         {
             current = list[0];
+        }
+        if (current == null)
+        {
+            return;
         }
         FlexPaperInfo_Temp temp = new FlexPaperInfo_Temp();
         temp.ID = current.ID;
