@@ -62,7 +62,7 @@ public partial class DownLoad_admin : System.Web.UI.Page
             return;
         }
         // Only role 9 or the user who owns the record may download.
-        if (Global.LoginUser.RoleID == 9 || userInfo.ID == FlexPaperEditor.UserID)
+        if (userInfo.RoleID == 9 || userInfo.ID == FlexPaperEditor.UserID)
         {
             string IP = Common.Web.IP.GetIPAddress();
             string opAdress = Request.RawUrl.ToString();
