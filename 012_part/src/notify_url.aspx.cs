@@ -129,8 +129,6 @@ public partial class notify_url : System.Web.UI.Page
                             }
                         }
                         Global.LoginUserReset();
-
-                        Response.Redirect("orderend.aspx");
                     }
                     else
                     {
