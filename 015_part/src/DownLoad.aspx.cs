@@ -332,6 +332,7 @@ public partial class DownLoad : System.Web.UI.Page
         }
         catch (Exception)
         {
+            throw;
         }
         finally
         {
