@@ -16,7 +16,7 @@ public partial class Error : System.Web.UI.Page
         {
             Exception last = (Exception)Session["SESSION_KEY_LAST_ERROR"];
             Common.Log.WebLogs.Add("ManageError", Global.LoginUser.ID.ToString(), "Web Error", last.Message, Common.Web.IP.GetIPAddress(), "", Request.RawUrl, "");
-            LabelErrorInfo.Text = Server.HtmlEncode(last.InnerException.Message);
+            LabelErrorInfo.Text = Server.HtmlEncode((last.InnerException ?? last).Message);
             Server.ClearError();
         }
         else if (Request["errmsg"] != null && Request["errmsg"] == "sqlserver")
