@@ -46,6 +46,7 @@ public partial class LoginByPost : System.Web.UI.Page
           Response.End();
           return;
         }
+        Session.Remove("imageverifierrandom");
       }
       string password_md5 = MD5Def.GetMD5(password, "utf-8");
       string password_md5_new = Hosts.GetMD5_New(password);
