@@ -193,6 +193,11 @@ using Common.Text;
                 Response.Write(string.Format("0;{0}", "请选择文件夹！"));
                 return;
             }
+            if (Global.LoginUser.IsGuest || uid != Global.LoginUser.ID.ToString())
+            {
+                Response.Write(string.Format("0;{0}", "用户ID错误！"));
+                return;
+            }
 
             
 
@@ -259,6 +264,11 @@ using Common.Text;
             if (string.IsNullOrEmpty(_p))
             {
                 Response.Write(string.Format("0;{0}", "文件夹名称不能为空！"));
+                return;
+            }
+            if (Global.LoginUser.IsGuest || uid != Global.LoginUser.ID.ToString())
+            {
+                Response.Write(string.Format("0;{0}", "用户ID错误！"));
                 return;
             }
            
@@ -371,6 +381,11 @@ using Common.Text;
             if (string.IsNullOrEmpty(uid))
             {
                 Response.Write(string.Format("0;{0}", "登录ID不能为空！"));
+                return;
+            }
+            if (Global.LoginUser.IsGuest || uid != Global.LoginUser.ID.ToString())
+            {
+                Response.Write(string.Format("0;{0}", "用户ID错误！"));
                 return;
             }
             string p = Request["p"];
