@@ -68,9 +68,9 @@ public class book_2 : System.Web.UI.Page
                 //评分成功，增加用户积分。
                 if (double.Parse(Global.BookScore_GetScore()) > 0 && Global.LoginUser.ID > 0)
                 {
-                    commentList = BaseDalControl.GetTopListByCondition(new BookScoreInfo(), 1,
-                    string.Format(" UserID='{0}' and docid='{1}' and datediff(day,createtime , '{2}') = 0   ", Global.LoginUser.ID, docid, DateTime.Now.ToString("yyyy-MM-dd")), " CreateTime desc ");
-                    if (commentList.Count < Global.BookScore_GetScoreDayLimit())
+                    commentList = BaseDalControl.GetTopListByCondition(new BookScoreInfo(), Convert.ToInt32(Global.BookScore_GetScoreDayLimit()) + 1,
+                    string.Format(" UserID='{0}' and datediff(day,createtime , '{1}') = 0   ", Global.LoginUser.ID, DateTime.Now.ToString("yyyy-MM-dd")), " CreateTime desc ");
+                    if (commentList.Count <= Global.BookScore_GetScoreDayLimit())
                     {
                         UserScoreInfo userScore = new UserScoreInfo();
                         userScore.UserID = Global.LoginUser.ID;
@@ -169,7 +169,7 @@ public class book_2 : System.Web.UI.Page
                         {4}
                     </td>
                 </tr>
-            </table>", c.PicUrl, c.IP, c.UserID, c.CreateTime.ToString("yyyy-MM-dd HH:mm"), Server.HtmlDecode(c.Comment.Replace("@black@", string.Format("<span class='blackwords'>{0}</span>", Global.BlackWordReplaceText()))), levelnext);
+            </table>", c.PicUrl, c.IP, c.UserID, c.CreateTime.ToString("yyyy-MM-dd HH:mm"), Server.HtmlEncode(Server.HtmlDecode(c.Comment)).Replace("@black@", string.Format("<span class='blackwords'>{0}</span>", Global.BlackWordReplaceText())), levelnext);
                     }
                     else
                     {
@@ -193,7 +193,7 @@ public class book_2 : System.Web.UI.Page
                         {4}
                     </td>
                 </tr>
-            </table>", c.PicUrl, c.UserName, c.UserID.ToString(), c.CreateTime.ToString("yyyy-MM-dd HH:mm"), Server.HtmlDecode(c.Comment.Replace("@black@", string.Format("<span class='blackwords'>{0}</span>", Global.BlackWordReplaceText()))), levelnext);
+            </table>", c.PicUrl, c.UserName, c.UserID.ToString(), c.CreateTime.ToString("yyyy-MM-dd HH:mm"), Server.HtmlEncode(Server.HtmlDecode(c.Comment)).Replace("@black@", string.Format("<span class='blackwords'>{0}</span>", Global.BlackWordReplaceText())), levelnext);
                     }
                     levelnext--;
                 }
@@ -1228,10 +1228,18 @@ public class book_2 : System.Web.UI.Page
     }
     protected void repList_ItemCommand2(object source, RepeaterCommandEventArgs e)
     {
+        if (Global.LoginUser.IsGuest)
+        {
+            Response.Redirect(Global.UrlRoot() + "Login.aspx");
+            return;
+        }
         int newsId = Convert.ToInt32(e.CommandArgument);
 
         if (e.CommandName == "del")
         {
+            UserMessageInfo delMsg = BaseDalControl.GetObjectByPK<UserMessageInfo>(newsId);
+            if (delMsg == null || (delMsg.FromUserID != Global.LoginUser.ID && Global.LoginUser.RoleID != 9 && (FlexPaperEditor == null || FlexPaperEditor.UserID != Global.LoginUser.ID)))
+                return;
             string sql = string.Format("delete UserMessage  where id = '{0}'", newsId);
 
             HostControler.SQLPlus.ExecuteNonQuery(CommandType.Text, new StringBuilder().Append(sql));
