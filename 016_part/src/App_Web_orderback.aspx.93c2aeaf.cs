@@ -99,8 +99,10 @@ public class OrderBack : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
                             }
                             WriteLog("财付通", "步骤2", "更新订单成功");
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            WriteLog("财付通", "步骤2", ex.ToString());
+                            throw;
                         }
                         //进行用户级别处理
                         if (UserScoreInfoList[0].RelID > 0)
@@ -147,7 +149,11 @@ public class OrderBack : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
 
                                 WriteLog("财付通", "步骤3", "更新用户级别成功");
                             }
-                            catch { }
+                            catch (Exception ex)
+                            {
+                                WriteLog("财付通", "步骤3", ex.ToString());
+                                throw;
+                            }
 
                         }
 
