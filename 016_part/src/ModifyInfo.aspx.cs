@@ -117,9 +117,14 @@ public partial class UserManage_ModifyInfo : System.Web.UI.Page
                 {
                     CheckBoxEmail.Checked = true; continue;
                 }
+                else if (s == "5")
+                {
+                    CheckBoxQQ.Checked = true; continue;
+                }
             }
 
-            ddlProvince.SelectedValue = user.Province ?? "";
+            if (ddlProvince.Items.FindByValue(user.Province ?? "") != null)
+                ddlProvince.SelectedValue = user.Province;
             if (string.IsNullOrEmpty(user.City ?? ""))
             {
                 ddlProvince.SelectedIndex = 0;
