@@ -157,9 +157,9 @@ if(us.Count>0)
                                     Global.GetUsersMsgInfo(true);
                                     WriteLog("支付宝", "步骤3", "更新用户级别成功");
                                 }
-                                catch
+                                catch (Exception ex)
                                 {
-
+                                    WriteLog("支付宝", "步骤4_2", "更新用户级别失败，订单号：" + order_no + "   " + ex.Message);
                                 }
                             }
    
