@@ -333,7 +333,7 @@ public partial class OrderReturnAlipay : System.Web.UI.Page
                             HostControler.BaseDalControl.Update<LogicLayer.Model.UserScoreInfo>(usUpdate);
                             WriteLog("支付宝", "步骤4", "更新交易号成功");
                             //更新用户级别
-                            if (us[0].RelID > 0)
+                            if (us[0].RelID > 0 && (trade_status == "TRADE_FINISHED" || trade_status == "TRADE_SUCCESS"))
                             {
                                 try
                                 {
