@@ -339,6 +339,7 @@ public partial class EU_UserManage_UserList : System.Web.UI.Page
         string extCondition = "";
         string strIsInstitutions = DropDownListIsInstitutions.SelectedValue;
         string usertype = DropDownListType.SelectedValue;
+        string usertype1 = DropDownListType1.SelectedValue;
 
         if (strIsInstitutions != "-1")
         {
@@ -349,6 +350,15 @@ public partial class EU_UserManage_UserList : System.Web.UI.Page
         {
             extCondition += string.Format(" {1} UserTypeID={0}", int.Parse(usertype), strIsInstitutions == "-1" ? "" : " and ");
 
+        }
+
+        if (usertype1 != "-1")
+        {
+            extCondition += string.Format(" {1} UserIdentityID={0}", int.Parse(usertype1), extCondition == "" ? "" : " and ");
+        }
+        if (_flag == 3)
+        {
+            extCondition += string.Format(" {0} Fax='1'", extCondition == "" ? "" : " and ");
         }
 
         int _rowCount = 0;
