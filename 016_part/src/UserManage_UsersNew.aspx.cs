@@ -160,9 +160,9 @@ public partial class UserManage_UsersNew : System.Web.UI.Page
 
         int role = -1;
 
-        // If parsing fails TryParse sets role to 0, not -1, so only a selected value of -1
-        // triggers the prompt.
-        int.TryParse(txtRole.SelectedValue.Trim(), out role);
+        // If parsing fails role is set back to -1, so an empty selection also triggers the
+        // prompt.
+        if (!int.TryParse(txtRole.SelectedValue.Trim(), out role)) role = -1;
 
         if (role == -1)
         {
