@@ -106,6 +106,8 @@ public partial class UserManage_UserScoreAwards : System.Web.UI.Page
         }
         catch
         {
+            Tools.Alert("请填写正确的积分变动数量！");
+            return;
         }
 
         string openType = RadioButtonListOpenType.SelectedValue;
