@@ -96,7 +96,12 @@ public partial class UserManage_UserSetScore : System.Web.UI.Page
             }
             double zhvalue = 0;
             try { zhvalue = double.Parse(txtName.Text.Trim()); }
-            catch { }
+            catch
+            {
+                Tools.Alert("充值金额格式错误！");
+                txtName.Focus();
+                return;
+            }
 
             item.Score = zhvalue;
             bool result = BaseDalControl.Update<UserScoreInfo>(item);
