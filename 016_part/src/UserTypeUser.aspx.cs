@@ -82,10 +82,15 @@ public partial class FlexPaper_UserTypeUser : System.Web.UI.Page
         string key = Server.HtmlEncode(txtName.Text.Trim());
         IList<LogicLayer.Model.BookUserGroupUserInfo> Infos = new List<LogicLayer.Model.BookUserGroupUserInfo>();
         int UsersCount = 0;
+        string where = string.Format(" where flag = 0 and usertypeid = '{0}'", _id);
+        if (key != "")
+        {
+            where += string.Format(" and UserName like '%{0}%'", key.Replace("'", "''"));
+        }
 
         DataTable dtBook = LogicLayer.BLL.FlexPaper.GetDataTable(
                "[Users]",
-               string.Format(" where flag = 0 and usertypeid = '{0}'", _id),
+               where,
                "Regdate desc",
                AspNetPager1.StartRecordIndex,
                AspNetPager1.PageSize,
