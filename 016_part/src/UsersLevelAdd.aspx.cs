@@ -139,6 +139,9 @@ public partial class FlexPaper_UsersLevelAdd : System.Web.UI.Page
         }
         catch
         {
+            Common.Text.Tools.Alert("级别所需金额请填写数字！");
+            txtScore.Focus();
+            return;
         }
 
         string BookPriceLimitStr = TextBoxBookPriceLimit.Text.Trim();
