@@ -219,9 +219,9 @@ public partial class UserManage_cz_apliy : System.Web.UI.Page
 
 
             string body = "";
-            // "N2" formats with two decimals and group separators, so 1234.5 becomes "1,234.50"
-            // under an invariant-like culture.
-            string price = totalprice.ToString("N2");
+            // "F2" with the invariant culture formats with two decimals and no group separators,
+            // so 1234.5 becomes "1234.50".
+            string price = totalprice.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
             string payment_type = "1";
             string v_url = Com.Alipay.Config2.Notify_url;//服务器异步通知页面路径
             string o_url = Com.Alipay.Config2.Return_url;//页面跳转同步通知页面路径
@@ -304,7 +304,7 @@ public partial class UserManage_cz_apliy : System.Web.UI.Page
             //商户网站唯一订单号
 
 
-            string total_fee = totalprice.ToString("N2");
+            string total_fee = totalprice.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
             //必填
 
             string seller_email = Com.Alipay.Config.Seller_email;
@@ -375,7 +375,7 @@ public partial class UserManage_cz_apliy : System.Web.UI.Page
             //商户网站唯一订单号
 
 
-            string total_fee = totalprice.ToString("N2");
+            string total_fee = totalprice.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
             //必填
 
             string seller_email = Com.Alipay.Config.Seller_email;
