@@ -123,7 +123,6 @@ public partial class notify_url : System.Web.UI.Page
                         } 
                     }
                     Global.LoginUserReset();
-                    Response.Redirect("orderend.aspx");
                 }
                  else if (Request.Form["trade_status"] == "TRADE_SUCCESS")
                 {
@@ -184,7 +183,6 @@ public partial class notify_url : System.Web.UI.Page
                         WriteLog("支付宝", "步骤4_1", "更新支付数据失败，订单号：" + out_trade_no);
                     }
                     Global.LoginUserReset();
-                    Response.Redirect("orderend.aspx");
                 }
                 else
                 {
