@@ -270,6 +270,10 @@ namespace Dalrizo.WebControls
             //向前台输出
             context.Response.Clear();
             context.Response.ClearHeaders();
+            HttpCookie responseCookie = new HttpCookie(sUid, sCode);
+            responseCookie.HttpOnly = true;
+            responseCookie.Expires = DateTime.MaxValue;
+            context.Response.Cookies.Set(responseCookie);
             context.Response.ContentType = "image/jpeg";
             image.Save(context.Response.OutputStream, System.Drawing.Imaging.ImageFormat.Jpeg);
             context.Response.End();
