@@ -202,7 +202,7 @@ namespace Dalrizo.WebControls
 			get
 			{
 				if(ViewState["IsShowPageInfo"] != null) return (bool)ViewState["IsShowPageInfo"];
-				else return false;
+				else return true;
 			}
 			set
 			{
