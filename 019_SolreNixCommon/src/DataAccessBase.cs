@@ -339,7 +339,7 @@ namespace SolreNix.Common
                 case "System.DateTime":
                     return FormatDateType(fieldValue.ToString());
                 default:
-                    return fieldValue.ToString(); ;
+                    return Convert.ToString(fieldValue, System.Globalization.CultureInfo.InvariantCulture); ;
             }
 
         }
@@ -503,8 +503,8 @@ namespace SolreNix.Common
             {
                 sSql = "SELECT t2.table_name as UseRefTableName ,t2.column_name as UseRefColumnName\r\n" +
                        "                        FROM User_Constraints t\r\n"+
-                       "                        left outer join User_Constraints t1 on t1.constraint_type = 'p'\r\n" +
-                       "                                     and t1.index_name = t.constraint_name\r\n" +
+                       "                        inner join User_Constraints t1 on t1.constraint_type = 'P'\r\n" +
+                       "                                     and t1.constraint_name = t.r_constraint_name\r\n" +
                        "                                     and t1.table_name = '" + EscapeSqlString(tableName.ToUpper()) + "'\r\n" +
                        "                        left outer join user_cons_columns t2 on t2.table_name = t.table_name \r\n"+
                        "                                    and t2.constraint_name =  t.constraint_name\r\n" +
@@ -610,7 +610,7 @@ namespace SolreNix.Common
             string sSql = null;
             if (DBHelper.database is Microsoft.Practices.EnterpriseLibrary.Data.Oracle.OracleDatabase)
             {
-                sSql = "select distinct (col.column_name) as OwnKeyName ,\r\n                r.table_name as RefKeyTableName,\r\n                r.column_name  as  RefKeyColumnName       \r\n                　　from\r\n                　　user_constraints con,\r\n                　　user_cons_columns col,\r\n                　　 (select t2.table_name,\r\n                             t2.column_name,\r\n                             t1.r_constraint_name\r\n                             　　from user_constraints t1,\r\n                             user_cons_columns t2                 \r\n                             　　where t1.r_constraint_name = t2.constraint_name\r\n                             　　and t1.table_name ='" + EscapeSqlString(tableName) + "'" +
+                sSql = "select distinct (col.column_name) as OwnKeyName ,\r\n                r.table_name as RefKeyTableName,\r\n                r.column_name  as  RefKeyColumnName       \r\n                　　from\r\n                　　user_constraints con,\r\n                　　user_cons_columns col,\r\n                　　 (select t2.table_name,\r\n                             t2.column_name,\r\n                             t1.r_constraint_name\r\n                             　　from user_constraints t1,\r\n                             user_cons_columns t2                 \r\n                             　　where t1.r_constraint_name = t2.constraint_name\r\n                             　　and t1.table_name ='" + EscapeSqlString(tableName.ToUpper()) + "'" +
                               "                    \r\n                             　　) r\r\n                　　where con.constraint_name = col.constraint_name\r\n                　　and con.r_constraint_name = r.r_constraint_name\r\n                　　and con.table_name = ";
             }
             else
@@ -764,6 +764,8 @@ namespace SolreNix.Common
                     foreach (DataRow dr in dsSave.Tables[i].Rows)
                     {
                         sSql = "";
+                        if (dr.RowState == DataRowState.Deleted)
+                            continue;
                         switch (Convert.ToInt32(dr["RowStatus"].ToString().Trim()))
                         {
                             case (int)SaveStatus.Insert:
@@ -861,7 +863,7 @@ namespace SolreNix.Common
                         }
 
                         if (DBHelper.database is Microsoft.Practices.EnterpriseLibrary.Data.Oracle.OracleDatabase)
-                            sSaveSql += "end; ";
+                            sSaveSql = sSaveSql == "begin " ? "" : sSaveSql + "end; ";
                         if (!string.IsNullOrEmpty(sSaveSql))
                         {
                             DBHelper.ExecuteSql(sSaveSql, dcTnx);
