@@ -9,6 +9,7 @@ namespace SolreNix.DictionaryAccess
     public class CacheManager
     {
         static Dictionary<string, object> objectCacheContainers = new Dictionary<string, object>();
+        private static readonly object cacheLock = new object();
 
         /// <summary>
         /// Returns null both for a missing key and for a key stored with a null value. Key must be
@@ -16,10 +17,14 @@ namespace SolreNix.DictionaryAccess
         /// </summary>
         public static object Get(string Key)
         {
-            if (objectCacheContainers.ContainsKey(Key.Trim()))
-                return objectCacheContainers[Key.Trim()];
-            else
-                return null;
+            lock (cacheLock)
+            {
+                if (objectCacheContainers.ContainsKey(Key.Trim()))
+                    return objectCacheContainers[Key.Trim()];
+                else
+                    return null;
+            }
+
 
         }
 
@@ -30,14 +35,17 @@ namespace SolreNix.DictionaryAccess
         /// </summary>
         public static void Set(string Key, object Instance)
         {
-            if (objectCacheContainers == null)
-                objectCacheContainers = new Dictionary<string, object>();
-
-            if (objectCacheContainers.ContainsKey(Key.Trim()))
+            lock (cacheLock)
             {
-                objectCacheContainers.Remove(Key.Trim());
+                if (objectCacheContainers == null)
+                    objectCacheContainers = new Dictionary<string, object>();
+
+                if (objectCacheContainers.ContainsKey(Key.Trim()))
+                {
+                    objectCacheContainers.Remove(Key.Trim());
+                }
+                objectCacheContainers.Add(Key.Trim(), Instance);
             }
-            objectCacheContainers.Add(Key.Trim(), Instance);
         }
     }
 
