@@ -131,6 +131,8 @@ namespace SolreNix.DictionaryAccess
                     items = new Dictionary<string, FieldResDicInfo>();
                     Services.IFieldResDic iFieldResDic = UContainer.Resolve<Services.IFieldResDic>();
                     IDataReader drInfo = iFieldResDic.GetFieldResDicInfosReader(tableCode.Trim(), culture.Trim());
+                    try
+                    {
                     while (drInfo.Read())
                     {
                         FieldResDicInfo fieldResDicInfo = null;
@@ -140,12 +142,12 @@ namespace SolreNix.DictionaryAccess
                         {
                             fieldResDicInfo = dicFieldResDicInfo[tableCode.Trim() + "." + drInfo["vFieldCode"].ToString().Trim() + "." + culture.Trim()];
                         }
-                        // A cached null entry is treated as missing: the row is filled and Add is
-                        // called again, which throws for a key that already exists.
+                        // A cached null entry is treated as missing: the row is filled and the
+                        // cached entry is replaced.
                         if (fieldResDicInfo == null)
                         {
                             fieldResDicInfo = FillFieldResDicInfo(drInfo);
-                            dicFieldResDicInfo.Add(tableCode.Trim() + "." + drInfo["vFieldCode"].ToString().Trim() + "." + culture.Trim(), fieldResDicInfo);
+                            dicFieldResDicInfo[tableCode.Trim() + "." + drInfo["vFieldCode"].ToString().Trim() + "." + culture.Trim()] = fieldResDicInfo;
                         }
                         if (fieldResDicInfo != null)
                         {
@@ -154,7 +156,11 @@ namespace SolreNix.DictionaryAccess
                             items.Add(tableCode.Trim() + "." + drInfo["vFieldCode"].ToString().Trim() + "." + culture.Trim(), fieldResDicInfo);
                         }
                     }
-                    drInfo.Close();
+                    }
+                    finally
+                    {
+                        drInfo.Close();
+                    }
                 }
             }
             catch (Exception ex)
