@@ -17,12 +17,16 @@ namespace SolreNix.DictionaryAccess
         /// </summary>
         private static Dictionary<string,CVoucherListItemInfo> dicVoucherListItemInfo;
 
+        private static readonly object cacheLock = new object();
+
         /// <summary>
         /// A null argument throws on Trim. A missing item caches null, and that null is returned
         /// from then on.
         /// </summary>
         internal static CVoucherListItemInfo GetVoucherListItemInfo(string id, string itemCode)
 		{
+			lock (cacheLock)
+			{
 			if (dicVoucherListItemInfo == null)
 			{
 				dicVoucherListItemInfo = new Dictionary<string, CVoucherListItemInfo>();
@@ -32,6 +36,7 @@ namespace SolreNix.DictionaryAccess
                      (out CVoucherListItemInfo data) => dicVoucherListItemInfo.TryGetValue(id.Trim() + "." + itemCode.Trim(), out data),
                      () => GetVoucherListItemInfoFromDB(id.Trim(), itemCode.Trim()),
                      data => dicVoucherListItemInfo.Add(id.Trim() + "." + itemCode.Trim(), data));
+			}
 		}
 
         internal static CVoucherListItemInfo GetVoucherListItemInfoFromDB(
@@ -72,9 +77,12 @@ namespace SolreNix.DictionaryAccess
 
 			try
 			{
+				lock (cacheLock)
+				{
 				if (dicVoucherListItemInfo == null)
 				{
 					dicVoucherListItemInfo = new Dictionary<string, CVoucherListItemInfo>();
+				}
 				}
 
 				// A blank id skips the query and returns null, not an empty list.
@@ -87,6 +95,8 @@ namespace SolreNix.DictionaryAccess
 					while (pDR.Read())
 					{
 						CVoucherListItemInfo voucherListItemInfo = null;
+						lock (cacheLock)
+						{
 						// Reuses a cached item so the list and single lookups share the same
 						// instances.
 						if (dicVoucherListItemInfo.ContainsKey(id.Trim()	+ "." + pDR["vItemCode"].ToString().Trim()))
@@ -97,14 +107,14 @@ namespace SolreNix.DictionaryAccess
 						}
 
 						// This also covers a key cached as null by a failed single lookup; that
-						// key is already present, so the Add below throws ArgumentException.
+						// entry is replaced below.
 						if (voucherListItemInfo == null)
 						{
 							voucherListItemInfo = FillListItemInfo(pDR);
-							// Two rows with the same item code in one result also throw here on
-							// the duplicate key.
-							dicVoucherListItemInfo.Add(id.Trim()+ "." 
-								+ pDR["vItemCode"].ToString().Trim(), voucherListItemInfo);
+
+							dicVoucherListItemInfo[id.Trim()+ "." 
+								+ pDR["vItemCode"].ToString().Trim()] = voucherListItemInfo;
+						}
 						}
 
 						// Always true at this point, because FillListItemInfo either returns an
