@@ -125,7 +125,7 @@ namespace ValvoNix.Web.UI.WebControls
 			{
 				// With AutoPostBack the client click handler runs first, then the postback call
 				// with an empty argument.
-				this.htmlInputButton.Attributes.Add("onClick",this.ClickFunc + Page.GetPostBackEventReference(this,""));
+				this.htmlInputButton.Attributes.Add("onClick",this.ClickFunc + ";" + Page.GetPostBackEventReference(this,""));
 			}
 			else if (this.ClickFunc!="")
 			{
