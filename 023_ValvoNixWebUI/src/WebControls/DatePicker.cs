@@ -41,6 +41,7 @@ namespace ValvoNix.Web.UI.WebControls
         }
 
         private Language _currentLanguage = Language.RU;
+        private bool _languageSet = false;
         private HtmlInputText pDataBox = new HtmlInputText();
         string m_sRequiredErrorMessage;
         #endregion
@@ -293,10 +294,11 @@ namespace ValvoNix.Web.UI.WebControls
         {
             get
             {
-                // The getter always derives the language from the current thread culture and
-                // overwrites the stored field, so a value given through the setter is never
-                // returned. Any culture other than zh-CN or en-US maps to RU, and FR is never
-                // produced.
+                // Until a language is given through the setter, the getter derives it from the
+                // current thread culture. Any culture other than zh-CN or en-US maps to RU, and FR
+                // is never produced that way.
+                if (_languageSet)
+                    return _currentLanguage;
                 switch (Thread.CurrentThread.CurrentCulture.Name.ToUpper())
                 {
                     case "ZH-CN":
@@ -317,6 +319,7 @@ namespace ValvoNix.Web.UI.WebControls
             set
             {
                 _currentLanguage = value;
+                _languageSet = true;
             }
         }
         #endregion
