@@ -11,9 +11,9 @@ namespace ValvoNix.Web.UI.WebControls
 
         internal static string GetControlStyle(Unit Width, CssStyleCollection Style)
         {
-            // The width value is always written as a percentage whatever its unit, so 200px gives
-            // "width:200%;".
-            string strStyle = "width:" + Width.Value + "%;";
+            // The width value is written with its own unit, so 200px gives
+            // "width:200px;".
+            string strStyle = "width:" + Width.ToString() + ";";
 
             foreach (string strStyleName in Style.Keys)
             {
