@@ -21,9 +21,9 @@ namespace ValvoNix.Web.UI.WebControls
 
 		internal static string GetControlStyle(Unit Width, CssStyleCollection Style)
 		{
-			// Only the numeric part of Width is written, with no unit, so 200px becomes
-			// "width:200;".
-			string style = "width:" + Width.Value + ";";
+			// Width is written with its unit, so 200px becomes
+			// "width:200px;".
+			string style = "width:" + Width.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";";
 			foreach (string key in Style.Keys)
 				style = style + key + ":" + Style[key] + ";";
 			return style;
