@@ -99,7 +99,7 @@ namespace ValvoNix.Web.UI.WebControls
 			pOutPut.Write("<Script Language=\"JavaScript\">");
 			// The trailing comma left by the accumulated entries is trimmed so the array literal
 			// stays valid.
-			pOutPut.Write("m_accesskeys = m_accessKeys.concat([" + sb.ToString().TrimEnd(trimChars) + "]);");
+			pOutPut.Write("m_accessKeys = m_accessKeys.concat([" + sb.ToString().TrimEnd(trimChars) + "]);");
 			pOutPut.Write("</Script>");
 			// The key listener is registered once per page, however many menus emit shortcut
 			// entries.
