@@ -75,9 +75,9 @@ namespace ValvoNix.Web.UI.WebControls
             if (this.Page != null)
             {
                 // The include key gets a new Guid on every call, so ASP.NET never treats two
-                // includes as duplicates. The script is registered only on the first, non-postback
-                // request.
-                if ((!this.Page.IsPostBack)&&(!String.IsNullOrEmpty(ScriptPath)))
+                // includes as duplicates. The script is registered on every request, postbacks
+                // included.
+                if (!String.IsNullOrEmpty(ScriptPath))
                     this.Page.ClientScript.RegisterClientScriptInclude("CMDS" + Guid.NewGuid(), ScriptPath);
                 // Children not used by the current ButtonType are removed after
                 // CreateChildControls has added them all. The hidden key field stays only in
@@ -148,7 +148,7 @@ namespace ValvoNix.Web.UI.WebControls
                             {
                                 if (!String.IsNullOrEmpty(lsID))
                                 {
-                                    if (!lsKeyValues.Contains(lsID))
+                                    if (Array.IndexOf(lsKeyValues.Split(',', '|'), lsID) < 0)
                                     {
                                         if (!String.IsNullOrEmpty(lsKeyValues))
                                             lsKeyValues += ",";
@@ -194,6 +194,8 @@ namespace ValvoNix.Web.UI.WebControls
                 // JavaScript-encoded so quotes in them cannot break the script.
                 if (!String.IsNullOrEmpty(NavTarget))
                 {
+                    if (!String.IsNullOrEmpty(lsFinalNavigateUrl) && lsFinalNavigateUrl.StartsWith("~"))
+                        lsFinalNavigateUrl = this.ResolveUrl(lsFinalNavigateUrl);
                     this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), this.ID + "_ClientNavigateUrl", "window.parent.frames['" + HttpUtility.JavaScriptStringEncode(msNavTarget) + "'].location = '" + HttpUtility.JavaScriptStringEncode(lsFinalNavigateUrl) + "';", true);
                 }
                 else
@@ -211,9 +213,9 @@ namespace ValvoNix.Web.UI.WebControls
             string loStr = "\r\n                <script language='javascript'>\r\n                function " + this.ID + "_Disabled(tbDisabled){\r\n                    DisabledButton("
                          + "tbDisabled,'" + this.ClientID + "','" + moLinkButton.ClientID + "','" + moLinkButton.ClientID + "','" + moImgButton.ClientID
                          + "')\r\n                }\r\n                </script>\r\n            ";
-            // The registration key is fixed per control type, so only the first instance on a page
-            // that reaches this call gets its block emitted.
-            this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "DisabledClient", loStr);
+            // The registration key includes the client ID, so every instance on a page gets its
+            // own block emitted.
+            this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "DisabledClient" + this.ClientID, loStr);
         }
 
 
