@@ -93,8 +93,8 @@ public partial class UserControl_ADS : System.Web.UI.UserControl
                 string urlstr = Common.Text.ShareUrl.IDEncryTo(ListID);
 
                 images.Add(i + 1, GetUrl(list[i].ImagePath));
-                // Trim throws if an ad has a null Url.
-                string AdUrl = list[i].Url.Trim();
+                // A null Url is treated as an empty link.
+                string AdUrl = (list[i].Url ?? "").Trim();
                 // Absolute http links are routed through ADMiddle.aspx with an encoded list ID,
                 // and relative links are kept as they are.
                 if (AdUrl.ToLower().Contains("http:"))
