@@ -68,8 +68,8 @@ public partial class UserControl_LeftMenu : System.Web.UI.UserControl
             firstList.Add(info);
         }
 
-        // Throws if the user has no first-level menus; otherwise the first one is the default.
-        this._curFunc = fmenu[0];
+        // Null if the user has no first-level menus; otherwise the first one is the default.
+        this._curFunc = fmenu.Count > 0 ? fmenu[0] : null;
 
         string r = Request.Url.AbsoluteUri.ToLower().Replace(Global.UrlRoot().ToLower(), "");
 
