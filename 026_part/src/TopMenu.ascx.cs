@@ -67,7 +67,7 @@ public partial class UserControl_TopMenu : System.Web.UI.UserControl
                     }
                 }
                 //获取选择的一级菜单链接
-                if (topFunctions[i].URL.ToLower() == urlstr)
+                if (topFunctions[i].URL != null && topFunctions[i].URL.ToLower() == urlstr)
                 {
                     // Kept in the session so the last selected top menu stays highlighted on pages
                     // that are not top-level themselves.
