@@ -296,7 +296,7 @@ public partial class DownLoad : System.Web.UI.Page
             // The timeout is 100 hours, which gives 360000 seconds for large or slow downloads.
             int timeOut = Convert.ToInt16(100);//正整数,换为最大的数小时
             Server.ScriptTimeout = timeOut * 60 * 60;
-            string _browserType = Request.ServerVariables["http_user_agent"].ToLower();
+            string _browserType = (Request.ServerVariables["http_user_agent"] ?? "").ToLower();
             string _filename = filename;
             // Browsers other than Firefox receive a UTF-8 URL-encoded file name so that non-ASCII
             // names survive the header.
@@ -334,6 +334,7 @@ public partial class DownLoad : System.Web.UI.Page
         }
         catch (Exception)
         {
+            throw;
         }
         finally
         {
