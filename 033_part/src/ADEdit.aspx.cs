@@ -228,7 +228,8 @@ public partial class SystemManage_ADEdit : System.Web.UI.Page
                 int start = ViewImagePath.LastIndexOf(".");
                 if (start > 0)
                 {
-                    string ViewImagePathType = ViewImagePath.Substring(start);
+                    string ViewImagePathType = ViewImagePath.Substring(start).ToLower();
+                    txtImagePath.Text = ViewImagePath;
                     string ViewImagePathType2 = ".jpg/.gif/.bmp/.png/.swf";
                     // The extension is matched as a substring of the allowed list, so ".jpg" is
                     // found in ".jpg/.gif/.bmp/.png/.swf".
@@ -244,7 +245,7 @@ public partial class SystemManage_ADEdit : System.Web.UI.Page
                         }
                         string viewUrl = HttpUtility.HtmlEncode(prefix + ViewImagePath);
                         // Flash files get a lazy-load placeholder instead of an img tag.
-                        if (ViewImagePath.IndexOf(".swf") == -1)
+                        if (ViewImagePath.ToLower().IndexOf(".swf") == -1)
                         {
                             lblShow.Text = "<a href='" + viewUrl + "' target='_blank'><img src='" + viewUrl + "' style='max-width:700px;max-height:100px;'/></a>";
                         }
@@ -405,6 +406,7 @@ public partial class SystemManage_ADEdit : System.Web.UI.Page
         _ad.RegTime = DateTime.Now;
         _ad.ListID = System.Convert.ToInt32(ListID);
         _ad.Width = AdWidth;
+
         _ad.Height = AdHeight;
         // Picture ads drop any code. Flash and code ads keep the code text.
         if (DropDownListType.SelectedValue == "0")
