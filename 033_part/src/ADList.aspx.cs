@@ -170,13 +170,21 @@ public partial class SystemManage_ADList : System.Web.UI.Page
         DateTime? FromTime = null;
         if (!string.IsNullOrEmpty(DTF))
         {
-            FromTime = Convert.ToDateTime(DTF);
+            DateTime parsedFrom;
+            if (DateTime.TryParse(DTF, out parsedFrom))
+            {
+                FromTime = parsedFrom;
+            }
         }
 
         DateTime? ToTime = null;
         if (!string.IsNullOrEmpty(DTT))
         {
-            ToTime = Convert.ToDateTime(DTT);
+            DateTime parsedTo;
+            if (DateTime.TryParse(DTT, out parsedTo))
+            {
+                ToTime = parsedTo;
+            }
         }
 
         string condition = "";
