@@ -54,13 +54,25 @@ public partial class FuncRoleManage_FunctionList : System.Web.UI.Page
 
         // Offers the whole tree from ID 1 as parent choices for each row.
         IList<FunctionsInfo> list = Functions.GetFuncTreeByFunctionId(1);
+        List<string> excluded = new List<string>();
+        excluded.Add(hdnID.Value);
+        bool removed = false;
         for (int i = 0; i < list.Count; i++)
         {
-            // Drops the row itself and its direct children so a node cannot be moved under itself
-            // or a child; deeper descendants stay listed. i-- keeps the loop on the item that
-            // shifted into the removed slot.
-            if ((list[i].FunctionID.ToString() == hdnID.Value) || (list[i].ParentID.ToString() == hdnID.Value))
+            // Drops the row itself and all its descendants so a node cannot be moved under itself
+            // or any node below it. i-- keeps the loop on the item that shifted into the removed
+            // slot; passes repeat until nothing more is removed.
+            if ((list[i].FunctionID.ToString() == hdnID.Value) || excluded.Contains(list[i].ParentID.ToString()))
+            {
+                excluded.Add(list[i].FunctionID.ToString());
                 list.RemoveAt(i--);
+                removed = true;
+            }
+            if (i == list.Count - 1 && removed)
+            {
+                removed = false;
+                i = -1;
+            }
         }
 
         BindControl.BindList(ddlParent, list, "FunctionName", "FunctionID", false);
@@ -197,7 +209,8 @@ public partial class FuncRoleManage_FunctionList : System.Web.UI.Page
                 newParentId = int.Parse(ddlParent.SelectedValue);//如果修改了父节点，则修改节点的父节点到选定值
 
             string errorMsg = string.Empty;
-            string imagePath = string.Empty;
+            // Keeps the stored image file name unless it is deleted or replaced below.
+            string imagePath = img.ImageUrl.IndexOf('.') != -1 ? Path.GetFileName(img.ImageUrl) : string.Empty;
             if (chkDel.Checked)
             {
                 if (img.ImageUrl.IndexOf('.') != -1)
@@ -206,14 +219,13 @@ public partial class FuncRoleManage_FunctionList : System.Web.UI.Page
                 }
                 imagePath = string.Empty;
             }
-            // Reads the page-level upload control, not this row's fileUpload, so every row gets
-            // the same new image.
-            if (!string.IsNullOrEmpty(fuUpload.PostedFile.FileName))
+            // Reads this row's own upload control, so each row gets only its own new image.
+            if (fileUpload != null && fileUpload.HasFile)
             {
                 string[] fileExts = { ".jpg", ".gif", ".png" };
                 int maxSize = int.Parse(ConfigurationManager.AppSettings["FileSize"]) * 1024 * 1024;
                 string folder = Server.MapPath("../Upload/FuncRoleManage/");
-                bool isSuccess = FileOperation.UploadFile(fuUpload.PostedFile, fileExts, maxSize, folder, ref errorMsg);
+                bool isSuccess = FileOperation.UploadFile(fileUpload.PostedFile, fileExts, maxSize, folder, ref errorMsg);
                 if (isSuccess)
                     imagePath = errorMsg;
                 else

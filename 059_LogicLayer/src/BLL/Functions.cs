@@ -131,13 +131,14 @@ namespace LogicLayer.BLL
         }
 
         /// <summary>
-        /// 修改功能，imagePath 为空时保留原图片，result 为提示信息
+        /// 修改功能，imagePath 为空时清除图片，result 为提示信息
         /// </summary>
         public static bool Update(int functionId, string name, string description, string url, string expandUrl, string imagePath, string parentId, string orderId, bool isDisplay, ref string result)
         {
             FunctionsInfo info = new FunctionsInfo();
             info.FunctionID = functionId;
-            if (!Fill(info, name, description, url, expandUrl, string.IsNullOrEmpty(imagePath) ? null : imagePath, parentId, orderId, isDisplay, ref result))
+            if (!Fill(info, name, description, url, expandUrl, imagePath, parentId, orderId, isDisplay, ref result))
+
             {
                 return false;
             }
