@@ -77,7 +77,7 @@ public partial class MessageManage_MessageAdd : System.Web.UI.Page
         int newMsgID = HostControler.BaseDalControl.Insert(msg);//添加新消息
         if (newMsgID > 0)
         {
-            Tools.ExeScript("if(confirm('发布成功！是否继续添加？'))window.location.href='TaskAdd.aspx?f=" + this._flag + "';else window.location.href='MessageList.aspx?f=" + this._flag + "';");
+            Tools.ExeScript("if(confirm('发布成功！是否继续添加？'))window.location.href='MessageAdd.aspx?f=" + this._flag + "';else window.location.href='MessageList.aspx?f=" + this._flag + "';");
         }
         else
         {
