@@ -233,8 +233,9 @@ public partial class MessageManage_MessageList : System.Web.UI.Page
         if (this._flag == 1 || this._flag == 2)
         {
 
-            str = string.Format(@"update news set istop = 0  
-                        where userid = '{0}'", Global.LoginUser.ID);
+            str = string.Format(@"update news set NewsFlag = 1  
+                        where userid = '{0}' and CategoryID in (select ID from NewsCategory where Type = '{1}')", Global.LoginUser.ID, this._flag);
+
 
 
         }
@@ -299,10 +300,10 @@ public partial class MessageManage_MessageList : System.Web.UI.Page
                 else
                 {
                     MessageInfo temp = HostControler.BaseDalControl.GetObjectByPK<MessageInfo>(ID);
-                    MessageInfo info = new MessageInfo();
-                    info.ID = ID;
-                    info.Flag = 1;
-                    flag = HostControler.BaseDalControl.Update(info);
+                    string sql = string.Format(@"update message set DeleteList = isnull(DeleteList,'') + ',{0}' where ID = {1} and systype <> 2;
+                        update message set Flag = 1 where ID = {1} and systype = 2", Global.LoginUser.ID, ID);
+                    HostControler.SQLPlus.ExecuteNonQuery(CommandType.Text, new StringBuilder().Append(sql));
+                    flag = true;
                 }
                 if (flag)
                 {
