@@ -111,7 +111,7 @@ public partial class DownLoad : System.Web.UI.Page
                 return;
             }
             ui = HostControler.BaseDalControl.GetObjectByPK<UsersInfo>(Global.LoginUser.ID);
-            if (ui.Score < this.FlexPaperEditor.Cost && !_isrepeat)
+            if (ui.Score < this.FlexPaperEditor.Cost && !_isrepeat && !_isfreedwon)
             {
                 Common.Text.Tools.Alert("您的余额不足，无法下载！");
                 return;
