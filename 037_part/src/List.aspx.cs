@@ -170,12 +170,12 @@ public class List : System.Web.UI.Page, System.Web.SessionState.IRequiresSession
             // Must run after BindCategory, which fills the session values read here; on a postback
             // BindCategory does not run and the values come from the earlier request.
             Session["currentUrl"] = Request.RawUrl;
-            title2 = Session["nav3_"].ToString();
+            title2 = Convert.ToString(Session["nav3_"]);
 
             // Falls back to the category title plus fixed words when the category has no direct
             // children to use as keywords.
-            this.Literalkeywords.Text = string.Format(@"<meta name=""keywords"" content=""{0}"" />", (Session["keywords"].ToString() == "" ? Session["title"].ToString() + ",下载,资料,资源" : Session["keywords"].ToString()));
-            this.LiteralDescription.Text = string.Format(@"<meta name=""description"" content=""{0}"" />", Global.WebSite_Name() + "，在这里您可以分享和下载" + Session["title"].ToString() + "相关的资料和资源。");
+            this.Literalkeywords.Text = string.Format(@"<meta name=""keywords"" content=""{0}"" />", (Convert.ToString(Session["keywords"]) == "" ? Convert.ToString(Session["title"]) + ",下载,资料,资源" : Convert.ToString(Session["keywords"])));
+            this.LiteralDescription.Text = string.Format(@"<meta name=""description"" content=""{0}"" />", Global.WebSite_Name() + "，在这里您可以分享和下载" + Convert.ToString(Session["title"]) + "相关的资料和资源。");
     }
     /// <summary>
     /// Node codes are built from 5-character segments, one per level, so a code of length 10 is a
@@ -272,7 +272,7 @@ public class List : System.Web.UI.Page, System.Web.SessionState.IRequiresSession
         {
             // When second-level categories exist under the current top-level segment, they replace
             // the sibling list bound just above.
-            if (bookCategoryInfo.NodeCode.Length==10 && bookCategoryInfo.NodeCode.IndexOf(nodecode.Substring(0,5)) == 0)
+            if (nodecode.Length >= 5 && bookCategoryInfo.NodeCode.Length==10 && bookCategoryInfo.NodeCode.IndexOf(nodecode.Substring(0,5)) == 0)
             {
                 list1.Add(bookCategoryInfo);
             }
@@ -416,7 +416,9 @@ public class List : System.Web.UI.Page, System.Web.SessionState.IRequiresSession
             LabelDuration.Text = "用时:" + (DateTime.Now - dt1).Milliseconds.ToString() + "ms";
             // Without filters the total comes from the category's stored book count, not from the
             // count returned by the query.
-            recordCount = int.Parse(hiddenbcount.Value);
+            int storedCount;
+            if (int.TryParse(hiddenbcount.Value, out storedCount))
+                recordCount = storedCount;
             AspNetPager1.UrlRewritePattern = @"c-%id%.html?page={0}";
         }
         else
