@@ -434,7 +434,7 @@ where shouru>0", whereString, uname);
                 string wn = @" and CreateDate < '" + dt.Rows[0]["d"].ToString() + "'";
               
                 string wn1 = wn + filterString;
-                if (wn1.Length > 0) wn1 = " where " + wn1.Substring(5);
+                if (wn1.Length > 0) wn1 = " where flag = 0 and " + wn1.Substring(5);
                 string sql = string.Format(@"select count(id) as c from book {0} ", wn1);
                 try
                 {
@@ -501,7 +501,8 @@ where shouru>0", whereString, uname);
         for (int i = 0; i < dt.Rows.Count; i++)
         {
             DataRow dr = dt.Rows[i];
-            urlstr += string.Format(@"<a href='{0}' target='_blank'>{0}</a>{1}", Global.UrlRoot() + dr["actioncontent"].ToString().TrimStart('/'), (i < dt.Rows.Count - 1 ? "<br/>" : ""));
+            urlstr += string.Format(@"<a href='{0}' target='_blank'>{0}</a>{1}", Global.UrlRoot() + dr["actioncontent"].ToString().TrimStart('/'), (i
+ < dt.Rows.Count - 1 ? "<br/>" : ""));
         }
         return urlstr;
     }
@@ -815,7 +816,7 @@ inner join users as u2 on u2.id = d.userid) as c ", whereString);
              {
                  string wn = @" and CreateDate < '" + dt.Rows[0]["d"].ToString() + "'";
                 string wn1 = wn + filterString;
-                 if (wn1.Length>0) wn1=" where "+wn1.Substring(5);
+                 if (wn1.Length>0) wn1=" where flag = 0 and "+wn1.Substring(5);
                  string sql2 = string.Format(@"select count(id) as c from book {0} ",wn1);
                  try
                  {
