@@ -90,13 +90,18 @@ public partial class MessageManage_Message : System.Web.UI.Page
         {
             strWhere += string.Format(" and Subject like '%{0}%'", Subject.Replace("'", "‘"));
         }
-        if (StartDate != string.Empty)
+        if (Content != string.Empty)
         {
-            strWhere += string.Format(" and CreateTime >='{0}'", DateTime.Parse(StartDate).ToString("yyyy-MM-dd"));
+            strWhere += string.Format(" and Content like '%{0}%'", Content.Replace("'", "‘"));
         }
-        if (EndDate != string.Empty)
+        DateTime dtStart, dtEnd;
+        if (StartDate != string.Empty && DateTime.TryParse(StartDate, out dtStart))
         {
-            strWhere += string.Format(" and CreateTime < '{0}'", DateTime.Parse(EndDate).AddDays(1).ToString("yyyy-MM-dd"));
+            strWhere += string.Format(" and CreateTime >='{0}'", dtStart.ToString("yyyy-MM-dd"));
+        }
+        if (EndDate != string.Empty && DateTime.TryParse(EndDate, out dtEnd))
+        {
+            strWhere += string.Format(" and CreateTime < '{0}'", dtEnd.AddDays(1).ToString("yyyy-MM-dd"));
         }
 
         int count = 0;
