@@ -53,7 +53,7 @@ public partial class MessageView : System.Web.UI.Page
                     {
                         if(("," + minfo.ReaderList + ",").IndexOf("," + Global.LoginUser.ID.ToString() + ",") ==-1)
                         {
-                            info.ReaderList += Global.LoginUser.ID.ToString() + ",";
+                            info.ReaderList = minfo.ReaderList + Global.LoginUser.ID.ToString() + ",";
                         }
 
                     }
