@@ -126,10 +126,12 @@ public class api_auth_sinacallback : Page, IRequiresSessionState
                                 };
                                 HostControler.BaseDalControl.Insert<MessageInfo>(regMessage);
                             }
+                            string regReturnUrl = "../index.aspx";
                             if (base.Session["currentUrl"] != null)
                             {
-                                base.Session["currentUrl"].ToString();
+                                regReturnUrl = base.Session["currentUrl"].ToString();
                             }
+                            base.Response.Redirect(regReturnUrl, false);
                         }
                         catch
                         {
