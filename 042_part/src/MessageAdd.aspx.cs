@@ -120,8 +120,8 @@ public partial class MessageManage_MessageAdd : System.Web.UI.Page
         NewsInfoModel.NewsContent = strContent;
         NewsInfoModel.IsDisplay = iDisplay;
         NewsInfoModel.NewsFlag = 0;
-        // The order number is checked but 0 is stored.
-        NewsInfoModel.OrderID = 0;
+        // The checked order number is stored.
+        NewsInfoModel.OrderID = int.Parse(strOrderID);
         NewsInfoModel.Keywords = "";
 
         NewsInfoModel.UserID = Global.LoginUser.ID;
