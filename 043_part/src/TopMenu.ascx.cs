@@ -76,9 +76,8 @@ public class UserControl_TopMenu : System.Web.UI.UserControl
                     }
                 }
                 // Compared with the query string dropped, lower-cased, and with the site root
-                // stripped. A top entry still without a URL would throw here, since ToLower is
-                // called on it.
-                if (topMenus[i].URL.ToLower() == pageUrl)
+                // stripped. A top entry still without a URL is skipped here.
+                if (!string.IsNullOrEmpty(topMenus[i].URL) && topMenus[i].URL.ToLower() == pageUrl)
                 {
                     Session["currentTopUrl"] = pageUrl;
                 }
