@@ -51,7 +51,7 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
        
         if (Request.QueryString["uid"] != null)
         {
-            _userID = int.Parse(Request.QueryString["uid"].Trim());            
+            _userID = Global.LoginUser.ID;
         }
 
         if (Request.QueryString["id"] != null)
@@ -95,6 +95,11 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
              DateTime now = DateTime.Now;
              path = string.Format("{0}-{1}\\{2}\\{3}", now.Year, now.Month, now.Day, filename);
          }
+         if (path.Contains("..") || System.IO.Path.IsPathRooted(path))
+         {
+             Response.StatusCode = 400;
+             return;
+         }
 
          string dirPath = (Global.UploadFile_FileRoot() == "") ? Server.MapPath("~/FlexPaper/FileRoot/") : Global.UploadFile_FileRoot();
          savePath = dirPath + path.Replace("\\", "/");
@@ -106,9 +111,10 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
 
        ResSB.Append("({");
        ResSB.AppendFormat("'Alertinfo':'{0}',", Server.HtmlEncode(alertinfo));
-       ResSB.AppendFormat("'SavedFielName':'{0}',", fid);
-       ResSB.AppendFormat("'TempFileName':'{0}',", path.Replace("\\","_"));
-       ResSB.AppendFormat("'picname':'{0}',", pid);
+       ResSB.AppendFormat("'SavedFielName':'{0}',", Server.HtmlEncode(fid).Replace("'", "&#39;"));
+       ResSB.AppendFormat("'TempFileName':'{0}',", Server.HtmlEncode(path.Replace("\\","_")).Replace("'", "&#39;"));
+       ResSB.AppendFormat("'picname':'{0}',", Server.HtmlEncode(pid).Replace("'", "&#39;"));
+
        ResSB.AppendFormat("'IDList':'{0}',", IDList);
          ResSB.AppendFormat("'FileSize':'{0}',", postedFile.ContentLength);
         ResSB.AppendFormat("'FielName':'{0}',", Server.HtmlEncode(YSFilename.Replace("'","’").Replace(",","，")));
@@ -281,7 +287,7 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
             {
                 if (fileformat.ToLower() == "bmp" || fileformat.ToLower() == "gif")
                 {
-                    saveFileName = size.ToString() + ".png";
+                    saveFileName = saveFileName.Substring(0, saveFileName.LastIndexOf('.') + 1) + "png";
                     System.Drawing.Image img = new Bitmap(savePath);
                     img.Save(savePath.Substring(0, savePath.LastIndexOf('.') + 1) + "png", System.Drawing.Imaging.ImageFormat.Png);
                 }
