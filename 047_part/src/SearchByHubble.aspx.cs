@@ -401,7 +401,7 @@ public partial class SearchByHubble : System.Web.UI.Page
         }
 
         string str = source;
-        string[] str2 = str.Split(',');
+        string[] str2 = HttpUtility.HtmlEncode(str).Split(',');
         string desc = "";//最后生成的desc
         string htmlstr = "";
         string kepy = "";
@@ -447,7 +447,7 @@ public partial class SearchByHubble : System.Web.UI.Page
         }
 
 
-        desc += string.Format("<a href='Search.aspx?p=0&hotKeyword={0}'>{1}</a>&nbsp;&nbsp;", s, htmlstr);
+        desc += string.Format("<a href='Search.aspx?p=0&hotKeyword={0}'>{1}</a>&nbsp;&nbsp;", HttpUtility.UrlEncode(HttpUtility.HtmlDecode(s)), htmlstr);
         }
        
         return desc;
