@@ -204,10 +204,11 @@ public partial class SystemManage_ADNew : System.Web.UI.Page, IRequiresSessionSt
         }
         else
         {
+            HiddenCateList.Value = "";
             foreach (TreeNode node in tvMenus.Nodes[0].ChildNodes)
             {
-                // This appends to the hidden field's current value; only the root branch above
-                // clears it first.
+                // This appends to the hidden field's current value, which is cleared before the
+                // loop.
                 GetFuncTree(node);
             }
         }
