@@ -31,6 +31,7 @@ public partial class MessageManage_MessageAdd : System.Web.UI.Page
             _flag = 0;
         }
 
+        if (!IsPostBack)
         try
         {
             ddlType.Items.FindByValue(_flag.ToString()).Selected = true;
@@ -74,7 +75,7 @@ public partial class MessageManage_MessageAdd : System.Web.UI.Page
         int result = BaseDalControl.Insert<MessageInfo>(info);
         if (result > 0)
         {
-            Tools.ExeScript("if(confirm('发布成功！是否继续添加？'))window.location.href='TaskAdd.aspx?f=" +this._flag+ "';else window.location.href='MessageList.aspx?f="+this._flag+"';");
+            Tools.ExeScript("if(confirm('发布成功！是否继续添加？'))window.location.href='MessageAdd.aspx?t=" +this._flag+ "';else window.location.href='MessageList.aspx?f="+this._flag+"';");
         }
         else
         {
