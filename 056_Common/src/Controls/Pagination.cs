@@ -217,10 +217,10 @@ namespace Common.Controls
                         {
                             if (HttpContext.Current.Request.RawUrl.ToString().Contains(PagesName + "="))
                             {
-                                // Swaps only the digits after the last "pages=" (the .+ is greedy)
+                                // Swaps only the value after the last "pages=" (the .+ is greedy)
                                 // and keeps the rest. "/list.aspx?c=2&pages=7&s=1" becomes
                                 // "/list.aspx?c=2&pages=" + n + "&s=1".
-                                writer.AddAttribute(HtmlTextWriterAttribute.Href, Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)(\\d+)(.*)", "$1") + (CurrentPageIndex - 5 + i).ToString() + Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)(\\d+)(.*)", "$3"));
+                                writer.AddAttribute(HtmlTextWriterAttribute.Href, Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)([^&]*)(.*)", "$1") + (CurrentPageIndex - 5 + i).ToString() + Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)([^&]*)(.*)", "$3"));
                             }
                             else
                             {
@@ -283,7 +283,7 @@ namespace Common.Controls
                             //此页数字
                             if (HttpContext.Current.Request.RawUrl.ToString().Contains(PagesName + "="))
                             {
-                                writer.AddAttribute(HtmlTextWriterAttribute.Href, Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)(\\d+)(.*)", "$1") + (CurrentPageIndex + i).ToString() + Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)(\\d+)(.*)", "$3"));
+                                writer.AddAttribute(HtmlTextWriterAttribute.Href, Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)([^&]*)(.*)", "$1") + (CurrentPageIndex + i).ToString() + Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)([^&]*)(.*)", "$3"));
                             }
                             else
                             {
@@ -344,7 +344,7 @@ namespace Common.Controls
                     string script = "if(event.keyCode==13){location.href='";
                     if (HttpContext.Current.Request.RawUrl.ToString().Contains(PagesName + "="))
                     {
-                        script += HttpUtility.JavaScriptStringEncode(Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)([\\w\\W^&]*)(.*)", "$1")) + "'+this.value+'" + HttpUtility.JavaScriptStringEncode(Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)([\\w\\W^&]*)(.*)", "$3")) + "'";
+                        script += HttpUtility.JavaScriptStringEncode(Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)([^&]*)(.*)", "$1")) + "'+this.value+'" + HttpUtility.JavaScriptStringEncode(Regex.Replace(HttpContext.Current.Request.RawUrl.ToString(), "(.+" + PagesName + "=)([^&]*)(.*)", "$3")) + "'";
                     }
                     else
                     {
