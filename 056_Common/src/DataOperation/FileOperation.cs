@@ -301,7 +301,7 @@ namespace Common.DataOperation
             }
             string str = getXMLStrFromList(list, columnNames);//生成xml语句
 
-            string fileName = string.Format("attachment;filename={0}", DateTime.Now.ToString("yyyyMMddhhmmss") + Path.GetFileName(Path.GetTempFileName()) + ".xml");
+            string fileName = string.Format("attachment;filename={0}", DateTime.Now.ToString("yyyyMMddhhmmss") + Path.GetFileName(Path.GetRandomFileName()) + ".xml");
 
             HttpContext.Current.Response.ClearHeaders();
             HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("gb2312");
@@ -344,7 +344,7 @@ namespace Common.DataOperation
                 {
                     item = fieldName;
                     str.Append("<Cell><Data ss:Type=\"String\">");
-                    str.Append((Text.Tools.GetPropertyValue<T>(entity, item) + "").Replace("\"", "\"\""));
+                    str.Append(HttpUtility.HtmlEncode((Text.Tools.GetPropertyValue<T>(entity, item) + "").Replace("\"", "\"\"")));
                     str.Append("</Data></Cell>");
                 }
                 str.Append("</Row>");
@@ -389,7 +389,7 @@ namespace Common.DataOperation
             //判断文件格式
             bool extConfirm = false;
             string strAllowExt = "(";
-            string ExtName = OriFileName.Substring(OriFileName.LastIndexOf('.'));//获得文件扩展名
+            string ExtName = OriFileName.LastIndexOf('.') >= 0 ? OriFileName.Substring(OriFileName.LastIndexOf('.')) : "";//获得文件扩展名
 
             ExtName = ExtName.ToLower();
             for (int i = 0; i < fileExt.Length; i++)
@@ -448,7 +448,7 @@ namespace Common.DataOperation
             }
             //获取需要上传的文件名及扩展名
             string fileName = upFile.FileName;
-            string ext = fileName.Substring(fileName.LastIndexOf('.'));
+            string ext = fileName.LastIndexOf('.') >= 0 ? fileName.Substring(fileName.LastIndexOf('.')) : "";
             //判断文件格式时候正确
             if (allowExts != null)
             {
@@ -517,7 +517,7 @@ namespace Common.DataOperation
             }
             //获取需要上传的文件名及扩展名
             string fileName = upFile.FileName;
-            string ext = fileName.Substring(fileName.LastIndexOf('.'));
+            string ext = fileName.LastIndexOf('.') >= 0 ? fileName.Substring(fileName.LastIndexOf('.')) : "";
             //判断文件格式时候正确
             if (allowExts != null)
             {
@@ -587,7 +587,7 @@ namespace Common.DataOperation
             }
             //获取需要上传的文件名及扩展名
             string fileName = upFile.FileName;
-            string ext = fileName.Substring(fileName.LastIndexOf('.'));
+            string ext = fileName.LastIndexOf('.') >= 0 ? fileName.Substring(fileName.LastIndexOf('.')) : "";
             //判断文件格式时候正确
             if (allowExts != null)
             {
@@ -714,7 +714,7 @@ namespace Common.DataOperation
         //直接输出文件
         public static void OutputFileFromStr(string content, string contentType, string fileName)
         {
-            outputFileFromString(null, System.Text.Encoding.Default, "UTF-8", contentType, "", fileName, content);
+            outputFileFromString(null, System.Text.Encoding.UTF8, "UTF-8", contentType, "", fileName, content);
         }
 
         // 导出 Xml 文档的方法
