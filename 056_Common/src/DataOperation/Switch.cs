@@ -66,6 +66,7 @@ namespace Common.DataOperation
             input = input.Replace("&reg;", "®");
             input = input.Replace("&yen;", "￥");
             input = input.Replace("&nbsp;", " ");
+            input = input.Replace("<br/>", "\r\n");
             input = input.Replace("<br>", "\r\n");
             input = input.Replace("<BR>", "\r\n");
             return input;
@@ -76,7 +77,7 @@ namespace Common.DataOperation
             // Each pattern is replaced by the entry at the same index in aryRep. Keep both arrays
             // the same length and order.
             string[] aryReg ={
-                            @"<script[^>]*?>.*?</script>",
+                            @"(?s)<script[^>]*?>.*?</script>",
                             @"<(\/\s*)?!?((\w+:)?\w+)(\w+(\s*=?\s*(([""'])(\\[""'tbnr]|[^\7])*?\7|\w+)|.{0})|\s)*?(\/\s*)?>",
                             @"([\r\n])[\s]+",
                             @"&(quot|#34);",
