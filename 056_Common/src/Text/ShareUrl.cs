@@ -19,7 +19,7 @@ namespace Common.Text
     {
         /// <summary>
         /// Reads parameter para from url, trying "?para=" before "&amp;para=". Everything after the
-        /// "=" up to the end of url goes to Encrypt.Decode, including any later parameters. Returns
+        /// "=" up to the next "&amp;" or the end of url goes to Encrypt.Decode. Returns
         /// "0" when the parameter is absent or decoding throws.
         /// </summary>
         public static string UrlPro(string para, string url)
@@ -46,7 +46,13 @@ namespace Common.Text
             }
             else
             {
-                parameter = url.Substring(begin + para1[i].Length, url.Length - begin - para1[i].Length);
+                int start = begin + para1[i].Length;
+                int end = url.IndexOf('&', start);
+                if (end == -1)
+                {
+                    end = url.Length;
+                }
+                parameter = url.Substring(start, end - start);
                 try
                 {
                     parameter = Convert.ToString(Encrypt.Decode(parameter));
