@@ -60,8 +60,8 @@ namespace Framework.Core.AOP.Handler
         public IMethodReturn Invoke(IMethodInvocation input, GetNextHandlerDelegate getNext)
         {
             // The named argument is read with int.Parse on its text, so a non-integer value throws
-            // FormatException out of the handler. A value equal to MoreThanNumber passes; for
-            // example, 5 passes when MoreThanNumber is 5.
+            // FormatException out of the handler. A value equal to MoreThanNumber is rejected; for
+            // example, 5 fails when MoreThanNumber is 5.
             for (int i = 0; i < input.Inputs.Count; i++)
             {
                 // 校验参数为null的情况下
@@ -84,7 +84,7 @@ namespace Framework.Core.AOP.Handler
                 else if (checkingParameter.Name == this.ParameterName)
                 {
                     // 对于整数类型的参数,并且还需要大于指定取值的判断
-                    if (int.Parse(inputValue.ToString()) < MoreThanNumber)
+                    if (int.Parse(inputValue.ToString()) <= MoreThanNumber)
                     {
                         // 说明小于指定值了,这也无法接收
                         var exception = new ArgumentException(string.Format("参数{0}必须大于{1}",checkingParameter.Name,MoreThanNumber));
