@@ -91,7 +91,9 @@ namespace Framework.Core.DAO
             else if (DatabaseType.SqlServer == dbType)
                 factory = System.Data.SqlClient.SqlClientFactory.Instance;
 
-            Database db = new GenericDatabase(connectString, factory);
+            Database db = DatabaseType.Oracle == dbType ? (Database)new OracleDatabase(connectString)
+                : DatabaseType.SqlServer == dbType ? (Database)new SqlDatabase(connectString)
+                : new GenericDatabase(connectString, factory);
             return db;
         }
 
