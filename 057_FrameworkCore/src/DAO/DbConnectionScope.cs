@@ -88,6 +88,11 @@ namespace Framework.Core.DAO
         public bool ContainsKey(object key)
         {
             this.CheckDisposed();
+            if (null == key)
+            {
+                key = __nullKey;
+            }
+
             return _connections.ContainsKey(key);
         }
         /// <summary>
