@@ -438,9 +438,9 @@ namespace Framework.Core.DAO
         {
 
 
-            // The parameter values are assigned to the procedure's parameters by position, so
-            // their order must match the procedure.
-            DbCommand dbCommand = _db.GetStoredProcCommand(storedProcName, parameters);
+            // The given parameters are bound to the command as they are.
+            DbCommand dbCommand = _db.GetStoredProcCommand(storedProcName);
+            DB.BindParameters(_db, dbCommand, parameters);
             DbTransaction dbTrans = GetScopeTransaction();
             if (dbTrans != null)
             {
@@ -1168,9 +1168,9 @@ namespace Framework.Core.DAO
                 }
                 _db.AddParameter(dbCommand, columnMapping.SourceColumn, GetDBType(table.Columns[columnMapping.DataSetColumn].DataType), ParameterDirection.Input, columnMapping.DataSetColumn, DataRowVersion.Current, null);
             }
-            // The key parameter is bound to the dataset column named pk and uses its current
-            // value, so a changed key matches the row by its new value.
-            _db.AddParameter(dbCommand, "PK_" + pk, GetDBType(table.Columns[pk].DataType), ParameterDirection.Input, pk, DataRowVersion.Current, null);
+            // The key parameter is bound to the dataset column named pk and uses its original
+            // value, so a changed key still matches the row by its old value.
+            _db.AddParameter(dbCommand, "PK_" + pk, GetDBType(table.Columns[pk].DataType), ParameterDirection.Input, pk, DataRowVersion.Original, null);
             return dbCommand;
         }
         private DbCommand GetDeleteCommand(DataTable table, DataTableMapping tableMapping, string pk)
