@@ -95,6 +95,7 @@ namespace Framework.Core.Data
         {
             this._PageSplitableSelectStatement = ConstructPageSplitableSelectStatement();
             this._SelectCountStatement = ConstructSelectCountStatement();
+            this._RowCount = -1;
         }
 
         public abstract string ConstructPageSplitableSelectStatement();
