@@ -40,6 +40,7 @@ namespace Framework.Core.Web.CommonDataCache
                 {
                     sqlWhere += " and " + filterCondition;
                 }
+                sql += sqlWhere;
 
                 // Only when size is positive is a row cap added, and the cap is written for the
                 // database type of _dbHelper; a null helper falls back to the type of DB.Default.
@@ -50,7 +51,7 @@ namespace Framework.Core.Web.CommonDataCache
                         // Oracle has no TOP, so the filtered query is wrapped and rownum caps it:
                         // size 100 gives "select * from (select * from T where 1=1 and F) where
                         // rownum <= 100".
-                        sql = "select * from (" + sql + sqlWhere + ") where rownum <= " + size;
+                        sql = "select * from (" + sql + ") where rownum <= " + size;
                     }
                     else if (DB.IsSqlServer(_dbHelper))
                     {
