@@ -23,6 +23,8 @@ namespace Framework.Core.Web
             // tree. The tree is fixed: one root with two children.
             lock (this)
             {
+                if (_root != null)
+                    return _root;
                 Clear();
                 _root = new SiteMapNode(this, "root", "url", "title");
                 AddNode(_root, null);
