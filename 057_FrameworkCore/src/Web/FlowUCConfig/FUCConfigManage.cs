@@ -103,7 +103,7 @@ namespace Framework.Core.Web.FlowUCConfig
         public string GetUCUrl(string tmpID, PositionType pt)
         {
             // An empty string means either no configuration was loaded or no row matched.
-            if (FUCConfig != null && FUCConfig.Tables[0].Rows.Count > 0)
+            if (FUCConfig != null && FUCConfig.Tables.Count > 0 && FUCConfig.Tables[0].Rows.Count > 0)
             {
                 System.Data.DataTable dt = FUCConfig.Tables["UCConfig"];
                 // The position type is compared by its integer value as text, e.g. a member with
@@ -121,7 +121,8 @@ namespace Framework.Core.Web.FlowUCConfig
                     drs = FUCConfig.Tables["DefaultUCConfig"].Select("PositionType ='" + System.Convert.ToInt32(pt) + "'");
                     // Only the operation area falls back to the default table; other positions
                     // return an empty string when unmatched.
-                    return drs[0]["DefaultUCControlUrl"] as string;
+                    if (drs.Length > 0)
+                        return drs[0]["DefaultUCControlUrl"] as string;
                 }
             }
             return string.Empty;
