@@ -35,25 +35,20 @@ namespace Framework.Core.Web
 
             SessionContext.TimeOutHandler();
 
-            if (!IsPostBack)
-            {
-                //检查是否允许访问
+            //检查是否允许访问
 
-                if (IsEnableAccess())
-                {
-                    InitializeCulture();
-                    SetTheme();
-                    base.OnPreInit(e);
-                }
-                else
-                {
-                    System.Web.HttpContext.Current.Response.Redirect(ConfigurationManager.AppSettings["AccessRefusePage"]);
-                }
+            if (!IsEnableAccess())
+            {
+                System.Web.HttpContext.Current.Response.Redirect(ConfigurationManager.AppSettings["AccessRefusePage"]);
             }
+            InitializeCulture();
+            SetTheme();
+            base.OnPreInit(e);
         }
 
         protected override void OnLoadComplete(EventArgs e)
         {
+            base.OnLoadComplete(e);
             
             //初始化页面控件
 
@@ -152,7 +147,6 @@ namespace Framework.Core.Web
         /// <param name="_jscrip"></param>
         public void ShowJavascript(string _jscrip)
         {
-            _jscrip = FormatStringToHTML(_jscrip);
             ScriptManager.RegisterStartupScript(this, this.GetType(), Guid.NewGuid().ToString(), _jscrip, true);
         }
         /// <summary>
@@ -170,7 +164,7 @@ namespace Framework.Core.Web
         /// <param name="strAlert"></param>
         public void ShowJavascriptAlertAndBack(string strAlert)
         {
-            strAlert = "alert(\"" + HttpUtility.JavaScriptStringEncode(strAlert) + "\");history.go();  ";
+            strAlert = "alert(\"" + HttpUtility.JavaScriptStringEncode(strAlert) + "\");history.go(-1);  ";
             ShowJavascript(strAlert);
         }
         /// <summary>
