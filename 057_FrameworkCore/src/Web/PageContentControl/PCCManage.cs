@@ -4,6 +4,7 @@ using System.Web.Caching;
 using System.Configuration;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
 using Framework.Core.Util;
 using Framework.Core.Web.SystemBus;
 using System.Data;
@@ -114,7 +115,7 @@ namespace Framework.Core.Web.PageContentControl
             string expression = "FormURL = '" + formUrl.NoParameterURL + "'";
             if (!string.IsNullOrEmpty(tmpID))
             {
-                expression += " and TmpID = '" + tmpID + "'";
+                expression += " and TmpID = '" + tmpID.Replace("'", "''") + "'";
             }
             DataRow[] drs = this.PCCConfig.FormConfig.Select(expression);
             if (drs.Length > 0)
@@ -144,10 +145,10 @@ namespace Framework.Core.Web.PageContentControl
         {
             // The filtered rows are copied into a new typed table, so changes the caller makes do
             // not touch the cached configuration.
-            DataView dv = this.PCCConfig.ControlConfig.DefaultView;
-            dv.RowFilter = "FConfigID = " + fConfigID;
+            DataRow[] rows = this.PCCConfig.ControlConfig.Select("FConfigID = " + fConfigID);
             DSPcc.ControlConfigDataTable cc = new DSPcc.ControlConfigDataTable();
-            cc.Merge(dv.ToTable());
+            foreach (DataRow row in rows)
+                cc.ImportRow(row);
             return cc;
         }
         /// <summary>
@@ -187,12 +188,12 @@ namespace Framework.Core.Web.PageContentControl
                             if (firc != null)
                             {
                                 RightConditionArgs e = new RightConditionArgs(HttpRequestParser.Parse(pageURL));
-                                ((WebControl)control).Visible = firc.Confirm(e);
+                                control.Visible = firc.Confirm(e);
                             }
                         }
                         else
                         {
-                            ((WebControl)control).Visible = false;//控件不可见
+                            control.Visible = false;//控件不可见
                         }
                     }
                     else if (right == (int)PCCOperRight.Unenable)
@@ -205,17 +206,31 @@ namespace Framework.Core.Web.PageContentControl
                             if (firc != null)
                             {
                                 RightConditionArgs e = new RightConditionArgs(HttpRequestParser.Parse(pageURL));
-                                ((WebControl)control).Enabled = firc.Confirm(e);
+                                SetControlEnabled(control, firc.Confirm(e));
                             }
                         }
                         else
                         {
-                            ((WebControl)control).Enabled = false;//控件不可用
+                            SetControlEnabled(control, false);//控件不可用
                         }
                     }
 
                 }
 
+            }
+        }
+        private void SetControlEnabled(Control control, bool enabled)
+        {
+            WebControl wc = control as WebControl;
+            if (wc != null)
+            {
+                wc.Enabled = enabled;
+                return;
+            }
+            HtmlControl hc = control as HtmlControl;
+            if (hc != null)
+            {
+                hc.Disabled = !enabled;
             }
         }
         /// <summary>
