@@ -607,7 +607,7 @@ namespace LogicLayer.BLL
             {
                 DateTime start = DateTime.MaxValue;
                 DateTime.TryParse(regStartDate, out start);
-                regStartDate = start.AddDays(-1).ToString("yyyy-MM-dd 23:59:59");
+                regStartDate = start > DateTime.MinValue ? start.AddDays(-1).ToString("yyyy-MM-dd 23:59:59") : null;
             }
 
             if (!string.IsNullOrEmpty(regEndDate))
@@ -1014,7 +1014,7 @@ namespace LogicLayer.BLL
             {
                 DateTime start = DateTime.MaxValue;
                 DateTime.TryParse(regStartDate, out start);
-                regStartDate = start.AddDays(-1).ToString("yyyy-MM-dd 23:59:59");
+                regStartDate = start > DateTime.MinValue ? start.AddDays(-1).ToString("yyyy-MM-dd 23:59:59") : null;
             }
 
             if (!string.IsNullOrEmpty(regEndDate))
