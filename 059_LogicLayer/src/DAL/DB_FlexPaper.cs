@@ -273,7 +273,7 @@ namespace LogicLayer.DAL
                 }
                 else if (status == 60)
                 {
-                    condition.Add("(Status = 4) or ( Status=0 and FileType  in (6,7) ) ");
+                    condition.Add("((Status = 4) or ( Status=0 and FileType  in (6,7) )) ");
                 }
                 else if (status == 70)
                 {
@@ -1903,12 +1903,12 @@ namespace LogicLayer.DAL
                     {
                         continue;
                     }
+                    if (strkeywords != "( ")
+                        strkeywords += "OR";
                     strkeywords += "  Title like '%'+ @keywords" + i + " +'%' OR KeyWords like '%'+ @keywords" + i + " +'%'  ";
                     param = new SqlParameter("@keywords" + i, SqlDbType.NVarChar);
                     param.Value = s;
                     paramarray.Add(param);
-                    if (i < array.Length - 1)
-                        strkeywords += "OR";
                 }
                 strkeywords += " )";
                 condition.Add(strkeywords);
@@ -2034,12 +2034,12 @@ namespace LogicLayer.DAL
                     {
                         continue;
                     }
+                    if (strkeywords != "( ")
+                        strkeywords += "OR";
                     strkeywords += "  Title like '%'+ @keywords" + i + " +'%' OR KeyWords like '%'+ @keywords" + i + " +'%'  ";
                     param = new SqlParameter("@keywords" + i, SqlDbType.NVarChar);
                     param.Value = s;
                     paramarray.Add(param);
-                    if (i < array.Length - 1)
-                        strkeywords += "OR";
                 }
                 strkeywords += " )";
                 condition.Add(strkeywords);
@@ -2254,9 +2254,9 @@ namespace LogicLayer.DAL
             #region 取出查询的记录集的总数
             StringBuilder pagesql = new StringBuilder("SET NOCOUNT ON;");
             if (tablename.ToLower().IndexOf("select") > -1)
-                pagesql.AppendFormat("select b.* from (" + tablename + ") as b inner join (SELECT id FROM {3} {1} ORDER BY  {2}) as a on a.ID = b.ID", pageStartIndex + pageSize - 1, strwhere, order, tablename);
+                pagesql.AppendFormat("select b.* from (" + tablename + ") as b inner join (SELECT TOP {0} id FROM {3} {1} ORDER BY  {2}) as a on a.ID = b.ID", pageStartIndex + pageSize - 1, strwhere, order, tablename);
             else
-                pagesql.AppendFormat("select b.* from " + tablename + " as b inner join (SELECT id FROM {3} {1} ORDER BY  {2}) as a on a.ID = b.ID", pageStartIndex + pageSize - 1, strwhere, order, tablename);
+                pagesql.AppendFormat("select b.* from " + tablename + " as b inner join (SELECT TOP {0} id FROM {3} {1} ORDER BY  {2}) as a on a.ID = b.ID", pageStartIndex + pageSize - 1, strwhere, order, tablename);
 
             DataTable dt = SQLPlus.ExecuteDataTable(CommandType.Text, pagesql, paramarr);
             recordNum = dt.Rows.Count;
@@ -2370,13 +2370,13 @@ namespace LogicLayer.DAL
             string tablename = "Book";
             if (orderType == 20)
             {
-                tablename = "(select " + book_sqllist + " from Book as b inner join bookcomment  as c on b.id = c.docid where c.flag=0) as bv";
+                tablename = "(select b.* from Book as b inner join bookcomment  as c on b.id = c.docid where c.flag=0) as bv";
             }
             #region 取出查询的记录集的总数
             StringBuilder pagesql = new StringBuilder("SET NOCOUNT ON;");
             if (tablename.ToLower().IndexOf("select") > -1)
             {
-                pagesql.Append("select " + book_sqllist + " from (" + tablename + ") as b inner join (SELECT id FROM (");
+                pagesql.Append("select " + book_sqllist + " from (select * from " + tablename + ") as b inner join (SELECT id FROM (");
             }
             else
             {
