@@ -162,10 +162,12 @@ namespace LogicLayer.DAL
 
             StringBuilder sqlCount = new StringBuilder("SET NOCOUNT ON;");
             if (isRepeatTotal || pageStartIndex == 1)
+            {
                 sqlCount.AppendFormat("SELECT COUNT(*) AS RecordNum FROM {0} ", tableName);
+                sqlCount.Append(where);
+            }
             else
                 sqlCount.AppendFormat("SELECT 0 AS RecordNum  ");
-            sqlCount.Append(where);
             DataTable dt = ExpandDalControl.GetPageList(sqlSelect, sqlCount, paras, out recordNum);
             return dt;
         }
