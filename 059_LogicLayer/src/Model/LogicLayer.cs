@@ -613,7 +613,7 @@ namespace LogicLayer.DAL
         #region 增，删，改
         internal static bool DelStepEmailByWorkId(int workId)
         {
-            StringBuilder strSql = new StringBuilder("SET NOCOUNT ON;");
+            StringBuilder strSql = new StringBuilder("SET NOCOUNT OFF;");
 
             strSql.Append("DELETE FROM WorkStepEmail WHERE (WorkID = @workId)");
 
@@ -811,7 +811,7 @@ namespace LogicLayer.DAL
 
         internal static int DeleteQuestionByExamID(int examid)
         {
-            StringBuilder strSql = new StringBuilder("set nocount on;");
+            StringBuilder strSql = new StringBuilder("set nocount off;");
             // Soft delete: rows are marked with flag 1 rather than removed, and only rows still at
             // flag 0 are touched, so the returned count is the number of questions newly marked.
             strSql.Append("update ExamQuestion set flag=1 where ExamBankID=@examid and flag=0 ");
