@@ -49,7 +49,7 @@ namespace OfficeOnlineReader2007
                 // -o       Overwrite mode   //覆盖 
                 // -r          Recurse subdirectories  //参数用于递归目录 
                 // <archive>     File name of archive  //要生成的文件 
-                string cmdAgrs = string.Format(" a -ep1 -o {0}\\{1}  {2}  -r", patch, rarName, rarFiles);
+                string cmdAgrs = string.Format(" a -ep1 -o \"{0}\\{1}\"  \"{2}\"  -r", patch, rarName, rarFiles);
                 //创建并配置进程的运行实例  
                 System.Diagnostics.ProcessStartInfo sartInfo = new System.Diagnostics.ProcessStartInfo();
                 sartInfo.FileName = fPath;
@@ -134,9 +134,9 @@ namespace OfficeOnlineReader2007
                     FileStream fs = null;
                     try
                     {
-                        // Read-write access is requested, so read-only or locked files fail to
-                        // open here and are left out of the archive without notice.
-                        fs = file.Open(FileMode.Open, FileAccess.ReadWrite);
+                        // Read access is requested with sharing, so read-only or in-use files open;
+                        // files that still cannot be opened are left out without notice.
+                        fs = file.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     }
                     catch
                     { continue; }
@@ -262,6 +262,7 @@ namespace OfficeOnlineReader2007
                                 // Entries with an empty name get no file.
                                 if (entry.Name != string.Empty)
                                 {
+                                    Directory.CreateDirectory(Path.GetDirectoryName(extractDir + Path.DirectorySeparatorChar + entry.Name));
                                     using (FileStream streamWriter = File.Create(extractDir + Path.DirectorySeparatorChar + entry.Name))//创建文件
                                     {
                                         while (true)
