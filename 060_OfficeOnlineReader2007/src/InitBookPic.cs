@@ -79,7 +79,7 @@ namespace OfficeOnlineReader2007
                                 if (File.Exists(oldFileRoot))
                                 {
                                     File.Move(oldFileRoot, nowFileRootOriginalFile);
-                                    _DocumentTemp.FilePath = fpi.FileSize.ToString() + "." + extname;
+                                    _DocumentTemp.FilePath = fpi.IsCompress == 0 ? fpi.FileSize.ToString() + "." + extname : HostControler.RijndaelHelper.EncryptDES(fpi.FileSize.ToString() + "." + extname);
                                 }
                                 if (File.Exists(oldFileRootPDFFile))
                                 {
@@ -148,10 +148,11 @@ namespace OfficeOnlineReader2007
                         IList<FlexPaperInfo> il = new List<FlexPaperInfo>();
                         il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book_temp", "ID,FileRoot,TempFileName", 1000, string.Format("flag=1"), "");
                         // Rows are deleted as they are handled, so re-querying the first 1000 with
-                        // flag=1 moves through the table; a row whose delete keeps failing is
-                        // returned again each time and this loop never ends.
+                        // flag=1 moves through the table; when a batch deletes nothing the loop
+                        // stops and the remaining rows wait for the next pass.
                         while (il.Count > 0)
                         {
+                            int deleted = 0;
                             foreach (FlexPaperInfo fpi in il)
                             {
                                 try
@@ -174,6 +175,7 @@ namespace OfficeOnlineReader2007
                                     delete Book_temp where ID  ={0} 
                                     ", fpi.ID);
                                     HostControler.SQLPlus.ExecuteNonQuery(CommandType.Text, sql);
+                                    deleted++;
                                 }
                                 catch (Exception ex)
                                 {
@@ -181,6 +183,7 @@ namespace OfficeOnlineReader2007
                                 }
                             }
                             il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book_temp", "ID,FileRoot,TempFileName", 1000, string.Format("flag=1 "), "");
+                            if (deleted == 0) break;
                         }
                         // Deleted rows in the book table only lose their folders here; their
                         // records stay, so the same folders are checked again every night.
@@ -327,7 +330,8 @@ namespace OfficeOnlineReader2007
                     IList<FlexPaperInfo> il = new List<FlexPaperInfo>();
                     il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book_temp", "ID,FileName", 1000, string.Format("(flag=0 or flag = -2 or flag = 5) and (keywords is null or keywords='')"), "");                    
                     // Rows whose keyword lookup returns empty or fails keep matching the query, so
-                    // this loop repeats them until the lookup gives a value.
+                    // this loop repeats them while each batch fills at least one row.
+                    int filled = 0;
                     while (il.Count > 0)                
                     {
                         foreach (FlexPaperInfo fpi in il)
@@ -340,6 +344,7 @@ namespace OfficeOnlineReader2007
                                 // come from that lookup and not from the local text.
                                 _DocumentTemp.KeyWords = new BaiduSuggestionUtil().GetKeyWords(fpi.FileName);
                                 HostControler.BaseDalControl.Update<FlexPaperInfo_Temp>(_DocumentTemp);
+                                if (!string.IsNullOrEmpty(_DocumentTemp.KeyWords)) filled++;
                                 num++;
                             }
                             catch (Exception e)
@@ -348,6 +353,8 @@ namespace OfficeOnlineReader2007
                             }
                         }
                         il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book_temp", "ID,FileName", 1000, string.Format("(flag=0 or flag = -2 or flag = 5) and (keywords is null or keywords='')"), "");
+                        if (filled == 0) break;
+                        filled = 0;
                     }
                     Log.AddWinLog(LogType, "处理程序完成，共计处理" + num.ToString() + "条", "");
                     // This task has no hour check; it reruns every 10 seconds after a pass, and a
@@ -466,11 +473,12 @@ namespace OfficeOnlineReader2007
                     IList<FlexPaperInfo> il = new List<FlexPaperInfo>();
 
                     // Filtering on IsCompress 0 or null, then setting it to 1, moves rows out of
-                    // the query, so each batch of 1000 is new; a row whose update keeps failing is
-                    // read again forever.
+                    // the query, so each batch of 1000 is new; a batch in which no update succeeds
+                    // ends the loop.
                     il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book_temp", "ID,FilePath", 1000, string.Format("(IsCompress is null or IsCompress = 0) and ( flag = 0 or flag = -2)"), @"ID desc");
                     while (il.Count > 0)
                     {
+                        int before = num;
                         foreach (FlexPaperInfo fpi in il)
                         {
                             try
@@ -491,11 +499,13 @@ namespace OfficeOnlineReader2007
                             }
                         }
                         il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book_temp", "ID,FilePath", 1000, string.Format("(IsCompress is null or IsCompress = 0) and ( flag = 0 or flag = -2)"), @"ID desc");
+                        if (num == before) break;
                     }
                     il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book", "ID,FilePath", 1000, string.Format("(IsCompress is null or IsCompress = 0) and ( flag = 0 or flag = -2)"), @"ID desc");
 
                     while (il.Count > 0)
                     {
+                        int before = num;
                         foreach (FlexPaperInfo fpi in il)
                         {
                             try
@@ -513,8 +523,9 @@ namespace OfficeOnlineReader2007
                             }
                         }
                         il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book", "ID,FilePath", 1000, string.Format("(IsCompress is null or IsCompress = 0) and ( flag = 0 or flag = -2)"), @"ID desc");
+                        if (num == before) break;
                     }
-                    // The count logged is of the last, empty batch, so it is always 0; the real
+                    // The count logged is of the last batch, not the total; the real
                     // total is in num.
                     Log.AddWinLog(LogType, "处理程序完成，共计删除" + il.Count.ToString() + "条", "");
                     Thread.Sleep(36000);
@@ -667,7 +678,11 @@ namespace OfficeOnlineReader2007
                     IList<FlexPaperInfo> il = new List<FlexPaperInfo>();
                     // filetype 12 documents are the archives checked; a missing file is only
                     // logged by ID, and nothing is changed in the data.
-                    il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book", "IsCompress,id,TempFileName,FileRoot,FilePath", int.MaxValue, string.Format(" Flag=0 and  filetype = 12 "), @"ID asc");
+                    try
+                    {
+                        il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book", "IsCompress,id,TempFileName,FileRoot,FilePath", int.MaxValue, string.Format(" Flag=0 and  filetype = 12 "), @"ID asc");
+                    }
+                    catch (Exception ex) { Log.AddWinLog("rar检查", "读取数据失败", ex.Message); }
                     Log.AddWinLog("rar检查", "开始检查", "");
                     string totalstr = "";
                     int totalcount = 0;
