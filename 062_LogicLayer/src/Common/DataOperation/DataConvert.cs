@@ -89,10 +89,10 @@ namespace Common.DataOperation
                     // instance property of T.
                     if (resultTable.Columns[colName] == null)
                     {//datatable has'nt the column ? create it
-                        _datacolumn = new DataColumn(colName, pi.PropertyType);
+                        _datacolumn = new DataColumn(colName, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                         resultTable.Columns.Add(_datacolumn);
                     }
-                    _datarow[colName] = pi.GetValue(entity, null);
+                    _datarow[colName] = pi.GetValue(entity, null) ?? DBNull.Value;
                 }
                 resultTable.Rows.Add(_datarow);
             }
@@ -173,9 +173,9 @@ namespace Common.DataOperation
                 strTemp.Append(s);
                 strTemp.Append(SeparateChar);
             }
-            // SeparateChar is used as a regex pattern, so characters such as "." or "|" are read
-            // as regex syntax; for {"a","b"} and "," the result is "a,b".
-            return Regex.Replace(strTemp.ToString(), SeparateChar + "$", string.Empty);
+            // SeparateChar is escaped before use as a regex pattern, so it is matched literally;
+            // for {"a","b"} and "," the result is "a,b".
+            return Regex.Replace(strTemp.ToString(), Regex.Escape(SeparateChar) + "$", string.Empty);
         }
 
         /// <summary>
@@ -194,10 +194,15 @@ namespace Common.DataOperation
         /// <param name="stream">Stream对象</param>
         internal static byte[] StreamToBytes(Stream stream)
         {
-            // Reads from the current position but sizes the buffer by total length, and rewinds
+            // Reads from the start, filling a buffer sized by total length, and rewinds
             // afterwards, so the stream is left at its start.
             byte[] bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
+            stream.Seek(0, SeekOrigin.Begin);
+            int offset = 0, read;
+            while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
+            {
+                offset += read;
+            }
             //设置当前流的位置为流的开始
             stream.Seek(0, SeekOrigin.Begin);
             return bytes;
@@ -277,7 +282,12 @@ namespace Common.DataOperation
             {
                 // Every property name from GetPropertyNames must exist as a child node; a missing
                 // node makes SelectSingleNode return null.
-                value = xe.SelectSingleNode(Tools.GetPropertyNames<T>()[i]).InnerText;
+                XmlNode node = xe.SelectSingleNode(Tools.GetPropertyNames<T>()[i]);
+                if (node == null)
+                {
+                    continue;
+                }
+                value = node.InnerText;
                 Tools.SetPropertyValue(model, Tools.GetPropertyNames<T>()[i], value);
             }
 
@@ -314,7 +324,12 @@ namespace Common.DataOperation
                 model = Activator.CreateInstance<T>();
                 for (int j = 0; j < Tools.GetPropertyNames<T>().Length; j++)
                 {
-                    value = nodes[i].SelectSingleNode(Tools.GetPropertyNames<T>()[j]).InnerText;
+                    XmlNode node = nodes[i].SelectSingleNode(Tools.GetPropertyNames<T>()[j]);
+                    if (node == null)
+                    {
+                        continue;
+                    }
+                    value = node.InnerText;
                     Tools.SetPropertyValue(model, Tools.GetPropertyNames<T>()[j], value);
                 }
 
@@ -338,8 +353,7 @@ namespace Common.DataOperation
 
             T model = Activator.CreateInstance<T>();
 
-            // Only the first row is read. The reader is closed only when a row was found; with no
-            // rows it is left open.
+            // Only the first row is read. The reader is closed whether or not a row was found.
             if (rdr.Read() == true)
             {
                 for (int i = 0; i < rdr.FieldCount; i++)
@@ -360,6 +374,12 @@ namespace Common.DataOperation
                 }
 
                 return model;
+            }
+
+            if (rdr.IsClosed == false)
+            {
+                rdr.Close();
+                rdr.Dispose();
             }
 
             return default(T);
