@@ -173,6 +173,11 @@ namespace Common.Email
                 Common.Log.WebLogs.Add("SendEmail_Error", "", ex.Message, errorInfo, "", "", "", "");
                 blResult = false;
             }
+            finally
+            {
+                message.Dispose();
+                smtp.Dispose();
+            }
             return blResult;
         }
        
