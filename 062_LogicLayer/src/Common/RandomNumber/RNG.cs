@@ -18,8 +18,12 @@ namespace Common.RandomNumber
         /// <returns></returns>
         internal static int Next()
         {
-            rngp.GetBytes(rb);
-            int value = BitConverter.ToInt32(rb, 0);
+            int value;
+            lock (rb)
+            {
+                rngp.GetBytes(rb);
+                value = BitConverter.ToInt32(rb, 0);
+            }
             if (value < 0) value = -value;
             return value;
         }
@@ -32,8 +36,12 @@ namespace Common.RandomNumber
         /// <returns></returns>
         internal static int Next(int max)
         {
-            rngp.GetBytes(rb);
-            int value = BitConverter.ToInt32(rb, 0);
+            int value;
+            lock (rb)
+            {
+                rngp.GetBytes(rb);
+                value = BitConverter.ToInt32(rb, 0);
+            }
             // The modulo by max + 1 gives a range of 0 to max inclusive, so max 0 always returns
             // 0.
             value = value % (max + 1);
