@@ -305,7 +305,7 @@ namespace Common.Text
                     {
                         if (propertyValueType == "system.dbnull")
                         {
-                            propertyValue = 0;
+                            propertyValue = (short)0;
                         }
                         else
                         {
