@@ -226,17 +226,27 @@ namespace HostControler
         {
             SqlParameterCollection paramNameValue;
             SqlConnection cnn = GetConnection();
-            cnn.Open();
-            SqlCommand cmd = new SqlCommand(sb.ToString(), cnn);
-            cmd.CommandType = CommandType.StoredProcedure;
-            if (paras != null && paras.Length > 0)
+            SqlCommand cmd = null;
+            try
             {
-                cmd.Parameters.AddRange(paras);
+                cnn.Open();
+                cmd = new SqlCommand(sb.ToString(), cnn);
+                cmd.CommandType = cType;
+                if (paras != null && paras.Length > 0)
+                {
+                    cmd.Parameters.AddRange(paras);
+                }
+                cmd.ExecuteNonQuery();
+                paramNameValue = cmd.Parameters;
             }
-            cmd.ExecuteNonQuery();
-            paramNameValue = cmd.Parameters;
-            cmd.Dispose();
-            cnn.Close();
+            finally
+            {
+                if (cmd != null)
+                {
+                    cmd.Dispose();
+                }
+                cnn.Close();
+            }
             // The parameter objects are copied back into paras, so callers can read output values
             // from the array they passed by ref.
             paras = new SqlParameter[paramNameValue.Count];
