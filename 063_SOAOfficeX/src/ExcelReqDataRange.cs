@@ -41,8 +41,11 @@ namespace SOAOfficeX
 			// The column count is taken from the first line only. For "1\t2\r\n3\t4" it is 2, and
 			// the 4 values give 2 rows.
 			int iPos=str.IndexOf("\r\n");
-			// If there is no CRLF after position 0, ColCount stays 0 and the division below throws
-			// DivideByZeroException.
+			// Without a CRLF the whole text is the first line.
+			if(iPos<0)
+			{
+				iPos=str.Length;
+			}
 			if(iPos>0)
 			{
 				string firstLine=str.Substring(0,iPos);
