@@ -455,7 +455,7 @@ namespace SOAOfficeX
 				node.InnerText = m_BorderColor.ToString();
 				root.AppendChild(node);
 			}
-			if(m_MainStyle!=soaMainStyle.VistaGreen)
+			if(m_MainStyle!=soaMainStyle.UserCustom)
 			{
 				string strMainStyle = "2";
 				switch(m_MainStyle)
