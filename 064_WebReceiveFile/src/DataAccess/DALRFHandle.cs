@@ -294,6 +294,7 @@ namespace Web.ReceiveFile.DataAccess
                         }
                     }
                 }
+                dr.Close();
             }
             return thisRet;
  
@@ -325,6 +326,7 @@ namespace Web.ReceiveFile.DataAccess
 
                     thisRet.Add(thisgoal);
                 }
+                dr.Close();
             }
             return thisRet;
         }
@@ -499,6 +501,7 @@ namespace Web.ReceiveFile.DataAccess
                     }
                     thisPassRounderNames = thisPassRounderNames + dr["IMPBackMan"].ToString().Trim();
                 }
+                dr.Close();
             }
             return true;
         }
@@ -739,9 +742,10 @@ namespace Web.ReceiveFile.DataAccess
             }
             DbParameter[] parameters = (DbParameter[])idParams.ToArray(typeof(DbParameter));
             string strSql = " Select  (CASE  WHEN VIEW_OA_System_ActiveUsers.effectemail = '1'  THEN VIEW_OA_System_ActiveUsers.otheremail ELSE VIEW_OA_System_ActiveUsers.loginname + '@corp.example' END ) as Email,MobileNumber  From VIEW_OA_System_ActiveUsers Where UserID in (" + inList + ")";
+            IDataReader dr = null;
             try
             {
-                IDataReader dr = DBHelper.ExecuteReader(strSql, parameters);
+                dr = DBHelper.ExecuteReader(strSql, parameters);
                 while (dr.Read())
                 {
                     if (dr["Email"] != System.DBNull.Value)
@@ -772,6 +776,13 @@ namespace Web.ReceiveFile.DataAccess
             catch (Exception)
             {
                 return false;
+            }
+            finally
+            {
+                if (dr != null)
+                {
+                    dr.Close();
+                }
             }
             return true;
         }
@@ -1222,6 +1233,7 @@ namespace Web.ReceiveFile.DataAccess
             string handLink = "ReceiveFile/OA_RF_FilePassRoudManae.aspx?RFID=" + RFID + "&pageNo=1&PageSizeIndex=0&OrgIndex=0";
             string detailLink = handLink;
             string NiBanMan = userID;
+            FindRFPassRoundAdminID(RFID, out Subject);
             Subject = "收文管理：" + Subject;
 
             if (dbsy)
@@ -1537,6 +1549,7 @@ namespace Web.ReceiveFile.DataAccess
                     }
                     tempStr += dr["UserId"].ToString();
                 }
+                dr.Close();
             }
             return tempStr;
         }
