@@ -34,11 +34,19 @@ namespace Web.SendFile.DataAccess
             IDataReader rdr = DBHelper.ExecuteReader(sql, db);
             if (rdr != null)
             {
-                while (rdr.Read())
+                try
                 {
-                    string AccBySFID = string.Empty;
-                    AccBySFID = rdr["AttachmentID"].ToString();
-                    attCode.Add(AccBySFID);
+                    while (rdr.Read())
+                    {
+                        string AccBySFID = string.Empty;
+                        AccBySFID = rdr["AttachmentID"].ToString();
+                        attCode.Add(AccBySFID);
+                    }
+                }
+                finally
+                {
+                    rdr.Close();
+                    rdr.Dispose();
                 }
             }
             return attCode;
@@ -128,7 +136,7 @@ namespace Web.SendFile.DataAccess
                 // Only records with ViewFlag='true' are counted.
                 sql = " Select Count(RFId) From OA_RF_SFRecord Where ViewFlag='true' and SFID=@SFID";
             }
-            return Convert.ToInt32(base.DBHelper.ExecuteDataSet(sql, db).Tables[0].Rows[0][0].ToString());
+            return string.IsNullOrEmpty(sql) ? 0 : Convert.ToInt32(base.DBHelper.ExecuteDataSet(sql, db).Tables[0].Rows[0][0].ToString());
         }
         //包括AttachmentID，AttachmentName。
         internal DataTable GetAttachmentByID(string ObjectTableName, string ObjectID)
@@ -175,11 +183,12 @@ namespace Web.SendFile.DataAccess
 
             // A null SFID is sent as an empty string.
             db = new SqlParameter[] { new SqlParameter("@SFID", SFID ?? string.Empty) };
-            // The same SELECT is run first through ExecuteSql. The data set is fetched only when
-            // that call reports a positive count. Otherwise the result stays empty.
-            jycode = base.DBHelper.ExecuteSql(sql, db);           
+            // The SELECT is run once through ExecuteDataSet. The OrgId is read only when
+            // at least one row is returned. Otherwise the result stays empty.
+            DataTable orgTable = base.DBHelper.ExecuteDataSet(sql, db).Tables[0];
+            jycode = orgTable.Rows.Count;
             if (jycode > 0)
-                OrgId = base.DBHelper.ExecuteDataSet(sql, db).Tables[0].Rows[0]["OrgId"].ToString();
+                OrgId = orgTable.Rows[0]["OrgId"].ToString();
 
             return OrgId;
         }
