@@ -22,14 +22,14 @@ namespace Web.SendFile.DataAccess
         /// <returns></returns>
         internal DataTable CheckDeptParentId(string parentId)
         {
-            // Both branches bind a single parameter named "@Parent_ID". Only the SQL text differs,
-            // to match the placeholder style of the configured database.
+            // Both branches bind a single Parent_ID parameter. The parameter type and SQL text
+            // match the placeholder style of the configured database.
             DbParameter[] para;
             string strSql = string.Empty;
             if (DBHelper.database is OracleDatabase)
             {
-                para = new SqlParameter[1];
-                para[0] = new SqlParameter("@Parent_ID", parentId);
+                para = new DbParameter[1];
+                para[0] = new System.Data.OracleClient.OracleParameter("Parent_ID", parentId);
                 strSql = @"SELECT * FROM P_Auth_ORG where Parent_ID=:Parent_ID ";
             }
             else
