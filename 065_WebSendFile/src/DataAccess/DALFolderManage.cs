@@ -273,9 +273,10 @@ namespace Web.SendFile.DataAccess
             db = new SqlParameter[] { new SqlParameter("@selNode", selNode), new SqlParameter("@folderName", folderName), new SqlParameter("@remark", remark), new SqlParameter("@FolderType", folderType), new SqlParameter("@FolderID", Guid.NewGuid().ToString()) };
             sql.Append("Declare @curOrderNo int Declare @OrgId varchar(36) ");
             // The new folder takes its OrgId from the selected folder. The OrderNo is one more
-            // than that folder's own OrderNo.
-            sql.Append("Select @curOrderNo=1+Max(OrderNo),@OrgId=OrgId From OA_SF_Folder Where FolderId=@selNode group by OrgId ");
-            // If the selected folder is not found, the order falls back to 1.
+            // than the largest OrderNo among that folder's children.
+            sql.Append("Select @OrgId=OrgId From OA_SF_Folder Where FolderId=@selNode ");
+            sql.Append("Select @curOrderNo=1+Max(OrderNo) From OA_SF_Folder Where ParentId=@selNode ");
+            // If the selected folder has no children yet, the order falls back to 1.
             sql.Append("If @curOrderNo Is Null Set @curOrderNo=1 ");
             sql.Append("Insert Into OA_SF_Folder (FolderID,FolderType,OrderNo,ParentId,Remark,FolderName,OrgId) ");
             sql.Append("values(@FolderID,@FolderType,@curOrderNo,@selNode,@remark,@folderName,@OrgId) ");
@@ -307,10 +308,10 @@ namespace Web.SendFile.DataAccess
             db = new SqlParameter[] { new SqlParameter("@selNode", selNode), new SqlParameter("@folderName", folderName), new SqlParameter("@remark", remark), new SqlParameter("@FolderType", folderType), new SqlParameter("@FolderID", Guid.NewGuid().ToString()) };
             sql.Append("Declare @curOrderNo int Declare @parentID varchar(64) Declare @OrgId varchar(36) ");
             // The new folder is placed under the selected folder's parent, after the largest
-            // OrderNo there. It inherits that group's OrgId.
-            sql.Append("select @parentID=ParentId from OA_SF_Folder Where FolderID=@selNode ");
-            sql.Append("Select @curOrderNo=1+Max(OrderNo),@OrgId=OrgId ");
-            sql.Append("From OA_SF_Folder Where ParentId=@parentID Group By OrgId ");
+            // OrderNo there within the same organisation. It inherits the selected folder's OrgId.
+            sql.Append("select @parentID=ParentId,@OrgId=OrgId from OA_SF_Folder Where FolderID=@selNode ");
+            sql.Append("Select @curOrderNo=1+Max(OrderNo) ");
+            sql.Append("From OA_SF_Folder Where ParentId=@parentID And OrgId=@OrgId ");
             sql.Append("Insert into OA_SF_Folder (FolderID,FolderType,OrderNo,ParentId,Remark,FolderName,OrgId) ");
             sql.Append("values(@FolderID,@FolderType,@curOrderNo,@parentID,@remark,@folderName,@OrgId) ");
 
