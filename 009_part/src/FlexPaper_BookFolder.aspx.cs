@@ -70,6 +70,9 @@ public partial class FlexPaper_BookFolder : System.Web.UI.Page
         LinkButton lbtnOK = e.Item.FindControl("lbtnOK") as LinkButton;
         LinkButton lbtnCancel = e.Item.FindControl("lbtnCancel") as LinkButton;
         if (litName == null || txtName == null || lbtnEdit == null || lbtnOK == null || lbtnCancel == null) return;
+        if ((e.CommandName == "ok" || e.CommandName == "del") && HostControler.BaseDalControl.GetTopListByCondition<BookFolderInfo>(new BookFolderInfo(), 1,
+            string.Format(" Flag=0 and UserID='{0}' and ID='{1}'  ", Global.LoginUser.ID, ID), " CreateTime asc ").Count == 0) return;
+
         if (e.CommandName == "edit")
         {
             litName.Visible = false;
