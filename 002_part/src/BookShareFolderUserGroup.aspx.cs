@@ -43,6 +43,7 @@ public partial class FlexPaper_BookShareFolderUserGroup : System.Web.UI.Page
         IList<LogicLayer.Model.BookShareFolderUserGroupInfo> infos = new List<LogicLayer.Model.BookShareFolderUserGroupInfo>();
         int total = 0;
         infos = FlexPaper.GetBookShareFolderUserGroupInfo(_id, condition, AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, out total);
+        AspNetPager1.RecordCount = total;
 
         rpAwards.DataSource = infos;
         rpAwards.DataBind();
