@@ -127,7 +127,7 @@ public partial class DownLoad : System.Web.UI.Page
         ui = BaseDalControl.GetObjectByPK<UsersInfo>(Global.LoginUser.ID);
         // The balance is checked only for downloads that are not repeats. A free download still
         // needs Score to be at least Cost here.
-        if (ui.Score < FlexPaperEditor.Cost && !_isrepeat)
+        if (ui.Score < FlexPaperEditor.Cost && !_isrepeat && !_isfreedwon)
         {
             Tools.Alert("您的余额不足，无法下载！");
             return;
