@@ -306,7 +306,7 @@ public partial class List : System.Web.UI.Page
         {
             // Second-level categories (10 characters) under the current top-level branch replace
             // the earlier binding whenever any exist.
-            if ((bci.NodeCode.Length == 10) && (bci.NodeCode.IndexOf(nodecode.Substring(0, 5)) == 0))
+            if ((nodecode.Length >= 5) && (bci.NodeCode.Length == 10) && (bci.NodeCode.IndexOf(nodecode.Substring(0, 5)) == 0))
             {
                 children.Add(bci);
             }
