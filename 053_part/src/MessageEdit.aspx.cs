@@ -156,7 +156,9 @@ public partial class MessageManage_MessageEdit : System.Web.UI.Page
         Nmodel.NewsContent = context;
         Nmodel.IsDisplay = IsDisplay;
         Nmodel.Keywords = "";
+        Nmodel.OrderID = int.Parse(orderd);
         double score = 0;
+
         try
         {
             score = double.Parse(TextBoxScore.Text.Trim());
