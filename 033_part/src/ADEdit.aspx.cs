@@ -373,7 +373,9 @@ public partial class SystemManage_ADEdit : System.Web.UI.Page
         }
         else
         {
+            HiddenCateList.Value = "";
             foreach (TreeNode pnode in tvMenus.Nodes[0].ChildNodes)
+
             {
                 GetFuncTree(pnode);
             }
