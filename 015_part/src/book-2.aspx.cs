@@ -1152,7 +1152,11 @@ public class book_2 : System.Web.UI.Page
 
         if (e.CommandName == "del")
         {
+            UserMessageInfo delMsg = BaseDalControl.GetObjectByPK<UserMessageInfo>(newsId);
+            if (delMsg == null || (delMsg.FromUserID != Global.LoginUser.ID && Global.LoginUser.RoleID != 9 && (FlexPaperEditor == null || FlexPaperEditor.UserID != Global.LoginUser.ID)))
+                return;
             string sql = string.Format("delete UserMessage  where id = '{0}'", newsId);
+
 
             HostControler.SQLPlus.ExecuteNonQuery(CommandType.Text, new StringBuilder().Append(sql));
 
