@@ -116,9 +116,7 @@ namespace SolreNix.DictionaryAccess
                         if (info == null)
                         {
                             info = FillFieldDicInfo(dataReader);
-                            // Rows with duplicate vFieldCode values for one child edit make Add
-                            // throw and abort the whole list.
-                            dicChildTableItemInfo.Add(childEditID.Trim() + "." + dataReader["vFieldCode"].ToString().Trim(), info);
+                            dicChildTableItemInfo[childEditID.Trim() + "." + dataReader["vFieldCode"].ToString().Trim()] = info;
                         }
 
                         if (info != null)

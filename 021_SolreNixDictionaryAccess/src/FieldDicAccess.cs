@@ -110,12 +110,11 @@ namespace SolreNix.DictionaryAccess
                         {
                             fieldDicInfo = dicFieldDicInfo[tableCode.Trim() + "." + drInfo["vFieldCode"].ToString().Trim()];
                         }
-                        // A cached null is refilled and added again, and Add then throws on the
-                        // existing key.
+                        // A cached null is refilled and its cached entry is replaced.
                         if (fieldDicInfo == null)
                         {
                             fieldDicInfo = FillFieldDicInfo(drInfo);
-                            dicFieldDicInfo.Add(tableCode.Trim() + "." + drInfo["vFieldCode"].ToString().Trim(), fieldDicInfo);
+                            dicFieldDicInfo[tableCode.Trim() + "." + drInfo["vFieldCode"].ToString().Trim()] = fieldDicInfo;
                         }
                         if (fieldDicInfo != null)
                         {

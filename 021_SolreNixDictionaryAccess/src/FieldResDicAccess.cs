@@ -94,12 +94,19 @@ namespace SolreNix.DictionaryAccess
             {
                 Services.IFieldResDic iFieldResDic = UContainer.Resolve<Services.IFieldResDic>();
                 IDataReader drInfo = iFieldResDic.GetFieldResDicInfoReader(tableCode.Trim(), fieldCode.Trim(), culture.Trim());
-                // Only the first row is used. The reader stays open if an exception is thrown.
-                if (drInfo.Read())
+                // Only the first row is used.
+                try
                 {
-                    fieldResDicInfo = FillFieldResDicInfo(drInfo);
+                    if (drInfo.Read())
+                    {
+                        fieldResDicInfo = FillFieldResDicInfo(drInfo);
+                    }
                 }
-                drInfo.Close();
+
+                finally
+                {
+                    drInfo.Close();
+                }
             }
             catch (Exception ex)
             {

@@ -118,9 +118,9 @@ namespace SolreNix.DictionaryAccess
                         if (info == null)
                         {
                             info = FillRegexErrorResInfo(dataReader);
-                            // A repeated item code within one check makes Add throw, both here and
-                            // in the result dictionary.
-                            dicRegexErrorResInfo.Add(checkID.Trim() + "." + dataReader["vItemCode"].ToString().Trim() + "." + culture.Trim(), info);
+                            // A repeated item code within one check makes Add throw in the result
+                            // dictionary.
+                            dicRegexErrorResInfo[checkID.Trim() + "." + dataReader["vItemCode"].ToString().Trim() + "." + culture.Trim()] = info;
                         }
 
                         if (info != null)

@@ -111,9 +111,8 @@ namespace SolreNix.DictionaryAccess
                         {
                             vInfo = FillVoucherEditItemInfo(iReader);
                             // Adding to the cache here lets later single-item lookups skip the
-                            // database. A repeated item code in the same result set would throw on
-                            // Add.
-                            dicVoucherEditItemInfo.Add(id.Trim() + "." + iReader["vItemCode"].ToString().Trim(), vInfo);
+                            // database.
+                            dicVoucherEditItemInfo[id.Trim() + "." + iReader["vItemCode"].ToString().Trim()] = vInfo;
                         }
                         if (vInfo != null)
                         {
