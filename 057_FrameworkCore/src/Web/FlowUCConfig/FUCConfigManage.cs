@@ -134,7 +134,7 @@ namespace Framework.Core.Web.FlowUCConfig
         /// <returns></returns>
         public string GetDefaultUCUrl(PositionType pt)
         {
-            if (FUCConfig != null && FUCConfig.Tables[0].Rows.Count > 0)
+            if (FUCConfig != null && FUCConfig.Tables.Count > 0 && FUCConfig.Tables[0].Rows.Count > 0)
             {
                 // Only the first default row for the position is used.
                 System.Data.DataRow[] drs = FUCConfig.Tables["DefaultUCConfig"].Select("PositionType ='" + System.Convert.ToInt32(pt) + "'");
