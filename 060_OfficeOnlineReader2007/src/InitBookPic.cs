@@ -248,6 +248,7 @@ namespace OfficeOnlineReader2007
                         il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book_temp", "ID,FileRoot,TempFileName", 1000, string.Format("flag=1"), "");
                         while (il.Count > 0)
                         {
+                            int deleted = 0;
                             foreach (FlexPaperInfo fpi in il)
                             {
                                 try
@@ -267,6 +268,7 @@ namespace OfficeOnlineReader2007
                                     delete Book_temp where ID  ={0} 
                                     ", fpi.ID);
                                     HostControler.SQLPlus.ExecuteNonQuery(CommandType.Text, sql);
+                                    deleted++;
                                 }
                                 catch (Exception ex)
                                 {
@@ -274,6 +276,7 @@ namespace OfficeOnlineReader2007
                                 }
                             }
                             il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book_temp", "ID,FileRoot,TempFileName", 1000, string.Format("flag=1 "), "");
+                            if (deleted == 0) break;
                         }
                         il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book", "ID,FileRoot,TempFileName", int.MaxValue, string.Format("flag=1"), "");
                         if (il.Count > 0)
