@@ -316,7 +316,7 @@ namespace Common.Text
                     {
                         if (propertyValueType == "system.dbnull")
                         {
-                            propertyValue = 0;
+                            propertyValue = 0L;
                         }
                         else
                         {
