@@ -230,7 +230,7 @@ namespace SOAOfficeX
 
 			if(m_FileFilter!="")
 			{
-				if(m_FileFilter.IndexOf(m_FileExtName)==-1)
+				if(Array.IndexOf(m_FileFilter.Split('|'), m_FileExtName)==-1)
 				{
 					throw new System.Exception("The FileType \""+m_FileExtName+"\" is not allowed by SaveDocObj.FileFilter");
 				}

@@ -55,7 +55,8 @@ namespace SOAOfficeX
 			int FirstIndex=0;
 			int SecondIndex=0;
 			char[] SaveTempPath = FileURL.ToCharArray(0,FileURL.Length);
-			for(int i=7;i<SaveTempPath.Length;i++)
+			int SchemeEnd=FileURL.IndexOf("://");
+			for(int i=(SchemeEnd<0 ? 7 : SchemeEnd+3);i<SaveTempPath.Length;i++)
 			{
 				if(SaveTempPath[i] == '/')
 				{
