@@ -361,6 +361,7 @@ namespace Web.ReceiveFile.DataAccess
                         }
                     }
                 }
+                dr.Close();
             }
             return thisRet;
  
@@ -392,6 +393,7 @@ namespace Web.ReceiveFile.DataAccess
 
                     thisRet.Add(thisgoal);
                 }
+                dr.Close();
             }
             return thisRet;
         }
@@ -467,6 +469,7 @@ namespace Web.ReceiveFile.DataAccess
                     att = dr["AttachmentID"].ToString();
                     al.Add(att);
                 }
+                dr.Close();
             }
             return al;
         }
@@ -1007,6 +1010,7 @@ namespace Web.ReceiveFile.DataAccess
                     bw.Close();
                     fs.Close();
                 }
+                dr.Close();
             }
             catch (Exception)
             {
@@ -1042,6 +1046,7 @@ namespace Web.ReceiveFile.DataAccess
                     bw.Close();
                     fs.Close();
                 }
+                dr.Close();
             }
             catch (Exception)
             {
@@ -1578,6 +1583,7 @@ namespace Web.ReceiveFile.DataAccess
                     }
                     tempStr += dr["ReceiveUserId"].ToString();
                 }
+                dr.Close();
             }
             return tempStr;
         }
@@ -1604,6 +1610,7 @@ namespace Web.ReceiveFile.DataAccess
                     }
                     tempStr += dr["IMPBackMan"].ToString();
                 }
+                dr.Close();
             }
             return tempStr;
         }
@@ -1691,6 +1698,7 @@ namespace Web.ReceiveFile.DataAccess
                     }
                     tmpstr += dr["UserId"].ToString() + "," + dr["IMPBackDw"].ToString() + "," + dr["IMPBackMan"].ToString().Trim() + "," + dr["WriteBackDate"].ToString() + "," + dr["WriteBackContent"].ToString().Replace(",", "，");
                 }
+                dr.Close();
             }
             return tmpstr;
         }
@@ -1717,6 +1725,7 @@ namespace Web.ReceiveFile.DataAccess
                     }
                     tmpstr += dr["UserId"].ToString() + "," + dr["IMPBackDw"].ToString() + "," + dr["IMPBackMan"].ToString().Trim() + "," + dr["WriteBackDate"].ToString() + "," + dr["WriteBackContent"].ToString().Replace(",", "，");
                 }
+                dr.Close();
             }
             return tmpstr;
         }
@@ -1752,6 +1761,7 @@ namespace Web.ReceiveFile.DataAccess
                     }
                     LabAlreadyPassRoundUserID += dr["UserId"].ToString();
                 }
+                dr.Close();
             }
             return tempStr;
         }
