@@ -166,7 +166,7 @@ public partial class OrderReturnAlipay : System.Web.UI.Page
                                             HostControler.BaseDalControl.Update<LogicLayer.Model.UsersInfo>(u);
                                             WriteLog("支付宝", "步骤3", "更新用户级别成功");
                                         }
-                                        catch { }
+                                        catch (Exception ex) { WriteLog("支付宝", "步骤3", "更新用户级别失败，订单号：" + trade_no + "，" + ex.Message); }
 
                                     }
                                     WriteLog("支付宝", "步骤4", "更新支付数据成功，订单号：" + trade_no);
@@ -246,7 +246,7 @@ public partial class OrderReturnAlipay : System.Web.UI.Page
                                     HostControler.BaseDalControl.Update<LogicLayer.Model.UsersInfo>(u);
                                     WriteLog("支付宝", "步骤3", "更新用户级别成功");
                                 }
-                                catch { }
+                                catch (Exception ex) { WriteLog("支付宝", "步骤3", "更新用户级别失败，订单号：" + trade_no + "，" + ex.Message); }
 
                             }
                         }
@@ -344,7 +344,7 @@ public partial class OrderReturnAlipay : System.Web.UI.Page
                                     HostControler.BaseDalControl.Update<LogicLayer.Model.UsersInfo>(u);
                                     WriteLog("支付宝", "步骤3", "更新用户级别成功");
                                 }
-                                catch { }
+                                catch (Exception ex) { WriteLog("支付宝", "步骤3", "更新用户级别失败，订单号：" + trade_no + "，" + ex.Message); }
 
                             }
                         }
@@ -408,7 +408,7 @@ public partial class OrderReturnAlipay : System.Web.UI.Page
                                     u.UsersLevelBeginDate = DateTime.Now;
                                     HostControler.BaseDalControl.Update<LogicLayer.Model.UsersInfo>(u);
                                     // The level name is read only for the notice text; a missing
-                                    // level row throws and the empty catch skips the log line.
+                                    // level row throws and the catch logs the failure.
                                     LogicLayer.Model.UsersLevelInfo ul = HostControler.BaseDalControl.GetObjectByPK<LogicLayer.Model.UsersLevelInfo>(us[0].RelID);
                                     LogicLayer.Model.MessageInfo mInfo = new LogicLayer.Model.MessageInfo();
                                     mInfo.UserID = 1;
@@ -425,7 +425,7 @@ public partial class OrderReturnAlipay : System.Web.UI.Page
                                     Global.GetUsersMsgInfo(true);
                                     WriteLog("支付宝", "步骤3", "更新用户级别成功");
                                 }
-                                catch { }
+                                catch (Exception ex) { WriteLog("支付宝", "步骤3", "更新用户级别失败，订单号：" + trade_no + "，" + ex.Message); }
 
                             }
                         }

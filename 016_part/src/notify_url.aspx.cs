@@ -112,8 +112,9 @@ public partial class notify_url : System.Web.UI.Page
 
                                     WriteLog("支付宝", "步骤3", "更新用户级别成功");
                                 }
-                                catch
+                                catch (Exception ex)
                                 {
+                                    WriteLog("支付宝", "步骤3", "更新用户级别失败，订单号：" + out_trade_no + "，" + ex.Message);
                                 }
                             }
                         }
@@ -165,8 +166,9 @@ public partial class notify_url : System.Web.UI.Page
 
                                         WriteLog("支付宝", "步骤3", "更新用户级别成功");
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
+                                        WriteLog("支付宝", "步骤3", "更新用户级别失败，订单号：" + out_trade_no + "，" + ex.Message);
                                     }
                                 }
                             }
