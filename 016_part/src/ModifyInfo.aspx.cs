@@ -215,7 +215,7 @@ public partial class UserManage_ModifyInfo : System.Web.UI.Page
     {
         string name = txtName.Text;
         int roleID = -1;
-        int.TryParse(txtRole.SelectedValue, out roleID);
+        if (!int.TryParse(txtRole.SelectedValue, out roleID)) roleID = -1;
         if (roleID == -1)
         {
             Tools.Alert("请选择角色！");

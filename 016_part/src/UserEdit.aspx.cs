@@ -180,9 +180,9 @@ public partial class UserManage_UserEdit : System.Web.UI.Page
         string Name = txtName.Text.Trim();
 
         int RoleID = -1;
-        // If TryParse fails, RoleID becomes 0 rather than -1, so only the -1 placeholder value is
+        // If TryParse fails RoleID is set back to -1, so an empty selection is also
         // rejected here.
-        int.TryParse(ddlRole.SelectedValue, out RoleID);
+        if (!int.TryParse(ddlRole.SelectedValue, out RoleID)) RoleID = -1;
         if (RoleID == -1)
         {
             Tools.Alert("请选择角色！");
