@@ -175,7 +175,12 @@ public partial class FlexPaper_UsersLevelEdit : System.Web.UI.Page
         {
             _score = double.Parse(score);
         }
-        catch { }
+        catch
+        {
+            Tools.Alert("级别所需金额请填写数字！");
+            this.txtScore.Focus();
+            return;
+        }
         string BookPriceLimit = TextBoxBookPriceLimit.Text.Trim();
         if (string.IsNullOrEmpty(BookPriceLimit))
         {

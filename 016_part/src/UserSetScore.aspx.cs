@@ -170,6 +170,9 @@ public partial class UserManage_UserSetScore : System.Web.UI.Page
         }
         catch
         {
+            Tools.Alert("充值金额格式错误！");
+            txtAwardName.Focus();
+            return;
         }
 
         UserScoreInfo itemNew = new UserScoreInfo();
