@@ -219,7 +219,7 @@ public class Index1 : System.Web.UI.Page, System.Web.SessionState.IRequiresSessi
                 images.Add(i + 1, GetUrl(flashs[i].ImagePath));
 
                 //动态得到图片和链接地址   
-                string adurl = flashs[i].Url.Trim();
+                string adurl = (flashs[i].Url ?? "").Trim();
                 if (adurl.ToLower().Contains(@"http:"))
                 {
                     adurl = @"admiddle.aspx?t=" + id;

@@ -73,8 +73,8 @@ public partial class UserControl_Ad_R : System.Web.UI.UserControl
                 // advertisements give keys 1, 2 and 3 in every dictionary.
                 images.Add(i + 1, GetUrl(list[i].ImagePath));
 
-                // Trim throws if Url is null, so every advertisement is expected to carry a link.
-                string url = list[i].Url.Trim();
+                // A null Url is treated as an empty link.
+                string url = (list[i].Url ?? "").Trim();
                 // Only links containing "http:" in any letter case go through the redirect page
                 // with the encoded ListID; other links are used as stored.
                 if (url.ToLower().Contains("http:"))

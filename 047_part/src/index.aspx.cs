@@ -77,7 +77,7 @@ public partial class Index : System.Web.UI.Page
                 string adid = Convert.ToString(list[i].ListID);
                 string adidHex = Common.Text.ShareUrl.IDEncryTo(adid);
                 images.Add(i + 1, GetUrl(list[i].ImagePath));
-                string url = list[i].Url.Trim();
+                string url = (list[i].Url ?? "").Trim();
                 if (url.ToLower().Contains("http:"))
                 {
                     url = "admiddle.aspx?t=" + adidHex;
