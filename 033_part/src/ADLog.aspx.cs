@@ -42,13 +42,21 @@ public partial class SystemManage_ADLog : System.Web.UI.Page
         DateTime? FromTime = null;
         if (!string.IsNullOrEmpty(DTF))
         {
-            FromTime = Convert.ToDateTime(DTF);
+            DateTime parsedFrom;
+            if (DateTime.TryParse(DTF, out parsedFrom))
+            {
+                FromTime = parsedFrom;
+            }
         }
 
         DateTime? ToTime = null;
         if (!string.IsNullOrEmpty(DTT))
         {
-            ToTime = Convert.ToDateTime(DTT);
+            DateTime parsedTo;
+            if (DateTime.TryParse(DTT, out parsedTo))
+            {
+                ToTime = parsedTo;
+            }
         }
         ADLogList = BL_AD.GetADPointLog(ListID, FromTime, ToTime);
         AspNetPager1.RecordCount = ADLogList.Count;
@@ -75,13 +83,21 @@ public partial class SystemManage_ADLog : System.Web.UI.Page
         DateTime? FromTime = null;
         if (!string.IsNullOrEmpty(DTF))
         {
-            FromTime = Convert.ToDateTime(DTF);
+            DateTime parsedFrom;
+            if (DateTime.TryParse(DTF, out parsedFrom))
+            {
+                FromTime = parsedFrom;
+            }
         }
 
         DateTime? ToTime = null;
         if (!string.IsNullOrEmpty(DTT))
         {
-            ToTime = Convert.ToDateTime(DTT);
+            DateTime parsedTo;
+            if (DateTime.TryParse(DTT, out parsedTo))
+            {
+                ToTime = parsedTo;
+            }
         }
         // A non-empty return means nothing was exported, and only then is an alert written.
         string retinfo = BL_AD.ExportPoint(this.Page, ListID, FromTime, ToTime);
