@@ -97,13 +97,14 @@ public partial class MessageManage_MessageList : System.Web.UI.Page
                 condition += string.Format(" and Subject like '%{0}%'", subject.Replace("'", "‘"));
             }
 
-            if (start != string.Empty)
+            DateTime dtStart, dtEnd;
+            if (start != string.Empty && DateTime.TryParse(start, out dtStart))
             {
-                condition += string.Format(" and CreateTime >='{0}'", DateTime.Parse(start).ToString("yyyy-MM-dd"));
+                condition += string.Format(" and CreateTime >='{0}'", dtStart.ToString("yyyy-MM-dd"));
             }
-            if (end != string.Empty)
+            if (end != string.Empty && DateTime.TryParse(end, out dtEnd))
             {
-                condition += string.Format(" and CreateTime < '{0}'", DateTime.Parse(end).AddDays(1d).ToString("yyyy-MM-dd"));
+                condition += string.Format(" and CreateTime < '{0}'", dtEnd.AddDays(1d).ToString("yyyy-MM-dd"));
             }
             int RecordCount = 0;
 
@@ -130,14 +131,15 @@ public partial class MessageManage_MessageList : System.Web.UI.Page
 
             string orderby = " sequence desc, CreateDate DESC";
             string condition = @"where NewsFlag = 0   and UserID = '" + Global.LoginUser.ID + "' and type = '" + this._flag + "'  ";
-            if (start != string.Empty)
+            DateTime dtStart, dtEnd;
+            if (start != string.Empty && DateTime.TryParse(start, out dtStart))
             {
 
-                condition += string.Format(" and CreateDate >='{0}'", DateTime.Parse(start).ToString("yyyy-MM-dd"));
+                condition += string.Format(" and CreateDate >='{0}'", dtStart.ToString("yyyy-MM-dd"));
             }
-            if (end != string.Empty)
+            if (end != string.Empty && DateTime.TryParse(end, out dtEnd))
             {
-                condition += string.Format(" and CreateDate < '{0}'", DateTime.Parse(end).AddDays(1d).ToString("yyyy-MM-dd"));
+                condition += string.Format(" and CreateDate < '{0}'", dtEnd.AddDays(1d).ToString("yyyy-MM-dd"));
             }
 
             if (ddlcategory.SelectedValue != "-1")
