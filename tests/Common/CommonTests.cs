@@ -96,6 +96,12 @@ namespace Tests
                 Assert.True(FileOperation.UploadFileAjax(input, new[] { ".PDF" }, 100, dir, ref output));
                 Assert.EndsWith(".pdf", output);
                 Assert.Equal("hello", File.ReadAllText(dir + output));
+
+                // A name with no extension is refused as a format not allowed.
+                HttpContext.Current = new HttpContext(new ClientRequest("AttachFile", "C:\\docs\\report", "hello"));
+                Assert.False(FileOperation.UploadFileAjax(new Brettle.Web.NeatUpload.InputFile { ID = "AttachFile" }, new[] { ".pdf" }, 100, dir, ref output));
+                Assert.Equal("上传的文件格式不正确！", output);
+
             }
             finally
             {

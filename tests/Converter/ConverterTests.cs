@@ -131,7 +131,14 @@ namespace Tests.Converter
             Assert.Equal(new[] { "00001:b.txt", "00002:dir", "0000200001:a.txt", "0000200002:c.txt" },
                 mulu.Select(m => m.NodeCode + ":" + m.Title).OrderBy(s => s).ToArray());
             Assert.All(mulu, m => Assert.Equal(7, m.DocID));
+
+            // An archive that holds no folder entries gives the same tree.
+            string zip2 = Path.Combine(dir, "b.zip");
+            Zip(zip2, "b.txt", "1", "dir/c.txt", "2");
+            Assert.Equal(new[] { "00001:b.txt", "00002:dir", "0000200001:c.txt" },
+                ConvertToRARMulu.GetMulu(zip2, Path.Combine(dir, "8"), 8).Select(m => m.NodeCode + ":" + m.Title).OrderBy(s => s).ToArray());
         }
+
 
         [Fact]
         public void SiteMapListsTheUrlsPerHost()

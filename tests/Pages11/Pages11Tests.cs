@@ -95,7 +95,23 @@ namespace Tests.Pages11
             Assert.Equal(5, awards.Single().Score);
         }
 
+        // UserManage/UserList: the users found by login name; a registration start date that does not parse is left out.
+        [Fact]
+        public void UserListFindsUsersByLoginName()
+        {
+            UsersInfo user = new UsersInfo();
+            user.openid = Name("u");
+            user.UserName = user.openid;
+            user.Flag = 0;
+            user.Regdate = DateTime.Now;
+            int uid = BaseDalControl.Insert(user);
+            int count;
+            Assert.Equal(uid, Users.GetQueryUsers("-1", -1, user.openid, "", "", "", 0, 0, 1, 20, out count).Single().ID);
+            Assert.Equal(uid, Users.GetQueryUsers("-1", -1, user.openid, "", "abc", "", 0, 0, 1, 20, out count).Single().ID);
+        }
+
         static void AddScore(int uid, double score, int type, int flag)
+
         {
             UserScoreInfo info = new UserScoreInfo();
             info.UserID = uid;

@@ -17,8 +17,9 @@ namespace Tests.Pages8
 
         static string Name(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
-        // Posts a page's form back with its hidden fields (view state) and the given fields.
-        string PostBack(string path, string fields)
+        // Posts a page's form back with its hidden fields (view state) and the given fields, from this visitor or
+        // from another one (a visitor whose session has ended).
+        string PostBack(string path, string fields, SiteClient poster = null)
         {
             string page = site.Send(path);
             StringBuilder form = new StringBuilder(fields);
@@ -26,7 +27,7 @@ namespace Tests.Pages8
             {
                 form.Append("&" + m.Groups[1].Value + "=" + Uri.EscapeDataString(WebUtility.HtmlDecode(m.Groups[2].Value)));
             }
-            return site.Send(path, form.ToString());
+            return (poster ?? site).Send(path, form.ToString());
         }
 
         // LoginByPost: registration saves the user (its score step then meets the licence); a wrong password is
@@ -74,6 +75,16 @@ namespace Tests.Pages8
             Assert.Contains("找到 2 个用户", page);
             Assert.Contains(stem + "a", page);
             Assert.Contains(stem + "b", page);
+            // A list of one-letter keywords (no word for the segmenter) that ends in a separator is searched too.
+            Assert.Contains("个用户", site.Send("SearchUser.aspx?hotKeyword=s,"));
+
+        }
+
+        // List (c-<category>.html): 查询 posted after the visitor's session has ended lists the category again.
+        [Fact]
+        public void ListQueryAfterTheSessionEnded()
+        {
+            Assert.Contains("第1页", PostBack("c-1.html", "ctl00%24Content%24btnQuery=x", new SiteClient()));
         }
 
         // Order (the newest documents) lists what FlexPaper.GetSearchFlexPapers returns, on the tests' database:
@@ -96,6 +107,10 @@ namespace Tests.Pages8
             int count;
             var list = global::LogicLayer.BLL.FlexPaper.GetSearchFlexPapers(0, 1, string.Empty, stem, string.Empty, string.Empty, string.Empty, 50, -1, -1, -1, 0, 1, 20, out count);
             Assert.Equal(new[] { ids[1], ids[0] }, list.Select(b => b.ID).ToArray());
+            // BookGroupMuluBookSelect's search: a keyword list that ends in a separator finds both documents.
+            list = global::LogicLayer.BLL.FlexPaper.GetSearchFlexPapers3(0, 1, "id desc", " and flag = 0", string.Empty, string.Empty, stem + ",", string.Empty, string.Empty, 50, -1, -1, -1, 0, 1, 20, out count);
+            Assert.Equal(new[] { ids[1], ids[0] }, list.Select(b => b.ID).ToArray());
+
         }
 
         // GetPwd asks for the user name first.

@@ -151,7 +151,13 @@ namespace Tests
             Assert.Equal(1, folders.DeleteFolder(root));
             Assert.Equal(0, folders.DeleteFolder(b));
             Assert.Equal(2, folders.GetTreeViewData(org, "0", Id()).Rows.Count);
+
+            // A new child follows the last child of its folder.
+            Assert.True(folders.AddChildFolder(root, "C", "", "0"));
+            tree = folders.GetTreeViewData(org, "0", Id());
+            Assert.True(Convert.ToInt32(tree.Select("FolderName='A'")[0]["OrderNo"]) < Convert.ToInt32(tree.Select("FolderName='C'")[0]["OrderNo"]));
         }
+
 
         [Fact]
         public void DocumentTemplatesAreSavedAndReadBack()
