@@ -1,4 +1,4 @@
--- Issue 5 (the project's SQL on the SQL Server stand-in): columns that the data code's SQL names and
+-- The project's SQL on the SQL Server stand-in: columns that the data code's SQL names and
 -- no other schema file gives.
 
 -- DB_FlexPaper.GetBookGroupCategory(pid, isCount) reads the group categories under a parent (parentid=@id).

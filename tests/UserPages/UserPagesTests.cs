@@ -10,12 +10,12 @@ using LogicLayer.BLL;
 using LogicLayer.Model;
 using Xunit;
 
-namespace Tests.Pages11
+namespace Tests.UserPages
 {
-    // The user, level, score, recharge, payment and sign-in pages of issue 11: the BLL calls their lists and
+    // The user, level, score, recharge, payment and sign-in pages: the BLL calls their lists and
     // buttons make, against the SQL Server stand-in of tests/App.config; and the running site (127.0.0.1:8080)
     // for what a guest and a payment gateway get.
-    public class Pages11Tests
+    public class UserPagesTests
     {
         static string Name(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 

@@ -1,4 +1,4 @@
--- Issue 10 (the document pages): views that those pages read.
+-- The document pages: views that those pages read.
 
 -- The reader's favourite folders (FlexPaper/BookFavorites, BookFolder, BookDownLoad, BookMark):
 -- a view of BookFolder, in place of the table that the model list makes of it.

@@ -1,4 +1,4 @@
--- Issue 19: the rights that open every page carrying PermValidator to its users: the user-admin pages to the
+-- The rights that open every page carrying PermValidator to its users: the user-admin pages to the
 -- administrators (role 9), and the user centre, a menu of its own under the first level, to users and
 -- administrators (roles 1 and 9).
 

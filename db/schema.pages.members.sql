@@ -1,4 +1,4 @@
--- Issue 9 (the front pages): views that those pages read.
+-- The front pages of parts 015, 031, 037, 047 and 048: views that those pages read.
 
 -- The users as the login and registration pages look them up (LoginIn, RegPhone, LoginByPost, WebServices),
 -- with their downloads today and in all (DownLoadCount_Day, DownLoadCount_Total) and their level's free

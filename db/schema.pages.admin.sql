@@ -1,4 +1,4 @@
--- Issue 12 (the admin pages: roles and functions, news, ads, logs and reports, messages): the columns and
+-- The admin pages (roles and functions, news, ads, logs and reports, messages): the columns and
 -- views that those pages read.
 
 -- Messages to user levels and the users who deleted a message (MessageManage/MessageList).

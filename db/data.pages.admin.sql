@@ -1,4 +1,4 @@
--- Issue 12: rows a fresh site needs for the admin pages: the site texts that News/WebClause and
+-- Rows a fresh site needs for the admin pages: the site texts that News/WebClause and
 -- News/EmailTemplate edit (and registration, password and e-mail pages read by ID), the ad types and
 -- columns, and the admin menu entries of these pages with the administrators' rights to them.
 

@@ -7,11 +7,11 @@ using System.Text.RegularExpressions;
 using LogicLayer.Model;
 using Xunit;
 
-namespace Tests.Pages8
+namespace Tests.FrontPages
 {
-    // The front pages of issue 8 (parts 001, 003, 006, 007, 011, 014), on the running site (127.0.0.1:8080, started
+    // The front pages of parts 001, 003, 006, 007, 011 and 014, on the running site (127.0.0.1:8080, started
     // by run-tests.sh), as a new visitor uses them. Jobs that reach the licence end with its refusal.
-    public class Pages8Tests
+    public class FrontPagesTests
     {
         readonly SiteClient site = new SiteClient();
 

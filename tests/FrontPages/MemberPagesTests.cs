@@ -7,11 +7,11 @@ using System.Text;
 using LogicLayer.Model.Enum;
 using Xunit;
 
-namespace Tests.Pages9
+namespace Tests.FrontPages
 {
-    // The front pages of issue 9 (parts 015, 031, 037, 047, 048), on the running site (127.0.0.1:8080, started by
+    // The front pages of parts 015, 031, 037, 047 and 048, on the running site (127.0.0.1:8080, started by
     // run-tests.sh), as a new visitor uses them. Jobs that reach the licence end with its refusal.
-    public class Pages9Tests
+    public class MemberPagesTests
     {
         readonly SiteClient site = new SiteClient();
 

@@ -18,9 +18,9 @@ using Xunit;
 using FlexPaperBll = LogicLayer.BLL.FlexPaper;
 using MessageBll = LogicLayer.BLL.Message;
 
-namespace Tests.Pages10
+namespace Tests.DocumentPages
 {
-    // The document pages (FlexPaper/…, issue 10): each job through the BLL/DAL call its page makes,
+    // The document pages (FlexPaper/…): each job through the BLL/DAL call its page makes,
     // against the SQL Server stand-in (tests/App.config). Reads that pass HostControler's licence
     // check end there (see LogicLayer's licence test); these are the jobs that run without it.
     public class DocumentPagesTests

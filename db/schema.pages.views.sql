@@ -1,4 +1,4 @@
--- Issue 19: views that the pages read and no other file gives, and the totals that the database keeps from their rows.
+-- Views that the pages read and no other file gives, and the totals that the database keeps from their rows.
 
 -- Comments, replies and guestbook entries with their writer's name and picture (book_2, TaskReply, InfoView, User,
 -- UserContribute, UserContributeView).

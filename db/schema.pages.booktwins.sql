@@ -1,4 +1,4 @@
--- Issue 24: an uploaded document is one document in Book_Temp (where it is uploaded, reviewed and converted) and in
+-- An uploaded document is one document in Book_Temp (where it is uploaded, reviewed and converted) and in
 -- Book (which the public pages read), under one ID: a row added to either table is added to the other with the same
 -- ID, so the two identities never give one ID to two documents, and what is written to either row (the converter's
 -- status, file, page and picture fields, the edit pages' updates, the admin's Flag) is written to the other. A

@@ -14,11 +14,11 @@ using LogicLayer.BLL;
 using LogicLayer.Model;
 using Xunit;
 
-namespace Tests.Pages12
+namespace Tests.AdminPages
 {
-    // The admin pages of issue 12 (roles and functions, news, messages, ads): the BLL calls their buttons make,
+    // The admin pages (roles and functions, news, messages, ads): the BLL calls their buttons make,
     // against the SQL Server stand-in of tests/App.config; and the running site (127.0.0.1:8080) for what a guest gets.
-    public class Pages12Tests
+    public class AdminPagesTests
     {
         static string Name(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 

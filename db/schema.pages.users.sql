@@ -1,4 +1,4 @@
--- Issue 11 (the user, level, score, recharge, payment and sign-in pages): views that those pages read.
+-- The user, level, score, recharge, payment and sign-in pages: views that those pages read.
 
 -- The registration codes of FlexPaper/RegCode.aspx (filtered by CardNo, UserName, UseDate and Status).
 CREATE VIEW RegCodeView AS
