@@ -49,7 +49,7 @@ public partial class LoginAuth : System.Web.UI.Page
             txtUserName2.Focus();
         }
 
-        userid = int.Parse(Global.LoginUser.ID.ToString());
+        userid = Global.LoginUser.ID;
         //刷新验证码按钮事件
         this.linkRefreshVerifierCode.NavigateUrl = "#";
         this.linkRefreshVerifierCode.Attributes["onclick"] = this.BmImageVerifier1.RefreshCode;

@@ -68,7 +68,7 @@ public class book_2 : System.Web.UI.Page
                 //评分成功，增加用户积分。
                 if (double.Parse(Global.BookScore_GetScore()) > 0 && Global.LoginUser.ID > 0)
                 {
-                    commentList = BaseDalControl.GetTopListByCondition(new BookScoreInfo(), Convert.ToInt32(Global.BookScore_GetScoreDayLimit()) + 1,
+                    commentList = BaseDalControl.GetTopListByCondition(new BookScoreInfo(), Global.BookScore_GetScoreDayLimit() + 1,
                     string.Format(" UserID='{0}' and datediff(day,createtime , '{1}') = 0   ", Global.LoginUser.ID, DateTime.Now.ToString("yyyy-MM-dd")), " CreateTime desc ");
                     if (commentList.Count <= Global.BookScore_GetScoreDayLimit())
                     {
