@@ -1,4 +1,4 @@
--- Office-document libraries (SolreNix.DictionaryAccess, 021): the data dictionary that the
+-- Office-document libraries (SolreNix.DictionaryAccess): the data dictionary that the
 -- dictionary components read through the "dictionary" connection: tables, fields, forms
 -- (vouchers), their edit and list items, child edit grids, and their translated texts.
 

@@ -1,4 +1,4 @@
--- Web.SendFile (065) and Web.ReceiveFile (064): organisations and users, outgoing and incoming
+-- Web.SendFile and Web.ReceiveFile: organisations and users, outgoing and incoming
 -- documents, their tasks, receivers, history, folders, templates and attachments.
 
 CREATE TABLE P_Auth_ORG (

@@ -228,7 +228,7 @@ namespace SendEmailList.EmailSMS {
     }
 }
 
-// BaseSet stands twice: the public LogicLayer.DAL.BaseSet of 059_LogicLayer/src/DAL/BaseSet.cs is built.
+// BaseSet stands twice: the public LogicLayer.DAL.BaseSet of LogicLayer/src/DAL/BaseSet.cs is built.
 #if SENDEMAILLIST_BASESET
 namespace LogicLayer.DAL
 {
