@@ -334,9 +334,9 @@ namespace OfficeOnlineReader2007
                     il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book_temp", "ID,FileName", 1000, string.Format("(flag=0 or flag = -2 or flag = 5) and (keywords is null or keywords='')"), "");                    
                     // Rows whose keyword lookup returns empty or fails keep matching the query, so
                     // this loop repeats them while each batch fills at least one row.
-                    int filled = 0;
                     while (il.Count > 0)                
                     {
+                        int filled = 0;
                         foreach (FlexPaperInfo fpi in il)
                         {
                             try
@@ -357,7 +357,6 @@ namespace OfficeOnlineReader2007
                         }
                         il = HostControler.BaseDalControl.GetTopListByCondition_GetColomlist<FlexPaperInfo>("book_temp", "ID,FileName", 1000, string.Format("(flag=0 or flag = -2 or flag = 5) and (keywords is null or keywords='')"), "");
                         if (filled == 0) break;
-                        filled = 0;
                     }
                     Log.AddWinLog(LogType, "处理程序完成，共计处理" + num.ToString() + "条", "");
                     // This task has no hour check; it reruns every 10 seconds after a pass, and a
