@@ -126,7 +126,6 @@ public partial class DownLoad : System.Web.UI.Page
         }
         ui = BaseDalControl.GetObjectByPK<UsersInfo>(Global.LoginUser.ID);
         // The balance is checked only for downloads that are neither repeats nor free.
-
         if (ui.Score < FlexPaperEditor.Cost && !_isrepeat && !_isfreedwon)
         {
             Tools.Alert("您的余额不足，无法下载！");

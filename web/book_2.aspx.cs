@@ -1157,7 +1157,6 @@ public class book_2 : System.Web.UI.Page
                 return;
             string sql = string.Format("delete UserMessage  where id = '{0}'", newsId);
 
-
             HostControler.SQLPlus.ExecuteNonQuery(CommandType.Text, new StringBuilder().Append(sql));
 
             //重新绑定评论

@@ -501,8 +501,7 @@ where shouru>0", whereString, uname);
         for (int i = 0; i < dt.Rows.Count; i++)
         {
             DataRow dr = dt.Rows[i];
-            urlstr += string.Format(@"<a href='{0}' target='_blank'>{0}</a>{1}", Global.UrlRoot() + dr["actioncontent"].ToString().TrimStart('/'), (i
- < dt.Rows.Count - 1 ? "<br/>" : ""));
+            urlstr += string.Format(@"<a href='{0}' target='_blank'>{0}</a>{1}", Global.UrlRoot() + dr["actioncontent"].ToString().TrimStart('/'), (i < dt.Rows.Count - 1 ? "<br/>" : ""));
         }
         return urlstr;
     }

@@ -25,7 +25,6 @@ namespace SolreNix.DictionaryAccess
                     return null;
             }
 
-
         }
 
 

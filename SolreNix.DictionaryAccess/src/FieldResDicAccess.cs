@@ -102,7 +102,6 @@ namespace SolreNix.DictionaryAccess
                         fieldResDicInfo = FillFieldResDicInfo(drInfo);
                     }
                 }
-
                 finally
                 {
                     drInfo.Close();

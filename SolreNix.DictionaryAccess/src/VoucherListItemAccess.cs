@@ -111,7 +111,6 @@ namespace SolreNix.DictionaryAccess
 						if (voucherListItemInfo == null)
 						{
 							voucherListItemInfo = FillListItemInfo(pDR);
-
 							dicVoucherListItemInfo[id.Trim()+ "." 
 								+ pDR["vItemCode"].ToString().Trim()] = voucherListItemInfo;
 						}

@@ -101,7 +101,6 @@ namespace Tests
                 HttpContext.Current = new HttpContext(new ClientRequest("AttachFile", "C:\\docs\\report", "hello"));
                 Assert.False(FileOperation.UploadFileAjax(new Brettle.Web.NeatUpload.InputFile { ID = "AttachFile" }, new[] { ".pdf" }, 100, dir, ref output));
                 Assert.Equal("上传的文件格式不正确！", output);
-
             }
             finally
             {

@@ -139,7 +139,6 @@ namespace Tests.Converter
                 ConvertToRARMulu.GetMulu(zip2, Path.Combine(dir, "8"), 8).Select(m => m.NodeCode + ":" + m.Title).OrderBy(s => s).ToArray());
         }
 
-
         [Fact]
         public void SiteMapListsTheUrlsPerHost()
         {

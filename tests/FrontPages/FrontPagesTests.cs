@@ -77,7 +77,6 @@ namespace Tests.FrontPages
             Assert.Contains(stem + "b", page);
             // A list of one-letter keywords (no word for the segmenter) that ends in a separator is searched too.
             Assert.Contains("个用户", site.Send("SearchUser.aspx?hotKeyword=s,"));
-
         }
 
         // List (c-<category>.html): 查询 posted after the visitor's session has ended lists the category again.
@@ -110,7 +109,6 @@ namespace Tests.FrontPages
             // BookGroupMuluBookSelect's search: a keyword list that ends in a separator finds both documents.
             list = global::LogicLayer.BLL.FlexPaper.GetSearchFlexPapers3(0, 1, "id desc", " and flag = 0", string.Empty, string.Empty, stem + ",", string.Empty, string.Empty, 50, -1, -1, -1, 0, 1, 20, out count);
             Assert.Equal(new[] { ids[1], ids[0] }, list.Select(b => b.ID).ToArray());
-
         }
 
         // GetPwd asks for the user name first.

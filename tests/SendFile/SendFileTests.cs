@@ -158,7 +158,6 @@ namespace Tests
             Assert.True(Convert.ToInt32(tree.Select("FolderName='A'")[0]["OrderNo"]) < Convert.ToInt32(tree.Select("FolderName='C'")[0]["OrderNo"]));
         }
 
-
         [Fact]
         public void DocumentTemplatesAreSavedAndReadBack()
         {

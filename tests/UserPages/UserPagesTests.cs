@@ -111,7 +111,6 @@ namespace Tests.UserPages
         }
 
         static void AddScore(int uid, double score, int type, int flag)
-
         {
             UserScoreInfo info = new UserScoreInfo();
             info.UserID = uid;

@@ -554,7 +554,6 @@ public class FlexPaper_EditDeal : System.Web.UI.Page
             return;
         }
 
-
         FlexPaperInfo FlexPaperInfo = FlexPaper.GetFlexPaperById(_id);
 
         string temfileName = HiddenID.Value;

@@ -224,7 +224,6 @@ public partial class FlexPaper_SingleFileUpload : System.Web.UI.Page
         int typeofactivity = -1;
         //文件类型 1word/2pdf/3ppt/4excel
         string format = fileName.LastIndexOf('.') >= 0 ? fileName.Substring(fileName.LastIndexOf('.')).ToLower() : "";
-
         if (format == ".doc" || format == ".docx")
         {
             typeofactivity = 1;

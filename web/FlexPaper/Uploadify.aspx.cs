@@ -114,7 +114,6 @@ public partial class FlexPaper_Uploadify : System.Web.UI.Page, IRequiresSessionS
        ResSB.AppendFormat("'SavedFielName':'{0}',", Server.HtmlEncode(fid).Replace("'", "&#39;"));
        ResSB.AppendFormat("'TempFileName':'{0}',", Server.HtmlEncode(path.Replace("\\","_")).Replace("'", "&#39;"));
        ResSB.AppendFormat("'picname':'{0}',", Server.HtmlEncode(pid).Replace("'", "&#39;"));
-
        ResSB.AppendFormat("'IDList':'{0}',", IDList);
          ResSB.AppendFormat("'FileSize':'{0}',", postedFile.ContentLength);
         ResSB.AppendFormat("'FielName':'{0}',", Server.HtmlEncode(YSFilename.Replace("'","’").Replace(",","，")));

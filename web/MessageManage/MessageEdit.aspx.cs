@@ -158,7 +158,6 @@ public partial class MessageManage_MessageEdit : System.Web.UI.Page
         Nmodel.Keywords = "";
         Nmodel.OrderID = int.Parse(orderd);
         double score = 0;
-
         try
         {
             score = double.Parse(TextBoxScore.Text.Trim());

@@ -239,7 +239,6 @@ public partial class MessageManage_MessageList : System.Web.UI.Page
                         where userid = '{0}' and CategoryID in (select ID from NewsCategory where Type = '{1}')", Global.LoginUser.ID, this._flag);
 
 
-
         }
         if (this._flag == 11)
         {

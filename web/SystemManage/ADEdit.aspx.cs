@@ -375,7 +375,6 @@ public partial class SystemManage_ADEdit : System.Web.UI.Page
         {
             HiddenCateList.Value = "";
             foreach (TreeNode pnode in tvMenus.Nodes[0].ChildNodes)
-
             {
                 GetFuncTree(pnode);
             }
@@ -408,7 +407,6 @@ public partial class SystemManage_ADEdit : System.Web.UI.Page
         _ad.RegTime = DateTime.Now;
         _ad.ListID = System.Convert.ToInt32(ListID);
         _ad.Width = AdWidth;
-
         _ad.Height = AdHeight;
         // Picture ads drop any code. Flash and code ads keep the code text.
         if (DropDownListType.SelectedValue == "0")

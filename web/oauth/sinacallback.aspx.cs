@@ -130,8 +130,7 @@ public partial class api_auth_sinacallback : System.Web.UI.Page
                     // Registers a new member with the uid as open id, a random password and the
                     // profile name, gender and avatar. An ID of 0 or less means registration
                     // failed.
-                    LogicLayer.Model.UsersInfo user = Users.ClientReg_third(uid, screen_name, Guid.NewGuid().ToString("N"), gender,
- "", "", null, null, null, "", "", "", "", ico, false, 2);
+                    LogicLayer.Model.UsersInfo user = Users.ClientReg_third(uid, screen_name, Guid.NewGuid().ToString("N"), gender, "", "", null, null, null, "", "", "", "", ico, false, 2);
                     if (user.ID > 0)
                     {
                         #region

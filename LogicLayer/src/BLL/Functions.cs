@@ -138,7 +138,6 @@ namespace LogicLayer.BLL
             FunctionsInfo info = new FunctionsInfo();
             info.FunctionID = functionId;
             if (!Fill(info, name, description, url, expandUrl, imagePath, parentId, orderId, isDisplay, ref result))
-
             {
                 return false;
             }
