@@ -1152,8 +1152,7 @@ public class book_2 : System.Web.UI.Page
 
         if (e.CommandName == "del")
         {
-            UserMessageInfo delMsg = BaseDalControl.GetObjectByPK<UserMessageInfo>(newsId);
-            if (delMsg == null || (delMsg.FromUserID != Global.LoginUser.ID && Global.LoginUser.RoleID != 9 && (FlexPaperEditor == null || FlexPaperEditor.UserID != Global.LoginUser.ID)))
+            if (!CanDeleteMessage(newsId))
                 return;
             string sql = string.Format("delete UserMessage  where id = '{0}'", newsId);
 
@@ -1229,6 +1228,14 @@ public class book_2 : System.Web.UI.Page
 
         }
     }
+    /// <summary>
+    /// 留言存在，且当前用户是留言者、管理员或文档作者时可删除
+    /// </summary>
+    private bool CanDeleteMessage(int newsId)
+    {
+        UserMessageInfo delMsg = BaseDalControl.GetObjectByPK<UserMessageInfo>(newsId);
+        return delMsg != null && (delMsg.FromUserID == Global.LoginUser.ID || Global.LoginUser.RoleID == 9 || (FlexPaperEditor != null && FlexPaperEditor.UserID == Global.LoginUser.ID));
+    }
     protected void repList_ItemCommand2(object source, RepeaterCommandEventArgs e)
     {
         if (Global.LoginUser.IsGuest)
@@ -1240,8 +1247,7 @@ public class book_2 : System.Web.UI.Page
 
         if (e.CommandName == "del")
         {
-            UserMessageInfo delMsg = BaseDalControl.GetObjectByPK<UserMessageInfo>(newsId);
-            if (delMsg == null || (delMsg.FromUserID != Global.LoginUser.ID && Global.LoginUser.RoleID != 9 && (FlexPaperEditor == null || FlexPaperEditor.UserID != Global.LoginUser.ID)))
+            if (!CanDeleteMessage(newsId))
                 return;
             string sql = string.Format("delete UserMessage  where id = '{0}'", newsId);
 
