@@ -25,6 +25,7 @@ namespace SOAOfficeX
 		/// 指定可以保存文档的类型，用“|” 符号间隔
 		/// 例如 ”doc|xls“ 表示 Word或者Excel文档类型的对象可以保存。
 		/// 如果Word或者Excel文档类型之外的类型，保存操作失败，并且提示异常。
+		/// 默认为 doc|docx|xls|xlsx|ppt|pptx（控件编辑的文档类型）。
 		/// </summary>
 		public string FileFilter
 		{
@@ -151,7 +152,7 @@ namespace SOAOfficeX
 			Response = HttpContext.Current.Response;
 
 
-			m_FileFilter ="";
+			m_FileFilter ="doc|docx|xls|xlsx|ppt|pptx";
 			m_FileName="";
 			m_FileExtName="";
 
@@ -230,7 +231,7 @@ namespace SOAOfficeX
 
 			if(m_FileFilter!="")
 			{
-				if(Array.IndexOf(m_FileFilter.Split('|'), m_FileExtName)==-1)
+				if(Array.IndexOf(m_FileFilter.Split('|'), m_FileExtName.TrimStart('.'))==-1)
 				{
 					throw new System.Exception("The FileType \""+m_FileExtName+"\" is not allowed by SaveDocObj.FileFilter");
 				}

@@ -178,7 +178,7 @@ namespace SOAOfficeX
 
 			if(m_FileFilter!="")
 			{
-				if(Array.IndexOf(m_FileFilter.Split('|'), m_FileExtName)==-1)
+				if(Array.IndexOf(m_FileFilter.Split('|'), m_FileExtName.TrimStart('.'))==-1)
 				{
 					throw new System.Exception("The FileType \""+m_FileExtName+"\" is not allowed by SaveHtmlObj.FileFilter");
 				}
