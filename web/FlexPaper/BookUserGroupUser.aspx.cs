@@ -45,6 +45,10 @@ public partial class FlexPaper_BookUserGroupUser : System.Web.UI.Page
             }
 
             BookUserGroupInfo _BookUserGroupInfo = HostControler.BaseDalControl.GetObjectByPK<BookUserGroupInfo>(_id);
+            if (_BookUserGroupInfo.UserID != Global.LoginUser.ID && Global.LoginUser.RoleID != 9)
+            {
+                Response.Redirect("BookUserGroup.aspx");
+            }
 
             labelName.Text = _BookUserGroupInfo.Name;
             
