@@ -1314,6 +1314,10 @@ public class book_2 : System.Web.UI.Page
 
     protected void btnAddAward2_Click(object sender, EventArgs e)
     {
+        if (FlexPaperEditor.UserID != Global.LoginUser.ID && Global.LoginUser.RoleID != 9)
+        {
+            return;
+        }
         string temp = txtkeywords.Value.Trim().Replace(";", ",").Replace("；", ",").Replace("，", ",");
         if (Request["f"] == null)
         {
