@@ -33,6 +33,10 @@ public partial class MessageManage_MessageReply : System.Web.UI.Page
             Tools.AlertAndRedirect("参数错误！", "MessageList.aspx");
             return;
         }
+        if (curMsg.UserID != Global.LoginUser.ID && curMsg.ToUserID != Global.LoginUser.ID)
+        {
+            Response.Redirect("MessageList.aspx");
+        }
         if (!IsPostBack)
         {
             //将相应的IsRead和ToUserIsRead设置为0（已读）
