@@ -618,6 +618,11 @@ public partial class WebServices :Page, IRequiresSessionState
         {
             FlexPaperInfo info = new FlexPaperInfo();
             info.ID = int.Parse(id);
+            if (BaseDalControl.GetObjectByPK<FlexPaperInfo>(info.ID).UserID != Global.LoginUser.ID && Global.LoginUser.RoleID != 9)
+            {
+                Response.Write(string.Format("0;{0}", Server.HtmlEncode("处理失败.")));
+                return;
+            }
             info.Width = int.Parse(sw);
             info.Height = int.Parse(sh);
             BaseDalControl.Update<FlexPaperInfo>(info);

@@ -358,6 +358,11 @@ using Common.Text;
                 FlexPaperInfo a = new FlexPaperInfo();
 
                 a.ID = int.Parse(id);
+                if (HostControler.BaseDalControl.GetObjectByPK<FlexPaperInfo>(a.ID).UserID != Global.LoginUser.ID && Global.LoginUser.RoleID != 9)
+                {
+                    Response.Write(string.Format("0;{0}", Server.HtmlEncode("处理失败.")));
+                    return;
+                }
                 a.Width = int.Parse(sw);
                 a.Height = int.Parse(sh);
                 
