@@ -204,6 +204,11 @@ public partial class FlexPaper_BookFavorites : System.Web.UI.Page
             {
 
                 //表示文件夹改变
+                BookFavoritesInfo _OldFavoritesInfo = HostControler.BaseDalControl.GetObjectByPK<BookFavoritesInfo>(int.Parse(HiddenFavoritesID.Value));
+                if (_OldFavoritesInfo == null || _OldFavoritesInfo.UserID != Global.LoginUser.ID)
+                {
+                    continue;
+                }
                 BookFavoritesInfo _BookFavoritesInfo = new BookFavoritesInfo();
 
                 _BookFavoritesInfo.ID = int.Parse(HiddenFavoritesID.Value);
