@@ -86,7 +86,7 @@ public partial class UserControl_LeftMenu : System.Web.UI.UserControl
              
                 // Throws if a second-level item has a null URL, whereas ExpandURL is guarded
                 // against null.
-                if (info2.URL.ToLower() == urlstr || (info2.ExpandURL ?? "").ToLower().IndexOf(urlstr) > -1)
+                if (info2.URL.ToLower() == urlstr || ("," + (info2.ExpandURL ?? "").ToLower() + ",").IndexOf("," + urlstr + ",") > -1)
                 {
                     this._curFunc = info2;
                   

@@ -71,8 +71,8 @@ public partial class UserControl_PermValidator : System.Web.UI.UserControl
         }
     }
     /// <summary>
-    /// Matches when URL equals the path or ExpandURL contains it, and the first match becomes
-    /// CurFunc.
+    /// Matches when URL equals the path or ExpandURL (a comma-separated list) lists it, and the
+    /// first match becomes CurFunc.
     /// </summary>
     protected bool CheckIsPermission(string url)
     {
@@ -81,8 +81,8 @@ public partial class UserControl_PermValidator : System.Web.UI.UserControl
         {
             foreach (FunctionsInfo fInfo in userFunctions)
             {
-                // ExpandURL is matched by substring, so a short path can match a longer entry.
-                if ((fInfo.URL != null && fInfo.URL.ToLower() == url) || (fInfo.ExpandURL != null && fInfo.ExpandURL.ToLower().IndexOf(url) > -1))
+                // ExpandURL is matched entry by entry, so a short path does not match a longer entry.
+                if ((fInfo.URL != null && fInfo.URL.ToLower() == url) || (fInfo.ExpandURL != null && ("," + fInfo.ExpandURL.ToLower() + ",").IndexOf("," + url + ",") > -1))
                 {
                     flag = true;
                     curFunc = fInfo;
