@@ -165,6 +165,7 @@ namespace Tests.UserPages
             string query = "?out_trade_no=" + Name("T") + "&trade_no=1&trade_status=TRADE_SUCCESS&sign=forged";
             Assert.Contains("付款失败", Get("UserManage/notify_url.aspx" + query));
             Assert.Contains("付款失败", Get("UserManage/OrderReturnAlipay.aspx" + query));
+            Assert.Contains("付款失败", Get("UserManage/OrderBackAlipay.aspx" + query));
             Assert.Contains("验证失败", Get("UserManage/return_url.aspx" + query));
             Assert.Contains("认证签名失败", Get("UserManage/OrderBack.aspx?sp_billno=1"));
         }

@@ -23,14 +23,11 @@ public partial class OrderBackAlipay : System.Web.UI.Page
 
     /// <summary>
     /// Alipay's synchronous return: verify the signature, store the trade number, and on success
-    /// mark the row paid and grant a purchased level. The Redirect on the first lines ends the
-    /// response by default, so the steps below run only if that redirect does not abort the
-    /// request.
+    /// mark the row paid and grant a purchased level, then go on to orderend.aspx.
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
         Global.LoginUserReset();
-        Response.Redirect("orderend.aspx");
 
         WriteLog("支付宝", "步骤1", "开始准本获取参数");
 
