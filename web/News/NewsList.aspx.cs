@@ -157,7 +157,7 @@ public class News_NewsList : System.Web.UI.Page
         // totalcount returns the full match count so the pager can build its page links.
         DataTable d = LogicLayer.BLL.Message.GetTableInfo(where, "NewsView", orderby, AspNetPager1.StartRecordIndex, AspNetPager1.PageSize, ref totalcount);
         AspNetPager1.RecordCount = totalcount;
-        repList.DataSource = d;
+        repList.DataSource = Common.DataOperation.DataConvert.DataTableToList<NewsInfo>(d);
         repList.DataBind();
     }
 
@@ -168,7 +168,7 @@ public class News_NewsList : System.Web.UI.Page
             return;
         }
 
-        // Rows that are not NewsInfo are skipped, so the literals keep their template content.
+        // Each row is a NewsInfo (LoadNews binds the list that it makes from the table).
         var item = e.Item.DataItem as NewsInfo;
         if (item == null)
         {
