@@ -31,6 +31,11 @@ public partial class UserManage_BlackWordsImport : System.Web.UI.Page
         string _errorReport = string.Empty;
 
         DataTable _p = Users.ImportBlackWords(Global.LoginUser.ID, fileUpload.PostedFile, ref _errorReport);
+        if (_p == null)
+        {
+            Common.Text.Tools.Alert(_errorReport);
+            return;
+        }
 
         FileOperation.ExportToExcel(this, "ImportBlackWordsReport", _p, null, null, true);
 

@@ -13,8 +13,13 @@ public partial class UserManage_RechargeCardImport : System.Web.UI.Page
     {
         string userpassID = string.Empty;
         // Returns a report table of the import, which is sent back to the user as an Excel
-        // download. userpassID is received but not used.
+        // download; when the import fails, userpassID holds the reason, which is shown.
         System.Data.DataTable dt = LogicLayer.BLL.Users.ImportRechargeCard(Global.LoginUser.ID, fileUpload.PostedFile, ref userpassID);
+        if (dt == null)
+        {
+            Common.Text.Tools.Alert(userpassID);
+            return;
+        }
         Common.DataOperation.FileOperation.ExportToExcel(this, "ImportRechargeCardReport", dt);
     }
 }

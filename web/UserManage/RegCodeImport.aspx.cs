@@ -19,6 +19,11 @@ public partial class UserManage_RegCodeImport : System.Web.UI.Page
         DataTable dt = LogicLayer.BLL.Users.ImportRegCode(
             Global.LoginUser.ID,
             fileUpload.PostedFile, ref errMsg);
+        if (dt == null)
+        {
+            Tools.Alert(errMsg);
+            return;
+        }
         Common.DataOperation.FileOperation.ExportToExcel(this, "ImportRegCodeReport", dt);
     }
 }

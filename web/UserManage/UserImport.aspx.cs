@@ -27,6 +27,11 @@ public partial class UserManage_UserImport : System.Web.UI.Page
         {
             string msg = string.Empty;
             DataTable dt = LogicLayer.BLL.Users.ImportUsers(Global.LoginUser.ID, fileUpload.PostedFile, ref msg);
+            if (dt == null)
+            {
+                Common.Text.Tools.Alert(msg);
+                return;
+            }
             Common.DataOperation.FileOperation.ExportToExcel(this, "ImportReport", dt, null, null, true);
         }
 }
