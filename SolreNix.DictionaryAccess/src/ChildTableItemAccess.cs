@@ -15,11 +15,15 @@ namespace SolreNix.DictionaryAccess
     {
         private static Dictionary<string, ChildTableItemInfo> dicChildTableItemInfo;
 
+        private static readonly object cacheLock = new object();
+
         /// <summary>
         /// A null childEditID or fieldCode throws at Trim.
         /// </summary>
         internal static ChildTableItemInfo GetChildTableItemInfo(string childEditID, string fieldCode)
         {
+            lock (cacheLock)
+            {
             if (dicChildTableItemInfo == null)
             {
                 dicChildTableItemInfo = new Dictionary<string, ChildTableItemInfo>();
@@ -50,6 +54,7 @@ namespace SolreNix.DictionaryAccess
                     dicChildTableItemInfo.Add(childEditID.Trim() + "." + fieldCode.Trim(), data);
                 }
             );
+            }
         }
 
         internal static ChildTableItemInfo GetChildTableItemInfoFromDB(string childEditID, string fieldCode)
@@ -88,9 +93,12 @@ namespace SolreNix.DictionaryAccess
             try
             {
                 //内部带缓存的方式
+                lock (cacheLock)
+                {
                 if (dicChildTableItemInfo == null)
                 {
                     dicChildTableItemInfo = new Dictionary<string, ChildTableItemInfo>();
+                }
                 }
 
                 if (childEditID.Trim() != "")
@@ -105,7 +113,8 @@ namespace SolreNix.DictionaryAccess
                     while (dataReader.Read())
                     {
                         ChildTableItemInfo info = null;
-
+                        lock (cacheLock)
+                        {
                         // A row already cached is reused, so the list holds the cached object
                         // rather than a fresh copy of the row.
                         if (dicChildTableItemInfo.ContainsKey(childEditID.Trim() + "." + dataReader["vFieldCode"].ToString().Trim()))
@@ -117,6 +126,7 @@ namespace SolreNix.DictionaryAccess
                         {
                             info = FillFieldDicInfo(dataReader);
                             dicChildTableItemInfo[childEditID.Trim() + "." + dataReader["vFieldCode"].ToString().Trim()] = info;
+                        }
                         }
 
                         if (info != null)

@@ -16,6 +16,8 @@ namespace SolreNix.DictionaryAccess
         /// </summary>
         private static Dictionary<string, FieldDicInfo> dicFieldDicInfo = null;
 
+        private static readonly object cacheLock = new object();
+
         #region Public 接口
         /// <summary>
         /// 通过表代码和表名代码获取表字段的字典信息
@@ -25,6 +27,8 @@ namespace SolreNix.DictionaryAccess
         /// <returns>返回表字段的字典信息</returns>
         internal static FieldDicInfo GetFieldDicInfo(string tableCode, string fieldCode)
         {
+            lock (cacheLock)
+            {
             if (dicFieldDicInfo == null)
             {
                 dicFieldDicInfo = new Dictionary<string, FieldDicInfo>();
@@ -54,6 +58,7 @@ namespace SolreNix.DictionaryAccess
                     dicFieldDicInfo.Add(tableCode.Trim() + "." + fieldCode.Trim(), data);
                 }
             );
+            }
         }
         #endregion
         /// <summary>
@@ -93,9 +98,12 @@ namespace SolreNix.DictionaryAccess
             List<FieldDicInfo> items = null;
             try
             {
+                lock (cacheLock)
+                {
                 if (dicFieldDicInfo == null)
                 {
                     dicFieldDicInfo = new Dictionary<string, FieldDicInfo>();
+                }
                 }
                 // An empty table code returns null, not an empty list.
                 if (tableCode.Trim() != "")
@@ -106,6 +114,8 @@ namespace SolreNix.DictionaryAccess
                     while (drInfo.Read())
                     {
                         FieldDicInfo fieldDicInfo = null;
+                        lock (cacheLock)
+                        {
                         if (dicFieldDicInfo.ContainsKey(tableCode.Trim() + "." + drInfo["vFieldCode"].ToString().Trim()))
                         {
                             fieldDicInfo = dicFieldDicInfo[tableCode.Trim() + "." + drInfo["vFieldCode"].ToString().Trim()];
@@ -115,6 +125,7 @@ namespace SolreNix.DictionaryAccess
                         {
                             fieldDicInfo = FillFieldDicInfo(drInfo);
                             dicFieldDicInfo[tableCode.Trim() + "." + drInfo["vFieldCode"].ToString().Trim()] = fieldDicInfo;
+                        }
                         }
                         if (fieldDicInfo != null)
                         {
