@@ -19,7 +19,7 @@ public partial class MessageManage_MessageReply : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        int.TryParse(Request.QueryString["id"], out this.mid);
+        int.TryParse(Encrypt.Decode(Request.QueryString["id"]), out this.mid);
         if (mid == 0)
         {
             Tools.AlertAndRedirect("参数错误！", "MessageList.aspx");
