@@ -1,4 +1,5 @@
 using System.Data;
+using System.Linq;
 using Framework.Core.Data;
 using SolreNix.Common;
 using SolreNix.Core.DAO;
@@ -54,6 +55,14 @@ namespace Tests.Office
             Assert.Equal(2, page.Rows.Count);
             Assert.Equal("T3", page.Rows[0]["vTableName"]);
             Assert.Equal("T4", page.Rows[1]["vTableName"]);
+
+            // Without a key field, the pages still hold every row once.
+            split = new CommonPageSplit("select vTableName from Config_Sys_Table where vModuleID = '" + module + "'", 2, null, OfficeDb.Helper());
+            var names = new System.Collections.Generic.List<object>();
+            for (int i = 0; i < split.GetPageCount(); i++)
+                foreach (DataRow row in split.GetPage(i).Tables[0].Rows)
+                    names.Add(row["vTableName"]);
+            Assert.Equal(new object[] { "T1", "T2", "T3", "T4", "T5" }, names.OrderBy(n => n));
         }
     }
 }

@@ -56,6 +56,11 @@ namespace Framework.Core.Data
             {
                 SQL = @"SELECT * FROM (SELECT A.*, ROWNUM RN FROM (" + this._selectStatement + ") A WHERE ROWNUM <= {0}*({1}+1)) WHERE RN >= {1} * {0} + 1";
             }
+            else if (DB.IsSqlServer(this.Db) && this._keyID == null)
+            {
+                // Without a key field the rows are numbered in the order the statement gives them.
+                SQL = "SELECT * FROM (SELECT a.*, ROW_NUMBER() OVER (ORDER BY (SELECT 0)) RN FROM (" + this._selectStatement + ") a) b WHERE RN > {0}*{1} AND RN <= {0}*({1}+1)";
+            }
             else if (DB.IsSqlServer(this.Db))
             {
                 SQL = "SELECT TOP {0} * FROM ("
