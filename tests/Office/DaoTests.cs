@@ -38,6 +38,18 @@ namespace Tests.Office
             Assert.Null(OfficeDb.TableName(code));
         }
 
+        // A binary parameter made by DB's helper carries its bytes into an image column.
+        [Fact]
+        public void BinaryParameterStoresItsBytes()
+        {
+            string id = OfficeDb.NewCode("A");
+            var helper = OfficeDb.Helper();
+            helper.ExecuteSql("insert into P_BT_Attachments (AttachmentID, AttachmentContent) values (@id, @content)", new[] {
+                Framework.Core.DAO.DB.CreateSqlParameterVChar(helper, "@id", id, ParameterDirection.Input),
+                Framework.Core.DAO.DB.CreateSqlParameterBanary(helper, "@content", new byte[] { 1, 2, 3 }, ParameterDirection.Input) });
+            Assert.Equal(new byte[] { 1, 2, 3 }, helper.ExecuteScalar("select AttachmentContent from P_BT_Attachments where AttachmentID = '" + id + "'"));
+        }
+
         [Fact]
         public void CommonPageSplitCountsAndReturnsOnePage()
         {

@@ -497,16 +497,16 @@ namespace Framework.Core.DAO
         /// <param name="v">参数值</param>
         /// <param name="direction">方向</param>
         /// <returns>参数</returns>
-        public static DbParameter CreateSqlParameterBanary(DatabaseType dt, string name, string v, ParameterDirection direction)
+        public static DbParameter CreateSqlParameterBanary(DatabaseType dt, string name, byte[] v, ParameterDirection direction)
         {
-            // The string v is assigned as given to an Image or Blob typed parameter.
+            // The bytes v are the value of an Image or Blob typed parameter.
             return CreateSqlParameter(dt, name, v, direction, ParameterType.Banary);
         }
-        public static DbParameter CreateSqlParameterBanary(string name, string v, ParameterDirection direction)
+        public static DbParameter CreateSqlParameterBanary(string name, byte[] v, ParameterDirection direction)
         {
             return CreateSqlParameter(name, v, direction, ParameterType.Banary);
         }
-        public static DbParameter CreateSqlParameterBanary(IDBHelper dbhelper, string name, string v, ParameterDirection direction)
+        public static DbParameter CreateSqlParameterBanary(IDBHelper dbhelper, string name, byte[] v, ParameterDirection direction)
         {
             return CreateSqlParameter(dbhelper, name, v, direction, ParameterType.Banary);
         }
