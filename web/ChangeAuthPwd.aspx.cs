@@ -37,7 +37,7 @@ public class ChangeAuthPwd : Page, IRequiresSessionState
             return;
         }
         string password = Common.Text.MD5Def.GetMD5(oldPwd, "utf-8");
-        if (password != Global.LoginUser.Password)
+        if (password != Global.LoginUser.Password && Common.Text.MD5Def.GetMD5_New(oldPwd) != Global.LoginUser.Password)
         {
             Common.Text.Tools.Alert("访问错误！");
             return;
