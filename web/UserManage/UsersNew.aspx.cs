@@ -192,8 +192,8 @@ public partial class UserManage_UsersNew : System.Web.UI.Page
         string CompanyId = ddlCompany.SelectedValue;
         string title = txtTitle.Text.Trim();
 
-        // The int.Parse calls throw on an empty selection, which can occur for the type lists
-        // since they include an empty entry; line breaks in the note are stored as <br>.
+        // The type lists' empty entry (--请选择--) has the value -1, which int.Parse reads; line
+        // breaks in the note are stored as <br>.
         bool flag = LogicLayer.BLL.Users.AddNewUser(Global.LoginUser.ID, userName, password, name, role, uToken, openID, mobileNo, phone, email, "-1", address, postCode, gender, CompanyId, title, int.Parse(DropDownListUsersLevel.SelectedValue), int.Parse(DropDownListType.SelectedValue), int.Parse(DropDownListType1.SelectedValue), int.Parse(DropDownListIsInstitutions.SelectedValue), TextBoxMark.Text.Trim().Replace("\n","<br>"));
 
         if (flag)
