@@ -151,6 +151,22 @@ namespace Tests
             }
         }
 
+        // Requests that log under the same type on the same day (the searches do) each keep their entry.
+        [Fact]
+        public void WebLogsKeepEveryEntryOfConcurrentRequests()
+        {
+            string app = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + "/";
+            AppDomain.CurrentDomain.SetData(".appPath", app);
+            HttpContext.Current = new HttpContext(new System.Web.Hosting.SimpleWorkerRequest("/", app, "", "", TextWriter.Null));
+            string type = "t" + Guid.NewGuid().ToString("N");
+            try { Common.Log.WebLogs.Add(type, "", "m0", "", "", "", "", ""); Parallel.For(1, 20, i => Common.Log.WebLogs.Add(type, "", "m" + i, "", "", "", "", "")); }
+            finally { HttpContext.Current = null; AppDomain.CurrentDomain.SetData(".appPath", null); }
+            string folder = (string)typeof(Common.Log.WebLogs).GetProperty("FloderPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            var log = new System.Xml.XmlDocument();
+            log.Load(folder + type + "-" + DateTime.Now.ToString("yyyy-MM-dd") + ".xml");
+            Assert.Equal(20, log.DocumentElement.ChildNodes.Count);
+        }
+
         [Fact]
         public void EncryptDecodeGivesBackWhatEncodeHid()
         {

@@ -56,8 +56,10 @@ namespace Common.Log
             //要添加日志的文件名
             string FilePath = logPath + FileName;
 
-            LogWrite(FilePath, UserName, message, Content, IP, Agent, Url, UrlReferrer);
+            lock (writeLock) LogWrite(FilePath, UserName, message, Content, IP, Agent, Url, UrlReferrer);
         }
+
+        private static readonly object writeLock = new object();
 
         private static void LogWrite(string filepath, string UserName, string message, string Content, string IP, string Agent, string Url, string UrlReferrer)
         {
