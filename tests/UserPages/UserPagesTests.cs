@@ -95,7 +95,7 @@ namespace Tests.UserPages
             Assert.Equal(5, awards.Single().Score);
         }
 
-        // UserManage/UserList: the users found by login name; a registration start date that does not parse is left out.
+        // UserManage/UserList: the users found by login name, but for the one excepted; a registration start date that does not parse is left out.
         [Fact]
         public void UserListFindsUsersByLoginName()
         {
@@ -108,6 +108,7 @@ namespace Tests.UserPages
             int count;
             Assert.Equal(uid, Users.GetQueryUsers("-1", -1, user.openid, "", "", "", 0, 0, 1, 20, out count).Single().ID);
             Assert.Equal(uid, Users.GetQueryUsers("-1", -1, user.openid, "", "abc", "", 0, 0, 1, 20, out count).Single().ID);
+            Assert.Empty(Users.GetQueryUsers("-1", -1, user.openid, "", "", "", uid, 0, 1, 20, out count));
         }
 
         static void AddScore(int uid, double score, int type, int flag)

@@ -617,7 +617,7 @@ namespace LogicLayer.BLL
                 regEndDate = end.AddDays(+1).ToString("yyyy-MM-dd 00:00:00");
             }
 
-            IList<UsersInfo> users = DAL.DB_Users.GetQueryUsers(rId, userslevelid, userName, where, null, null, regStartDate, regEndDate, flag, pageStartIndex, pageSize, out recordNum);
+            IList<UsersInfo> users = DAL.DB_Users.GetQueryUsers(rId, userslevelid, userName, where, null, null, regStartDate, regEndDate, flag, exceptUserId, pageStartIndex, pageSize, out recordNum);
             return users;
         }
 

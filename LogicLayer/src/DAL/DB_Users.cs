@@ -110,11 +110,12 @@ namespace LogicLayer.DAL
         /// <summary>
         /// 分页查询用户，where为附加的SQL条件
         /// </summary>
-        internal static IList<UsersInfo> GetQueryUsers(int roleId, int userslevelid, string userName, string where, string email, string mobile, string regStartDate, string regEndDate, int flag, int pageStartIndex, int pageSize, out int recordNum)
+        internal static IList<UsersInfo> GetQueryUsers(int roleId, int userslevelid, string userName, string where, string email, string mobile, string regStartDate, string regEndDate, int flag, int exceptUserId, int pageStartIndex, int pageSize, out int recordNum)
         {
             ArrayList conditions = new ArrayList();
             ArrayList prms = new ArrayList();
             UsersWhere(conditions, prms, roleId, userslevelid, userName, null, email, mobile, regStartDate, regEndDate, flag);
+            AddCondition(conditions, prms, "ID<>@exceptUserId", "@exceptUserId", exceptUserId);
             if (!string.IsNullOrEmpty(where))
             {
                 conditions.Add(where);
