@@ -213,9 +213,9 @@ namespace Common.Text
             }
             else
             {
-                // Everything after the parameter up to the end of the url is returned, including
-                // any later parameters.
-                result = url.Substring(suoIndex + paras[i].Length, url.Length - suoIndex - paras[i].Length);
+                // The value runs up to the next '&' or the end of the url.
+                int end = url.IndexOf('&', suoIndex + paras[i].Length);
+                result = url.Substring(suoIndex + paras[i].Length, (end == -1 ? url.Length : end) - suoIndex - paras[i].Length);
             }
             return result;
         }
