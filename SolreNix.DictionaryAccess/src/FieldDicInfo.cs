@@ -84,10 +84,7 @@ namespace SolreNix.DictionaryAccess
             }
         }
 
-        /// <summary>
-        /// This property is private, so FieldName cannot be set or read outside this class.
-        /// </summary>
-        private string FieldName
+        public string FieldName
         {
             get
             {
