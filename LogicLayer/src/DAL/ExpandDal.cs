@@ -121,7 +121,8 @@ namespace LogicLayer.DAL
             foreach (PropertyInfo p in ps)
             {
                 string pName = p.Name;
-                string pValue = p.GetValue(obj, null) == null ? null : p.GetValue(obj, null) + "";
+                object pObject = p.GetValue(obj, null);
+                string pValue = pObject == null ? null : pObject + "";
                 if (pValue == null || pValue==BaseSet.DateTimeLongNull || pValue==BaseSet.DateTimeShortNull || pName.ToLower() == keyName.ToLower() || pName.ToLower() == baseKey.ToLower() || pName.ToLower() == BaseSet.PrimaryKey.ToLower() || pName.ToLower() == BaseSet.TableName.ToLower())
                 {
                     continue;
