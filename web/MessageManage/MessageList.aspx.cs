@@ -301,9 +301,10 @@ public partial class MessageManage_MessageList : System.Web.UI.Page
                 else
                 {
                     MessageInfo temp = HostControler.BaseDalControl.GetObjectByPK<MessageInfo>(ID);
-                    string sql = string.Format(@"update message set DeleteList = isnull(DeleteList,'') + ',{0}' where ID = {1} and systype <> 2;
-                        update message set Flag = 1 where ID = {1} and systype = 2", Global.LoginUser.ID, ID);
-                    HostControler.SQLPlus.ExecuteNonQuery(CommandType.Text, new StringBuilder().Append(sql));
+                    string sql = @"update message set DeleteList = isnull(DeleteList,'') + ',' + @UserID where ID = @ID and systype <> 2;
+                        update message set Flag = 1 where ID = @ID and systype = 2";
+                    HostControler.SQLPlus.ExecuteNonQuery(CommandType.Text, new StringBuilder().Append(sql),
+                        new System.Data.SqlClient.SqlParameter("@UserID", Global.LoginUser.ID.ToString()), new System.Data.SqlClient.SqlParameter("@ID", ID));
                     flag = true;
                 }
                 if (flag)
