@@ -57,7 +57,7 @@ public partial class book_1 : System.Web.UI.Page, IRequiresSessionState
 
                 if (double.Parse(Global.BookScore_GetScore()) > 0 && Global.LoginUser.ID > 0)
                 {
-                    list = HostControler.BaseDalControl.GetTopListByCondition<BookScoreInfo>(new BookScoreInfo(), int.MaxValue, string.Format(" UserID='{0}' and datediff(day,createtime , '{1}') = 0   ", Global.LoginUser.ID, DateTime.Now.ToString("yyyy-MM-dd")), " CreateTime desc ");
+                    list = HostControler.BaseDalControl.GetTopListByCondition<BookScoreInfo>(new BookScoreInfo(), Global.BookScore_GetScoreDayLimit() + 1, string.Format(" UserID='{0}' and datediff(day,createtime , '{1}') = 0   ", Global.LoginUser.ID, DateTime.Now.ToString("yyyy-MM-dd")), " CreateTime desc ");
                     if (list.Count <= Global.BookScore_GetScoreDayLimit())
                     {
 
